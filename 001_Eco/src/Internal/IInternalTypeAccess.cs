@@ -1,0 +1,22 @@
+using Borland.Delphi;
+using Borland.Delphi.System;
+using Borland.Delphi.Classes;
+using Eco.Internal.Libraries;
+using Eco;
+using Eco.Internal.Units;
+using Eco.OclParser;
+namespace Eco.Internal {
+    /// <summary>
+    /// Marker interface to identify the delphi-classes that have special
+    /// accessmethods. Classes with accessmethods should implement this
+    /// interface, but it is not mandated.
+    /// </summary>
+    [Borland.Delphi.TUnitNameAttribute("Eco.Internal.BoldOclClasses")]
+    public interface IInternalTypeAccess {
+        /// <summary>
+        /// Returns the OCL type for the implementing object. The name hides object.GetType, so
+        /// calls through this interface get the OCL type, not the CLR type.
+        /// </summary>
+        TOclType GetType();
+    }
+}
