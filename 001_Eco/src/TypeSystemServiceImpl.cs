@@ -8,7 +8,6 @@ namespace Eco
   using Eco.Ocl.Support;
   using Eco.UmlRt;
   using Eco.Services;
-  using Eco.Services.Impl;
 
   [Borland.Delphi.TUnitNameAttribute("Eco.AbstractEcoSpace")]
   public class TypeSystemServiceImpl : Eco.Services.ITypeSystemService

@@ -1,6 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Delphi.Classes;
 namespace Eco.Internal {
     /// <summary>
     /// Result of matching an argument against a parameter type, ordered from best to worst.

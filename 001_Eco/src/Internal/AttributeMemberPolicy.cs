@@ -4,14 +4,9 @@ namespace Eco.Internal
 	using System.IO;
 
 	using Borland.Delphi;
-	using Borland.Delphi.System;
-	using Borland.Delphi.Classes;
 
 	using Eco.Internal.CoreGate;
 	#region Type Aliases
-	using IStringList = Borland.Delphi.Classes.IDelphiStringList;
-	using TStringList = Borland.Delphi.Classes.DelphiStringList;
-	using TList = Borland.Delphi.Classes.DelphiList;
 	#endregion
 
 	#region AttributeMemberPolicy

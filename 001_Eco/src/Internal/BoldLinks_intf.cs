@@ -1,6 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Delphi.Classes;
 using Eco.UmlRt;
 using Eco.Internal.CoreGate;
 using Eco.Cache;

@@ -1,5 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco.Internal.Units;
 namespace Eco.Internal {
     /// <summary>

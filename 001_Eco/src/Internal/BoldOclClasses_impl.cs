@@ -1,16 +1,12 @@
-using Borland.Delphi.Classes;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco;
 using Eco.Cache;
 using Eco.Framework;
-using Eco.Framework.Associations;
 using Eco.Internal.Units;
 using Eco.ObjectRepresentation;
 using Eco.Services;
 using Eco.UmlRt;
 using Eco.UmlRt.Impl;
-using Eco.Internal.Routines;
 namespace Eco.Internal {
     /// <summary>
     /// OCL collection kinds. A set has no duplicates, a bag allows duplicates with no order, and a

@@ -1,5 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
 namespace Eco.Internal {
     /// <summary>
     /// Symbol kinds in a region definition: class, member or region name.

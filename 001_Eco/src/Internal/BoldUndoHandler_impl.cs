@@ -1,14 +1,9 @@
-using Borland.Delphi.Classes;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco;
 using Eco.Framework;
-using Eco.Framework.Event;
-using Eco.Gui;
 using Eco.ObjectRepresentation;
 using Eco.Cache;
 using Eco.Internal.Units;
-using Eco.Internal.Routines;
 using Eco.UmlRt;
 using Eco.Services;
 namespace Eco.Internal {

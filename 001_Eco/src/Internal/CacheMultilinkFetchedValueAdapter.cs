@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco;
 
 namespace Eco.Internal {

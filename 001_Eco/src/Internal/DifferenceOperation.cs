@@ -3,8 +3,6 @@ namespace Eco.Internal
   using System;
   using System.Runtime.CompilerServices;
   using Eco.ObjectRepresentation;
-  using Eco.Ocl.OclHelpFileStrings;
-  using Eco.Ocl.Parser;
   using Eco.Ocl.Support;
   using Eco.Internal.Units;
 

@@ -1,10 +1,6 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Delphi.Classes;
-using Eco.Internal.Libraries;
 using Eco;
 using Eco.Internal.Units;
-using Eco.OclParser;
 namespace Eco.Internal {
     /// <summary>
     /// Marker interface to identify the delphi-classes that have special

@@ -1,6 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Eco.Framework.Persistence;
 using Eco.ObjectRepresentation;
 using Eco.Cache;
 using Eco.Framework;

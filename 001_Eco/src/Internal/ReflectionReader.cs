@@ -5,7 +5,6 @@ using System.Reflection;
 using Eco.UmlRt;
 using Eco.UmlRt.Impl;
 using Eco.UmlCodeAttributes;
-using Eco.Interfaces;
 using Eco.Support;
 
 namespace Eco.Internal

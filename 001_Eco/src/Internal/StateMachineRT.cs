@@ -1,16 +1,5 @@
 using System;
 using Eco.UmlRt;
-using Eco.UmlRt.Ocl;
-using Eco.ObjectSpace;
-using Eco.Impl;
-using Borland.Delphi.Common;
-using Borland.Delphi.Libc;
-using Borland.Delphi.Math;
-using Borland.Delphi.SysUtils;
-using Borland.Delphi.Strutils;
-using Borland.Delphi.Rtl;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Pipes;
 using Eco.UmlRt.Impl;
 using Eco.Internal.Units;
 

@@ -3,14 +3,10 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Borland.Delphi.Classes;
 using Eco.UmlRt;
-using Eco.Ocl;
 using Eco.Ocl.Support;
 using Eco.Ocl.ParserCore;
 using Eco.ObjectRepresentation;
-using Eco.ObjectRepresentation.Impl;
 using Eco.Services;
 using Eco.Subscription;
 

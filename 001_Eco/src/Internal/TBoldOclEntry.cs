@@ -1,6 +1,5 @@
 namespace Eco.Internal {
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco.UmlRt;
 using Eco.ObjectRepresentation;
 using Eco.Services;

@@ -7,7 +7,6 @@ using Borland.Delphi;
 using Borland.Delphi.Units;
 
 using Eco.Cache;
-using Eco.Collections;
 using Eco.DataRepresentation;
 using Eco.Framework;
 using Eco.Internal.CoreGate;

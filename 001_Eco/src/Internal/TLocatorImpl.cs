@@ -4,8 +4,6 @@ namespace Eco.Internal
 	using Eco.Internal.CoreGate;
 	using Eco.DataRepresentation;
 	using Eco;
-	using Eco.Internal.CacheAndFrontside;
-	using Eco.ObjectManager;
 
 	[Borland.Delphi.TUnitName("Eco.Internal.DefaultCacheAndFrontsideLocator")]
 	public class TLocatorImpl : DefaultFrontsideLocator, IDefaultCacheLocatorInternal

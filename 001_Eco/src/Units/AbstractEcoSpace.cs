@@ -1,6 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Eco.Internal.Framework;
 using Eco.Internal.Units;
 using Eco.Cache;
 using Eco.Framework;

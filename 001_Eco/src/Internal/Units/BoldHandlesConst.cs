@@ -1,6 +1,5 @@
 using System;
 using Borland.Delphi;
-using Borland.Delphi.System;
 namespace Eco.Internal.Units {
     /// <summary>
     /// Holds resource keys for model-loading and state-machine errors. Each constant is a lookup

@@ -2,7 +2,6 @@ namespace Eco.Internal.Units
 {
 	using Eco.Cache;
 	using Borland.Delphi.Units;
-	using Eco.Cache.Convert;
     using Eco.Internal.Units;
 
 	/// <summary>

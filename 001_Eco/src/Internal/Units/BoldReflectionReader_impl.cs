@@ -1,7 +1,5 @@
 using System;
 using Borland.Delphi;
-using Borland.Delphi.System;
-using Eco.ObjectRepresentation.Debug;
 using Eco.UmlRt;
 namespace Eco.Internal.Units {
     /// <summary>

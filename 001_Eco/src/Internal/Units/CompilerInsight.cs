@@ -1,5 +1,4 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
 namespace Eco.Internal.Units {
     /// <summary>
     /// Start-up class for the compiler settings; it depends only on the Delphi System unit.

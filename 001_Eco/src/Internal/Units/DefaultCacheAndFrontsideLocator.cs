@@ -1,8 +1,6 @@
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco.Cache;
 using Eco.Framework;
-using Eco.Framework.Hooks;
 using Eco.ObjectRepresentation;
 namespace Eco.Internal.Units {
     /// <summary>

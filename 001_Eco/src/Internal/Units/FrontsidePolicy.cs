@@ -1,10 +1,6 @@
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.System;
 using Eco.Framework;
-using Eco.Framework.Hooks;
 using Eco.Cache;
-using Eco.Gui;
 using Eco.ObjectRepresentation;
 using Eco.Services;
 using Eco.UmlRt;

@@ -1,14 +1,7 @@
-using Borland.Delphi.Classes;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco.Framework;
-using Eco.Framework.Persistence;
-using Eco.Gui;
-using Eco.Internal.Framework;
 using Eco.ObjectRepresentation;
 using Eco.UmlRt;
-using Eco.Framework.Events;
-using Eco.Framework.Associations;
 using Eco.Services;
 using Eco.Cache;
 namespace Eco.Internal.Units {

@@ -1,13 +1,8 @@
-using Borland.Delphi.Classes;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Eco.Services;
 using Eco.ObjectRepresentation;
 using Eco.Framework;
-using Eco.Internal.Libraries;
-using Eco.Internal.Routines;
 using Eco.UmlRt;
-using Eco.Internal.Services;
 namespace Eco.Internal.Units {
     /// <summary>
     /// Start-up class for the object state machine; the state-machine runtime and the
