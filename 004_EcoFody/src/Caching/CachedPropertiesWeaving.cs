@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
@@ -74,6 +75,14 @@ namespace Eco.Fody.Caching
 				// Four instructions are inserted for each dependency, e.g. two dependencies move
 				// index forward by 8.
 				instructions.Insert(index++, Instruction.Create(OpCodes.Ldarg_0));
+				// A Nullable cache of a value type is emptied in place; null does not fit it.
+				TypeReference storedType = dependency.FieldType is IModifierType modified ? modified.ElementType : dependency.FieldType;
+				if(storedType.IsValueType)
+				{
+					instructions.Insert(index++, Instruction.Create(OpCodes.Ldflda, dependency));
+					instructions.Insert(index++, Instruction.Create(OpCodes.Initobj, storedType));
+					continue;
+				}
 				instructions.Insert(index++, Instruction.Create(OpCodes.Ldnull));
 				instructions.Insert(index++, Instruction.Create(OpCodes.Volatile));
 				instructions.Insert(index++, Instruction.Create(OpCodes.Stfld, dependency));
@@ -108,13 +117,14 @@ namespace Eco.Fody.Caching
 			if(!Setup(weaver))
 				return;
 
-			foreach(TypeDefinition typeDefinition in weaver.ModuleDefinition.GetTypes())
+			foreach(TypeDefinition typeDefinition in weaver.ModuleDefinition.Types)
 				ProcessCachedProperties(typeDefinition);
 		}
 
 		private void ProcessCachedProperties(TypeDefinition typeDefinition)
 		{
-			foreach(PropertyDefinition property in typeDefinition.Properties)
+			// A copy, since a processor may add a companion property to the type.
+			foreach(PropertyDefinition property in typeDefinition.Properties.ToArray())
 			{
 				foreach(ICachedPropertyProcessor processor in processors)
 				{
@@ -140,8 +150,7 @@ namespace Eco.Fody.Caching
 			if(!typeDefinition.HasNestedTypes)
 				return;
 			
-			// Nested types are handled again in this recursion, on top of GetTypes, so their
-			// dependencies can be registered twice.
+			// Nested types are reached through this recursion only.
 			foreach(TypeDefinition nestedTypeDef in typeDefinition.NestedTypes)
 				ProcessCachedProperties(nestedTypeDef);
 		}

@@ -12,7 +12,7 @@ namespace Eco.Fody.Extensions
 
 			// A type defined in the module being woven is reached through the module itself, not
 			// through an assembly reference.
-			if(moduleDefinition.Name == assemblyName)
+			if(moduleDefinition.Assembly.Name.Name == assemblyName)
 				return moduleDefinition;
 
 			// Gives null when no reference has that name, and throws when two do.

@@ -15,12 +15,12 @@ namespace Eco.Fody.Utils
             {
                 return index switch
                 {
-                    >= 256 => Instruction.Create(OpCodes.Ldloc, variable.Index),
+                    >= 256 => Instruction.Create(OpCodes.Ldloc, variable),
                     0 => Instruction.Create(OpCodes.Ldloc_0),
                     1 => Instruction.Create(OpCodes.Ldloc_1),
                     2 => Instruction.Create(OpCodes.Ldloc_2),
                     3 => Instruction.Create(OpCodes.Ldloc_3),
-                    int _ => Instruction.Create(OpCodes.Ldloc_S, (byte) variable.Index)
+                    int _ => Instruction.Create(OpCodes.Ldloc_S, variable)
                 };
             }
         }
@@ -32,12 +32,12 @@ namespace Eco.Fody.Utils
             {
                 return index switch
                 {
-                    >= 256 => Instruction.Create(OpCodes.Stloc, variable.Index),
+                    >= 256 => Instruction.Create(OpCodes.Stloc, variable),
                     0 => Instruction.Create(OpCodes.Stloc_0),
                     1 => Instruction.Create(OpCodes.Stloc_1),
                     2 => Instruction.Create(OpCodes.Stloc_2),
                     3 => Instruction.Create(OpCodes.Stloc_3),
-                    int _ => Instruction.Create(OpCodes.Stloc_S, (byte) variable.Index)
+                    int _ => Instruction.Create(OpCodes.Stloc_S, variable)
                 };
             }
         }
