@@ -7,7 +7,7 @@ namespace Eco.Gameplay.Economy
     /// <summary>
     /// Lets the economy settings be localized for display.
     /// </summary>
-    [LocalizedAttribute(true, false, string.Empty, false)]
+    [LocalizedAttribute(true, false, "", false)]
     public class EconomyConfig
     {
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
-using Eco.Shared.Logging;
 using Eco.Shared.Utils;
 using Microsoft.Extensions.Hosting;
 using Eco.Shared.Localization;

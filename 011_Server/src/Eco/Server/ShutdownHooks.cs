@@ -1,3 +1,4 @@
+using Eco.Core;
 using Eco.Core.Backup;
 using Eco.Core.Controller;
 using Eco.Core.Plugins;
@@ -13,7 +14,6 @@ using Eco.Plugins.Networking;
 using Eco.Server.UI.Controls;
 using Eco.Shared.Concurrent;
 using Eco.Shared.Localization;
-using Eco.Shared.Logging;
 using Eco.Shared.Serialization;
 using Eco.Shared.Utils;
 using Eco.Simulation.Types;
@@ -228,8 +228,8 @@ namespace Eco.Server
         {
             Log.WriteLine(message);
             SendIpc("SERVER_INITIALIZATION_FAILED", message);
-            // Blocks until the user dismisses the box.
-            MessageBox.Show(message);
+            // Blocks until the user dismisses the box; without a UI there is none to show.
+            if (EnvironmentData.IsInteractive) MessageBox.Show(message);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Eco.Server
             // RunAsync.
             ShutdownHooks.AddShutdownHook(() => { ShutDowned.Set(); });
 
-            Log.Writer = NLogManager.GetEcoLogWriter();
+            Log.Writer = NLogWriter.ConfigureLogging();
             StreamPool.Initialize(false);
 
             // If any of the error happens in one of the threads, we want to log it
@@ -456,7 +456,7 @@ namespace Eco.Server
                 }
             }
 
-            await PluginManager.Obj.ShutdownAsync();
+            await (PluginManager.Obj?.ShutdownAsync() ?? Task.CompletedTask);
 
             Dispository.DisposeAll();
             Log.WriteLine(Localizer.DoStr("Shutdown finished"));
@@ -464,7 +464,7 @@ namespace Eco.Server
             SendIpc("SERVER_SHUTDOWN");
             // Comes after the last SendIpc, which writes through this context.
             ConsoleSynchronizationContext.Instance.Shutdown();
-            NLogManager.Flush();
+            NLogWriter.Flush();
             // Restores the close button last, once all saving and flushing is done.
             RestoreConsoleClose(previousConsoleCloseState);
         }

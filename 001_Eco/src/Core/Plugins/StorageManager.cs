@@ -1,0 +1,83 @@
+namespace Eco.Core.Plugins
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Threading.Tasks;
+    using Eco.Core.Plugins.Interfaces;
+    using Eco.Shared.Utils;
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// The world save: each stored object is a JSON file Storage/{key}.json in the run folder.
+    /// Objects are loaded by key, marked dirty when they change, and written when the server saves.
+    /// Saving stays locked until the server has started, so a failed start never overwrites the save.
+    /// </summary>
+    public class StorageManager : Singleton<StorageManager>
+    {
+        public const string StorageFolder = "Storage";
+
+        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace };
+
+        readonly Dictionary<object, string> keys = new Dictionary<object, string>();
+        readonly HashSet<object> dirty = new HashSet<object>();
+        bool locked = true;
+
+        public static StorageConfig Config => Obj.config.Config;
+        readonly PluginConfig<StorageConfig> config = new PluginConfig<StorageConfig>("Storage");
+
+        /// <summary>Loads the object stored under <paramref name="key"/>, or creates it when there is none.</summary>
+        public static T LoadOrCreate<T>(string key) where T : class, new()
+        {
+            var path = PathOf(key);
+            var obj = File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path), Settings) ?? new T() : new T();
+            lock (Obj.keys) Obj.keys[obj] = key;
+            return obj;
+        }
+
+        /// <summary>Whether something is stored under <paramref name="key"/>.</summary>
+        public static bool Exists(string key) => File.Exists(PathOf(key));
+
+        /// <summary>Marks an object to be written at the next save; one never loaded is stored under its type's name.</summary>
+        public void MarkDirty(object obj)
+        {
+            lock (this.keys)
+            {
+                if (!this.keys.ContainsKey(obj)) this.keys[obj] = obj.GetType().Name;
+                this.dirty.Add(obj);
+            }
+        }
+
+        /// <summary>Allows saving from now on, then saves.</summary>
+        public static Task UnlockSaveAndFlushAsync()
+        {
+            Obj.locked = false;
+            return SaveAndFlushAsync();
+        }
+
+        /// <summary>Lets every plugin hand over its data, then writes what is dirty.</summary>
+        public static Task SaveAndFlushAsync() => Task.Run(() =>
+        {
+            var storage = Obj;
+            if (storage == null || storage.locked) return;
+            PluginManager.Obj?.ForEach(plugin => (plugin as ISaveablePlugin)?.SaveAll());
+            KeyValuePair<object, string>[] toWrite;
+            lock (storage.keys)
+            {
+                toWrite = storage.dirty.Select(obj => new KeyValuePair<object, string>(obj, storage.keys[obj])).ToArray();
+                storage.dirty.Clear();
+            }
+            Directory.CreateDirectory(StorageFolder);
+            foreach (var entry in toWrite)
+            {
+                var temp = PathOf(entry.Value) + ".tmp";
+                File.WriteAllText(temp, JsonConvert.SerializeObject(entry.Key, Formatting.Indented, Settings));
+                if (File.Exists(PathOf(entry.Value))) File.Delete(PathOf(entry.Value));
+                File.Move(temp, PathOf(entry.Value));
+            }
+        });
+
+        static string PathOf(string key) => Path.Combine(StorageFolder, key + ".json");
+    }
+}

@@ -1,0 +1,7 @@
+namespace Eco.WorldGenerator
+{
+    /// <summary>A step of world generation that shapes the terrain.</summary>
+    public interface ITerrainModule
+    {
+    }
+}

@@ -1,0 +1,56 @@
+namespace Eco.Plugins.Networking
+{
+    using System;
+    using System.Net;
+    using System.Net.Sockets;
+    using System.Threading.Tasks;
+    using Eco.Core.Plugins;
+    using Eco.Core.Plugins.Interfaces;
+    using Eco.Core.Utils;
+    using Eco.Shared.Localization;
+    using Eco.Shared.Utils;
+
+    /// <summary>
+    /// The game server's network: listens on <see cref="NetworkConfig.GameServerPort"/> for game
+    /// clients. It starts first, so a port held by another program stops the start with an <see cref="AddressTakenError"/>.
+    /// </summary>
+    [Priority(-100)]
+    public class NetworkManager : Singleton<NetworkManager>, IServerPlugin, IInitializablePlugin, IShutdownablePlugin
+    {
+        readonly PluginConfig<NetworkConfig> config = new PluginConfig<NetworkConfig>("Network");
+        TcpListener listener;
+
+        public static NetworkConfig Config => Obj.config.Config;
+
+        /// <summary>The id of this server, as game clients and backends know it.</summary>
+        public static Guid ServerID => Config.ID;
+
+        public string GetStatus()   => this.listener == null ? Localizer.DoStr("Not listening") : Localizer.Do($"Listening on {this.listener.LocalEndpoint}");
+        public string GetCategory() => Localizer.DoStr("Network");
+        public override string ToString() => Localizer.DoStr("Network");
+
+        public void Initialize(TimedTask timer)
+        {
+            var address = string.IsNullOrEmpty(Config.IPAddress) ? IPAddress.Any : IPAddress.Parse(Config.IPAddress);
+            var listener = new TcpListener(address, Config.GameServerPort);
+            listener.Server.ExclusiveAddressUse = true;
+            try
+            {
+                listener.Start();
+            }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.AddressAlreadyInUse || e.SocketErrorCode == SocketError.AccessDenied)
+            {
+                throw new AddressTakenError(this, Localizer.Do($"Port {Config.GameServerPort} is already in use."), e);
+            }
+            this.listener = listener;
+            Log.WriteLine(Localizer.Do($"Game server listening on {listener.LocalEndpoint}"));
+        }
+
+        public Task ShutdownAsync()
+        {
+            this.listener?.Stop();
+            this.listener = null;
+            return Task.CompletedTask;
+        }
+    }
+}

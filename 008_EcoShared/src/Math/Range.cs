@@ -1,0 +1,13 @@
+namespace Eco.Shared.Math
+{
+    /// <summary>The values from <see cref="Min"/> to <see cref="Max"/>.</summary>
+    public struct Range
+    {
+        public float Min { get; set; }
+        public float Max { get; set; }
+
+        public Range(float min, float max) { this.Min = min; this.Max = max; }
+
+        public override string ToString() => $"{this.Min} - {this.Max}";
+    }
+}

@@ -1,0 +1,20 @@
+namespace Eco.Shared.Utils
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    public static class EnumerableExtensions
+    {
+        /// <summary>The items that are not null.</summary>
+        public static IEnumerable<T> NonNull<T>(this IEnumerable<T> items) where T : class => items.Where(item => item != null);
+
+        /// <summary>The items as one comma-separated text.</summary>
+        public static string TextList<T>(this IEnumerable<T> items, string separator = ", ") => string.Join(separator, items);
+
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items) action(item);
+        }
+    }
+}

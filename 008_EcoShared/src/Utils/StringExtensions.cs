@@ -1,0 +1,8 @@
+namespace Eco.Shared.Utils
+{
+    public static class StringExtensions
+    {
+        /// <summary>Whether the text holds anything but white space.</summary>
+        public static bool IsSet(this string text) => !string.IsNullOrWhiteSpace(text);
+    }
+}
