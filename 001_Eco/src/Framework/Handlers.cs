@@ -1,0 +1,48 @@
+namespace Eco.Framework
+{
+    using System;
+    using System.Collections;
+    using Eco.Cache;
+    using Eco.DataRepresentation;
+    using Eco.UmlRt;
+
+    /// <summary>Applies fetched data blocks to the cache.</summary>
+    public interface IFetchHandler
+    {
+        /// <summary>Applies a data block.</summary>
+        void ApplyDataBlock(Datablock datablock);
+    }
+
+    /// <summary>Computes derived members.</summary>
+    public interface IDerivedMemberManager
+    {
+        /// <summary>The value of a derived member.</summary>
+        object GetMemberValue(Locator locator, IStructuralFeature member);
+    }
+
+    /// <summary>Gives the element views of cached objects.</summary>
+    public interface IObjectRepresentationProvider
+    {
+    }
+
+    /// <summary>Fetches and stores objects of the cache.</summary>
+    public interface IPersistenceHandler
+    {
+    }
+
+    /// <summary>Notified with a set of objects.</summary>
+    public delegate void LocatorArrayEventHandler(object sender, LocatorCollectionEventArgs e);
+
+    /// <summary>A set of objects.</summary>
+    public class LocatorCollectionEventArgs : EventArgs
+    {
+        /// <summary>Sets the objects.</summary>
+        public LocatorCollectionEventArgs(ICollection locators)
+        {
+            Locators = locators;
+        }
+
+        /// <summary>The objects.</summary>
+        public ICollection Locators { get; }
+    }
+}
