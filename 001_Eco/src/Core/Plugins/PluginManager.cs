@@ -64,11 +64,10 @@ namespace Eco.Core
 
             foreach (var registration in this.registrations)
             {
-                if (!(registration.Plugin is IInitializablePlugin initializable)) continue;
                 try
                 {
                     using var timer = new TimedTask(Localizer.Do($"Initializing {registration}"), true);
-                    await Task.Run(() => initializable.Initialize(timer));
+                    if (registration.Plugin is IInitializablePlugin initializable) await Task.Run(() => initializable.Initialize(timer));
                 }
                 catch (Exception e) when (!(e is PluginError))
                 {

@@ -25,6 +25,8 @@ public class ApplicationHostedService : IHostedService
         CommandLine.SetCmdLine(Environment.GetCommandLineArgs());
 
         StartupInfo startupInfo = StartupInfo.FromCommandLine();
+        // A plugin that asks the server to stop (PluginManager.Controller.FireShutdown) stops the host.
+        Eco.Core.PluginManager.OnFireShutdown = _ => hostApplicationLifetime.StopApplication();
 
         // A failed startup still gets a StopAsync so partial setup is torn down before the host is
         // told to stop.
