@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Eco.Core.Controller;
 using Eco.Shared.View;
@@ -25,7 +26,7 @@ namespace Eco.Fody.Tests
 
         public static string Compile(string source, string assemblyName = null)
         {
-            assemblyName = assemblyName ?? "Target" + ++count;
+            assemblyName = assemblyName ?? "Target" + Interlocked.Increment(ref count);
             var references = new[] { typeof(object), typeof(Enumerable), typeof(Stack), typeof(SyncFlags), typeof(CachedAttribute) }
                 .Select(t => MetadataReference.CreateFromFile(t.Assembly.Location));
             var compilation = CSharpCompilation.Create(assemblyName, new[] { CSharpSyntaxTree.ParseText(source) }, references, new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));

@@ -72,8 +72,8 @@ namespace Eco.Fody.Caching
 		
 			foreach(FieldDefinition dependency in dependencies)
 			{
-				// Four instructions are inserted for each dependency, e.g. two dependencies move
-				// index forward by 8.
+				// Four instructions are inserted for each reference-type dependency (three for a
+				// value type), e.g. two reference-type dependencies move index forward by 8.
 				instructions.Insert(index++, Instruction.Create(OpCodes.Ldarg_0));
 				// A Nullable cache of a value type is emptied in place; null does not fit it.
 				TypeReference storedType = dependency.FieldType is IModifierType modified ? modified.ElementType : dependency.FieldType;
