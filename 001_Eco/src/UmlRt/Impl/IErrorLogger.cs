@@ -1,0 +1,9 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Collects errors found while a model is built.</summary>
+    public interface IErrorLogger
+    {
+        /// <summary>Records an error; a fatal one makes the model unusable.</summary>
+        void InitializationError(bool fatal, string message);
+    }
+}
