@@ -1,0 +1,108 @@
+namespace Eco.World
+{
+    using System;
+    using System.Collections.Generic;
+    using Eco.Core.Plugins;
+    using Eco.Core.Utils;
+    using Eco.Shared.Math;
+    using Eco.World.Blocks;
+    using Eco.World.Serializers;
+    using VoxelWorld = Eco.Shared.Voxel.World;
+
+    /// <summary>
+    /// The block world that every part reads and writes: a grid of <see cref="VoxelSize"/> blocks that wraps in x and z.
+    /// Positions above or below the world hold <see cref="Block.Empty"/>.
+    /// </summary>
+    public static class World
+    {
+        /// <summary>The storage key of the saved world: the type name, under which a newly made world is first saved.</summary>
+        public const string StorageKey = nameof(WorldData);
+
+        static WorldData data;
+        static readonly List<Block> palette = new List<Block>();
+        static readonly object sync = new object();
+
+        /// <summary>Called with the position of every block that changes.</summary>
+        public static ThreadSafeAction<Vector3i> OnBlockChanged { get; } = new ThreadSafeAction<Vector3i>();
+
+        /// <summary>The world's size in blocks.</summary>
+        public static Vector3i VoxelSize => VoxelWorld.VoxelSize;
+
+        /// <summary>Whether a world has been generated or loaded.</summary>
+        public static bool Exists => data != null;
+
+        /// <summary>Replaces the world with an empty one of the given size.</summary>
+        public static void Initialize(Vector3i size) => Use(new WorldData { Size = size, Palette = { typeof(EmptyBlock).FullName }, Blocks = new byte[size.x * size.y * size.z] });
+
+        /// <summary>Loads the saved world; false when none is saved.</summary>
+        public static bool Load()
+        {
+            if (!StorageManager.Exists(StorageKey)) return false;
+            Use(StorageManager.LoadOrCreate<WorldData>(StorageKey));
+            return true;
+        }
+
+        /// <summary>Marks the world to be written at the next save.</summary>
+        public static void Save()
+        {
+            if (data != null) StorageManager.Obj.MarkDirty(data);
+        }
+
+        /// <summary>The block at a position; x and z wrap around.</summary>
+        public static Block GetBlock(Vector3i pos)
+        {
+            var index = IndexOf(pos);
+            return index < 0 ? Block.Empty : palette[data.Blocks[index]];
+        }
+
+        /// <summary>Places a block of the given type; returns false outside the world's height.</summary>
+        public static bool SetBlock(Type blockType, Vector3i pos)
+        {
+            var index = IndexOf(pos);
+            if (index < 0) return false;
+            lock (sync)
+            {
+                var typeIndex = data.Palette.IndexOf(blockType.FullName);
+                if (typeIndex < 0)
+                {
+                    data.Palette.Add(blockType.FullName);
+                    palette.Add((Block)Activator.CreateInstance(blockType));
+                    typeIndex = data.Palette.Count - 1;
+                }
+                if (data.Blocks[index] == typeIndex) return true;
+                data.Blocks[index] = (byte)typeIndex;
+            }
+            OnBlockChanged.Invoke(VoxelWorld.GetWrappedWorldPosition(pos));
+            return true;
+        }
+
+        /// <summary>The highest block that is not empty in a column, or empty when the column is.</summary>
+        public static Block GetTopBlock(Vector2i column) => GetBlock(GetTopPos(column));
+
+        /// <summary>The position of the highest block that is not empty in a column; y is -1 when the column is empty.</summary>
+        public static Vector3i GetTopPos(Vector2i column)
+        {
+            for (var y = VoxelSize.y - 1; y >= 0; y--)
+                if (!(GetBlock(new Vector3i(column.x, y, column.y)) is EmptyBlock)) return new Vector3i(column.x, y, column.y);
+            return new Vector3i(column.x, -1, column.y);
+        }
+
+        static void Use(WorldData loaded)
+        {
+            lock (sync)
+            {
+                VoxelWorld.Initialize(loaded.Size);
+                palette.Clear();
+                foreach (var name in loaded.Palette) palette.Add(BlockMigrationSerializer<Block>.Deserialize(name));
+                data = loaded;
+            }
+        }
+
+        static int IndexOf(Vector3i pos)
+        {
+            if (data == null || pos.y < 0 || pos.y >= data.Size.y) return -1;
+            var wrapped = VoxelWorld.GetWrappedWorldPosition(pos);
+            return (wrapped.y * data.Size.z + wrapped.z) * data.Size.x + wrapped.x;
+        }
+    }
+}
