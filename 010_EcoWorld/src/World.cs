@@ -87,7 +87,8 @@ namespace Eco.World
             return new Vector3i(column.x, -1, column.y);
         }
 
-        static void Use(WorldData loaded)
+        /// <summary>Makes a saved world the current one.</summary>
+        public static void Use(WorldData loaded)
         {
             lock (sync)
             {

@@ -1,7 +1,5 @@
 using System.Text;
-using Eco.Simulation.RouteProbing;
 using Eco.Shared;
-using Eco.Shared.Core;
 using Eco.Shared.IoC;
 using Eco.Shared.Localization;
 using Eco.Shared.Math;

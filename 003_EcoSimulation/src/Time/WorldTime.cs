@@ -1,0 +1,37 @@
+namespace Eco.Simulation.Time
+{
+    using System;
+    using System.Diagnostics;
+    using Eco.Shared.Serialization;
+
+    /// <summary>The world clock: seconds the world has run, saved across restarts and advancing in real time while the server runs.</summary>
+    [Serialized]
+    public class WorldTime
+    {
+        static WorldTime current = new WorldTime();
+        static readonly Stopwatch sinceOffset = Stopwatch.StartNew();
+        static readonly object sync = new object();
+
+        /// <summary>The world time at the last <see cref="ResetOffset"/>; this is what is saved.</summary>
+        public double StoredSeconds { get; set; }
+
+        /// <summary>The newest clock made or loaded becomes the world's clock.</summary>
+        public WorldTime() => current = this;
+
+        /// <summary>Seconds the world has run.</summary>
+        public static double Seconds
+        {
+            get { lock (sync) return current.StoredSeconds + sinceOffset.Elapsed.TotalSeconds; }
+        }
+
+        /// <summary>Folds the real time passed since the last reset into the stored time.</summary>
+        public static void ResetOffset()
+        {
+            lock (sync)
+            {
+                current.StoredSeconds += sinceOffset.Elapsed.TotalSeconds;
+                sinceOffset.Restart();
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Eco.Server.Tests
+{
+    public class TimeTests
+    {
+        [Fact]
+        public void WorldTimeIsSavedAndARestartContinuesIt()
+        {
+            using var server = new ServerRun("");
+            server.WaitFor("Initializing TimePlugin done");
+            Thread.Sleep(2000);
+            server.Process.StandardInput.WriteLine("exit");
+            Assert.Equal(0, server.WaitForExit());
+            var saved = Path.Combine(server.Folder, "Storage", "Time.json");
+            var first = JObject.Parse(File.ReadAllText(saved)).Value<double>("StoredSeconds");
+            Assert.True(first >= 2, $"first run saved {first}");
+
+            using var second = System.Diagnostics.Process.Start(server.Process.StartInfo);
+            second.StandardInput.WriteLine("exit");
+            second.StandardOutput.ReadToEnd();
+            Assert.True(second.WaitForExit(60000));
+            Assert.True(JObject.Parse(File.ReadAllText(saved)).Value<double>("StoredSeconds") > first);
+        }
+    }
+}
