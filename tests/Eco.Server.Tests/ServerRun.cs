@@ -13,7 +13,7 @@ namespace Eco.Server.Tests
         public string Folder { get; }
         public int Port { get; }
 
-        public ServerRun(string args, bool withRunFolder = true, int port = 0)
+        public ServerRun(string args, bool withRunFolder = true, int port = 0, bool gui = false)
         {
             this.Folder = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid().ToString("N"));
             this.Port = port == 0 ? FreePort() : port;
@@ -26,7 +26,7 @@ namespace Eco.Server.Tests
             }
             // The server's own build folder, with its binding redirects and packages.
             var exe = Path.Combine(RepoRoot(), "011_Server", "bin", "Debug", "Eco.Server.exe");
-            var info = new ProcessStartInfo("mono", $"\"{exe}\" -nogui {args}")
+            var info = new ProcessStartInfo("mono", $"\"{exe}\" {(gui ? "" : "-nogui")} {args}")
             {
                 WorkingDirectory = this.Folder, UseShellExecute = false,
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,

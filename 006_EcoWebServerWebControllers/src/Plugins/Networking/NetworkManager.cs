@@ -15,7 +15,7 @@ namespace Eco.Plugins.Networking
     /// clients. It starts first, so a port held by another program stops the start with an <see cref="AddressTakenError"/>.
     /// </summary>
     [Priority(-100)]
-    public class NetworkManager : Singleton<NetworkManager>, IServerPlugin, IInitializablePlugin, IShutdownablePlugin
+    public class NetworkManager : Singleton<NetworkManager>, IServerPlugin, IInitializablePlugin, IShutdownablePlugin, IGUIPlugin, IConfigurablePlugin, IEditablePlugin, IHasDisplayTabs, IDisplayTab
     {
         readonly PluginConfig<NetworkConfig> config = new PluginConfig<NetworkConfig>("Network");
         TcpListener listener;
@@ -24,6 +24,15 @@ namespace Eco.Plugins.Networking
 
         /// <summary>The id of this server, as game clients and backends know it.</summary>
         public static Guid ServerID => Config.ID;
+
+        public IPluginConfig PluginConfig => this.config;
+        public ThreadSafeAction<object, string> ParamChanged { get; set; } = new ThreadSafeAction<object, string>();
+        public object GetEditObject() => this.config.Config;
+
+        /// <summary>Keeps an edit from the server window; a new port or address is used from the next start.</summary>
+        public void OnEditObjectChanged(object o, string param) => this.config.Save();
+
+        public string GetDisplayText() => this.GetStatus();
 
         public string GetStatus()   => this.listener == null ? Localizer.DoStr("Not listening") : Localizer.Do($"Listening on {this.listener.LocalEndpoint}");
         public string GetCategory() => Localizer.DoStr("Network");

@@ -380,6 +380,7 @@ namespace Eco.Server
                         IsBackground = true,
                         Name = "Input Thread",
                     }.Start(applicationLifetime);
+                if (EnvironmentData.IsInteractive) UI.ServerWindow.Open(applicationLifetime.StopApplication);
             }
             else
             {
@@ -388,6 +389,7 @@ namespace Eco.Server
 
             // waiting for shutdown...
             await AsyncFactory.FromWaitHandle(ShutDowned);
+            UI.ServerWindow.Close();
 
             // Console close button, or external signal was fired stopping Eco normally
             // tell host to stop the server
