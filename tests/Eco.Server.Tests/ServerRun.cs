@@ -13,7 +13,7 @@ namespace Eco.Server.Tests
         public string Folder { get; }
         public int Port { get; }
 
-        public ServerRun(string args, bool withRunFolder = true, int port = 0, bool gui = false)
+        public ServerRun(string args, bool withRunFolder = true, int port = 0, bool gui = false, Action<string> prepare = null)
         {
             this.Folder = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid().ToString("N"));
             this.Port = port == 0 ? FreePort() : port;
@@ -24,6 +24,7 @@ namespace Eco.Server.Tests
                 Directory.CreateDirectory(Path.Combine(this.Folder, "Configs"));
                 File.WriteAllText(Path.Combine(this.Folder, "Configs", "Network.eco"), $"{{ \"GameServerPort\": {this.Port}, \"IPAddress\": \"127.0.0.1\" }}");
             }
+            prepare?.Invoke(this.Folder);
             // The server's own build folder, with its binding redirects and packages.
             var exe = Path.Combine(RepoRoot(), "011_Server", "bin", "Debug", "Eco.Server.exe");
             var info = new ProcessStartInfo("mono", $"\"{exe}\" {(gui ? "" : "-nogui")} {args}")

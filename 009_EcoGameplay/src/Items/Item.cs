@@ -1,0 +1,35 @@
+namespace Eco.Gameplay.Items
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Eco.Shared.Utils;
+    using Newtonsoft.Json;
+
+    /// <summary>A kind of item. Each concrete item class is one kind; <see cref="AllItems"/> holds one instance of each.</summary>
+    public abstract class Item
+    {
+        static readonly Lazy<Dictionary<Type, Item>> Catalog = new Lazy<Dictionary<Type, Item>>(() =>
+            typeof(Item).DerivedTypes().Where(t => t.GetConstructor(Type.EmptyTypes) != null).ToDictionary(t => t, t => (Item)Activator.CreateInstance(t)));
+
+        /// <summary>One instance of every item kind.</summary>
+        public static IEnumerable<Item> AllItems => Catalog.Value.Values;
+
+        /// <summary>The item kind of the type, or null when it is none.</summary>
+        public static Item Get(Type type) => type != null && Catalog.Value.TryGetValue(type, out var item) ? item : null;
+
+        /// <summary>The item kind with the type name (with or without the "Item" ending), in any case; null when there is none.</summary>
+        public static Item Get(string name) => AllItems.FirstOrDefault(item => string.Equals(item.Type.Name, name, StringComparison.OrdinalIgnoreCase))
+                                            ?? AllItems.FirstOrDefault(item => string.Equals(item.Type.Name, name + "Item", StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>A new item of the type.</summary>
+        public static Item Create(Type type) => (Item)Activator.CreateInstance(type);
+
+        [JsonIgnore] public Type Type => this.GetType();
+
+        /// <summary>How many of the item one stack holds.</summary>
+        [JsonIgnore] public virtual int MaxStackSize => 100;
+
+        public override string ToString() => this.Type.Name;
+    }
+}

@@ -1,0 +1,65 @@
+namespace Eco.Gameplay.Objects
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Numerics;
+    using Eco.Gameplay.Players;
+    using Eco.Shared.Math;
+    using Quaternion = Eco.Shared.Math.Quaternion;
+
+    /// <summary>An object placed in the world, owned by a user, made of components. Placed through <see cref="WorldObjectManager"/>.</summary>
+    public abstract class WorldObject
+    {
+        readonly List<WorldObjectComponent> components = new List<WorldObjectComponent>();
+
+        public int ID { get; internal set; }
+        public Guid ObjectID { get; } = Guid.NewGuid();
+        public Vector3 Position { get; internal set; }
+        public Quaternion Rotation { get; internal set; }
+        public Vector3i Position3i => new Vector3i((int)Math.Floor(this.Position.X), (int)Math.Floor(this.Position.Y), (int)Math.Floor(this.Position.Z));
+        public User Creator { get; internal set; }
+        /// <summary>The user who owns the object; null when unclaimed.</summary>
+        public User Owners { get; private set; }
+        public bool IsDestroyed { get; private set; }
+        public IEnumerable<WorldObjectComponent> Components => this.components;
+
+        /// <summary>Called once the object stands in the world; adds the object's components.</summary>
+        protected virtual void Initialize() { }
+
+        internal void Place(User creator)
+        {
+            this.Creator = creator;
+            this.Initialize();
+            this.components.ForEach(component => component.Initialize());
+        }
+
+        /// <summary>Adds a component of the type and returns it.</summary>
+        public T GetOrCreateComponent<T>() where T : WorldObjectComponent, new()
+        {
+            var component = this.GetComponent<T>();
+            if (component != null) return component;
+            component = new T { Parent = this };
+            this.components.Add(component);
+            return component;
+        }
+
+        public T GetComponent<T>() where T : WorldObjectComponent => this.components.OfType<T>().FirstOrDefault();
+
+        public bool TryGetComponent<T>(out T component) where T : WorldObjectComponent => (component = this.GetComponent<T>()) != null;
+
+        /// <summary>Makes <paramref name="user"/> the owner; null unclaims the object.</summary>
+        public void Claim(User user) => this.Owners = user;
+
+        /// <summary>Takes the object out of the world.</summary>
+        public void Destroy()
+        {
+            if (this.IsDestroyed) return;
+            this.IsDestroyed = true;
+            WorldObjectManager.Remove(this);
+            this.components.ForEach(component => component.Destroy());
+        }
+
+        public override string ToString() => $"{this.GetType().Name} {this.ID}";
+    }
+}

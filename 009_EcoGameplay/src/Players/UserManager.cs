@@ -1,0 +1,80 @@
+namespace Eco.Gameplay.Players
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Eco.Core.Plugins;
+    using Eco.Core.Plugins.Interfaces;
+    using Eco.Core.Utils;
+    using Eco.Shared.Localization;
+    using Eco.Shared.Utils;
+
+    /// <summary>The server's users: saved with the world under Storage/Users.json, with their settings in Configs/Users.eco.</summary>
+    public class UserManager : Singleton<UserManager>, IServerPlugin, ISaveablePlugin
+    {
+        public const string StorageKey = "Users";
+
+        readonly List<User> users;
+        readonly PluginConfig<UserConfig> config = new PluginConfig<UserConfig>(StorageKey);
+
+        public UserManager()
+        {
+            this.users = StorageManager.LoadOrCreate<List<User>>(StorageKey);
+        }
+
+        public static UserConfig Config => Obj.config.Config;
+        /// <summary>Whether a user needs an account id to be created; off for server-side test users.</summary>
+        public static bool RequireAuthentication { get; set; } = true;
+        public static ThreadSafeAction<User> OnUserLoggedIn { get; } = new ThreadSafeAction<User>();
+        public static ThreadSafeAction<User> OnUserLoggedOut { get; } = new ThreadSafeAction<User>();
+
+        public static IReadOnlyList<User> Users { get { lock (Obj.users) return Obj.users.ToArray(); } }
+        public static IEnumerable<User> OnlineUsers => Users.Where(user => user.LoggedIn);
+
+        public string GetStatus()   => Localizer.Do($"{Users.Count} users, {OnlineUsers.Count()} online.");
+        public string GetCategory() => Localizer.DoStr("Users");
+        public void SaveAll() { lock (this.users) StorageManager.Obj.MarkDirty(this.users); }
+
+        public static User FindUserByName(string name) => Users.FirstOrDefault(user => string.Equals(user.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>The user with the account id (or, lacking one, the name), created when new; null when an account id is required but missing.</summary>
+        public static User GetOrCreateUser(string strangeId, string steamId, string name)
+        {
+            if (RequireAuthentication && !strangeId.IsSet() && !steamId.IsSet())
+            {
+                Log.WriteWarningLine(Localizer.Do($"User {name} has no account id and authentication is required."));
+                return null;
+            }
+            lock (Obj.users)
+            {
+                var user = Obj.users.FirstOrDefault(u => strangeId.IsSet() ? u.StrangeId == strangeId : steamId.IsSet() ? u.SteamId == steamId : u.StrangeId == null && u.SteamId == null && u.Name == name);
+                if (user != null) return user;
+                user = new User { Id = Obj.users.Count == 0 ? 1 : Obj.users.Max(u => u.Id) + 1, StrangeId = strangeId, SteamId = steamId, Name = name };
+                Obj.users.Add(user);
+                StorageManager.Obj.MarkDirty(Obj.users);
+                Log.WriteLine(Localizer.Do($"Created user {name} ({user.Id})."));
+                return user;
+            }
+        }
+
+        /// <summary>Marks the user online, with a player in the world, as a client's session does when it enters.</summary>
+        public static void LogIn(User user)
+        {
+            if (user.LoggedIn) return;
+            if (user.Player == null) new Player(user, 30);
+            user.LoggedIn = true;
+            user.OnLogin.Invoke(user);
+            OnUserLoggedIn.Invoke(user);
+        }
+
+        /// <summary>Takes the user out of the world.</summary>
+        public static void LogOut(User user)
+        {
+            if (!user.LoggedIn) return;
+            user.LoggedIn = false;
+            user.Player = null;
+            user.OnLogOut.Invoke(user);
+            OnUserLoggedOut.Invoke(user);
+        }
+    }
+}
