@@ -36,7 +36,7 @@ namespace Eco.Core.ElasticSearch
 
                 // The login must be "user:password"; with no colon, credentials[1] throws and
                 // Initialize fails.
-                var credentials = ElasticConfiguration.ElasticLogin.Split(":");
+                var credentials = ElasticConfiguration.ElasticLogin.Split(':');
                 var username    = credentials[0];
                 var password    = credentials[1];
 
@@ -87,7 +87,9 @@ namespace Eco.Core.ElasticSearch
             try
             {
                 var response = await ElasticClient!.IndexAsync(metricDocument, i => i.Index(elasticIndexName), token);
-                if (!response.IsValid)
+                if (response.IsValid)
+                    status = Localizer.Do($"Running... metrics sent at {DateTime.Now:HH:mm:ss}");
+                else
                     Log.WriteErrorLine(Localizer.DoStr("Failed to index ElasticSearch metrics document: " + response.DebugInformation));
             }
             catch (Exception e)

@@ -1,4 +1,5 @@
 using Eco.Core.Serialization;
+using Eco.Core.Plugins;
 using Eco.Core.Plugins.Interfaces;
 using Eco.Core.Utils;
 using Eco.Shared.Localization;
@@ -22,9 +23,18 @@ namespace Eco.Core.ErrorReporting
 
         public string GetCategory() => Localizer.DoStr("System");
 
+        readonly PluginConfig<ErrorReporterConfig> config = new PluginConfig<ErrorReporterConfig>("ErrorReporter");
 
         public void Initialize(TimedTask timer)
-        {}
+        { AppDomain.CurrentDomain.UnhandledException += ReportUnhandled; }
+
+        /// <summary>Dumps and reports an exception nothing caught, waiting a little for the upload as the process is about to end.</summary>
+        public static void ReportUnhandled(object sender, UnhandledExceptionEventArgs e)
+        {
+            var exception = (Exception)e.ExceptionObject;
+            OnException.Invoke("Unhandled", exception, Environment.UserName);
+            Dump(exception, "Unhandled", Environment.UserName).Wait(TimeSpan.FromSeconds(10));
+        }
 
         /// <summary>
         /// Reports the innermost exception only, so the outer wrapper's type and message are not
@@ -77,7 +87,7 @@ namespace Eco.Core.ErrorReporting
             {
                 using var client = new HttpClient();
 
-                const string url = "https://bugreports.example/api/upload/crash";
+                var url = Obj?.config.Config.UploadUrl ?? new ErrorReporterConfig().UploadUrl;
                 
                 client.DefaultRequestHeaders.Add("X-Eco-Version", EcoVersion.Version);
                 var result = await client.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json"));
@@ -96,9 +106,9 @@ namespace Eco.Core.ErrorReporting
         /// Starts the upload without awaiting it, then writes a local text dump whatever the
         /// upload's outcome.
         /// </summary>
-        public static void Dump(Exception exception, string dumpType, string userID)
+        public static Task Dump(Exception exception, string dumpType, string userID)
         {
-            Task.Run(() => SendToBugreports(exception, dumpType, userID));
+            var upload = Task.Run(() => SendToBugreports(exception, dumpType, userID));
 
             Directory.CreateDirectory("Dump");
             var exceptionName = exception.GetType().Name;
@@ -124,6 +134,7 @@ namespace Eco.Core.ErrorReporting
             {
                 Log.Write(Localizer.Do($"Caught exception when trying to dump a prior exception: {e.Message}"));
             }
+            return upload;
         }
     }
 }

@@ -100,13 +100,14 @@ namespace Eco.Core.Utils {
 				var errorPath = CommandLine.GetValueArg("errorlog");
 				if (errorPath.IsSet()) {
 					var errorLogger = new FileTarget {
-						FileName = errorPath,
+						FileName = Path.GetFullPath(errorPath),
 						Layout = "${message} ${exception:format=toString}",
 						Encoding = fileLogger.Encoding
 					};
 
     				var errorWrapper = new AsyncTargetWrapper(errorLogger, 1000, AsyncTargetWrapperOverflowAction.Grow);
-					loggingConfig.LoggingRules.Add(new LoggingRule("*", LogLevel.Warn, errorWrapper));
+					// First, so that the "Eco" rule's Final does not keep the server's own warnings out.
+					loggingConfig.LoggingRules.Insert(0, new LoggingRule("*", LogLevel.Warn, errorWrapper));
 				}
 
 				LogManager.Configuration = loggingConfig;

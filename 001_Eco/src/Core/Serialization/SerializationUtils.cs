@@ -1,0 +1,11 @@
+namespace Eco.Core.Serialization
+{
+    using Newtonsoft.Json;
+
+    /// <summary>JSON forms of objects sent outside the server.</summary>
+    public static class SerializationUtils
+    {
+        /// <summary>The object's public properties as plain JSON, with their C# names and no type info.</summary>
+        public static string SerializeRawJson(object obj) => JsonConvert.SerializeObject(obj);
+    }
+}
