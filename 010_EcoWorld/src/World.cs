@@ -23,7 +23,10 @@ namespace Eco.World
         static readonly object sync = new object();
 
         /// <summary>Called with the position of every block that changes.</summary>
-        public static ThreadSafeAction<Vector3i> OnBlockChanged { get; } = new ThreadSafeAction<Vector3i>();
+        public static ThreadSafeAction<WrappedWorldPosition3i> OnBlockChanged { get; } = new ThreadSafeAction<WrappedWorldPosition3i>();
+
+        /// <summary>The height of the highest block that is not empty in each column (x, z); -1 for an empty column.</summary>
+        public static Array2D<int> MaxYCache { get; private set; }
 
         /// <summary>The world's size in blocks.</summary>
         public static Vector3i VoxelSize => VoxelWorld.VoxelSize;
@@ -71,8 +74,12 @@ namespace Eco.World
                 }
                 if (data.Blocks[index] == typeIndex) return true;
                 data.Blocks[index] = (byte)typeIndex;
+                var column = VoxelWorld.GetWrappedWorldPosition(pos).XZ;
+                if (!(palette[typeIndex] is EmptyBlock)) MaxYCache[column] = System.Math.Max(MaxYCache[column], pos.y);
+                else if (MaxYCache[column] == pos.y) MaxYCache[column] = GetTopPos(column).y;
             }
-            OnBlockChanged.Invoke(VoxelWorld.GetWrappedWorldPosition(pos));
+            WrappedWorldPosition3i.TryCreate(pos, out var changed);
+            OnBlockChanged.Invoke(changed);
             return true;
         }
 
@@ -96,6 +103,10 @@ namespace Eco.World
                 palette.Clear();
                 foreach (var name in loaded.Palette) palette.Add(BlockMigrationSerializer<Block>.Deserialize(name));
                 data = loaded;
+                MaxYCache = new Array2D<int>(new Vector2i(loaded.Size.x, loaded.Size.z));
+                for (var x = 0; x < loaded.Size.x; x++)
+                    for (var z = 0; z < loaded.Size.z; z++)
+                        MaxYCache[x, z] = GetTopPos(new Vector2i(x, z)).y;
             }
         }
 

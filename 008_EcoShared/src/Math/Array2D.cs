@@ -19,5 +19,18 @@ namespace Eco.Shared.Math
             get => this.values[y * this.Size.x + x];
             set => this.values[y * this.Size.x + x] = value;
         }
+
+        public T this[Vector2i pos]
+        {
+            get => this[pos.x, pos.y];
+            set => this[pos.x, pos.y] = value;
+        }
+
+        /// <summary>The value of a world position's column (x, z).</summary>
+        public T this[WorldPosition3i pos]
+        {
+            get => this[pos.X, pos.Z];
+            set => this[pos.X, pos.Z] = value;
+        }
     }
 }

@@ -10,6 +10,18 @@ namespace Eco.Shared.Math
 
         public Vector2i(int x, int y) { this.x = x; this.y = y; }
 
+        public static Vector2i Zero => new Vector2i(0, 0);
+
+        /// <summary>The angle in radians, between -pi and pi, from another direction to this one.</summary>
+        public float AngleRad(Vector2i other) => (float)System.Math.Atan2((double)other.x * this.y - (double)other.y * this.x, (double)other.x * this.x + (double)other.y * this.y);
+
+        /// <summary>The block position with x from this x, z from this y, and the given height.</summary>
+        public Vector3i X_Z(int y) => new Vector3i(this.x, y, this.y);
+
+        public static Vector2i operator /(Vector2i a, int d) => new Vector2i(a.x / d, a.y / d);
+        public static bool operator ==(Vector2i a, Vector2i b) => a.Equals(b);
+        public static bool operator !=(Vector2i a, Vector2i b) => !a.Equals(b);
+
         public bool Equals(Vector2i other) => this.x == other.x && this.y == other.y;
         public override bool Equals(object obj) => obj is Vector2i other && this.Equals(other);
         public override int GetHashCode() => (this.x * 397) ^ this.y;

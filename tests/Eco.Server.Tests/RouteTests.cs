@@ -1,0 +1,34 @@
+using Eco.Shared.Math;
+using Eco.World.Blocks;
+using Xunit;
+using BlockWorld = Eco.World.World;
+
+namespace Eco.Server.Tests
+{
+    public class RouteTests
+    {
+        [Fact]
+        public void PositionsWrapInXZStayInsideTheHeightAndTheTopCacheFollowsBlockChanges()
+        {
+            BlockWorld.Initialize(new Vector3i(10, 8, 10));
+            Assert.True(WorldPosition3i.TryCreate(new Vector3i(-1, 3, 12), out var pos));
+            Assert.Equal(WorldPosition3i.FromWrapped(9, 3, 2), pos);
+            Assert.False(pos.TryAddY(5, out _));
+            Assert.False(new Vector3i(0, 8, 0).WorldPosition3iOrInvalid().IsValid);
+            Assert.Equal(new Vector3i(1, 0, -1), WorldPosition3i.FromWrapped(0, 3, 0).WrappedDifference(WorldPosition3i.FromWrapped(9, 3, 1)));
+            pos.XZFullNeighbors(out var n, out _, out var e, out _, out _, out _, out _, out _);
+            Assert.Equal(WorldPosition3i.FromWrapped(9, 3, 3), n);
+            Assert.Equal(WorldPosition3i.FromWrapped(0, 3, 2), e);
+
+            var changed = new List<Vector3i>();
+            BlockWorld.OnBlockChanged.Add(p => changed.Add(p));
+            BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(-1, 2, 12));
+            BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(9, 5, 2));
+            Assert.Equal(5, BlockWorld.MaxYCache[pos]);
+            BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(9, 5, 2));
+            Assert.Equal(2, BlockWorld.MaxYCache[pos]);
+            Assert.Equal(-1, BlockWorld.MaxYCache[0, 0]);
+            Assert.Equal(new Vector3i(9, 2, 2), changed[0]);
+        }
+    }
+}
