@@ -5,6 +5,7 @@ using Eco.Gameplay.Items;
 using Eco.Gameplay.Players;
 using Eco.Shared.Localization;
 using Eco.Shared.Math;
+using Eco.Shared.Time;
 using Eco.Shared.Utils;
 using Eco.Simulation.Time;
 using Eco.Plugins.Networking;

@@ -1,4 +1,5 @@
 using Eco.Core.Plugins;
+using Eco.Gameplay.Items;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Systems.Chat;
@@ -78,6 +79,18 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public void AdminApiTokenStandsForTheFirstAdminUser()
+        {
+            using var run = new GameplayRun();
+            Assert.False(UserManager.Obj.VerifyAndLookUpUser("server", "", "actor").Success);
+            UserManager.Config.APIAdminAuthToken = "secret";
+            Assert.False(UserManager.Obj.VerifyAndLookUpUser("server", "secret", "actor").Success);
+            var admin = GameplayRun.LoggedIn("Admin");
+            Assert.False(UserManager.Obj.VerifyAndLookUpUser("server", "guess", "actor").Success);
+            Assert.Same(admin, UserManager.Obj.VerifyAndLookUpUser("server", "secret", "actor").Val);
+        }
+
+        [Fact]
         public void InventoryRefusesWhatDoesNotFitOrIsNotThere()
         {
             using var run = new GameplayRun();
@@ -87,6 +100,9 @@ namespace Eco.Gameplay.Tests
             Assert.True(inventory.TryAddItems(typeof(LogItem), 3));
             Assert.False(inventory.TryRemoveItems(typeof(LogItem), 4));
             Assert.Equal(3, inventory.TotalNumberOfItems(typeof(LogItem)));
+            var grows = new DynamicInventory();
+            Assert.True(grows.TryAddItems(typeof(LogItem), 45));
+            Assert.Equal(3, grows.NonEmptyStacks.Count());
         }
 
         class Lamp : WorldObject

@@ -8,6 +8,9 @@ namespace Eco.Shared.Math
 
         public Range(float min, float max) { this.Min = min; this.Max = max; }
 
+        /// <summary>Whether the range starts no later than it ends.</summary>
+        public bool IsValid => this.Min <= this.Max;
+
         public override string ToString() => $"{this.Min} - {this.Max}";
     }
 }

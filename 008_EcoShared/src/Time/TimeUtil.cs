@@ -9,5 +9,8 @@ namespace Eco.Shared.Time
 
         /// <summary>Seconds since the program started.</summary>
         public static double Seconds => Clock.Elapsed.TotalSeconds;
+
+        /// <summary>The seconds in <paramref name="days"/> days.</summary>
+        public static double DaysToSeconds(double days) => days * 24 * 60 * 60;
     }
 }

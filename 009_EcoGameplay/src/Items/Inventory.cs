@@ -8,7 +8,7 @@ namespace Eco.Gameplay.Items
     /// <summary>A fixed number of item stacks. Items are added to stacks of their kind first, then to empty ones; a change that does not fit entirely is not made.</summary>
     public class Inventory
     {
-        [JsonProperty] List<ItemStack> stacks = new List<ItemStack>();
+        [JsonProperty] protected List<ItemStack> stacks = new List<ItemStack>();
 
         public Inventory() : this(0) { }
 
@@ -40,7 +40,7 @@ namespace Eco.Gameplay.Items
             lock (this)
             {
                 var free = this.Stacks.Sum(stack => stack.Empty() ? item.MaxStackSize : stack.Item.Type == itemType ? item.MaxStackSize - stack.Quantity : 0);
-                if (count <= 0 || free < count) return false;
+                if (count <= 0 || free < count && !this.MakeRoom(item, count - free)) return false;
                 foreach (var stack in this.Stacks.Where(s => !s.Empty() && s.Item.Type == itemType).Concat(this.Stacks.Where(s => s.Empty())).ToList())
                 {
                     if (count == 0) break;
@@ -52,6 +52,9 @@ namespace Eco.Gameplay.Items
                 return true;
             }
         }
+
+        /// <summary>Adds empty stacks for <paramref name="missing"/> more items of the kind, when the inventory can grow.</summary>
+        protected virtual bool MakeRoom(Item item, int missing) => false;
 
         /// <summary>Takes <paramref name="count"/> items of the kind if there are that many.</summary>
         public bool TryRemoveItems(Type itemType, int count)

@@ -13,5 +13,10 @@ namespace Eco.Gameplay.Players
 
         /// <summary>The token that admin tools present to the server's API.</summary>
         public string APIAdminAuthToken { get; set; } = string.Empty;
+
+        public UserPermissions UserPermission { get; set; } = new UserPermissions();
+
+        /// <summary>Whether the web API's debug calls may be made.</summary>
+        public bool AllowDebugCalls { get; set; }
     }
 }

@@ -57,6 +57,18 @@ namespace Eco.Gameplay.Players
             }
         }
 
+        /// <summary>
+        /// The user an API token stands for. The admin API token of the config (whatever its type) stands for the first
+        /// configured admin who is a user here; tokens of the cloud sign-in service are not checked by this server.
+        /// </summary>
+        public ValResult<User> VerifyAndLookUpUser(string serverId, string authToken, string tokenType)
+        {
+            if (!Config.APIAdminAuthToken.IsSet() || authToken != Config.APIAdminAuthToken)
+                return new ValResult<User>(Localizer.Do($"The {tokenType} token is not valid for server {serverId}."));
+            var admin = Config.Admins.Select(FindUserByName).FirstOrDefault(user => user != null);
+            return admin != null ? new ValResult<User>(admin) : ValResult<User>.LocalizeStr("No admin of the config is a user on this server.");
+        }
+
         /// <summary>Marks the user online, with a player in the world, as a client's session does when it enters.</summary>
         public static void LogIn(User user)
         {
