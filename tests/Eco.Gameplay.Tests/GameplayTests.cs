@@ -105,6 +105,26 @@ namespace Eco.Gameplay.Tests
             Assert.Equal(3, grows.NonEmptyStacks.Count());
         }
 
+        [Fact]
+        public void TwitchToggleIsAnnouncedOnceAndCountsWhenTheServerSubscribed()
+        {
+            using var run = new GameplayRun();
+            var streamer = GameplayRun.LoggedIn("Streamer");
+            streamer.TwitchId = "1234";
+            var changes = new List<bool>();
+            Action<User, bool> listener = (user, on) => changes.Add(on);
+            Player.OnTwitchEnableStateChange.Add(listener);
+            streamer.Player.SetTwitchEnabled(true);
+            streamer.Player.SetTwitchEnabled(true);
+            Player.OnTwitchEnableStateChange.Remove(listener);
+            Assert.Equal(new[] { true }, changes);
+            Assert.Equal(0, UserManager.TwitchStreamerCount);
+            streamer.Player.SetTwitchEnabledOnServer(true);
+            Assert.Same(streamer, UserManager.TwitchUsers.Single());
+            UserManager.LogOut(streamer);
+            Assert.Equal(0, UserManager.TwitchStreamerCount);
+        }
+
         class Lamp : WorldObject
         {
             public class Light : WorldObjectComponent

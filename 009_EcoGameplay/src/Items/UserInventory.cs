@@ -7,7 +7,7 @@ namespace Eco.Gameplay.Items
     /// <summary>What a user holds: the toolbar, the backpack, and the carried slot (for what is held in the hands). Items go to the toolbar, then the backpack.</summary>
     public class UserInventory : Inventory
     {
-        public Inventory Toolbar { get; set; } = new Inventory(10);
+        public SelectionInventory Toolbar { get; set; } = new SelectionInventory(10);
         public Inventory Backpack { get; set; } = new Inventory(24);
         public Inventory Carried { get; set; } = new Inventory(1);
 

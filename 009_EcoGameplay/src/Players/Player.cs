@@ -2,10 +2,12 @@ namespace Eco.Gameplay.Players
 {
     using System;
     using System.Numerics;
+    using Eco.Core.Utils;
     using Eco.Gameplay.Systems.Chat;
     using Eco.Shared.Localization;
     using Eco.Shared.Math;
     using Eco.Shared.Services;
+    using Quaternion = Eco.Shared.Math.Quaternion;
 
     /// <summary>A user's presence in the world while logged in; the server can create one for a user without a client.</summary>
     public class Player : IChatClient
@@ -17,12 +19,41 @@ namespace Eco.Gameplay.Players
             user.Player = this;
         }
 
+        /// <summary>Raised when a player turns their Twitch integration on or off.</summary>
+        public static ThreadSafeAction<User, bool> OnTwitchEnableStateChange { get; } = new ThreadSafeAction<User, bool>();
+
         public User User { get; }
         public string Name => this.User.Name;
+        public string DisplayName => this.User.Name;
+        public Quaternion Rotation { get; private set; } = Quaternion.Identity;
+        public bool Flying { get; private set; }
+        /// <summary>Whether the player asked for their Twitch integration.</summary>
+        public bool TwitchEnabled { get; private set; }
+        /// <summary>Whether the server has the player's Twitch channel subscribed.</summary>
+        public bool TwitchEnabledOnServer { get; private set; }
         /// <summary>How far around the player, in blocks, the world is kept in view.</summary>
         public int ViewDistance { get; }
 
         public void SetPosition(Vector3 position) => this.User.Position = position;
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            this.SetPosition(position);
+            this.Rotation = rotation;
+        }
+
+        public void SetFlying(bool flying) => this.Flying = flying;
+
+        /// <summary>Turns the player's Twitch integration on or off, as their client asks.</summary>
+        public void SetTwitchEnabled(bool enabled)
+        {
+            if (this.TwitchEnabled == enabled) return;
+            this.TwitchEnabled = enabled;
+            OnTwitchEnableStateChange.Invoke(this.User, enabled);
+        }
+
+        /// <summary>Records whether the server subscribed the player's Twitch channel.</summary>
+        public void SetTwitchEnabledOnServer(bool enabled) => this.TwitchEnabledOnServer = enabled;
+
         public void SetPosition(Vector3i position) => this.SetPosition(new Vector3(position.x, position.y, position.z));
 
         public void Msg(LocString message, NotificationStyle style = NotificationStyle.Chat) => this.User.Msg(message, style);

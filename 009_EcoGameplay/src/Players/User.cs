@@ -24,11 +24,15 @@ namespace Eco.Gameplay.Players
         /// <summary>The id of the account the user signed in with; null for a user made on the server.</summary>
         public string StrangeId { get; set; }
         public string SteamId { get; set; }
+        /// <summary>The id of the user's Twitch channel, when they linked one.</summary>
+        public string TwitchId { get; set; }
         public Vector3 Position { get; set; }
         public UserInventory Inventory { get; set; } = new UserInventory();
 
         [JsonIgnore] public Player Player { get; internal set; }
         [JsonIgnore] public bool LoggedIn { get; internal set; }
+        /// <summary>Whether the user stands in the world with their player.</summary>
+        [JsonIgnore] public bool EnteredWorld { get; internal set; }
         [JsonIgnore] public ThreadSafeAction<User> OnLogin { get; } = new ThreadSafeAction<User>();
         [JsonIgnore] public ThreadSafeAction<User> OnLogOut { get; } = new ThreadSafeAction<User>();
         /// <summary>Raised for each message that reaches the user, for the client to show it.</summary>

@@ -30,6 +30,9 @@ namespace Eco.Gameplay.Players
 
         public static IReadOnlyList<User> Users { get { lock (Obj.users) return Obj.users.ToArray(); } }
         public static IEnumerable<User> OnlineUsers => Users.Where(user => user.LoggedIn);
+        /// <summary>The online users whose Twitch channel the server has subscribed.</summary>
+        public static IEnumerable<User> TwitchUsers => OnlineUsers.Where(user => user.TwitchId.IsSet() && user.Player?.TwitchEnabledOnServer == true);
+        public static int TwitchStreamerCount => TwitchUsers.Count();
 
         public string GetStatus()   => Localizer.Do($"{Users.Count} users, {OnlineUsers.Count()} online.");
         public string GetCategory() => Localizer.DoStr("Users");
@@ -75,6 +78,7 @@ namespace Eco.Gameplay.Players
             if (user.LoggedIn) return;
             if (user.Player == null) new Player(user, 30);
             user.LoggedIn = true;
+            user.EnteredWorld = true;
             user.OnLogin.Invoke(user);
             OnUserLoggedIn.Invoke(user);
         }
@@ -84,6 +88,7 @@ namespace Eco.Gameplay.Players
         {
             if (!user.LoggedIn) return;
             user.LoggedIn = false;
+            user.EnteredWorld = false;
             user.Player = null;
             user.OnLogOut.Invoke(user);
             OnUserLoggedOut.Invoke(user);
