@@ -445,6 +445,12 @@ namespace Eco.Internal
 		private IClass fClass;
 
 		private AttributeCollection fAllStateAttributes; // <Attribute>
+		IRegionCollection IRegionContainer.Regions => get_Regions();
+		IAttributeCollection IStateMachine.AllStateAttributes => get_AllStateAttributes();
+		string IModelElement.Name => get_Name();
+		IConstraintCollection IModelElement.Constraints => get_Constraints();
+		ITaggedValueCollection IModelElement.TaggedValues => get_TaggedValues();
+		IPackage IModelElement.Package => get_Package();
 		
 		#endregion Private fields
 		

@@ -58,7 +58,7 @@ namespace Eco.Internal
 			}
 			else
 			{
-				ErrorLogger.InitializationError(true, global::Eco.Internal.RTModelConst.sMultipleVertextesSameName, new object[]{Vertex.Name});
+				ErrorLogger.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sMultipleVertextesSameName, new object[]{Vertex.Name});
 			}
 		}
 		public void AddTransition(Eco.UmlRt.ITransition Transition)
@@ -113,6 +113,8 @@ namespace Eco.Internal
 				return this.fStates;
 			}
 		}
+		Eco.UmlRt.IStateCollection Eco.UmlRt.IRegion.States => this.fStates;
+		Eco.UmlRt.IVertex Eco.UmlRt.IRegion.InitialState => this.fInitialState;
 		public Eco.UmlRt.IPseudostate InitialState
 		{
 			get
@@ -187,7 +189,7 @@ namespace Eco.Internal
 					}
 					else
 					{
-						StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sMultipleVertextesSameName, new object[]{Vertex.Name});
+						StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sMultipleVertextesSameName, new object[]{Vertex.Name});
 					}
 				}
 				else
@@ -198,13 +200,13 @@ namespace Eco.Internal
 					}
 					else
 					{
-						StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sRegionHasMultipleInitialStates, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName});
+						StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sRegionHasMultipleInitialStates, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName});
 					}
 				}
 			}
 			if (this.fInitialState == null && this.fNeedsInitialState)
 			{
-				StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sRegionHasNoInitialState, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName});
+				StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sRegionHasNoInitialState, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName});
 			}
 			this.fAllStates = new Eco.UmlRt.Impl.StateCollection();
 			// These lists are built after all vertices are ecoified, because AddStates reads
@@ -227,7 +229,7 @@ namespace Eco.Internal
 						// stuck.
 						if (!((Eco.UmlRt.IState)this.Container).HasUntriggeredOutgoing)
 						{
-							StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sNoUnguardedExitStateFromRegionToFinal, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName, this.Container.FullStatemachineName});
+							StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sNoUnguardedExitStateFromRegionToFinal, new object[]{((Eco.UmlRt.IRegion)(this)).FullStatemachineName, this.Container.FullStatemachineName});
 						}
 					}
 				}

@@ -122,19 +122,28 @@ namespace Eco.Internal
 		}
 		public ITransitionCollection get_Outgoing()
 		{
-			ITransitionCollection a = base.get_Outgoing();
+			ITransitionCollection a = base.Outgoing;
 			return a;
 		}
 		public ITransitionCollection get_Incoming()
 		{
-			ITransitionCollection a = base.get_Incoming();
+			ITransitionCollection a = base.Incoming;
 			return a;
 		}
 		public IRegion get_Container()
 		{
-			IRegion a = base.get_Container();
+			IRegion a = base.Container;
 			return a;
 		}
+		string IModelElement.Name => get_Name();
+		IConstraintCollection IModelElement.Constraints => get_Constraints();
+		ITaggedValueCollection IModelElement.TaggedValues => get_TaggedValues();
+		IPackage IModelElement.Package => get_Package();
+		ITransitionCollection IVertex.Outgoing => get_Outgoing();
+		ITransitionCollection IVertex.Incoming => get_Incoming();
+		IRegion IVertex.Container => get_Container();
+		bool IVertex.HasUntriggeredOutgoing => get_HasUntriggeredOutgoing();
+		bool IVertex.IsFinalState => get_IsFinalState();
 		string IVertex.FullStatemachineName
 		{
 			get
@@ -145,7 +154,7 @@ namespace Eco.Internal
 		}
 		public bool get_HasUntriggeredOutgoing()
 		{
-			bool a = base.get_HasUntriggeredOutgoing();
+			bool a = base.HasUntriggeredOutgoing;
 			return a;
 		}
 		public override bool get_IsFinalState()
@@ -155,12 +164,12 @@ namespace Eco.Internal
 		}
 		public IRegion get_TopSimpleRegion()
 		{
-			IRegion a = base.get_TopSimpleRegion();
+			IRegion a = base.TopSimpleRegion;
 			return a;
 		}
 		public IEcoVertex get_EcoVertex()
 		{
-			IEcoVertex a = base.get_EcoVertex();
+			IEcoVertex a = base.EcoVertex;
 			return a;
 		}
 	}

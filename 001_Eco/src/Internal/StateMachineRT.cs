@@ -155,6 +155,8 @@ namespace Eco.Internal
       fValue = Value;
     }
 
+    IAttribute IStateRepresentationPart.Attribute => get_Attribute();
+    object IStateRepresentationPart.Value => get_Value();
     private IAttribute fAttribute;
     private object fValue;
   }
@@ -369,6 +371,11 @@ namespace Eco.Internal
       fRepresentation = new StateRepresentationPartCollection();
     }
 
+    IRegionCollection IRegionContainer.Regions => get_Regions();
+    string IRegionContainer.FullStatemachineName => get_FullStateMachineName();
+    bool IState.IsSimple => get_IsSimple();
+    bool IState.IsOrthogonal => get_IsOrthogonal();
+    IStateRepresentationPartCollection IState.Representation => get_Representation();
     private IActivity fEntry;
     private IActivity fExit;
     private RegionCollection fRegions;
@@ -392,6 +399,8 @@ namespace Eco.Internal
       bool Result = true;
       return Result;
     }
+
+    bool IVertex.IsFinalState => get_IsFinalState();
 
     public FinalStateImpl(RegionImpl Container, string Name, IErrorLogger ErrorLogger) : base(Container, Name, ErrorLogger)
     {

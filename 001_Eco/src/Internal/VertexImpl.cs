@@ -86,13 +86,12 @@ namespace Eco.Internal
 				return this.fHasUntriggeredOutgoing;
 			}
 		}
-		public virtual bool IsFinalState
+		public virtual bool get_IsFinalState()
 		{
-			get
-			{
-				return false;
-			}
+			return false;
 		}
+		bool Eco.UmlRt.IVertex.IsFinalState => this.get_IsFinalState();
+		public string get_FullStateMachineName() => this.Container.FullStatemachineName + "." + this.Name;
 		private Eco.UmlRt.IRegion fTopSimpleRegion;
 		public Eco.UmlRt.IRegion TopSimpleRegion
 		{
@@ -164,7 +163,7 @@ namespace Eco.Internal
 					// a repeated trigger is reported on its own.
 					if ((EcoSupport.ReferenceEqualsFix(TriggeredFoundList[Trigger], DummyFakeTriggerless)) && (string.IsNullOrEmpty(Transition.Guard.Body)))
 					{
-						StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sMultipleUnguardedTransitionsForTrigger, new object[]{this.get_FullStateMachineName(), TriggerName});
+						StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sMultipleUnguardedTransitionsForTrigger, new object[]{this.get_FullStateMachineName(), TriggerName});
 					}
 				}
 			}
@@ -174,7 +173,7 @@ namespace Eco.Internal
 				// states, where a triggerless exit is taken once the inner regions finish.
 				if ((TriggeredFoundList.Count > 1) && (!((this is Eco.UmlRt.IState) && (((Eco.UmlRt.IState)(this)).Regions.Count > 0))))
 				{
-					StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sTransitionsWithAndWithoutTriggers, new object[]{this.get_FullStateMachineName()});
+					StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sTransitionsWithAndWithoutTriggers, new object[]{this.get_FullStateMachineName()});
 				}
 			}
 			// Breadth-first walk along triggerless transitions only. Visited stops reprocessing,
@@ -192,7 +191,7 @@ namespace Eco.Internal
 				{
 					if (Transition.Target.FullStatemachineName == this.get_FullStateMachineName())
 					{
-						StateMachine.InitializationError(true, global::Eco.Internal.RTModelConst.sTriggerlessTransitionsFormLoopFromState, new object[]{this.get_FullStateMachineName()});
+						StateMachine.InitializationError(true, global::Eco.Internal.Units.RTModelConst.sTriggerlessTransitionsFormLoopFromState, new object[]{this.get_FullStateMachineName()});
 					}
 					else
 					{

@@ -1,0 +1,7 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Attributes.</summary>
+    public class AttributeCollection : ElementList<IAttribute>, IAttributeCollection
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Classifiers.</summary>
+    public class ClassifierCollection : ElementList<IClassifier>, IClassifierCollection
+    {
+    }
+}

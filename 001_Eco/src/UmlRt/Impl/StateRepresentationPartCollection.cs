@@ -1,0 +1,7 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Attribute values that represent a state.</summary>
+    public class StateRepresentationPartCollection : ElementList<IStateRepresentationPart>, IStateRepresentationPartCollection
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Vertices of a region.</summary>
+    public class VertexCollection : ElementList<IVertex>, IVertexCollection
+    {
+    }
+}
