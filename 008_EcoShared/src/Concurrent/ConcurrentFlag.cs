@@ -7,8 +7,6 @@ namespace Eco.Shared.Concurrent
     {
         int value;
 
-        public bool IsSet => Volatile.Read(ref this.value) != 0;
-
         /// <summary>Sets the flag; true only for the call that set it.</summary>
         public bool TrySet() => Interlocked.Exchange(ref this.value, 1) == 0;
     }

@@ -8,12 +8,7 @@ namespace Eco.Core.Utils.IO
     {
         static ConcurrentBag<MemoryStream> pool = new ConcurrentBag<MemoryStream>();
 
-        /// <summary>Starts with an empty pool; <paramref name="preallocate"/> fills it with one stream per processor.</summary>
-        public static void Initialize(bool preallocate)
-        {
-            pool = new ConcurrentBag<MemoryStream>();
-            if (preallocate)
-                for (var i = 0; i < System.Environment.ProcessorCount; i++) pool.Add(new MemoryStream());
-        }
+        /// <summary>Starts with an empty pool; <paramref name="trackLeaks"/> is not used by this pool.</summary>
+        public static void Initialize(bool trackLeaks) => pool = new ConcurrentBag<MemoryStream>();
     }
 }
