@@ -2,19 +2,84 @@ using Xunit;
 
 namespace Eco.Server.Tests
 {
+    /// <summary>The server window under an X display (CI runs the tests in xvfb-run), used with xdotool as a user would.</summary>
     public class ServerWindowTests
     {
-        /// <summary>Under an X display (CI runs the tests in xvfb-run) the window opens with a tab per plugin category and closes when the server stops.</summary>
+        static bool HasDisplay => !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
+
+        /// <summary>Places in the window, from its top left corner: the File menu and its items, and the Network settings grid's port value.</summary>
+        const int FileX = 32, FileY = 13, OpenY = 36, SaveY = 58, PortX = 678, PortY = 182;
+
+        static void AssertSoon(string file, string text)
+        {
+            for (var tries = 0; tries < 50 && !(File.Exists(file) && File.ReadAllText(file).Contains(text)); tries++) Thread.Sleep(100);
+            Assert.Contains(text, File.ReadAllText(file));
+        }
+
+        /// <summary>The window opens with a tab per plugin category and closes when the server stops.</summary>
         [Fact]
         public void WindowOpensWithCategoryTabsAndClosesOnExit()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))) return;
+            if (!HasDisplay) return;
             using var server = new ServerRun("", gui: true);
             server.WaitFor("Server window open, tabs: ");
             Assert.Contains("Network", server.Output.Substring(server.Output.IndexOf("Server window open")));
             server.Process.StandardInput.WriteLine("exit");
             Assert.Equal(0, server.WaitForExit());
             Assert.Contains("Shutdown finished", server.Output);
+        }
+
+        /// <summary>A port typed into the settings grid above its [Range] is clamped, and the network plugin keeps it in its config file.</summary>
+        [Fact]
+        public void SettingsGridClampsAnEditAndThePluginSavesIt()
+        {
+            if (!HasDisplay) return;
+            using var server = new ServerRun("", gui: true);
+            server.WaitFor("Server window open");
+            var window = XUser.Window("Eco Server");
+            XUser.Click(window, PortX, PortY);
+            XUser.Click(window, PortX, PortY);
+            XUser.Xdotool("key ctrl+a");
+            XUser.Enter("70000");
+            AssertSoon(Path.Combine(server.Folder, "Configs", "Network.eco"), "\"GameServerPort\": 65535");
+        }
+
+        /// <summary>File > Save writes the selected plugin's config file; File > Open reads another into the plugin, which saves it.</summary>
+        [Fact]
+        public void FileSaveWritesAndFileOpenReadsThePluginsConfig()
+        {
+            if (!HasDisplay) return;
+            using var server = new ServerRun("", gui: true);
+            server.WaitFor("Server window open");
+            var config = Path.Combine(server.Folder, "Configs", "Network.eco");
+            File.Delete(config);
+            var window = XUser.Window("Eco Server");
+            XUser.Click(window, FileX, FileY);
+            XUser.Click(window, FileX + 30, SaveY);
+            AssertSoon(config, $"\"GameServerPort\": {server.Port}");
+
+            var other = Path.Combine(server.Folder, "other.eco");
+            File.WriteAllText(other, "{ \"Description\": \"read back\" }");
+            XUser.Click(window, FileX, FileY);
+            XUser.Click(window, FileX + 30, OpenY);
+            XUser.Window("Open");
+            XUser.Enter(other);
+            AssertSoon(config, "\"Description\": \"read back\"");
+        }
+
+        /// <summary>Closing the window stops the server as `exit` does: the world is saved and the exit code is 0.</summary>
+        [Fact]
+        public void ClosingTheWindowSavesAndStopsTheServer()
+        {
+            if (!HasDisplay) return;
+            using var server = new ServerRun("", gui: true);
+            server.WaitFor("Server window open");
+            var saved = Path.Combine(server.Folder, "Storage", "Time.json");
+            File.Delete(saved);
+            XUser.Close(XUser.Window("Eco Server"));
+            Assert.Equal(0, server.WaitForExit());
+            Assert.Contains("Shutdown finished", server.Output);
+            Assert.True(File.Exists(saved));
         }
     }
 }
