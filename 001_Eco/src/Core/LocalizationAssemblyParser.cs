@@ -58,7 +58,7 @@ namespace Eco.Core
                     // without it have their Eco-attributed members extracted here.
                     var localizedAttr = type.GetCustomAttribute<LocalizedAttribute>();
                     if (localizedAttr != null)
-                        LocalizationExtractionUtils.ExtractLocalizedAttr(type, locData, localizedAttr, false);
+                        ExtractLocalizedAttrStrings(type, locData, localizedAttr);
                     else
                         ExtractEcoAttrStrings(type, locData);
 
@@ -122,8 +122,8 @@ namespace Eco.Core
             // Pairs with a null attribute are dropped, and any attribute assignable to an ignored
             // type such as NotLocalizedDisplayNameAttribute is filtered out.
             var compAtrs = AttributesToExtract.SelectMany(at => type.DeepAttributes(at)).Where(d => d.Item2 != null)
-                .Where(a => !a.GetType().Namespace.Contains("Windows"))
-                .Where(a => !AttributesToIgnore.Any(t => a.Item2.GetType().IsAssignableFrom(t)))
+                .Where(a => !a.Item2.GetType().Namespace.Contains("Windows"))
+                .Where(a => !AttributesToIgnore.Any(t => t.IsAssignableFrom(a.Item2.GetType())))
                 .ToArray();
             
             // Attributes are grouped by their first tuple item, so context comments are only
@@ -286,9 +286,7 @@ namespace Eco.Core
                     {
                         var cmd = method.Name.ToLower();
                         var helpText = cmdAtt.GetStringPropertyByName("HelpText");
-                        // ShortCut is lower-cased straight away, so a null value from the
-                        // attribute would throw here.
-                        var shortcut = cmdAtt.GetStringPropertyByName("ShortCut").ToLower();
+                        var shortcut = cmdAtt.GetStringPropertyByName("ShortCut")?.ToLower();
                         var source = type.FullName + "." + method.Name;
 
                         var originalCmd = locData.FirstOrDefault(d => d.Command && d.String == cmd);

@@ -10,6 +10,9 @@ namespace Eco.Shared.Localization
         /// <summary>The empty text.</summary>
         public static LocString Empty => new LocString(string.Empty);
 
+        /// <summary>The text in the language it was written in.</summary>
+        public string NotTranslated => this.text ?? string.Empty;
+
         public static implicit operator string(LocString locString) => locString.ToString();
 
         public override string ToString() => this.text ?? string.Empty;

@@ -12,5 +12,33 @@ namespace Eco.Shared.Utils
             AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .Where(type => type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && type != baseType);
+
+        /// <summary>The member's name without the generic arity suffix ("List`1" gives "List").</summary>
+        public static string NameNoGeneric(this MemberInfo member)
+        {
+            var tick = member.Name.IndexOf('`');
+            return tick < 0 ? member.Name : member.Name.Substring(0, tick);
+        }
+
+        /// <summary>The type's attribute of type <typeparamref name="T"/>, if it has one.</summary>
+        public static bool TryGetAttribute<T>(this Type type, bool inherit, out T attribute) where T : Attribute
+        {
+            attribute = (T)type.GetCustomAttributes(typeof(T), inherit).FirstOrDefault();
+            return attribute != null;
+        }
+
+        /// <summary>
+        /// The attributes of type <paramref name="attributeType"/> on the type itself and on each of the
+        /// properties and fields it declares, each paired with the type or member it stands on.
+        /// </summary>
+        public static IEnumerable<(MemberInfo, Attribute)> DeepAttributes(this Type type, Type attributeType)
+        {
+            const BindingFlags declared = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            var members = new MemberInfo[] { type }.Concat(type.GetProperties(declared)).Concat(type.GetFields(declared));
+            return members.SelectMany(member => member.GetCustomAttributes(attributeType, false).Cast<Attribute>().Select(attribute => (member, attribute)));
+        }
+
+        /// <summary>The value of the object's string property <paramref name="name"/>; null if it has none or it is unset.</summary>
+        public static string GetStringPropertyByName(this object obj, string name) => obj.GetType().GetProperty(name)?.GetValue(obj) as string;
     }
 }

@@ -75,6 +75,9 @@ namespace Eco.Core
                 }
             }
 
+            // Every Eco assembly is loaded by now, so the texts of all of them are extracted.
+            if (startupInfo.RunLocalization) LocalizationAssemblyParser.Extract();
+
             Action[] pending;
             lock (this.whenInited) { this.Inited = true; pending = this.whenInited.ToArray(); this.whenInited.Clear(); }
             foreach (var action in pending) action();
