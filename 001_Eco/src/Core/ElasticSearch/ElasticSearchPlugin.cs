@@ -36,7 +36,7 @@ namespace Eco.Core.ElasticSearch
 
                 // The login must be "user:password"; with no colon, credentials[1] throws and
                 // Initialize fails.
-                var credentials = ElasticConfiguration.ElasticLogin.Split(':');
+                var credentials = ElasticConfiguration.ElasticLogin.Split(new[] { ':' }, 2);
                 var username    = credentials[0];
                 var password    = credentials[1];
 

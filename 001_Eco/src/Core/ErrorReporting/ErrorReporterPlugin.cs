@@ -112,9 +112,7 @@ namespace Eco.Core.ErrorReporting
 
             Directory.CreateDirectory("Dump");
             var exceptionName = exception.GetType().Name;
-            // The stamp is month, day, minute and second, with no hour, so two dumps of the same
-            // type and exception can share a name and overwrite each other.
-            var dumpPath = Path.Combine("Dump", $"{dumpType} {exceptionName} {DateTime.Now:MMddmmss}.ecodmp");
+            var dumpPath = Path.Combine("Dump", $"{dumpType} {exceptionName} {DateTime.Now:MMddHHmmss}.ecodmp");
             var dump = new StringBuilder();
             dump.AppendLine("--BEGIN DUMP--");
             dump.AppendLine("Dump Time");

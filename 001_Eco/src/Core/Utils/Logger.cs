@@ -56,8 +56,7 @@ namespace Eco.Core.Utils {
 			ConsoleSynchronizationContext.Instance.Post((state) => {
 				var prevColor = Console.ForegroundColor;
 				Console.ForegroundColor = ConsoleColor.DarkGreen;
-				// The hh pattern is a 12-hour clock with no AM/PM, so 14:05 shows as 02:05.
-				Console.Write($"[{DateTime.Now:hh:mm:ss}] ");
+				Console.Write($"[{DateTime.Now:HH:mm:ss}] ");
 				Console.ForegroundColor = color;
 				Console.Write(message);
 				Console.ForegroundColor = prevColor;
@@ -71,7 +70,7 @@ namespace Eco.Core.Utils {
 				var loggingConfig = new LoggingConfiguration();
 
 				var fileLogger = new FileTarget {
-					FileName = $"${{currentdir}}/Logs/log_{DateTime.Now:yyMMddhhmmss}.log",
+					FileName = $"${{currentdir}}/Logs/log_{DateTime.Now:yyMMddHHmmss}.log",
 					Layout = "[${date:format=HH\\:mm\\:ss.fff}] [${threadid}] [${level:padding=5}] [${logger:shortName=true}] ${message} ${exception:format=toString}",
 					Encoding = Encoding.UTF8
 				};
