@@ -13,6 +13,9 @@ namespace Eco.Shared.Localization
         public static LocString DoStr(string text) => new LocString(text);
 
         /// <summary>Localizes a formatted text, formatting its arguments for the current culture.</summary>
+        /// <summary>Text that is shown as it is, in every language.</summary>
+        public static LocString NotLocalized(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
+
         public static LocString Do(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
     }
 }

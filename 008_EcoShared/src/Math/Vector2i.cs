@@ -11,6 +11,10 @@ namespace Eco.Shared.Math
         public Vector2i(int x, int y) { this.x = x; this.y = y; }
 
         public static Vector2i Zero => new Vector2i(0, 0);
+        public static Vector2i NegOne => new Vector2i(-1, -1);
+
+        /// <summary>The plot that holds this world position (x, z).</summary>
+        public PlotPos ToPlotPos() => PlotPos.FromWorldPos(this);
 
         /// <summary>The angle in radians, between -pi and pi, from another direction to this one.</summary>
         public float AngleRad(Vector2i other) => (float)System.Math.Atan2((double)other.x * this.y - (double)other.y * this.x, (double)other.x * this.x + (double)other.y * this.y);

@@ -15,5 +15,16 @@ namespace Eco.Shared.Utils
             if (!dictionary.TryGetValue(key, out var value)) dictionary.Add(key, value = create());
             return value;
         }
+
+        /// <summary>Sets the value under the key to <paramref name="update"/> of the one there (the type's default when there is none).</summary>
+        public static TValue GetOrUpdate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TValue, TValue> update) =>
+            dictionary[key] = update(dictionary.GetOrDefault(key));
+
+        /// <summary>Adds <paramref name="value"/> to the list under the key, made when there is none.</summary>
+        public static void AddToList<TKey, TValue>(this IDictionary<TKey, List<TValue>> dictionary, TKey key, TValue value)
+        {
+            var list = dictionary.GetOrAdd(key, () => new List<TValue>());
+            lock (list) list.Add(value);
+        }
     }
 }

@@ -16,5 +16,31 @@ namespace Eco.Shared.Utils
         {
             foreach (var item in items) action(item);
         }
+
+        /// <summary>Calls <paramref name="action"/> with each item and its index.</summary>
+        public static void ForEachIndex<T>(this IEnumerable<T> items, Action<T, int> action)
+        {
+            var i = 0;
+            foreach (var item in items) action(item, i++);
+        }
+
+        /// <summary>The items as a list: the same list when they are one.</summary>
+        public static List<T> AsList<T>(this IEnumerable<T> items) => items as List<T> ?? items.ToList();
+
+        /// <summary>Whether no item matches.</summary>
+        public static bool None<T>(this IEnumerable<T> items, Func<T, bool> predicate) => !items.Any(predicate);
+
+        /// <summary>Whether any item is not null.</summary>
+        public static bool AnyNotNull<T>(this IEnumerable<T> items) where T : class => items.Any(item => item != null);
+
+        /// <summary>The results of <paramref name="select"/> that are not null.</summary>
+        public static IEnumerable<TResult> SelectNonNull<T, TResult>(this IEnumerable<T> items, Func<T, TResult> select) where TResult : class => items.Select(select).Where(item => item != null);
+
+        /// <summary>The items as a list for a sentence: "a, b and c".</summary>
+        public static string CommaList<T>(this IEnumerable<T> items)
+        {
+            var texts = items.Select(item => item?.ToString()).ToList();
+            return texts.Count <= 1 ? string.Concat(texts) : string.Join(", ", texts.Take(texts.Count - 1)) + " and " + texts.Last();
+        }
     }
 }

@@ -12,5 +12,8 @@ namespace Eco.Shared.Utils
             AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .Where(type => type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && type != baseType);
+
+        /// <summary>Whether players never see the type: it is abstract or not public.</summary>
+        public static bool IsHidden(this Type type) => type.IsAbstract || !type.IsVisible;
     }
 }

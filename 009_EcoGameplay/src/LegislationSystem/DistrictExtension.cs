@@ -1,10 +1,10 @@
 using MoreLinq.Extensions;
 
+using Eco.Gameplay.Civics.Districts;
 using Eco.Gameplay.Property;
 using Eco.Shared;
 using Eco.Shared.Math;
 using Eco.Shared.Utils;
-using Eco.Shared.World;
 using Eco.World.Blocks;
 
 

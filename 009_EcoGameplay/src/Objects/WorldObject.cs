@@ -22,6 +22,8 @@ namespace Eco.Gameplay.Objects
         /// <summary>The user who owns the object; null when unclaimed.</summary>
         public User Owners { get; private set; }
         public bool IsDestroyed { get; private set; }
+        /// <summary>Whether the object works; a disabled object counts for nothing.</summary>
+        public bool Enabled { get; set; } = true;
         public IEnumerable<WorldObjectComponent> Components => this.components;
 
         /// <summary>Called once the object stands in the world; adds the object's components.</summary>

@@ -3,6 +3,7 @@ namespace Eco.Gameplay.Players
     using System;
     using System.Numerics;
     using Eco.Core.Utils;
+    using Eco.Gameplay.Rooms;
     using Eco.Gameplay.Systems.Chat;
     using Eco.Shared.Localization;
     using Eco.Shared.Math;
@@ -34,7 +35,16 @@ namespace Eco.Gameplay.Players
         /// <summary>How far around the player, in blocks, the world is kept in view.</summary>
         public int ViewDistance { get; }
 
-        public void SetPosition(Vector3 position) => this.User.Position = position;
+        /// <summary>Raised with the plot the player left when they move onto another plot.</summary>
+        public ThreadSafeAction<PlotPos> OnChangedPlotPosition { get; } = new ThreadSafeAction<PlotPos>();
+
+        public void SetPosition(Vector3 position)
+        {
+            var previousPlot = this.PlotPos();
+            this.User.Position = position;
+            this.User.CurrentRoom = RoomData.Obj?.GetRoom((Vector3i)position);
+            if (previousPlot != this.PlotPos()) this.OnChangedPlotPosition.Invoke(previousPlot);
+        }
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.SetPosition(position);

@@ -4,7 +4,10 @@ namespace Eco.Gameplay.Players
     using System.Collections.Generic;
     using System.Linq;
     using System.Numerics;
+    using Eco.Core.Properties;
     using Eco.Core.Utils;
+    using Eco.Gameplay.Rooms;
+    using Eco.Gameplay.Skills;
     using Eco.Gameplay.Items;
     using Eco.Gameplay.Systems.Chat;
     using Eco.Gameplay.Systems.Messaging.Chat.Commands;
@@ -33,6 +36,16 @@ namespace Eco.Gameplay.Players
         [JsonIgnore] public bool LoggedIn { get; internal set; }
         /// <summary>Whether the user stands in the world with their player.</summary>
         [JsonIgnore] public bool EnteredWorld { get; internal set; }
+        /// <summary>The talents the user picked.</summary>
+        public Talentset Talentset { get; set; } = new Talentset();
+        /// <summary>The status lines shown on the user's screen.</summary>
+        [JsonIgnore] public UserDisplay UserDisplay { get; }
+        /// <summary>The room the user stands in, as of their last move.</summary>
+        [JsonIgnore] public Room CurrentRoom { get => this.currentRoom; internal set { if (this.currentRoom == value) return; this.currentRoom = value; this.FirePropertyChanged(nameof(this.CurrentRoom)); } }
+        Room currentRoom;
+
+        public User() { this.UserDisplay = new UserDisplay(this); }
+
         [JsonIgnore] public ThreadSafeAction<User> OnLogin { get; } = new ThreadSafeAction<User>();
         [JsonIgnore] public ThreadSafeAction<User> OnLogOut { get; } = new ThreadSafeAction<User>();
         /// <summary>Raised for each message that reaches the user, for the client to show it.</summary>

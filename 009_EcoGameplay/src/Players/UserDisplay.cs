@@ -75,7 +75,7 @@ namespace Eco.Gameplay.Players
                 // CurrentDeed is computed from PlotPos, so nothing raises its change notification
                 // by itself; it is raised here only when the deed differs, which also triggers the
                 // watcher on CurrentDeed.
-                if (prevDeed != this.CurrentDeed)
+                if (PropertyManager.GetDeed(prevPlot) != this.CurrentDeed)
                     this.FirePropertyChanged(nameof(this.CurrentDeed));
             }, PlotPos.Invalid);
     

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Eco.Gameplay.DynamicValues;
 using Eco.Gameplay.Items;
-using Eco.Gameplay.Minimap;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Systems.TextLinks;
@@ -24,7 +23,7 @@ namespace Eco.Gameplay.Property
 {
     public static partial class ResidencyExtensions
     {
-        public static IEnumerable<User> Roommates(PropertyDeed deed)
+        public static IEnumerable<User> Roommates(Deed deed)
         {
             // Deeds that have plots always yield nothing; only deeds without plots list roommates.
             if (!deed.Plots.Any())

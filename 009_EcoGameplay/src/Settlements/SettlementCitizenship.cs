@@ -5,7 +5,6 @@ using Eco.Gameplay.DynamicValues;
 using Eco.Gameplay.Economy;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
-using Eco.Shared.Interfaces;
 using Eco.Gameplay.Systems.Tooltip;
 using Eco.Gameplay.Systems.TextLinks;
 using Eco.Gameplay.Utils;

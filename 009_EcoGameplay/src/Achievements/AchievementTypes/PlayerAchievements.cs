@@ -1,7 +1,14 @@
 using Eco.Shared.Localization;
 using Eco.Gameplay.Players;
 using Eco.Core.Utils;
-using Eco.Gameplay.Stats;
+using Eco.Shared.Math;
+using Eco.Shared.Services;
+using Eco.Gameplay.Items;
+using Eco.World.Blocks;
+using Eco.World;
+using Eco.Gameplay.Skills;
+using Eco.Gameplay.Housing;
+using Eco.Gameplay.Objects;
 
 namespace Eco.Gameplay.Achievements.AchievementTypes
 {
@@ -11,13 +18,13 @@ namespace Eco.Gameplay.Achievements.AchievementTypes
     public partial class PlayerAchievements : IContainsAchievements
     {
         /// <summary>
-        /// Named GetEnumerator but returns IEnumerable, so callers iterate the result directly;
-        /// each call restarts the sequence lazily.
+        /// Enumerated lazily through yield, so each enumeration builds the definitions afresh;
+        /// callers that need stable instances should materialize the sequence once.
         /// </summary>
-        public IEnumerable<AchievementDefinition> GetEnumerator()
+        public IEnumerable<AchievementDefinition> GetAchievementDefinitions()
         {
-            // One localized definition; CravingSatisfied is passed as the trigger.
-            yield return MakeLocStr("Craving satisfied", "Eat the food your stomach craves.", CravingSatisfied);
+            // CravingSatisfied is declared in another part of this partial class.
+            yield return AchievementDefinition.MakeLocStr("Craving satisfied", "Eat the food your stomach craves.", CravingSatisfied);
         }
     }
 }

@@ -332,14 +332,16 @@ namespace Eco.Gameplay.Housing.Internal
         /// </summary>
         private static void EvalMultiRooms(HouseEval eval, float occupancyMult, int occupants)
         {
-            // Each category's total is added here and later thrown away by the Clear below; only
-            // the summary lines produced by this loop are kept.
+            // Each category's total is added here and later thrown away by the Clear below; the
+            // summary lines and the house total are kept. Within a category, each further room
+            // (best first) adds less to the total.
             foreach (var roomGroup in eval.RoomVals.OrderByDescending(x => x.RawVal).GroupBy(x => x.Category))
             {
                 roomGroup
                 .OrderByDescending(x => x.Val)
                 .ForEachIndex((x, i) => {
                     eval.CategoryToSum.GetOrUpdate(x.Category, y => y + x.Val);
+                    eval.Total += x.Val * MathUtil.DiminishingReturn(RoomCategoryDiminishingReturnPercent, i);
                 });
 
                 eval.HouseSummary.AppendLine(Text.Color(HousingValue.GetColor(roomGroup.Key), $"{Text.StyledInt(roomGroup.Count())} {StringUtils.Pluralize(roomGroup.Key.GetLocDisplayName(), roomGroup.Count())}") + ": " + Text.Bold(Text.Num(roomGroup.Sum(x => x.Val))));
