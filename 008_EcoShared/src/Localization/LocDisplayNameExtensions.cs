@@ -1,6 +1,7 @@
 namespace Eco.Shared.Localization
 {
     using System;
+    using System.Linq;
     using System.Reflection;
     using Eco.Shared.Utils;
 
@@ -16,5 +17,9 @@ namespace Eco.Shared.Localization
             var name = field?.GetCustomAttribute<LocDisplayNameAttribute>()?.Name ?? value.ToString().RemoveCamelCase();
             return translate ? Localizer.DoStr(name) : Localizer.NotLocalizedStr(name);
         }
+
+        /// <summary>The display name of the type: its <see cref="LocDisplayNameAttribute"/>, else its name.</summary>
+        public static LocString GetLocDisplayName(this Type type) =>
+            Localizer.DoStr(type.GetCustomAttributes(typeof(LocDisplayNameAttribute), true).OfType<LocDisplayNameAttribute>().FirstOrDefault()?.Name ?? type.Name);
     }
 }

@@ -40,5 +40,8 @@ namespace Eco.Shared.Utils
 
         /// <summary>The value of the object's string property <paramref name="name"/>; null if it has none or it is unset.</summary>
         public static string GetStringPropertyByName(this object obj, string name) => obj.GetType().GetProperty(name)?.GetValue(obj) as string;
+
+        /// <summary>Whether players never see the type: it is abstract or not public.</summary>
+        public static bool IsHidden(this Type type) => type.IsAbstract || !type.IsVisible;
     }
 }

@@ -19,6 +19,11 @@ namespace Eco.Core.Systems
 
         public TrackingCallbacks Callbacks { get; set; } = new TrackingCallbacks();
 
+        public int Count => this.objects.Count;
+
+        /// <summary>Takes every object out, without callbacks (for a fresh world).</summary>
+        public void Clear() => this.objects.Clear();
+
         /// <summary>The object with the id, or null.</summary>
         public object GetById(int id) => this.objects.TryGetValue(id, out var obj) ? obj : null;
 
