@@ -15,8 +15,7 @@ namespace Eco.Framework.Tests
         {
             var typeSystem = new EcoTypeSystem("Model");
             var door = new UmlClass("Door", typeSystem, typeof(object));
-            var open = new Method("Open", door) { IsTrigger = true };
-            door.FeatureImpl.Add(open);
+            var open = new Method(door, "Open") { IsTrigger = true };
             var transport = new StateMachineTransport
             {
                 Name = "Door",

@@ -665,7 +665,7 @@ namespace Eco.Internal
       // association is already set.
       foreach (NonNavigableAssociationEndData UMLcurrent_endData in fUnresolvedNonNaviagableAssociationEnds) {
         endData = UMLcurrent_endData;
-        CreateNonnavigableAssociationEnd(endData.t, endData.EndAttributes, endData.Association, fEcoTypeSystem);
+        CreateNonnavigableAssociationEnd(endData.ReferencedType, endData.EndAttributes, endData.Association, fEcoTypeSystem);
       }
 
       foreach (AssociationClassLink UMLcurrent_assClassLink in fUnresolvedAssociationClasses) {

@@ -23,5 +23,14 @@ namespace Eco.UmlRt
 
         /// <summary>Attribute values representing a state.</summary>
         public static readonly EcoTaggedValue Representation = new EcoTaggedValue("Eco.Representation");
+
+        /// <summary>The OCL expression a derived member's value is computed by.</summary>
+        public static readonly EcoTaggedValue DerivationOCL = new EcoTaggedValue("Eco.DerivationOCL");
+
+        /// <summary>Maximum length of a string attribute.</summary>
+        public static readonly EcoTaggedValue Length = new EcoTaggedValue("Eco.Length");
+
+        /// <summary>The method is a trigger of the class's state machine.</summary>
+        public static readonly EcoBoolTaggedValue IsTrigger = new EcoBoolTaggedValue("Eco.IsTrigger");
     }
 }

@@ -9,6 +9,7 @@ namespace Eco.UmlRt.Impl
     public class EcoTypeSystem : UmlRtElement, IEcoTypeSystem, IErrorLogger
     {
         private readonly ClassifierCollection classifiers = new ClassifierCollection();
+        private ClassifierCollection topSortedClasses = new ClassifierCollection();
         private readonly List<string> errors = new List<string>();
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> converters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> assignConverters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
@@ -32,6 +33,144 @@ namespace Eco.UmlRt.Impl
 
         /// <summary>The simple types of the model by .NET type (a missing type gives null).</summary>
         public Hashtable SimpleTypes { get; } = new Hashtable();
+
+        /// <summary>Every package read, nested ones included.</summary>
+        public ElementList<Package> AllPackages { get; } = new ElementList<Package>();
+
+        /// <summary>The top-level packages.</summary>
+        public ElementList<Package> Packages { get; } = new ElementList<Package>();
+
+        /// <summary>Every association, by name.</summary>
+        public ElementList<UmlAssociation> Associations { get; } = new ElementList<UmlAssociation>();
+
+        /// <summary>Every association.</summary>
+        public ElementList<UmlAssociation> AllAssociations => Associations;
+
+        /// <summary>The classes, superclasses before their subclasses once <see cref="Ecoify"/> has run.</summary>
+        public ClassifierCollection TopSortedClasses => topSortedClasses;
+
+        /// <summary>Adds a package to the list of every package.</summary>
+        public void AddToAllPackages(Package package)
+        {
+            AllPackages.Add(package);
+        }
+
+        /// <summary>Adds a top-level package.</summary>
+        public void AddPackage(Package package)
+        {
+            Packages.Add(package);
+        }
+
+        /// <summary>Adds an association.</summary>
+        public void AddAssociation(UmlAssociation association)
+        {
+            Associations.Add(association);
+        }
+
+        /// <summary>Adds a class.</summary>
+        public void AddClass(UmlClass umlClass)
+        {
+            classifiers.Add(umlClass);
+            topSortedClasses.Add(umlClass);
+        }
+
+        /// <summary>The simple type for a .NET type, made on first use.</summary>
+        public IClassifier GetEnsuredSimpleType(Type type)
+        {
+            var result = (SimpleType)SimpleTypes[type];
+            if (result == null)
+            {
+                result = new SimpleType(this, type);
+                SimpleTypes[type] = result;
+                classifiers.Add(result);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Completes the model once everything is read: sorts the classes so superclasses come first,
+        /// points each association end at the owner of its opposite end, and gives each class its
+        /// structural features, inherited ones first, with their indexes.
+        /// </summary>
+        public void Ecoify()
+        {
+            var sorted = new List<UmlClass>();
+            foreach (UmlClass c in topSortedClasses)
+            {
+                AddSuperClassesFirst(c, sorted);
+            }
+            topSortedClasses = new ClassifierCollection();
+            for (int i = 0; i < sorted.Count; i++)
+            {
+                sorted[i].InternalIndex = i;
+                topSortedClasses.Add(sorted[i]);
+            }
+            foreach (UmlAssociation association in Associations)
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    AssociationEndNormal end = association[i];
+                    AssociationEndNormal opposite = association[1 - i];
+                    if (end == null || opposite == null)
+                    {
+                        continue;
+                    }
+                    if (end.ClassOfOppositeEnd == null)
+                    {
+                        end.ClassOfOppositeEnd = (IClass)opposite.Owner;
+                    }
+                    else if (!opposite.Owner.ConformsTo(end.ClassOfOppositeEnd))
+                    {
+                        InitializationError(true, Eco.Internal.Units.RTModelConst.sAssociationEndTypeMismatch, association.Name, end.Name, end.ClassOfOppositeEnd.Name, opposite.Owner.Name);
+                    }
+                }
+            }
+            foreach (UmlClass c in sorted)
+            {
+                if (c.SuperClass != null)
+                {
+                    foreach (IStructuralFeature inherited in c.SuperClass.AllStructuralFeatures)
+                    {
+                        c.AllStructuralFeatureImpl.Add(inherited);
+                    }
+                }
+                foreach (IFeature feature in c.Features)
+                {
+                    if (!(feature is StructuralFeature member))
+                    {
+                        continue;
+                    }
+                    if (c.AllStructuralFeatures.GetItemByName(member.Name) != null)
+                    {
+                        InitializationError(true, Eco.Internal.Units.RTModelConst.sMultipleClassFeaturesSameName, c.Name, member.Name);
+                    }
+                    member.IndexInAllStructuralFeatures = c.AllStructuralFeatures.Count;
+                    c.AllStructuralFeatureImpl.Add(member);
+                }
+            }
+        }
+
+        /// <summary>Gives each class without a state machine of its own the one of its nearest superclass.</summary>
+        public void PropagateStateMachines()
+        {
+            foreach (UmlClass c in topSortedClasses)
+            {
+                if (c.StateMachine == null && c.SuperClass != null)
+                {
+                    c.StateMachine = c.SuperClass.StateMachine;
+                }
+            }
+        }
+
+        private static void AddSuperClassesFirst(UmlClass c, List<UmlClass> sorted)
+        {
+            if (c == null || sorted.Contains(c))
+            {
+                return;
+            }
+            AddSuperClassesFirst((UmlClass)c.SuperClass, sorted);
+            sorted.Add(c);
+        }
 
         /// <summary>Registers a converter used wherever a source value is used as a target value.</summary>
         public void InstallConverter(Type source, Type target, ITypeConverter converter)

@@ -7,11 +7,13 @@ namespace Eco.UmlRt.Impl
     {
         private readonly TriggerCollection triggers = new TriggerCollection();
         private readonly ParameterCollection parameters = new ParameterCollection();
+        private bool isTrigger;
 
-        /// <summary>Sets the name and the owning classifier.</summary>
-        public Method(string name, IClassifier owner) : base(name)
+        /// <summary>Sets the owning class and the name; the method joins the owner's features.</summary>
+        public Method(UmlClass owner, string name) : base(name)
         {
             Owner = owner;
+            owner.FeatureImpl.Add(this);
         }
 
         /// <summary>The classifier holding the method.</summary>
@@ -20,8 +22,24 @@ namespace Eco.UmlRt.Impl
         /// <summary>Always <see cref="FeatureType.ftMethod"/>.</summary>
         public FeatureType FeatureType => FeatureType.ftMethod;
 
-        /// <summary>Whether calling the method fires a state machine trigger.</summary>
-        public bool IsTrigger { get; set; }
+        /// <summary>Whether calling the method fires a state machine trigger (set, or tagged Eco.IsTrigger).</summary>
+        public bool IsTrigger
+        {
+            get => isTrigger || EcoTaggedValues.IsTrigger.GetValue(TaggedValues);
+            set => isTrigger = value;
+        }
+
+        /// <summary>Visibility of the method.</summary>
+        public VisibilityKind Visibility { get; set; }
+
+        /// <summary>Whether the method can be called from expressions: no out parameters and every type in the model.</summary>
+        public bool IsEcoCallable { get; set; }
+
+        /// <summary>Appends a parameter.</summary>
+        public void AddParameter(Parameter parameter)
+        {
+            parameters.Add(parameter);
+        }
 
         /// <summary>Whether the method has no side effects.</summary>
         public bool IsQuery { get; set; }

@@ -15,6 +15,24 @@ namespace Eco.UmlRt.Impl
         {
             TypeSystem = typeSystem;
             ObjectType = objectType;
+            CollectionType = new CollectionTypeImpl(this);
+        }
+
+        /// <summary>Sets the name and the type system; the .NET type is set after.</summary>
+        public UmlClass(string name, EcoTypeSystem typeSystem) : this(name, typeSystem, null)
+        {
+        }
+
+        /// <summary>The model element's id.</summary>
+        public string Id { get; set; }
+
+        /// <summary>For a link class: its association.</summary>
+        public UmlAssociation AssociationInfo { get; set; }
+
+        /// <summary>Adds a constraint of the class.</summary>
+        public void AddConstraint(Constraint constraint, EcoTypeSystem typeSystem)
+        {
+            constraints.Add(constraint);
         }
 
         /// <summary>The type system holding the class.</summary>
@@ -23,7 +41,7 @@ namespace Eco.UmlRt.Impl
         IEcoTypeSystem IClassifier.TypeSystem => TypeSystem;
 
         /// <summary>The .NET type of the objects.</summary>
-        public Type ObjectType { get; }
+        public Type ObjectType { get; set; }
 
         /// <summary>Always a class.</summary>
         public ClassifierType ClassifierType => ClassifierType.instance;
@@ -64,6 +82,10 @@ namespace Eco.UmlRt.Impl
         /// <summary>Sets the superclass and links both ways.</summary>
         public void SetSuperClass(UmlClass superClass)
         {
+            if (superClass == null)
+            {
+                return;
+            }
             SuperClass = superClass;
             superTypes.Add(superClass);
             superClass.subTypes.Add(this);
