@@ -104,8 +104,32 @@ namespace Eco.ObjectRepresentation
     /// <summary>The state machine of one object.</summary>
     public interface IObjectStateMachine
     {
-        /// <summary>Fires a trigger; returns whether a transition was taken.</summary>
-        bool Trigger(string triggerName, IElement[] parameters);
+        /// <summary>The class's state machine.</summary>
+        Eco.UmlRt.IStateMachine StateMachine { get; }
+
+        /// <summary>Fires a trigger; throws when no active state takes it.</summary>
+        void Trigger(string triggerName, IElement[] parameters);
+
+        /// <summary>Fires a trigger with plain values as parameters.</summary>
+        void Trigger(string triggerName, object[] parameters);
+
+        /// <summary>Fires a trigger of the state machine.</summary>
+        void Trigger(Eco.UmlRt.ITrigger trigger, IElement[] parameters);
+
+        /// <summary>Whether an active state would take the trigger (its guard holds).</summary>
+        bool CanTrigger(string triggerName, object[] parameters);
+
+        /// <summary>The active states.</summary>
+        Eco.UmlRt.IStateCollection GetStates(Eco.UmlRt.StateFilter filter);
+
+        /// <summary>Whether the state with the (partial) name is active.</summary>
+        bool IsInState(string stateName);
+
+        /// <summary>The triggers some active state takes.</summary>
+        Eco.UmlRt.ITriggerCollection GetTriggers();
+
+        /// <summary>Tells the subscriber when the object's state changes.</summary>
+        void SubscribeToState(Eco.Subscription.ISubscriber subscriber);
     }
 
     /// <summary>Gives access to the services of an object space.</summary>

@@ -147,11 +147,16 @@ namespace Eco.UmlRt
     /// <summary>Regions.</summary>
     public interface IRegionCollection : ICollection
     {
+        /// <summary>The region at a position.</summary>
+        IRegion this[int index] { get; }
     }
 
     /// <summary>States.</summary>
     public interface IStateCollection : ICollection
     {
+        /// <summary>The state at a position.</summary>
+        IState this[int index] { get; }
+
         /// <summary>Whether the state is in the list.</summary>
         bool Contains(IState state);
     }
