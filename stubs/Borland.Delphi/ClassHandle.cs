@@ -29,3 +29,11 @@ namespace Borland.Delphi
         }
     }
 }
+
+namespace Borland.Delphi
+{
+    /// <summary>A class reference of any class (the runtime's TClass), passed as Self to class methods.</summary>
+    public class ObjectInstance : ClassHandle
+    {
+    }
+}
