@@ -27,8 +27,9 @@ namespace Eco.DataRepresentation
         public virtual int Timestamp => int.MaxValue;
 
         /// <summary>Writes an id (or null) to a stream.</summary>
-        public static void SerializeId(BinaryWriter target, ObjectId id)
+        public static void SerializeId(Stream stream, ObjectId id)
         {
+            var target = new BinaryWriter(stream);
             target.Write(id != null);
             if (id == null)
             {
@@ -59,8 +60,9 @@ namespace Eco.DataRepresentation
         }
 
         /// <summary>Reads an id written by SerializeId.</summary>
-        public static ObjectId DeserializeId(BinaryReader source)
+        public static ObjectId DeserializeId(Stream stream)
         {
+            var source = new BinaryReader(stream);
             if (!source.ReadBoolean())
             {
                 return null;

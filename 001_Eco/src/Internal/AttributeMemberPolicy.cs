@@ -13,6 +13,7 @@ namespace Eco.Internal
 
     internal sealed class AttributeMemberPolicy : MemberCachePolicy
 	{
+		private UmlRt.IAttribute fAttribute;
 
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]

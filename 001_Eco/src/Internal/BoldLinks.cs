@@ -12,6 +12,8 @@ namespace Eco.Internal
 	[TUnitName("Eco.Internal.BoldLinks")]
 	public sealed class TBoldLinkObjectSingleLinkController : TBoldDirectSingleLinkController
 	{
+		private TBoldLinkObjectSingleLinkController fOtherController;
+		private IIndirectController fOtherOuterController;
 
 		private IDefaultCacheLocatorInternal GetOtherOuterLocator(IDefaultCacheLocatorInternal OwningObject)
 		{

@@ -11,6 +11,16 @@ namespace Eco.Internal {
     /// </summary>
     [TUnitName("Eco.Internal.BoldLinks")]
     public abstract class TBoldAbstractLinkController : MemberCachePolicy {
+        /// <summary>Class reference of TBoldAbstractLinkController.</summary>
+        public class TBoldAbstractLinkControllerFactory : MemberCachePolicyFactory {
+            /// <summary>The class reference.</summary>
+            public static readonly TBoldAbstractLinkControllerFactory tr = new TBoldAbstractLinkControllerFactory();
+
+            public TBoldAbstractLinkControllerFactory() {
+                FInstanceTypeHandle = typeof(TBoldAbstractLinkController).TypeHandle;
+                FClassParent = MemberCachePolicyFactory.Instance;
+            }
+        }
         private IAssociationEnd fAssociationEnd;
         private IAssociationEnd fMainOppositeEnd;
         private IOtherEndController fMainOppositeEndController;

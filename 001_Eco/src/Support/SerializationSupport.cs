@@ -8,8 +8,9 @@ namespace Eco.Support
     public static class SerializationSupport
     {
         /// <summary>Writes a value (a null flag first when nulls are allowed).</summary>
-        public static void Write(BinaryWriter target, object value, bool allowNull)
+        public static void Write(Stream stream, object value, bool allowNull)
         {
+            var target = new BinaryWriter(stream);
             if (allowNull)
             {
                 target.Write(value != null);
@@ -51,8 +52,9 @@ namespace Eco.Support
         }
 
         /// <summary>Reads a value of the given type written by Write.</summary>
-        public static object Read(BinaryReader source, Type type, bool allowNull)
+        public static object Read(Stream stream, Type type, bool allowNull)
         {
+            var source = new BinaryReader(stream);
             if (allowNull && !source.ReadBoolean())
             {
                 return null;
