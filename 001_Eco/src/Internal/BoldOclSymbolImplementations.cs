@@ -291,7 +291,7 @@ namespace Eco.Internal {
       IOclType oclType;
       IElementCollection Result;
       int i;
-      if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.ctClass) {
+      if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.instance) {
         @class = (IClass)Params.Values[0].ClassifierValue;
         // Without an extent service, class extents can't be reached, so this raises a runtime
         // error instead of returning an empty list.
@@ -304,7 +304,7 @@ namespace Eco.Internal {
           throw new EBoldOclRunTimeError(Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Eco.Internal.Units.BoldOclError),"Eco.Internal.BoldOclError:boertCantGetAllInstances"),new object[] { Params.pos},EBoldOCLError.ErrorOptions.HandleLocally);
         }
       }
-      else if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.ctEnumeration) {
+      else if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.enumeration) {
         classifier = Params.Values[0].ClassifierValue;
         oclType = this.Support.GetOclTypeFor(classifier);
         literals = ((IEnumerationType) classifier).Literals;

@@ -650,7 +650,7 @@ using Eco.Internal.Units;
                 bool Result;
                 IStructuralFeature A;
                 A = MemberMeta;
-                if (!MemberOf.OclType.IsListType() && Qualifier == null && (!A.IsDerived || A.IsReverseDerived) && A.SaveAction != SaveAction.Freeze)
+                if (!MemberOf.OclType.IsListType() && Qualifier == null && (!A.IsDerived || A.IsReverseDerived) && A.SaveAction != SaveAction.saWhenCreated)
                 {
                     Result = 0 != 0;
                 }

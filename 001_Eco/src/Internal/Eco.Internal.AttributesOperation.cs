@@ -27,7 +27,7 @@ namespace Eco.Internal
             // The result collection is created before the classifier check, so even a class with
             // no attributes returns an empty list rather than a null result.
             Params.Result.SetOwnedElement(base.Support.CreateNewVariable(Params.Result.OclType));
-            if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.Class)
+            if (Params.Values[0].ClassifierValue.ClassifierType == ClassifierType.instance)
             {
                 IClass LClass;
                 LClass = (IClass)(Params.Values[0].ClassifierValue);

@@ -100,8 +100,4 @@ namespace Eco.Internal {
     internal struct OclOperationNode {
         public TBoldOclOperation Operation;
     }
-    [StructLayout(LayoutKind.Auto)]
-    internal struct OclOperationRoot {
-        public TBoldOclOperation Root;
-    }
 }

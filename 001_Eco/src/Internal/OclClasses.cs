@@ -170,7 +170,7 @@ namespace Eco.Internal
 			// A type with a classifier is a list only when the model marks it as a collection
 			// type; without one, only the two collection sentinels count.
 			if (UmlClassifier != null)
-				Result = UmlClassifier.ClassifierType == ClassifierType.ctCollectionType;
+				Result = UmlClassifier.ClassifierType == ClassifierType.collection;
 			else
 				Result = (this.Equals (AnyListType ()) || this.Equals (ObjectListType ()));
 			return Result;
@@ -183,7 +183,7 @@ namespace Eco.Internal
 			if (this.Equals (ObjectListType ()))
 				Result = true;
 			else if (UmlClassifier != null)
-				Result = (UmlClassifier.ClassifierType == ClassifierType.ctCollectionType) && (((ICollectionType)UmlClassifier).ElementType.ClassifierType == ClassifierType.ctObjectType);
+				Result = (UmlClassifier.ClassifierType == ClassifierType.collection) && (((ICollectionType)UmlClassifier).ElementType.ClassifierType == ClassifierType.instance);
 			return Result;
 		}
 
@@ -195,7 +195,7 @@ namespace Eco.Internal
 		{
 			bool Result;
 			if (UmlClassifier != null)
-				Result = UmlClassifier.ClassifierType == ClassifierType.ctObjectType;
+				Result = UmlClassifier.ClassifierType == ClassifierType.instance;
 			else
 				Result = this.Equals (AnyObjectType ());
 			return Result;
@@ -207,7 +207,7 @@ namespace Eco.Internal
 		/// <returns>True if self is a primitive type</returns>
 		public bool IsPrimitiveType ()
 		{
-			bool Result = (UmlClassifier != null) && (UmlClassifier.ClassifierType == ClassifierType.ctPrimitiveType);
+			bool Result = (UmlClassifier != null) && (UmlClassifier.ClassifierType == ClassifierType.simple);
 			return Result;
 		}
 
@@ -217,7 +217,7 @@ namespace Eco.Internal
 		/// <returns>True if self is an enum type (or anonymous enum literals)</returns>
 		public bool IsEnumType ()
 		{
-			bool Result = ((UmlClassifier != null) && (UmlClassifier.ClassifierType == ClassifierType.ctEnumerationType)) || this.Equals (EnumLiteralType ());
+			bool Result = ((UmlClassifier != null) && (UmlClassifier.ClassifierType == ClassifierType.enumeration)) || this.Equals (EnumLiteralType ());
 			return Result;
 		}
 
@@ -602,6 +602,10 @@ namespace Eco.Internal
 			{
                 return fPos;
 			}
+		}
+
+		int IOclOperationParameters.pos {
+			get { return fPos; }
 		}
 
 		public void Free ()

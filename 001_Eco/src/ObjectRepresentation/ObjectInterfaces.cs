@@ -66,6 +66,9 @@ namespace Eco.ObjectRepresentation
 
         /// <summary>Adds a new object and returns it.</summary>
         IElement AddNew();
+
+        /// <summary>Whether objects are dropped from the list when they are deleted.</summary>
+        bool RemoveDeletedObjects { get; set; }
     }
 
     /// <summary>A property of an object.</summary>

@@ -56,6 +56,12 @@ namespace Eco.Support
             return result.ToString();
         }
 
+        /// <summary>The culture of the current thread.</summary>
+        public static CultureInfo CurrentCultureInfo
+        {
+            get { return CultureInfo.CurrentCulture; }
+        }
+
         /// <summary>Parses an integer; the default when the text is no integer.</summary>
         public static int StrToIntDef(string text, int defaultValue)
         {

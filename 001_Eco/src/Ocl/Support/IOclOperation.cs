@@ -9,7 +9,10 @@ namespace Eco.Ocl.Support
         /// <summary>Types of the formal parameters (the first is the receiver).</summary>
         IOclType[] FormalParameters { get; }
 
-        /// <summary>Whether the last parameter repeats.</summary>
-        bool RepeatParameters { get; }
+        /// <summary>How many trailing parameters repeat (0 when none).</summary>
+        int RepeatParameters { get; }
+
+        /// <summary>Whether the result is read-only, given which arguments are.</summary>
+        bool ResultIsReadOnly(bool[] args);
     }
 }

@@ -1,0 +1,17 @@
+namespace Eco.Ocl.ParserCore
+{
+    /// <summary>The keywords and infix operators of OCL.</summary>
+    public class BoldOclYaccTable : SSYaccTable
+    {
+        /// <summary>The OCL table.</summary>
+        public BoldOclYaccTable()
+        {
+            AddKeywords("let", "in", "if", "then", "else", "endif", "not");
+            AddInfix(1, "implies");
+            AddInfix(2, "and", "or", "xor");
+            AddInfix(3, "=", "<>", "<", ">", "<=", ">=");
+            AddInfix(4, "+", "-");
+            AddInfix(5, "*", "/", "div", "mod");
+        }
+    }
+}
