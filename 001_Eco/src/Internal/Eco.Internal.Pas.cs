@@ -21,6 +21,8 @@ internal class ObjectTimeStampOperation: OclOperationBase
 		FInstanceTypeHandle = typeof(ObjectTimeStampOperation).TypeHandle;
 		}
 		
+		private static ObjectTimeStampFactory aae;
+
 		static ObjectTimeStampFactory()
 		{
 			aae = new ObjectTimeStampFactory();
@@ -49,6 +51,8 @@ internal class GetStatesOperation: OclOperationBase
 		FInstanceTypeHandle = typeof(GetStatesOperation).TypeHandle;
 		}
 		
+		private static GetStatesFactory aaf;
+
 		static GetStatesFactory()
 		{
 			aaf = new GetStatesFactory();
@@ -73,6 +77,8 @@ internal class GetTriggersOperation: OclOperationBase
 		FInstanceTypeHandle = typeof(GetTriggersOperation).TypeHandle;
 		}
 		
+		private static GetTriggersFactory aag;
+
 		static GetTriggersFactory()
 		{
 			aag = new GetTriggersFactory();
@@ -97,6 +103,8 @@ internal class IsInStateOperation: OclOperationBase
 		FInstanceTypeHandle = typeof(IsInStateOperation).TypeHandle;
 		}
 		
+		private static IsInStateFactory aah;
+
 		static IsInStateFactory()
 		{
 			aah = new IsInStateFactory();

@@ -129,9 +129,4 @@ namespace Eco.Internal
 	internal class AtTimeOperation : OclOperationBase
 	{
 	}
-
-	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAttributes")]
-	internal class AttributesOperation : OclOperationBase
-	{
-	}
 }
