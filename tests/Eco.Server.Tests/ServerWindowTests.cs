@@ -60,6 +60,7 @@ namespace Eco.Server.Tests
 
             var other = Path.Combine(server.Folder, "other.eco");
             File.WriteAllText(other, "{ \"Description\": \"read back\" }");
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)); // Mono's file dialog opens there
             XUser.Click(window, FileX, FileY);
             XUser.Click(window, FileX + 30, OpenY);
             XUser.Window("Open");
