@@ -7,6 +7,7 @@ namespace Eco.WorldGenerator
     using System.Drawing;
     using Eco.Shared.Math;
     using Eco.Shared.Utils;
+    using Color = System.Drawing.Color;
 
     /// <summary>
     /// Noise module with no source modules that samples a greyscale image; x and z in [0,1) cover

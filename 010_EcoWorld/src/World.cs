@@ -94,6 +94,14 @@ namespace Eco.World
             return new Vector3i(column.x, -1, column.y);
         }
 
+        /// <summary>The position of the highest solid block in a column; y is -1 when the column has none.</summary>
+        public static Vector3i GetTopGroundPos(Vector2i column)
+        {
+            for (var y = System.Math.Min(MaxYCache?[VoxelWorld.GetWrappedWorldPosition(column.X_Z(0)).XZ] ?? -1, VoxelSize.y - 1); y >= 0; y--)
+                if (GetBlock(new Vector3i(column.x, y, column.y)).Is<Solid>()) return new Vector3i(column.x, y, column.y);
+            return new Vector3i(column.x, -1, column.y);
+        }
+
         /// <summary>Makes a saved world the current one.</summary>
         public static void Use(WorldData loaded)
         {

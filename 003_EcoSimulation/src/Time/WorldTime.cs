@@ -24,6 +24,12 @@ namespace Eco.Simulation.Time
             get { lock (sync) return current.StoredSeconds + sinceOffset.Elapsed.TotalSeconds; }
         }
 
+        /// <summary>Moves the clock forward by <paramref name="seconds"/> without waiting.</summary>
+        public static void ForceAdvanceTime(double seconds)
+        {
+            lock (sync) current.StoredSeconds += seconds;
+        }
+
         /// <summary>Folds the real time passed since the last reset into the stored time.</summary>
         public static void ResetOffset()
         {

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using Eco.Core.Utils;
 using Eco.Shared.Math;
-using Eco.Shared.Math.Geometry;
 using Eco.Shared.Serialization;
 using Eco.Shared.Services;
 using Eco.Shared.Utils;

@@ -1,12 +1,9 @@
 namespace Eco.Simulation.WorldLayers
 {
     using Shared.Math;
-    using Systems;
     using Layers;
-    using Utils;
     using World;
     using World.Blocks;
-    using World.Layers;
     using Core.Utils;
     public struct PusherContext
     {

@@ -2,7 +2,6 @@ namespace Eco.Simulation.WorldLayers
 {
     using System.Collections.Concurrent;
     using System.Collections.Generic;
-    using System.Collections.Immutable;
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Threading;
@@ -10,13 +9,10 @@ namespace Eco.Simulation.WorldLayers
     using Core.Utils;
     using Layers;
     using Shared.Math;
-    using Shared.Math.Geometry;
     using Shared.Serialization;
     using Shared.Utils;
-    using Systems;
     using World;
     using World.Blocks;
-    using World.Layers;
 
     public class TailingsContainer
     {

@@ -26,6 +26,19 @@ namespace Eco.Shared.Math
             set => this[pos.x, pos.y] = value;
         }
 
+        /// <summary>A new grid of the same size holding <paramref name="transform"/> of each position and value.</summary>
+        public Array2D<T> Transform(System.Func<Vector2i, T, T> transform)
+        {
+            var result = new Array2D<T>(this.Size);
+            for (var y = 0; y < this.Size.y; y++)
+                for (var x = 0; x < this.Size.x; x++)
+                    result[x, y] = transform(new Vector2i(x, y), this[x, y]);
+            return result;
+        }
+
+        /// <summary>The values, row by row.</summary>
+        public T[] ToArray() => (T[])this.values.Clone();
+
         /// <summary>The value of a world position's column (x, z).</summary>
         public T this[WorldPosition3i pos]
         {

@@ -1,6 +1,7 @@
 namespace Eco.Shared.Math
 {
     using System;
+    using System.Collections.Generic;
 
     /// <summary>A point or size on a grid.</summary>
     public struct Vector2i : IEquatable<Vector2i>
@@ -17,6 +18,14 @@ namespace Eco.Shared.Math
 
         /// <summary>The block position with x from this x, z from this y, and the given height.</summary>
         public Vector3i X_Z(int y) => new Vector3i(this.x, y, this.y);
+
+        /// <summary>Every cell of a grid of this size, row by row.</summary>
+        public IEnumerable<Vector2i> XYIter()
+        {
+            for (var iy = 0; iy < this.y; iy++)
+                for (var ix = 0; ix < this.x; ix++)
+                    yield return new Vector2i(ix, iy);
+        }
 
         public static Vector2i operator /(Vector2i a, int d) => new Vector2i(a.x / d, a.y / d);
         public static bool operator ==(Vector2i a, Vector2i b) => a.Equals(b);

@@ -12,5 +12,11 @@ namespace Eco.Shared.Time
 
         /// <summary>The seconds in <paramref name="days"/> days.</summary>
         public static double DaysToSeconds(double days) => days * 24 * 60 * 60;
+
+        /// <summary>The seconds in <paramref name="hours"/> hours.</summary>
+        public static double HoursToSeconds(double hours) => hours * 60 * 60;
+
+        /// <summary>The hours in <paramref name="seconds"/> seconds.</summary>
+        public static double SecondsToHours(double seconds) => seconds / (60 * 60);
     }
 }

@@ -16,5 +16,12 @@ namespace Eco.Shared.Utils
         {
             foreach (var item in items) action(item);
         }
+
+        /// <summary>Calls <paramref name="action"/> with each item and its position.</summary>
+        public static void ForEachIndex<T>(this IEnumerable<T> items, Action<T, int> action)
+        {
+            var index = 0;
+            foreach (var item in items) action(item, index++);
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace Eco.Shared.Utils
     public static class TimeFormatter
     {
         /// <summary>A span in seconds as days, hours, minutes and seconds, leaving out leading zero parts, e.g. "1 day 2 hours 0 minutes 5 seconds".</summary>
-        public static string FormatSpanLongTrickery(double seconds)
+        public static string FormatSpanLongTrickery(this double seconds)
         {
             var span = TimeSpan.FromSeconds(Math.Max(0, Math.Floor(seconds)));
             string Part(int value, string unit) => $"{value} {unit}{(value == 1 ? "" : "s")}";

@@ -8,6 +8,7 @@ namespace Eco.Core.Plugins
     using Eco.Core.Plugins.Interfaces;
     using Eco.Shared.Utils;
     using Newtonsoft.Json;
+    using Newtonsoft.Json.Serialization;
 
     /// <summary>
     /// The world save: each stored object is a JSON file Storage/{key}.json in the run folder.
@@ -18,7 +19,7 @@ namespace Eco.Core.Plugins
     {
         public const string StorageFolder = "Storage";
 
-        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace };
+        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace, ContractResolver = new MemberwiseContractResolver() };
 
         readonly Dictionary<object, string> keys = new Dictionary<object, string>();
         readonly HashSet<object> dirty = new HashSet<object>();
@@ -79,5 +80,18 @@ namespace Eco.Core.Plugins
         });
 
         static string PathOf(string key) => Path.Combine(StorageFolder, key + ".json");
+
+        /// <summary>
+        /// Writes a class that the settings grid expands (its TypeConverter is an ExpandableObjectConverter) member by member;
+        /// Json.NET would otherwise write only its ToString text, which cannot be read back.
+        /// </summary>
+        class MemberwiseContractResolver : DefaultContractResolver
+        {
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                var contract = base.CreateContract(objectType);
+                return contract is JsonStringContract && System.ComponentModel.TypeDescriptor.GetConverter(objectType) is System.ComponentModel.ExpandableObjectConverter ? this.CreateObjectContract(objectType) : contract;
+            }
+        }
     }
 }

@@ -19,7 +19,6 @@ using Eco.Simulation.WorldLayers;
 using Eco.Simulation.WorldLayers.Editor;
 using Eco.Simulation.WorldLayers.Layers;
 using Eco.Simulation.Settings;
-using Eco.Stats;
 using SharpNoise.Utilities.Imaging;
 
 namespace Eco.WorldGenerator;
@@ -562,7 +561,7 @@ public class WorldLayerEditor : SplitContainer, ITabPage
         }
     }
 
-    private System.Drawing.Color TerrainColor(Eco.World.Blocks.Block block)
+    private System.Drawing.Color TerrainColor(Eco.World.Block block)
     {
         if (block.Is<Eco.World.Blocks.Fertile>())
         {

@@ -11,7 +11,7 @@ namespace Eco.Simulation.WorldLayers.LayerInteractions
         public bool Average { get; set; }
         public bool Percent { get; set; }
         public override string[] DependencyLayerNames => LayersToSum;
-        public override string OutputLayerName { get; }
+        public override string OutputLayerName => SumLayer;
         public override string DescribeGeneral => $"Sums {DependencyLayerNames.CommaList()} to create {OutputLayerName}.";
         /// <summary>
         /// Returns the raw per-layer values, which DescribeAggregated adds up index by index.
@@ -32,7 +32,7 @@ namespace Eco.Simulation.WorldLayers.LayerInteractions
             var sb = new StringBuilder();
             for (int i = 0; i < sums.Length; i++)
             {
-                var contribution = Average ? sums[i] : sums[i] / sums.Length;
+                var contribution = Average ? sums[i] / sums.Length : sums[i];
                 sb.AppendLine($"{DependencyLayerNames[i]} contributed {OutputLayer.ValStringHtml(contribution)} to {OutputLayer.DisplayName} in this area.");
             }
             return sb.ToString();

@@ -4,7 +4,6 @@ namespace Eco.Simulation.WorldLayers.Layers
     using System.Numerics;
     using Eco.Core.Plugins;
     using Eco.Core.Plugins.Interfaces;
-    using Eco.Core.Systems;
     using Eco.Core.Utils;
     using Eco.Shared.Localization;
     using Eco.Shared.Math;

@@ -12,7 +12,7 @@ namespace Eco.Simulation.WorldLayers.Layers
     {
         public override Type LayerType => typeof(SpeciesHabitabilityLayer);
 
-        public List<HabitabilityComponent> HabitabilityComponents = new List<HabitabilityComponent>();
+        public IList<HabitabilityComponent> HabitabilityComponents { get; set; } = new List<HabitabilityComponent>();
         public bool IsTerrestrial { get; set; }
         public string Species { get; set; }
 

@@ -7,7 +7,6 @@ using Eco.Shared.Math;
 using Eco.Shared.Serialization;
 using Eco.Shared.Utils;
 using Eco.Simulation.WorldLayers.Layers;
-using Eco.Simulation.WorldLayers.Stencils.StencilHelpers;
 
 namespace Eco.Simulation.WorldLayers.Layers
 {

@@ -30,7 +30,8 @@ namespace Eco.Simulation.WorldLayers.Layers
     {
         Percent,
         FillRate,
-        Amount
+        Amount,
+        FractionOrConcentration
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ public class PullConstructed : WorldLayerPuller<float>
     {
         // Fraction from 0 to 1 of positions whose top block is Constructed. 3 of 16 give 0.1875.
         // Constructed blocks below the top block are not counted.
-        return area.Iter().Count(pos => World.GetTopBlock(pos).Is<Constructed>()) / (float)area.Area;
+        return area.Iter().Count(pos => World.World.GetTopBlock(pos).Is<Constructed>()) / (float)area.Area;
     }
 
     public override float ApplyDestructive(WorldArea area)

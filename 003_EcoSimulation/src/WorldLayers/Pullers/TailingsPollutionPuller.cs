@@ -36,7 +36,7 @@ public class TailingsPollutionPuller : WorldLayerPuller<float>
             if (!WorldLayerManager.Obj.TailingsCache.Cache.TryGetValue(pos, out var tailings)) continue;
 
             // Underground tailings
-            var topPosition = World.GetTopGroundPos(pos);
+            var topPosition = World.World.GetTopGroundPos(pos);
             foreach (var tailing in tailings)
             {
                 foreach (var tailingY in tailing.Value)

@@ -1,4 +1,4 @@
-namespace Eco.Shared.Utils
+namespace Eco.Shared
 {
     /// <summary>Single-precision and integer math helpers.</summary>
     public static class Mathf
@@ -8,5 +8,8 @@ namespace Eco.Shared.Utils
 
         /// <inheritdoc cref="Clamp(float, float, float)"/>
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+
+        /// <summary>The largest whole number not above <paramref name="value"/>, where a value within <paramref name="eps"/> below a whole number counts as that number.</summary>
+        public static int FloorToInt(float value, float eps) => (int)System.Math.Floor(value + eps);
     }
 }

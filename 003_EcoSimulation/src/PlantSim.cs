@@ -1,0 +1,26 @@
+namespace Eco.Simulation
+{
+    using System.Collections.Concurrent;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Eco.Shared.Math;
+    using Eco.Simulation.Agents;
+    using Eco.Simulation.Types;
+
+    /// <summary>The plants of the world, by block position.</summary>
+    public class PlantSim
+    {
+        readonly ConcurrentDictionary<Vector3i, Plant> plants = new ConcurrentDictionary<Vector3i, Plant>();
+
+        public IEnumerable<Plant> All => this.plants.Values;
+
+        /// <summary>Puts a seedling of a species at a position, replacing any plant there.</summary>
+        public Plant SpawnPlant(PlantSpecies species, Vector3i position) => this.plants[position] = new Plant(species, position);
+
+        /// <summary>The plant at a position, or null.</summary>
+        public Plant GetPlant(Vector3i position) => this.plants.TryGetValue(position, out var plant) ? plant : null;
+
+        /// <summary>The plants of a species whose column lies in an area.</summary>
+        public IEnumerable<Plant> EnumerableOfArea(WorldArea area, PlantSpecies species) => this.plants.Values.Where(p => p.Species == species && area.Contains(p.Position.XYZi().XZ));
+    }
+}

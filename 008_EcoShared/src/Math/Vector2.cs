@@ -1,0 +1,18 @@
+namespace Eco.Shared.Math
+{
+    /// <summary>A point or direction on a plane.</summary>
+    public struct Vector2
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+        /// <summary>The grid cell holding this point.</summary>
+        public Vector2i Floor => new Vector2i((int)System.Math.Floor(this.x), (int)System.Math.Floor(this.y));
+
+        public static implicit operator Vector2(Vector2i v) => new Vector2(v.x, v.y);
+
+        public override string ToString() => $"({this.x:0.##}, {this.y:0.##})";
+    }
+}
