@@ -20,6 +20,9 @@ namespace Eco.Simulation
         /// <summary>The plant at a position, or null.</summary>
         public Plant GetPlant(Vector3i position) => this.plants.TryGetValue(position, out var plant) ? plant : null;
 
+        /// <inheritdoc cref="GetPlant(Vector3i)"/>
+        public Plant GetPlant(WorldPosition3i position) => this.GetPlant((Vector3i)position);
+
         /// <summary>The plants of a species whose column lies in an area.</summary>
         public IEnumerable<Plant> EnumerableOfArea(WorldArea area, PlantSpecies species) => this.plants.Values.Where(p => p.Species == species && area.Contains(p.Position.XYZi().XZ));
     }

@@ -28,6 +28,17 @@ namespace Eco.World
         /// <summary>The height of the highest block that is not empty in each column (x, z); -1 for an empty column.</summary>
         public static Array2D<int> MaxYCache { get; private set; }
 
+        /// <summary>The water surface in each column (x, z): one above its highest water block; 0 for a column without water.</summary>
+        public static Array2D<int> MaxWaterHeight { get; private set; }
+
+        /// <summary>The edge length, in blocks, of the cubes the world is counted in.</summary>
+        public const int ChunkSize = 10;
+
+        /// <summary>The number of chunks the world holds; 0 when there is no world.</summary>
+        public static int ChunksCount => data == null ? 0 : Chunks(VoxelSize.x) * Chunks(VoxelSize.y) * Chunks(VoxelSize.z);
+
+        static int Chunks(int blocks) => (blocks + ChunkSize - 1) / ChunkSize;
+
         /// <summary>The world's size in blocks.</summary>
         public static Vector3i VoxelSize => VoxelWorld.VoxelSize;
 
@@ -58,6 +69,21 @@ namespace Eco.World
             return index < 0 ? Block.Empty : palette[data.Blocks[index]];
         }
 
+        /// <inheritdoc cref="GetBlock(Vector3i)"/>
+        public static Block GetBlock(WrappedPosition3i pos) => GetBlock((Vector3i)pos);
+
+        /// <inheritdoc cref="GetBlock(Vector3i)"/>
+        public static Block GetBlock(WrappedWorldPosition3i pos) => GetBlock((Vector3i)pos);
+
+        /// <summary>Whether a point lies within the world's height.</summary>
+        public static bool IsLegalVerticalPosition(System.Numerics.Vector3 pos) => pos.Y >= 0 && pos.Y < VoxelSize.y;
+
+        /// <summary>The highest block that is not empty in the column of <paramref name="pos"/>, or <see cref="WorldPosition3i.Invalid"/> for an empty column.</summary>
+        public static WorldPosition3i MaxYPos(WorldPosition3i pos) => pos.X_Z(MaxYCache[pos]);
+
+        /// <summary>Whether a position lies below the water surface of its column.</summary>
+        public static bool IsUnderwater(WorldPosition3i pos) => pos.Y < MaxWaterHeight[pos];
+
         /// <summary>Places a block of the given type; returns false outside the world's height.</summary>
         public static bool SetBlock(Type blockType, Vector3i pos)
         {
@@ -77,6 +103,8 @@ namespace Eco.World
                 var column = VoxelWorld.GetWrappedWorldPosition(pos).XZ;
                 if (!(palette[typeIndex] is EmptyBlock)) MaxYCache[column] = System.Math.Max(MaxYCache[column], pos.y);
                 else if (MaxYCache[column] == pos.y) MaxYCache[column] = GetTopPos(column).y;
+                if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y + 1);
+                else if (MaxWaterHeight[column] == pos.y + 1) MaxWaterHeight[column] = GetWaterSurface(column);
             }
             WrappedWorldPosition3i.TryCreate(pos, out var changed);
             OnBlockChanged.Invoke(changed);
@@ -112,10 +140,21 @@ namespace Eco.World
                 foreach (var name in loaded.Palette) palette.Add(BlockMigrationSerializer<Block>.Deserialize(name));
                 data = loaded;
                 MaxYCache = new Array2D<int>(new Vector2i(loaded.Size.x, loaded.Size.z));
+                MaxWaterHeight = new Array2D<int>(new Vector2i(loaded.Size.x, loaded.Size.z));
                 for (var x = 0; x < loaded.Size.x; x++)
                     for (var z = 0; z < loaded.Size.z; z++)
+                    {
                         MaxYCache[x, z] = GetTopPos(new Vector2i(x, z)).y;
+                        MaxWaterHeight[x, z] = GetWaterSurface(new Vector2i(x, z));
+                    }
             }
+        }
+
+        static int GetWaterSurface(Vector2i column)
+        {
+            for (var y = VoxelSize.y - 1; y >= 0; y--)
+                if (GetBlock(new Vector3i(column.x, y, column.y)).IsWater()) return y + 1;
+            return 0;
         }
 
         static int IndexOf(Vector3i pos)

@@ -1,5 +1,6 @@
 using Eco.Shared.Math;
 using Eco.World.Blocks;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using BlockWorld = Eco.World.World;
 
@@ -29,6 +30,26 @@ namespace Eco.Server.Tests
             Assert.Equal(2, BlockWorld.MaxYCache[pos]);
             Assert.Equal(-1, BlockWorld.MaxYCache[0, 0]);
             Assert.Equal(new Vector3i(9, 2, 2), changed[0]);
+        }
+
+        [Fact]
+        public void TheRouteCacheOfTheGeneratedWorldIsSavedAndUsedAfterARestart()
+        {
+            using var server = new ServerRun("");
+            server.WaitFor("Initializing TimePlugin done");
+            Thread.Sleep(2000);
+            server.Process.StandardInput.WriteLine("exit");
+            Assert.Equal(0, server.WaitForExit());
+            var saved = JObject.Parse(File.ReadAllText(Path.Combine(server.Folder, "Storage", "RouteProbing.json")));
+            Assert.True(saved["Grid"].Count() > 100, saved.ToString().Substring(0, 200));
+            Assert.NotEmpty(saved["RegionCount"]);
+
+            using var second = System.Diagnostics.Process.Start(server.Process.StartInfo);
+            second.StandardInput.WriteLine("exit");
+            var output = second.StandardOutput.ReadToEnd();
+            Assert.True(second.WaitForExit(60000));
+            Assert.Contains("0 errors and 0 warnings were logged", output);
+            Assert.Equal(saved["Grid"].Count(), JObject.Parse(File.ReadAllText(Path.Combine(server.Folder, "Storage", "RouteProbing.json")))["Grid"].Count());
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Eco.Simulation.RouteProbing
         /// added, so the fixed-size queue holds as long as a neighbour function yields at most this
         /// many entries.
         /// </summary>
-        public const int MaxNeighbors = 8;
+        public const int MaxNeighbors = 12;
 
         public static float Heuristic(WorldPosition3i a, WorldPosition3i b)
         {

@@ -5,6 +5,7 @@ using Eco.Shared.Math;
 using Eco.Shared.Serialization;
 using Eco.Shared.Utils;
 using Eco.Simulation.Agents;
+using Eco.World;
 using Eco.World.Blocks;
 
 namespace Eco.Simulation.RouteProbing;

@@ -107,7 +107,7 @@ namespace Eco.Simulation.RouteProbing
             
             // Every loaded entry is marked dirty so its links are recomputed rather than trusted
             // from the save.
-            foreach (WorldPosition3i key in Grid.Keys)
+            foreach (WorldPosition3i key in Grid.Keys.ToArray())
             {
                 Grid.TryGetWalkable(key, out RouteCacheData val);
                 val.SetDirty();

@@ -29,6 +29,9 @@ namespace Eco.Simulation.Types
         /// <summary>How far, in blocks, a mature plant drops its seeds.</summary>
         public int SeedRange { get; set; } = 2;
 
+        /// <summary>How much harder it is to walk through a young plant of this kind than over bare ground (1 = no harder).</summary>
+        public float MoveThroughCost { get; set; } = 1;
+
         /// <summary>The nutrients the species takes from the ground.</summary>
         public List<ResourceConstraint> ResourceConstraints { get; set; } = new List<ResourceConstraint>();
 

@@ -2,9 +2,26 @@ namespace Eco.Shared.Math
 {
     using System.Numerics;
 
+    /// <summary>Block and ground-plane helpers for points in the world.</summary>
     public static class Vector3Extensions
     {
-        /// <summary>The block position holding this point.</summary>
+        /// <summary>The block holding this point.</summary>
         public static Vector3i XYZi(this Vector3 v) => (Vector3i)v;
+
+        /// <summary>The nearest block corner.</summary>
+        public static Vector3i Round(this Vector3 v) => new Vector3i((int)System.Math.Round(v.X), (int)System.Math.Round(v.Y), (int)System.Math.Round(v.Z));
+
+        /// <summary>The point on the ground plane: x, and z as y.</summary>
+        public static Vector2 XZ(this Vector3 v) => new Vector2(v.X, v.Z);
+
+        public static Vector3 WithY(this Vector3 v, float y) => new Vector3(v.X, y, v.Z);
+
+        public static float Magnitude(this Vector3 v) => v.Length();
+
+        /// <summary>This direction scaled to length 1 (zero stays zero).</summary>
+        public static Vector3 Normalize(this Vector3 v) => v == Vector3.Zero ? Vector3.Zero : Vector3.Normalize(v);
+
+        /// <summary>The world position of the block holding this point, or <see cref="WorldPosition3i.Invalid"/> above or below the world.</summary>
+        public static WorldPosition3i WorldPosition3iOrInvalid(this Vector3 v) => v.XYZi().WorldPosition3iOrInvalid();
     }
 }

@@ -45,6 +45,7 @@ namespace Eco.Shared.Math
             return d > size / 2 ? d - size : d;
         }
 
+        public static WrappedPosition3i operator +(WrappedPosition3i a, WrappedPosition3i b) => new WrappedPosition3i(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static WrappedPosition3i operator +(WrappedPosition3i a, Vector3i b) => new WrappedPosition3i(a.X + b.x, a.Y + b.y, a.Z + b.z);
         public static explicit operator WorldPosition3i(WrappedPosition3i pos) => pos.TryPack(out var packed) ? packed : WorldPosition3i.Invalid;
         public static explicit operator Vector3i(WrappedPosition3i pos) => new Vector3i(pos.X, pos.Y, pos.Z);

@@ -15,5 +15,9 @@ namespace Eco.Shared.Utils
             if (!dictionary.TryGetValue(key, out var value)) dictionary.Add(key, value = create());
             return value;
         }
+
+        /// <summary>Adds <paramref name="value"/> under the key, or, when the key is there, stores <paramref name="update"/> of the old and the given value.</summary>
+        public static void AddOrUpdate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value, Func<TValue, TValue, TValue> update) =>
+            dictionary[key] = dictionary.TryGetValue(key, out var current) ? update(current, value) : value;
     }
 }

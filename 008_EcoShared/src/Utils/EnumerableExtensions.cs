@@ -23,5 +23,21 @@ namespace Eco.Shared.Utils
             var index = 0;
             foreach (var item in items) action(item, index++);
         }
+
+        /// <summary>The items without those equal to the item just before them.</summary>
+        public static IEnumerable<T> IgnoreRepeats<T>(this IEnumerable<T> items)
+        {
+            var first = true;
+            var last = default(T);
+            foreach (var item in items)
+            {
+                if (first || !EqualityComparer<T>.Default.Equals(item, last)) yield return item;
+                first = false;
+                last = item;
+            }
+        }
+
+        /// <summary>The item at <paramref name="index"/>, or the last one when the index lies outside the list.</summary>
+        public static T GetAtIndexOrLast<T>(this IList<T> items, int index) => items[index < 0 || index >= items.Count ? items.Count - 1 : index];
     }
 }

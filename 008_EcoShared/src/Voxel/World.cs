@@ -24,6 +24,30 @@ namespace Eco.Shared.Voxel
             return (float)System.Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
+        /// <summary>The size over which x and z wrap.</summary>
+        public static Vector3i WrappedVoxelSize => VoxelSize;
+
+        /// <summary>The same point with x and z wrapped into the world.</summary>
+        public static System.Numerics.Vector3 GetWrappedWorldPosition(System.Numerics.Vector3 pos) => new System.Numerics.Vector3(Wrap(pos.X, VoxelSize.x), pos.Y, Wrap(pos.Z, VoxelSize.z));
+
+        /// <summary>The straight distance between two points along the shorter way round the world.</summary>
+        public static float WrappedDistance(System.Numerics.Vector3 a, System.Numerics.Vector3 b) => (float)System.Math.Sqrt(WrappedDistanceSq(a, b));
+
+        /// <summary>The square of <see cref="WrappedDistance(System.Numerics.Vector3, System.Numerics.Vector3)"/>.</summary>
+        public static float WrappedDistanceSq(System.Numerics.Vector3 a, System.Numerics.Vector3 b) => (ClosestWrappedLocation(a, b) - a).LengthSquared();
+
+        /// <summary>The copy of <paramref name="to"/>, shifted by whole world sizes in x and z, that lies nearest to <paramref name="from"/>; it may lie outside the world.</summary>
+        public static System.Numerics.Vector3 ClosestWrappedLocation(System.Numerics.Vector3 from, System.Numerics.Vector3 to) =>
+            new System.Numerics.Vector3(from.X + WrappedDelta(from.X, to.X, VoxelSize.x), to.Y, from.Z + WrappedDelta(from.Z, to.Z, VoxelSize.z));
+
+        static float Wrap(float value, int size) => size <= 0 ? value : ((value % size) + size) % size;
+
+        static float WrappedDelta(float a, float b, int size)
+        {
+            var d = Wrap(b - a, size);
+            return d > size / 2f ? d - size : d;
+        }
+
         static int Wrap(int value, int size) => size <= 0 ? value : ((value % size) + size) % size;
 
         static int WrappedDelta(int a, int b, int size)

@@ -4,7 +4,7 @@ namespace Eco.World.Blocks
 
     /// <summary>Water, filling the world up to its water level.</summary>
     [Serialized, UnderWater]
-    public class WaterBlock : Block
+    public class WaterBlock : Block, IWaterBlock
     {
     }
 }

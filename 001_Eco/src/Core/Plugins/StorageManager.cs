@@ -6,6 +6,9 @@ namespace Eco.Core.Plugins
     using System.Linq;
     using System.Threading.Tasks;
     using Eco.Core.Plugins.Interfaces;
+    using Eco.Core.Serialization;
+    using Eco.Core.Serialization.DataStore;
+    using Eco.Core.Serialization.Migrations;
     using Eco.Shared.Utils;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Serialization;
@@ -19,7 +22,14 @@ namespace Eco.Core.Plugins
     {
         public const string StorageFolder = "Storage";
 
-        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace, ContractResolver = new MemberwiseContractResolver() };
+        /// <summary>The record naming the version the save was written with.</summary>
+        public const string VersionKey = "SaveVersion";
+
+        static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            TypeNameHandling = TypeNameHandling.Auto, ObjectCreationHandling = ObjectCreationHandling.Replace,
+            ContractResolver = new MemberwiseContractResolver(), SerializationBinder = new MigrationBinder(),
+        };
 
         readonly Dictionary<object, string> keys = new Dictionary<object, string>();
         readonly HashSet<object> dirty = new HashSet<object>();
@@ -28,14 +38,34 @@ namespace Eco.Core.Plugins
         public static StorageConfig Config => Obj.config.Config;
         readonly PluginConfig<StorageConfig> config = new PluginConfig<StorageConfig>("Storage");
 
-        /// <summary>Loads the object stored under <paramref name="key"/>, or creates it when there is none.</summary>
+        /// <summary>Reads the version of the save: a save without one predates versions, no save at all is of this build.</summary>
+        public StorageManager()
+        {
+            if (Exists(VersionKey)) EcoSerializer.SaveVersion = (double)Read(VersionKey, typeof(double));
+            else if (Directory.Exists(StorageFolder) && Directory.GetFiles(StorageFolder, "*.json").Any()) EcoSerializer.SaveVersion = 0;
+        }
+
+        /// <summary>
+        /// Loads the object stored under <paramref name="key"/>. When the save has none, the migrations that apply to the
+        /// save may supply it from older records, handed back under this key or as the default record of <typeparamref name="T"/>;
+        /// otherwise it is created.
+        /// </summary>
         public static T LoadOrCreate<T>(string key) where T : class, new()
         {
-            var path = PathOf(key);
-            var obj = File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path), Settings) ?? new T() : new T();
+            var obj = (T)Read(key, typeof(T));
+            if (obj == null)
+            {
+                var access = new ExclusiveAccess();
+                foreach (var migration in EcoSerializer.Migrations<IDataStoreMigration>())
+                    migration.Migrate(access, typeof(T), (migrated, migratedKey) => { if ((migratedKey == key || migratedKey == ExclusiveAccess.DefaultRecord) && migrated is T found) obj = found; });
+            }
+            obj ??= new T();
             lock (Obj.keys) Obj.keys[obj] = key;
             return obj;
         }
+
+        /// <summary>The record under <paramref name="key"/> read as <paramref name="type"/>, or null when the save has none.</summary>
+        public static object Read(string key, Type type) => File.Exists(PathOf(key)) ? JsonConvert.DeserializeObject(File.ReadAllText(PathOf(key)), type, Settings) : null;
 
         /// <summary>Whether something is stored under <paramref name="key"/>.</summary>
         public static bool Exists(string key) => File.Exists(PathOf(key));
@@ -70,6 +100,7 @@ namespace Eco.Core.Plugins
                 storage.dirty.Clear();
             }
             Directory.CreateDirectory(StorageFolder);
+            toWrite = toWrite.Append(new KeyValuePair<object, string>(EcoSerializer.CurrentVersion, VersionKey)).ToArray();
             foreach (var entry in toWrite)
             {
                 var temp = PathOf(entry.Value) + ".tmp";
@@ -85,7 +116,7 @@ namespace Eco.Core.Plugins
         /// Writes a class that the settings grid expands (its TypeConverter is an ExpandableObjectConverter) member by member;
         /// Json.NET would otherwise write only its ToString text, which cannot be read back.
         /// </summary>
-        class MemberwiseContractResolver : DefaultContractResolver
+        class MemberwiseContractResolver : SaveContractResolver
         {
             protected override JsonContract CreateContract(Type objectType)
             {

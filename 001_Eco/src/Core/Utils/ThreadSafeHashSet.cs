@@ -14,6 +14,17 @@ namespace Eco.Core.Utils
 
         public bool Remove(T item) { lock (this.items) return this.items.Remove(item); }
 
+        /// <summary>Takes every item out of the set and returns them.</summary>
+        public HashSet<T> GetAndClear()
+        {
+            lock (this.items)
+            {
+                var taken = new HashSet<T>(this.items);
+                this.items.Clear();
+                return taken;
+            }
+        }
+
         public IEnumerator<T> GetEnumerator()
         {
             T[] copy;

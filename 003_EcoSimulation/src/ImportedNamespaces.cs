@@ -1,0 +1,6 @@
+// Namespaces that files of this part import without using a type from them.
+namespace Eco.Shared.Core { }
+namespace Eco.Shared.Math.Wrapping { }
+namespace Eco.World.Utils { }
+namespace Eco.Stats { }
+namespace Eco.Simulation.WorldLayers.Walls { }

@@ -1,0 +1,108 @@
+using System.Numerics;
+using Eco.Core.Plugins;
+using Eco.Shared.Math;
+using Eco.Shared.Pathing;
+using Eco.Simulation;
+using Eco.Simulation.WorldLayers;
+using Eco.Simulation.RouteProbing;
+using Eco.World;
+using Eco.World.Blocks;
+using Xunit;
+using BlockWorld = Eco.World.World;
+
+namespace Eco.Core.Tests
+{
+    public class RouteProbingTests : IDisposable
+    {
+        static readonly Lazy<bool> blocks = new Lazy<bool>(() => { Block.Initialize(); return true; });
+        readonly string previousFolder = Environment.CurrentDirectory;
+        readonly string folder = Path.Combine(Path.GetTempPath(), "eco-route-" + Guid.NewGuid().ToString("N"));
+
+        public RouteProbingTests()
+        {
+            Directory.CreateDirectory(this.folder);
+            Environment.CurrentDirectory = this.folder;
+            new StorageManager();
+            new EcoSim();
+            new WorldLayerManager().ClimateSim.Initialize(0);
+            _ = blocks.Value;
+            // Flat stone ground with its top at y = 1.
+            BlockWorld.Initialize(new Vector3i(30, 8, 30));
+            for (var x = 0; x < 30; x++)
+                for (var z = 0; z < 30; z++)
+                    for (var y = 0; y <= 1; y++)
+                        BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(x, y, z));
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = this.previousFolder;
+            try { Directory.Delete(this.folder, true); } catch (IOException) { }
+        }
+
+        static bool Cached(int x, int y, int z) => RouteManager.Obj.Grid?.Keys.Contains(WorldPosition3i.FromWrapped(x, y, z)) == true;
+
+        static void WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void TheCacheHoldsTheWalkableGroundFollowsPlacedAndRemovedBlocksAndReScanRebuildsIt()
+        {
+            var plugin = new RouteProbingPlugin();
+            plugin.Run();
+            try
+            {
+                WaitFor(() => RouteManager.Obj.Grid?.Count == 900);
+                Assert.All(RouteManager.Obj.Grid.Keys, pos => Assert.Equal(1, pos.Y));
+                Assert.Equal("900 Walkable Blocks, 1 Large Regions", plugin.GetStatus());
+
+                BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(5, 2, 5));
+                WaitFor(() => Cached(5, 2, 5) && !Cached(5, 1, 5));
+                Assert.Equal(900, RouteManager.Obj.Grid.Count);
+                BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(5, 2, 5));
+                WaitFor(() => !Cached(5, 2, 5) && Cached(5, 1, 5));
+
+                var commands = new Dictionary<string, Action>();
+                plugin.GetCommands(commands);
+                BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(8, 1, 8));
+                commands["Re-Scan"]();
+                WaitFor(() => RouteManager.Obj.Grid?.Count == 900 && Cached(8, 0, 8) && !Cached(8, 1, 8));
+            }
+            finally { plugin.ShutdownAsync().Wait(); }
+        }
+
+        [Fact]
+        public void AStarReturnsARouteOverWalkableCellsAndNoneToGroundItCannotReach()
+        {
+            // A wall four blocks high encloses the ground from (21, 21) to (25, 25).
+            for (var i = 20; i <= 26; i++)
+                for (var y = 2; y <= 5; y++)
+                    foreach (var pos in new[] { new Vector3i(i, y, 20), new Vector3i(i, y, 26), new Vector3i(20, y, i), new Vector3i(26, y, i) })
+                        BlockWorld.SetBlock(typeof(StoneBlock), pos);
+            new RouteManager();
+            RouteManager.InitRouteCache();
+
+            var start = WorldPosition3i.FromWrapped(2, 1, 3);
+            var goal = WorldPosition3i.FromWrapped(12, 1, 9);
+            var search = new AStarSearch(Vector3.UnitX, start, goal);
+            Assert.Equal(SearchStatus.PathFound, search.Status);
+            Assert.Equal(start, search.GroundPath.First());
+            Assert.Equal(goal, search.GroundPath.Last());
+            Assert.All(search.GroundPath, pos => Assert.True(RouteManager.WorldBlockIsWalkable(pos)));
+            Assert.All(search.GroundPath.Zip(search.GroundPath.Skip(1), (a, b) => b.WrappedDifference(a)), step => Assert.True(System.Math.Abs(step.x) <= 1 && System.Math.Abs(step.z) <= 1 && step.y == 0));
+
+            var traversal = new TraversalData { Speed = 2, RunningSpeed = 4, WanderingSpeed = 1, RotationSpeed = 180, IsWander = true };
+            var route = RouteFactory.Create(traversal, Vector3.UnitX, search.LineOfSightSmoothGroundPosition(start));
+            Assert.True(route.IsValid);
+            Assert.Equal(new Vector3(12, 2, 9), route.Segments.Last().EndPos);
+            Assert.True(route.TravelTime() >= WorldPosition3i.Distance(start, goal) / traversal.Speed);
+
+            var enclosed = new AStarSearch(Vector3.UnitX, start, WorldPosition3i.FromWrapped(23, 1, 23));
+            Assert.NotEqual(SearchStatus.PathFound, enclosed.Status);
+            Assert.Empty(enclosed.GroundPath);
+        }
+    }
+}
