@@ -5,9 +5,10 @@ namespace Eco.Core.Plugins
 
     /// <summary>
     /// A plugin whose state is one saved object of type <typeparamref name="T"/>, stored under the plugin's name:
-    /// loaded (or made) when the plugin is created, told when the world is loaded, and shown through its status.
+    /// loaded (or made) when the plugin is created, told when the world is loaded, and shown through its status and, on the
+    /// plugin's page in the server window, its display text.
     /// </summary>
-    public abstract class SimplePlugin<T> : IServerPlugin, IInitializablePlugin, IDisplayablePlugin where T : class, ISimplePluginData, new()
+    public abstract class SimplePlugin<T> : IServerPlugin, IInitializablePlugin, IGUIPlugin, IHasDisplayTabs, IDisplayTab where T : class, ISimplePluginData, new()
     {
         readonly bool loaded;
 
