@@ -4,3 +4,4 @@ namespace Eco.Shared.Math.Wrapping { }
 namespace Eco.World.Utils { }
 namespace Eco.Stats { }
 namespace Eco.Simulation.WorldLayers.Walls { }
+namespace Eco.Core.Data.QuickLog { }

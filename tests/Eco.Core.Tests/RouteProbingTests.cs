@@ -3,6 +3,7 @@ using Eco.Core.Plugins;
 using Eco.Shared.Math;
 using Eco.Shared.Pathing;
 using Eco.Simulation;
+using Eco.Simulation.Agents.AI;
 using Eco.Simulation.WorldLayers;
 using Eco.Simulation.RouteProbing;
 using Eco.World;
@@ -103,6 +104,23 @@ namespace Eco.Core.Tests
             var enclosed = new AStarSearch(Vector3.UnitX, start, WorldPosition3i.FromWrapped(23, 1, 23));
             Assert.NotEqual(SearchStatus.PathFound, enclosed.Status);
             Assert.Empty(enclosed.GroundPath);
+        }
+
+        [Fact]
+        public void AnAnimalRouteRunsFromItsPositionToTheTargetAndNowhereWithoutGround()
+        {
+            for (var y = 0; y <= 1; y++) BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(20, y, 20));
+            new RouteManager();
+            RouteManager.InitRouteCache();
+            var traversal = new TraversalData { Speed = 2, RunningSpeed = 4, WanderingSpeed = 1, RotationSpeed = 180, IsWander = true };
+
+            var route = AIUtil.GetRouteFacingTarget(Vector3.UnitZ, new Vector3(3, 2, 3), new Vector3(15, 2, 11), traversal, 2);
+            Assert.True(route.IsValid);
+            Assert.Equal(new Vector3(3, 2, 3), route.Segments.First().EndPos);
+            Assert.True(Vector3.Distance(new Vector3(15, 2, 11), route.Segments.Last().EndPos) <= 2);
+            Assert.All(route.Segments, segment => Assert.True(RouteManager.WorldBlockIsWalkable(WorldPosition3i.FromWrapped((int)segment.EndPos.X, (int)segment.EndPos.Y - 1, (int)segment.EndPos.Z))));
+
+            Assert.False(AIUtil.GetRouteFacingTarget(Vector3.UnitZ, new Vector3(3, 2, 3), new Vector3(20, 2, 20), traversal, 0).IsValid);
         }
     }
 }

@@ -53,11 +53,11 @@ namespace Eco.Shared.Math
                     yield return new WorldPosition3i(x, y, z);
         }
 
-        /// <summary>This position moved up by dy; fails when that leaves the world's height.</summary>
+        /// <summary>This position moved up by dy; fails when that leaves the world's height, and for <see cref="Invalid"/>.</summary>
         public bool TryAddY(int dy, out WorldPosition3i result)
         {
             var y = this.Y + dy;
-            result = y >= 0 && y < VoxelWorld.VoxelSize.y ? new WorldPosition3i(this.X, y, this.Z) : Invalid;
+            result = this.IsValid && y >= 0 && y < VoxelWorld.VoxelSize.y ? new WorldPosition3i(this.X, y, this.Z) : Invalid;
             return result.IsValid;
         }
 
