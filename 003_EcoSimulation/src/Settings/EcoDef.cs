@@ -30,7 +30,7 @@ namespace Eco.Simulation.Settings
         [Category("World Layers"), Description("Further rules by which layers act on each other.")]
         public IList<IWorldLayerInteraction> Interactions { get; set; } = new List<IWorldLayerInteraction>();
 
-        [Category("Species")]
+        [Category("Ecosystem")]
         public IList<Species> Species { get; set; } = new List<Species>();
 
         static List<WorldLayerSettings> DefaultLayers() => new List<WorldLayerSettings>
