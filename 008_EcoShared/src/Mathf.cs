@@ -11,5 +11,11 @@ namespace Eco.Shared
 
         /// <summary>The largest whole number not above <paramref name="value"/>, where a value within <paramref name="eps"/> below a whole number counts as that number.</summary>
         public static int FloorToInt(float value, float eps) => (int)System.Math.Floor(value + eps);
+
+        public static float Sqrt(float value) => (float)System.Math.Sqrt(value);
+
+        public static float Pow(float value, float power) => (float)System.Math.Pow(value, power);
+
+        public static float Max(float a, float b) => a > b ? a : b;
     }
 }

@@ -1,6 +1,6 @@
 namespace Eco.Shared.Math
 {
-    /// <summary>A point or direction on a plane.</summary>
+    /// <summary>A point on the plane with float coordinates.</summary>
     public struct Vector2
     {
         public float x;
@@ -8,11 +8,14 @@ namespace Eco.Shared.Math
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
+        /// <summary>The nearest grid point.</summary>
+        public Vector2i Round => new Vector2i((int)System.Math.Round(this.x), (int)System.Math.Round(this.y));
+
         /// <summary>The grid cell holding this point.</summary>
         public Vector2i Floor => new Vector2i((int)System.Math.Floor(this.x), (int)System.Math.Floor(this.y));
 
         public static implicit operator Vector2(Vector2i v) => new Vector2(v.x, v.y);
 
-        public override string ToString() => $"({this.x:0.##}, {this.y:0.##})";
+        public override string ToString() => $"({this.x}, {this.y})";
     }
 }

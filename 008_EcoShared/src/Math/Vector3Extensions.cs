@@ -1,10 +1,12 @@
 namespace Eco.Shared.Math
 {
-    using System.Numerics;
-
+    /// <summary>Grid positions of float positions.</summary>
     public static class Vector3Extensions
     {
-        /// <summary>The block position holding this point.</summary>
-        public static Vector3i XYZi(this Vector3 v) => (Vector3i)v;
+        /// <summary>The block column (x, z) that holds the position.</summary>
+        public static Vector2i XZi(this System.Numerics.Vector3 v) => new Vector2i((int)System.Math.Floor(v.X), (int)System.Math.Floor(v.Z));
+
+        /// <summary>The block that holds the position.</summary>
+        public static Vector3i XYZi(this System.Numerics.Vector3 v) => (Vector3i)v;
     }
 }

@@ -1,6 +1,5 @@
 namespace Eco.Shared.Utils
 {
-    using System.Collections.Generic;
     using System.Globalization;
 
     public static class StringExtensions
@@ -14,7 +13,20 @@ namespace Eco.Shared.Utils
         /// <summary>The text as a number; 0 when it is not one.</summary>
         public static float ToFloat(this string text) => float.TryParse(text?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : 0;
 
-        /// <summary>The texts joined with commas.</summary>
-        public static string CommaList(this IEnumerable<string> texts) => string.Join(", ", texts);
+        /// <summary>The text split into words at its capitals: "SaltWater" gives "Salt Water", "HTTPServer" gives "HTTP Server".</summary>
+        public static string RemoveCamelCase(this string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            var result = new System.Text.StringBuilder(text.Length + 8);
+            for (var i = 0; i < text.Length; i++)
+            {
+                var c = text[i];
+                if (i > 0 && char.IsUpper(c) && text[i - 1] != ' ' &&
+                    (char.IsLower(text[i - 1]) || char.IsDigit(text[i - 1]) || (i + 1 < text.Length && char.IsLower(text[i + 1]) && char.IsUpper(text[i - 1]))))
+                    result.Append(' ');
+                result.Append(c);
+            }
+            return result.ToString();
+        }
     }
 }

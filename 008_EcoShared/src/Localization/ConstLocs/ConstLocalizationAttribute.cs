@@ -6,7 +6,7 @@ namespace Eco.Shared.Localization.ConstLocs
     [AttributeUsage(AttributeTargets.Class)]
     public class ConstLocalizationAttribute : Attribute
     {
-        /// <summary>Whether a constant's text is split at its capitals before it is localized.</summary>
+        /// <summary>Whether each constant is split at its capitals ("SaltWater" becomes "Salt Water").</summary>
         public bool RemoveCamelCase { get; set; }
     }
 }
