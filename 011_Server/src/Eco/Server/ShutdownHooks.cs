@@ -152,6 +152,7 @@ namespace Eco.Server
             TypeDescriptor.AddAttributes(typeof(IList<HabitabilityComponent>),                              new EditorAttribute(typeof(SmartCollectionEditor<HabitabilityComponent>),                   typeof(UITypeEditor)));
             TypeDescriptor.AddAttributes(typeof(IList<WorldLayerComponent>),                                new EditorAttribute(typeof(SmartCollectionEditor<WorldLayerComponent>),                     typeof(UITypeEditor)));
             TypeDescriptor.AddAttributes(typeof(IList<IWorldLayerInteraction>),                             new EditorAttribute(typeof(SmartCollectionEditor<IWorldLayerInteraction>),                  typeof(UITypeEditor)));
+            TypeDescriptor.AddAttributes(typeof(IList<WorldLayerSettings>),                                 new EditorAttribute(typeof(SmartCollectionEditor<WorldLayerSettings>),                      typeof(UITypeEditor)));
             TypeDescriptor.AddAttributes(typeof(IList<string>),                                             new EditorAttribute("Eco.WindowsForms.RecreateOnEditStringCollectionEditor, Eco.WindowsForms",      typeof(UITypeEditor))); // Careful, this is using a string for type to avoid unit tests depending on windows forms dlls.
             
             // For adding custom editors on a single value and its associated lists:
