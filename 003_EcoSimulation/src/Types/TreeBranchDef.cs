@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Eco.Shared.Math;
-using Eco.Shared.World;
+using Range = Eco.Shared.Math.Range;
 
 namespace Eco.Simulation.Types
 {
