@@ -134,6 +134,33 @@ namespace Eco.Core.Tests
             Assert.Equal(0f, manager.GetLayer("Sum")[new Vector2i(0, 0)]);
         }
 
+        [Fact]
+        public void AHabitabilityLayerFollowsTheAmountItsSpeciesRequires()
+        {
+            var def = new EcoDef { Species = { this.grass } };
+            def.WorldLayers.Add(new WorldLayerSettings { Name = "A" });
+            def.WorldLayers.Add(new PlantLayerSettings { Name = "Grass" });
+            def.WorldLayers.Add(new SumLayerSettings { Name = "Nutrients", Layers = new[] { "A" } });
+            def.WorldLayers.Add(new SpeciesHabitabilityLayerSettings
+            {
+                Name = "GrassHabitability", Species = "Grass",
+                HabitabilityComponents = { new Eco.Simulation.WorldLayers.Components.Habitability.LayerRequirementComponent { Layer = typeof(SumWorldLayer), RequiredPerOrganism = 0.25f } },
+            });
+            BlockWorld.Initialize(new Vector3i(4, 4, 4));
+            new EcoSim();
+            var manager = new WorldLayerManager();
+            manager.Initialize(BlockWorld.VoxelSize, null);
+            manager.GetLayer("A")[new Vector2i(2, 2)] = 0.1f;
+            manager.GetLayer("A")[new Vector2i(1, 1)] = 0.5f;
+            manager.Tick();
+            manager.Tick();
+            var habitability = manager.GetLayer("GrassHabitability");
+            // 0.1 available over 0.25 needed by a full cell of 1 plant.
+            Assert.Equal(0.4f, habitability[new Vector2i(2, 2)], 4);
+            Assert.Equal(1f, habitability[new Vector2i(1, 1)], 4);
+            Assert.Equal(0f, habitability[new Vector2i(0, 0)], 4);
+        }
+
         /// <summary>Under an X display: the editor draws each layer, the first click selects a layer and the next paints it, and "Tick N" ticks.</summary>
         [Fact]
         public void TheEditorPaintsALayerAndTicks()
