@@ -30,6 +30,9 @@ namespace Eco.Simulation.Settings
         [Category("World Layers"), Description("Further rules by which layers act on each other.")]
         public IList<IWorldLayerInteraction> Interactions { get; set; } = new List<IWorldLayerInteraction>();
 
+        [Category("Ecosystem"), Description("Whether animals that no player observes skip ticks.")]
+        public bool AnimalBehaviorLodding { get; set; } = true;
+
         [Category("Ecosystem")]
         public IList<Species> Species { get; set; } = new List<Species>();
 

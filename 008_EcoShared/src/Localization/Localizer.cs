@@ -12,11 +12,11 @@ namespace Eco.Shared.Localization
         /// <summary>Localizes a plain text.</summary>
         public static LocString DoStr(string text) => new LocString(text);
 
-        /// <summary>Localizes a formatted text, formatting its arguments for the current culture.</summary>
         /// <summary>Text that is shown as it is, in every language.</summary>
         public static LocString NotLocalized(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
 
-        public static LocString Do(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
+        /// <summary>Localizes a formatted text, formatting its arguments for the current culture.</summary>
+        public static LocString Do(FormattableString t) => new LocString(t.ToString(CultureInfo.CurrentCulture));
 
         /// <summary>A text shown as it is, without translation.</summary>
         public static LocString NotLocalizedStr(string text) => new LocString(text);
