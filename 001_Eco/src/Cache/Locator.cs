@@ -7,5 +7,11 @@ namespace Eco.Cache
     {
         /// <summary>The class of the object.</summary>
         public abstract IClass get_UMLClass();
+
+        /// <summary>The class of the object, as a classifier.</summary>
+        public IClassifier get_UMLType()
+        {
+            return get_UMLClass();
+        }
     }
 }

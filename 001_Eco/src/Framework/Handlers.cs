@@ -16,8 +16,8 @@ namespace Eco.Framework
     /// <summary>Computes derived members.</summary>
     public interface IDerivedMemberManager
     {
-        /// <summary>The value of a derived member.</summary>
-        object GetMemberValue(Locator locator, IStructuralFeature member);
+        /// <summary>The value of a derived member of an object.</summary>
+        object GetMemberValue(Eco.ObjectRepresentation.IProperty member);
     }
 
     /// <summary>Gives the element views of cached objects.</summary>
@@ -28,6 +28,11 @@ namespace Eco.Framework
     /// <summary>Fetches and stores objects of the cache.</summary>
     public interface IPersistenceHandler
     {
+        /// <summary>Fetches the objects and the listed members (indexes in AllStructuralFeatures).</summary>
+        void Fetch(Locator[] locators, int[] members, FetchStrategy fetchStrategy);
+
+        /// <summary>Fetches the objects linked to the given ones through the end.</summary>
+        Locator[] FetchLinksWithObjects(Locator[] objects, IAssociationEnd assocEnd);
     }
 
     /// <summary>Notified with a set of objects.</summary>

@@ -214,7 +214,7 @@ namespace Eco.Internal {
                     // that object's class and association end, not necessarily this object's.
                     NonDeletableReason nonDeletableReason = InternalCanDelete(new ArrayList(), true);
                     if ((nonDeletableReason != null)) {
-                        throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Borland.Delphi.Units.System.LoadResString(typeof(BORepresentationConst), "Eco.Internal.BORepresentationConst:sCannotDeleteObject"), ((IObjectContainer)(nonDeletableReason.Obj)).UmlClass.Name, nonDeletableReason.AssociationEnd.Name));
+                        throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Borland.Delphi.Units.System.LoadResString(typeof(BORepresentationConst), "Eco.Internal.BORepresentationConst:sCannotDeleteObject"), ((IObjectContainer)(nonDeletableReason.get_Obj())).UmlClass.Name, nonDeletableReason.get_AssociationEnd().Name));
                     }
                     else {
                         IUndoService undoService;
@@ -877,6 +877,29 @@ namespace Eco.Internal {
                 }
             }
             return result;
+        }
+
+        /// <summary>The object's class.</summary>
+        public override IClass get_UMLClass() => ClassPolicy.UmlClass;
+        object IElement.AsObject { get => get_AsObject(); set => set_AsObject(value); }
+        ContentType IElement.ContentType => get_ContentType();
+        bool IElement.ReadOnly => get_ReadOnly();
+        bool IElement.Mutable => get_Mutable();
+        IObjectInstance IObject.ObjectInstance => get_ObjectInstance();
+        IObject IObjectProvider.AsIObject() => AsIObject();
+        IObject IContent.AsIObject() => AsIObject();
+        IClass IObjectInstance.UmlClass => get_UMLClass();
+        IEcoServiceProvider IObjectInstance.ServiceProvider => get_ServiceProvider();
+        IPropertyCollection IFeatured.Properties => get_Properties();
+        IProperty IPropertyCollection.this[int index] => get_Item(index);
+        IProperty IPropertyCollection.this[string name] => get_Item(name);
+        IProperty IPropertyCollection.this[IStructuralFeature feature] => get_Item(feature);
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            for (int i = 0; i < get_UMLClass().AllStructuralFeatures.Count; i++)
+            {
+                yield return get_Item(i);
+            }
         }
     }
 }

@@ -267,5 +267,10 @@ namespace Eco.Internal
         Self.MemberPolicy.Feature.Type_.ObjectType.ToString()));
       }
 
+
+        object Eco.ObjectRepresentation.IElement.AsObject { get => get_AsObject(); set => set_AsObject(value); }
+        Eco.ObjectRepresentation.ContentType Eco.ObjectRepresentation.IElement.ContentType => get_ContentType();
+        bool Eco.ObjectRepresentation.IElement.ReadOnly => get_ReadOnly();
+        bool Eco.ObjectRepresentation.IElement.Mutable => get_Mutable();
     }
 }

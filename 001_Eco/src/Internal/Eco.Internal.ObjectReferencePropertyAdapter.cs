@@ -456,5 +456,14 @@ namespace Eco.Internal
         base.SetValue(value);
       }
 
+
+        object Eco.ObjectRepresentation.IElement.AsObject { get => get_AsObject(); set => set_AsObject(value); }
+        Eco.ObjectRepresentation.ContentType Eco.ObjectRepresentation.IElement.ContentType => get_ContentType();
+        bool Eco.ObjectRepresentation.IElement.ReadOnly => get_ReadOnly();
+        bool Eco.ObjectRepresentation.IElement.Mutable => get_Mutable();
+        Eco.ObjectRepresentation.IPropertyCollection Eco.ObjectRepresentation.IFeatured.Properties => get_Properties();
+        Eco.ObjectRepresentation.IObjectInstance Eco.ObjectRepresentation.IObject.ObjectInstance => get_ObjectInstance();
+        Eco.ObjectRepresentation.IObject Eco.ObjectRepresentation.IObjectProvider.AsIObject() => get_ObjectInstance();
+        int Eco.ObjectRepresentation.IObjectContainer.Count => get_Count();
     }
 }

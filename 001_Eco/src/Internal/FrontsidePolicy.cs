@@ -45,7 +45,7 @@ namespace Eco.Internal {
 			// With a loopback slot the value goes through the object's own setter, so user code
 			// runs; without one, a derived member is silently left unchanged.
 			if (fLoopbackIndex != -1)
-				locator.EnsuredLoopBack.set_MemberByIndex(fLoopbackIndex, value);
+				locator.get_EnsuredLoopBack().set_MemberByIndex(fLoopbackIndex, value);
 			else if (!Feature.IsDerived)
 				ApplyMemberValue(locator, value, false);
 		}
@@ -56,7 +56,7 @@ namespace Eco.Internal {
 			throw new System.NotImplementedException("Not applicable to this member type");
 		}
 		public object RetrieveMemberValueViaGetter(DefaultFrontsideLocator locator) {
-			object result = locator.EnsuredLoopBack.get_MemberByIndex(fLoopbackIndex);
+			object result = locator.get_EnsuredLoopBack().get_MemberByIndex(fLoopbackIndex);
 			return result;
 		}
 

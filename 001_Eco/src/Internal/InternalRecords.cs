@@ -42,22 +42,6 @@ namespace Eco.Internal {
         public Eco.UmlRt.Impl.EcoTypeSystem SystemTypeInfo;
         public System.Type RequestedType;
     }
-    /// <summary>
-    /// CheckedObjects keeps cascading checks from visiting an object twice; Cascade tells whether
-    /// the check continues to linked objects.
-    /// </summary>
-    [StructLayout(LayoutKind.Auto)]
-    internal struct CascadeCheckState {
-        public ArrayList CheckedObjects;
-        public bool Cascade;
-    }
-    /// <summary>
-    /// Wraps a value so it can be passed and changed as one field.
-    /// </summary>
-    [StructLayout(LayoutKind.Auto)]
-    internal struct ValueBox {
-        public object value;
-    }
     [StructLayout(LayoutKind.Auto)]
     internal struct PersistenceContext {
         public Eco.Cache.ICache Cache;

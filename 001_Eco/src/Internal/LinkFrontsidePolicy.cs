@@ -28,7 +28,7 @@ namespace Eco.Internal {
   /// <summary>
   /// lfsAnyFromClass defers to Owner.Owner's strategy. Any value not listed falls back to eager.
   /// </summary>
-  protected override FetchStrategy get_EffectiveFetchStrategy() {
+  protected override FetchStrategy EffectiveFetchStrategy { get {
    FetchStrategy Result;
    LinkFetchStrategy lfs;
    FetchStrategy Result1;
@@ -49,7 +49,7 @@ namespace Eco.Internal {
    }
    Result = Result1;
    return Result;
-  }
+  } }
 
   protected IAssociationEnd OppositeEnd {
    get {

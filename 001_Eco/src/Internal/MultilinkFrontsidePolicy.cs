@@ -124,7 +124,7 @@ namespace Eco.Internal {
    EnsureContentsCurrent(locator);
    vIList1 = (vICache1.GetCurrentValue(locator, Feature) as IList);
    vDefaultFrontsideLocator1 = ((DefaultFrontsideLocator) vIList1[index]);
-   Temp_2 = vDefaultFrontsideLocator1.EnsuredLoopBack;
+   Temp_2 = vDefaultFrontsideLocator1.get_EnsuredLoopBack();
    Result = Temp_2;
    return Result;
   }
@@ -179,6 +179,17 @@ namespace Eco.Internal {
   }
 
 
+
+  /// <summary>
+  /// Replaces the whole list: null (as when an object is deleted) empties it, a collection
+  /// becomes its new contents.
+  /// </summary>
+  public override void ApplyMemberValue(Locator locator, object value, bool CallerStateMachine) {
+   Clear(locator);
+   if (value is IEnumerable items)
+    foreach (object item in items)
+     Add(locator, item);
+  }
 
   public MultilinkFrontsidePolicy(IAssociationEnd assocEnd, ClassFrontsidePolicy owner)
  : base(assocEnd, owner) {

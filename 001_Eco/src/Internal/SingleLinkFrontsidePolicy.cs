@@ -15,7 +15,7 @@ namespace Eco.Internal {
    EnsureContentsCurrent(locator);
    vObject2 = (vObject1 as Eco.Cache.ICache).GetCurrentValue(locator, Feature);
    if (vObject2 != null) {
-    Result1 = (vObject2 as DefaultFrontsideLocator).EnsuredLoopBack;
+    Result1 = (vObject2 as DefaultFrontsideLocator).get_EnsuredLoopBack();
    }
    else {
     Result1 = null;

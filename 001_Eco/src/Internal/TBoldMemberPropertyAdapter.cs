@@ -16,6 +16,53 @@ namespace Eco.Internal
 	[TUnitName("Eco.Internal.MemberPropertyAdapter")]
 	public abstract partial class TBoldMemberPropertyAdapter: IProperty, IElement
 	{
+		private DefaultFrontsideLocator fLocator;
+		private MemberFrontsidePolicy fMemberPolicy;
+
+		public abstract IElement CloneValue(bool readOnly);
+
+		public abstract ContentType get_ContentType();
+
+		public abstract IElementCollection GetAsCollection();
+
+		public abstract bool IsEqual(IElement element);
+
+		public abstract int GetIsEqualHashCode();
+
+		public abstract void Assign(IElement element);
+
+		/// <summary>The member's type.</summary>
+		public virtual IClassifier get_UMLType()
+		{
+			return MemberPolicy.Feature.Type_;
+		}
+
+		/// <summary>The class an association end points to.</summary>
+		public IClass get_UMLClass()
+		{
+			return ((IAssociationEnd)MemberPolicy.Feature).Class_;
+		}
+
+		/// <summary>The list type of a multi-valued end.</summary>
+		public ICollectionType get_UMLCollectionType()
+		{
+			return (ICollectionType)MemberPolicy.Feature.Type_;
+		}
+
+		/// <summary>The type of an attribute.</summary>
+		public IDataType get_UMLDataType()
+		{
+			return (IDataType)MemberPolicy.Feature.Type_;
+		}
+
+		object IElement.AsObject { get => get_AsObject(); set => set_AsObject(value); }
+
+		ContentType IElement.ContentType => get_ContentType();
+
+		bool IElement.ReadOnly => get_ReadOnly();
+
+		bool IElement.Mutable => get_Mutable();
+
 		public bool get_IsProperty()
 		{
 			bool result = true;
@@ -88,14 +135,7 @@ namespace Eco.Internal
 			return result;
 		}
 
-		IClassifier IElement.UmlType
-		{
-			get
-			{
-				IClassifier result = MemberPolicy.Feature.Type_;
-				return result;
-			}
-		}
+		IClassifier IElement.UmlType => get_UMLType();
 
 		public void SubscribeToValue(ISubscriber subscriber)
 		{
@@ -265,6 +305,11 @@ namespace Eco.Internal
 		[CLSCompliant(false)]
 		public partial class AdapterMetaclass: ClassHandle
 		{
+			public static AdapterMetaclass adi;
+			public static AdapterMetaclass adp;
+			public static AdapterMetaclass adq;
+			public static AdapterMetaclass ads;
+
 			public AdapterMetaclass()
 			{
 				FInstanceTypeHandle = typeof(TBoldMemberPropertyAdapter).TypeHandle;

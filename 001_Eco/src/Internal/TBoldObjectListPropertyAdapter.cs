@@ -180,6 +180,29 @@ namespace Eco.Internal
 		}
 
 		/// <summary>
+		/// Equal to another list holding the same objects, in any order, as GetIsEqualHashCode
+		/// assumes.
+		/// </summary>
+		public override bool IsEqual(IElement element)
+		{
+			AutoSubscribe();
+			IElementCollection other = element as IElementCollection;
+			int Count = GetCount();
+			if (other == null || other.Count != Count)
+				return false;
+			for (int I = 0; I < Count; I++)
+			{
+				IElement item = GetItem(I);
+				bool found = false;
+				foreach (IElement candidate in other)
+					found |= item.IsEqual(candidate);
+				if (!found)
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// XOR makes the hash independent of element order. An empty list hashes to 0, and two
 		/// equal elements cancel each other out.
 		/// </summary>
@@ -654,6 +677,18 @@ namespace Eco.Internal
 			object Result = base.get_AsObject();
 			return Result;
 		}
+
+	    object IElement.AsObject { get => get_AsObject(); set => set_AsObject(value); }
+	    ContentType IElement.ContentType => get_ContentType();
+	    bool IElement.ReadOnly => get_ReadOnly();
+	    bool IElement.Mutable => get_Mutable();
+	    int System.Collections.ICollection.Count => get_Count();
+	    int IObjectContainer.Count => get_Count();
+	    bool System.Collections.ICollection.IsSynchronized => get_IsSynchronized();
+	    object System.Collections.ICollection.SyncRoot => get_SyncRoot();
+
+	    int IObjectList.Count => get_Count();
+	    IObject IObjectList.this[int index] => get_Item(index);
 	}
 
 	}

@@ -30,7 +30,7 @@ namespace Eco.Internal
 				if (lResult==null)
 				{
 					// Bare key: a new DefaultId is built on every read.
-					lResult = new DataRepresentation.DefaultId(fIdOrKey, UMLClass.InternalIndex);
+					lResult = new DataRepresentation.DefaultId(fIdOrKey, get_UMLClass().InternalIndex);
 				}
 				return lResult;
 			}
@@ -69,7 +69,7 @@ namespace Eco.Internal
 
 		Eco.UmlRt.IClass IDefaultCacheLocatorInternal.UmlClass
 		{
-			get { return this.UMLClass; }
+			get { return this.get_UMLClass(); }
 		}
 
 		#endregion

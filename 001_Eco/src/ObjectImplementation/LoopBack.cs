@@ -25,6 +25,6 @@ namespace Eco.ObjectImplementation
         IObject AsIObject();
 
         /// <summary>Whether the loopback may still be used.</summary>
-        bool LoopbackValid();
+        void LoopbackValid();
     }
 }

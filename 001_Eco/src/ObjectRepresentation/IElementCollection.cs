@@ -10,7 +10,7 @@ namespace Eco.ObjectRepresentation
         ICollectionType UmlCollectionType { get; }
 
         /// <summary>The element at a position.</summary>
-        IElement this[int index] { get; }
+        IElement this[int index] { get; set; }
 
         /// <summary>Adds an element.</summary>
         void Add(IElement value);

@@ -58,6 +58,12 @@ namespace Eco.ObjectRepresentation
     /// <summary>A list of objects.</summary>
     public interface IObjectList : IObjectContainer, ICollection
     {
+        /// <summary>Number of objects.</summary>
+        new int Count { get; }
+
+        /// <summary>The object at a position.</summary>
+        IObject this[int index] { get; }
+
         /// <summary>Makes sure the objects in a range are fetched.</summary>
         void EnsureRange(int fromIndex, int toIndex);
 

@@ -9,7 +9,7 @@ namespace Eco.Subscription
         private readonly Dictionary<object, List<ISubscriber>> subscribers = new Dictionary<object, List<ISubscriber>>();
 
         /// <summary>Adds a subscriber for a qualifier.</summary>
-        public void AddSubscription(ISubscriber subscriber, object qualifier)
+        public void AddSubscription(object qualifier, ISubscriber subscriber)
         {
             if (subscriber == null)
             {
@@ -27,7 +27,7 @@ namespace Eco.Subscription
         }
 
         /// <summary>Notifies the live subscribers of a qualifier and drops the dead ones.</summary>
-        public void Send(object sender, EventArgs e, object qualifier)
+        public void Send(object qualifier, object sender, EventArgs e)
         {
             if (!subscribers.TryGetValue(qualifier ?? this, out List<ISubscriber> list))
             {

@@ -17,19 +17,21 @@ namespace Eco.Support
         }
 
         /// <summary>Whether two byte arrays hold the same bytes (null equals null).</summary>
-        public static bool ByteArraysAreEqual(byte[] a, byte[] b)
+        public static bool ByteArraysAreEqual(object a, object b)
         {
             if (ReferenceEquals(a, b))
             {
                 return true;
             }
-            if (a == null || b == null || a.Length != b.Length)
+            Array x = a as Array;
+            Array y = b as Array;
+            if (x == null || y == null || x.Length != y.Length)
             {
                 return false;
             }
-            for (int i = 0; i < a.Length; i++)
+            for (int i = 0; i < x.Length; i++)
             {
-                if (a[i] != b[i])
+                if (!Equals(x.GetValue(i), y.GetValue(i)))
                 {
                     return false;
                 }

@@ -20,6 +20,11 @@ namespace Eco.UmlRt
     {
     }
 
+    /// <summary>Methods of a class.</summary>
+    public interface IMethodCollection : IModelElementCollection<IMethod>
+    {
+    }
+
     /// <summary>Structural features of a class.</summary>
     public interface IStructuralFeatureCollection : IModelElementCollection<IStructuralFeature>
     {

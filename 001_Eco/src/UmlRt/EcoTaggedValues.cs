@@ -30,6 +30,9 @@ namespace Eco.UmlRt
         /// <summary>Maximum length of a string attribute.</summary>
         public static readonly EcoTaggedValue Length = new EcoTaggedValue("Eco.Length");
 
+        /// <summary>The OCL expression giving an object's text.</summary>
+        public static readonly EcoTaggedValue DefaultStringRepresentation = new EcoTaggedValue("Eco.DefaultStringRepresentation");
+
         /// <summary>The method is a trigger of the class's state machine.</summary>
         public static readonly EcoBoolTaggedValue IsTrigger = new EcoBoolTaggedValue("Eco.IsTrigger");
     }

@@ -12,6 +12,12 @@ namespace Eco.UmlRt
         /// <summary>Attributes and association ends, inherited ones first.</summary>
         IStructuralFeatureCollection AllStructuralFeatures { get; }
 
+        /// <summary>Methods of the class and its superclasses.</summary>
+        IMethodCollection AllMethods { get; }
+
+        /// <summary>The OCL expression giving an object's text (tagged value Eco.DefaultStringRepresentation, else the superclass's).</summary>
+        string DefaultStringRepresentation { get; }
+
         /// <summary>The class's state machine, or null.</summary>
         IEcoStateMachine StateMachine { get; }
 

@@ -10,6 +10,9 @@ namespace Eco.Internal.CoreGate
 
         /// <summary>The object's member values and flags.</summary>
         object[] Contents { get; set; }
+
+        /// <summary>The object's class.</summary>
+        Eco.UmlRt.IClass UmlClass { get; }
     }
 
     /// <summary>Marks the framework's undo implementation.</summary>

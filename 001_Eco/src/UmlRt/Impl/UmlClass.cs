@@ -76,6 +76,29 @@ namespace Eco.UmlRt.Impl
         /// <summary>The superclass, or null.</summary>
         public IClass SuperClass { get; private set; }
 
+        /// <summary>Methods of the class and its superclasses.</summary>
+        public IMethodCollection AllMethods
+        {
+            get
+            {
+                var result = new MethodCollection();
+                for (IClass c = this; c != null; c = c.SuperClass)
+                {
+                    foreach (IFeature feature in c.Features)
+                    {
+                        if (feature is IMethod method && result.GetItemByName(method.Name) == null)
+                        {
+                            result.Add(method);
+                        }
+                    }
+                }
+                return result;
+            }
+        }
+
+        /// <summary>The OCL expression giving an object's text; the superclass's when the class has none, else empty.</summary>
+        public string DefaultStringRepresentation => EcoTaggedValues.DefaultStringRepresentation.GetValue(TaggedValues) ?? SuperClass?.DefaultStringRepresentation ?? string.Empty;
+
         /// <summary>The class's state machine, or null.</summary>
         public IEcoStateMachine StateMachine { get; set; }
 
