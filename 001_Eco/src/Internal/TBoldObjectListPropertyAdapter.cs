@@ -689,6 +689,8 @@ namespace Eco.Internal
 
 	    int IObjectList.Count => get_Count();
 	    IObject IObjectList.this[int index] => get_Item(index);
+
+	    bool IObjectList.RemoveDeletedObjects { get => get_RemoveDeletedObjects(); set => set_RemoveDeletedObjects(value); }
 	}
 
 	}
