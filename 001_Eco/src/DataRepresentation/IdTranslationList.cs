@@ -24,13 +24,12 @@ namespace Eco.DataRepresentation
             return oldId != null && translations.TryGetValue(oldId, out ObjectId newId) ? newId : oldId;
         }
 
-        /// <summary>The version written by the update, or the given one when the update wrote none.</summary>
-        public long TranslateTimestamp(long timestamp)
+        /// <summary>The timestamp the update gave the object with this old id, or -1 when it saved no such object.</summary>
+        public long TranslateTimestamp(ObjectId oldId)
         {
-            return Timestamp >= 0 ? Timestamp : timestamp;
+            return oldId != null && translations.ContainsKey(oldId) ? Timestamp : -1;
         }
 
-        /// <summary>All translations.</summary>
         public IEnumerable<KeyValuePair<ObjectId, ObjectId>> Translations => translations;
     }
 }

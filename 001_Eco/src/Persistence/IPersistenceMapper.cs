@@ -6,35 +6,34 @@ namespace Eco.Persistence
     /// <summary>Reads and writes object data in a store.</summary>
     public interface IPersistenceMapper
     {
-        /// <summary>Whether the store keeps a change log for syncing clients.</summary>
+        /// <summary>Whether the storage reports changes made by others.</summary>
         bool SupportsSync { get; }
 
-        /// <summary>The store's current change-log version.</summary>
+        /// <summary>The storage's current change version.</summary>
         SyncVersion CurrentSyncVersion { get; }
 
-        /// <summary>Reads the given members of the given objects.</summary>
-        Datablock Fetch(ObjectIdList ids, int[] memberIds);
+        /// <summary>Reads the objects and the listed members (indexes in AllStructuralFeatures).</summary>
+        void Fetch(ObjectIdList ids, out Datablock datablock, int[] memberIds, Eco.Framework.FetchStrategy fetchStrategy);
 
-        /// <summary>Ids of the objects that match a condition.</summary>
-        ObjectIdList FetchIDListWithCondition(AbstractCondition condition, int maxResults, int offset);
+        /// <summary>The ids of the objects meeting the condition.</summary>
+        void FetchIDListWithCondition(AbstractCondition condition, out ObjectIdList ids, int maxResults, int offset);
 
-        /// <summary>Writes a data block; fills the translation list with new ids.</summary>
-        UpdateResult Update(Datablock datablock, OptimisticLockingPrecondition precondition, IdTranslationList translationList);
+        /// <summary>Writes the block; gives the ids of new objects, the save's timestamp and version, and the result.</summary>
+        void Update(Datablock datablock, OptimisticLockingPrecondition precondition, out IdTranslationList translationList, out int timestamp, out SyncVersion syncVersion, out UpdateResult result);
 
-        /// <summary>Changes made since a version, except those of the ignored versions.</summary>
-        DBChangeCollection GetChangesSince(SyncVersion version, SyncVersion[] ignoredVersions);
+        /// <summary>What others changed since the version, leaving out the given versions.</summary>
+        void GetChangesSince(SyncVersion version, System.Collections.ICollection ignoredVersions, out DBChangeCollection changes, out SyncVersion currentVersion);
 
-        /// <summary>The time a version was written.</summary>
-        DateTime TimeForVersion(int version);
+        /// <summary>When a version was saved.</summary>
+        void TimeForVersion(int version, out DateTime time);
 
         /// <summary>The version current at a time.</summary>
-        int VersionForTime(DateTime time);
+        void VersionForTime(DateTime time, out int version);
     }
 
-    /// <summary>Builds the precondition for an optimistic update.</summary>
     public interface IOptimisticLockHandler
     {
         /// <summary>The precondition for updating the given objects.</summary>
-        OptimisticLockingPrecondition CreatePrecondition(System.Collections.ICollection locators);
+        OptimisticLockingPrecondition CreatePrecondition(System.Collections.IEnumerable locators);
     }
 }
