@@ -5,6 +5,8 @@ namespace Eco.Cache
     {
         /// <summary>The object exists.</summary>
         ActuallyExists = 0,
+        /// <summary>The object exists.</summary>
+        Existing = ActuallyExists,
         /// <summary>The object has been deleted.</summary>
         Deleted = 1,
         /// <summary>The object has been deleted.</summary>

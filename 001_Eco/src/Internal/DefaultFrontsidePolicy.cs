@@ -12,10 +12,11 @@ namespace Eco.Internal
 
     /// <summary>
     /// The hub of the object front side: the cache, the type system and the services every object
-    /// view reaches, and one class policy per class, made on first use.
+    /// view reaches, and one class policy per class, made on first use. It gives the element views
+    /// of cached objects (their locators).
     /// </summary>
     [TUnitName("Eco.Internal.FrontsidePolicy")]
-    public class DefaultFrontsidePolicy
+    public class DefaultFrontsidePolicy : IObjectRepresentationProvider
     {
         /// <summary>Qualifier of subscriptions to an object's existence.</summary>
         public static readonly object C_ExistenceQualifier = new object();

@@ -136,9 +136,8 @@ namespace Eco.Internal {
 			return CurrentBlock;
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public int get_Count() {
-			return fList.Count;
+		public int Count {
+			get { return fList.Count; }
 		}
 
 		/// <summary>

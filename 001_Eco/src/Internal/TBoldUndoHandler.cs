@@ -1,0 +1,192 @@
+namespace Eco.Internal
+{
+    using System;
+    using Borland.Delphi;
+    using Eco.Cache;
+    using Eco.Framework;
+    using Eco.Services;
+    using Eco.UmlRt;
+
+    /// <summary>
+    /// The undo service. Before each change made through the undoable cache it records the value
+    /// the member had, in the current undo block and, inside a transaction, in the transaction's
+    /// own space, so a rollback can put every changed member back.
+    /// </summary>
+    [TUnitName("Eco.Internal.BoldUndoHandler")]
+    public class TBoldUndoHandler : EcoSpacePartWithTypeSystem, IUndoService, IUndohandler
+    {
+        private int fTransactionNesting;
+        private TBoldFreeStandingValueSpace fTransactionSpace;
+
+        /// <summary>Sets the model; the cache is set before activation.</summary>
+        public TBoldUndoHandler(IEcoTypeSystem TypeSystem) : base(TypeSystem)
+        {
+            UndoList = new TBoldUndoBlockList(this);
+            RedoList = new TBoldUndoBlockList(this);
+        }
+
+        /// <summary>The cache changes are recorded from and put back into.</summary>
+        public ICache Cache { get; set; }
+
+        /// <summary>Gives the element views of cached objects.</summary>
+        public IObjectRepresentationProvider ObjectRepresentationProvider { get; set; }
+
+        /// <summary>The undo blocks, oldest first.</summary>
+        public TBoldUndoBlockList UndoList { get; }
+
+        /// <summary>The redo blocks.</summary>
+        public TBoldUndoBlockList RedoList { get; }
+
+        /// <summary>Whether changes are recorded or replayed.</summary>
+        public TBoldUndoState State { get; private set; }
+
+        /// <summary>Whether a transaction is open.</summary>
+        public bool InTransaction => fTransactionNesting > 0;
+
+        /// <summary>Opens a transaction; transactions nest, and only the outermost records values.</summary>
+        public void StartTransaction()
+        {
+            if (fTransactionNesting++ == 0)
+            {
+                fTransactionSpace = new TBoldFreeStandingValueSpace();
+            }
+        }
+
+        /// <summary>Closes a transaction, keeping its changes.</summary>
+        public void CommitTransaction()
+        {
+            if (fTransactionNesting == 0)
+            {
+                throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToCommitTransaction"));
+            }
+            if (--fTransactionNesting == 0)
+            {
+                fTransactionSpace = null;
+            }
+        }
+
+        /// <summary>Ends every open transaction and puts back the values members had when the outermost one started.</summary>
+        public void RollbackTransaction()
+        {
+            if (fTransactionNesting == 0)
+            {
+                throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToRollbackTransaction"));
+            }
+            TBoldFreeStandingValueSpace space = fTransactionSpace;
+            fTransactionNesting = 0;
+            fTransactionSpace = null;
+            Restore(space);
+        }
+
+        /// <summary>Refuses block operations while a transaction is open.</summary>
+        public void EnsureNotInTransaction()
+        {
+            if (InTransaction)
+            {
+                throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sCannotCommit"));
+            }
+        }
+
+        /// <summary>Saved objects can no longer be undone: blocks holding them are dropped.</summary>
+        public void ObjectsUpdated(object sender, LocatorCollectionEventArgs args)
+        {
+            UndoList.RemoveAllDependentBlocks(args.Locators);
+            RedoList.RemoveAllDependentBlocks(args.Locators);
+        }
+
+        /// <summary>Records the value a member has before it changes.</summary>
+        public void HandleCacheMember(ICache cache, Locator locator, IStructuralFeature StructuralFeature)
+        {
+            int index = StructuralFeature.IndexInAllStructuralFeatures;
+            if (fTransactionSpace != null)
+            {
+                RecordMember(Record(fTransactionSpace, cache, locator), cache, locator, index);
+            }
+            if (State == TBoldUndoState.busNormal)
+            {
+                UndoList.EnsureNotEmpty();
+                RecordMember(Record(UndoList.CurrentBlock.ValueSpace, cache, locator), cache, locator, index);
+                RedoList.Clear();
+            }
+        }
+
+        /// <summary>Records an object's states before they change; a new object is recorded as not yet existing.</summary>
+        public void HandleCacheObject(ICache cache, Locator locator, bool RegardAsExisting)
+        {
+            if (fTransactionSpace != null)
+            {
+                RecordObject(fTransactionSpace, cache, locator, RegardAsExisting);
+            }
+            if (State == TBoldUndoState.busNormal)
+            {
+                UndoList.EnsureNotEmpty();
+                RecordObject(UndoList.CurrentBlock.ValueSpace, cache, locator, RegardAsExisting);
+            }
+        }
+
+        private static void RecordMember(TBoldFreeStandingObjectContents contents, ICache cache, Locator locator, int index)
+        {
+            if (contents[index] == null)
+            {
+                contents.EnsureMember(index).AssignContent(cache, locator, index);
+            }
+        }
+
+        private static void RecordObject(TBoldFreeStandingValueSpace space, ICache cache, Locator locator, bool regardAsExisting)
+        {
+            if (space.get_HasContentsForId(locator))
+            {
+                return;
+            }
+            TBoldFreeStandingObjectContents contents = space.GetEnsuredFSObjectContentsByObjectId(locator);
+            if (regardAsExisting)
+            {
+                contents.SetStates(cache, locator);
+            }
+            else
+            {
+                contents.BoldExistenceState = ExistenceState.esNonExistent;
+                contents.BoldPersistenceState = PersistenceState.Absent;
+            }
+        }
+
+        private static TBoldFreeStandingObjectContents Record(TBoldFreeStandingValueSpace space, ICache cache, Locator locator)
+        {
+            RecordObject(space, cache, locator, true);
+            return space.GetFSObjectContentsByObjectId(locator);
+        }
+
+        /// <summary>Puts the recorded values and states back into the cache.</summary>
+        private void Restore(TBoldFreeStandingValueSpace space)
+        {
+            State = TBoldUndoState.busUndoing;
+            try
+            {
+                foreach (Locator locator in space.AllLocators())
+                {
+                    TBoldFreeStandingObjectContents contents = space.GetFSObjectContentsByObjectId(locator);
+                    IStructuralFeatureCollection features = Cache.GetUmlClass(locator).AllStructuralFeatures;
+                    for (int i = 0; i < contents.MemberCount; i++)
+                    {
+                        TBoldFreeStandingValue value = contents[i];
+                        // A list changes through the single-valued ends of the objects it holds, which
+                        // are restored themselves.
+                        if (value == null || (features[i] is IAssociationEnd end && !end.IsStoredInObject))
+                        {
+                            continue;
+                        }
+                        object old = value.Contents is DirectSingleLink link ? link.Target : value.Contents;
+                        Cache.SetCurrentValue(locator, features[i], old);
+                        Cache.SetMemberPersistenceState(locator, features[i], value.BoldPersistenceState);
+                    }
+                    Cache.SetExistenceState(locator, contents.BoldExistenceState);
+                    Cache.SetPersistenceState(locator, contents.BoldPersistenceState);
+                }
+            }
+            finally
+            {
+                State = TBoldUndoState.busNormal;
+            }
+        }
+    }
+}
