@@ -62,9 +62,9 @@ namespace Eco.UmlRt
     /// <summary>When a member is written to persistent storage.</summary>
     public enum SaveAction
     {
-        /// <summary>Always saved.</summary>
+        /// <summary>Frozen: the value cannot be changed through the object.</summary>
         AlwaysSave = 0,
-        /// <summary>Saved depending on the member's persistence.</summary>
+        /// <summary>Frozen once saved: the value can be changed only while the object is not current with storage.</summary>
         CheckPersistence = 1,
         /// <summary>Never saved.</summary>
         saNever = 2,
@@ -72,6 +72,8 @@ namespace Eco.UmlRt
         saWhenCreated = 3,
         /// <summary>Saved as a hard link.</summary>
         saHardlink = 4,
+        /// <summary>Saved whenever changed and freely writable (the usual case).</summary>
+        None = 6,
     }
 
     /// <summary>What happens to linked objects when an object is deleted.</summary>

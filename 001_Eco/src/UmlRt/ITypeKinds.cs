@@ -44,8 +44,8 @@ namespace Eco.UmlRt
     /// <summary>A primitive type that can take values of other types.</summary>
     public interface IPrimitiveType : ISimpleType
     {
-        /// <summary>Converts a value assigned from another classifier.</summary>
-        object AssignConvertAsObject(object value, IClassifier source);
+        /// <summary>Converts a value of this type for assignment to a member of the target type.</summary>
+        object AssignConvertAsObject(object value, IClassifier target);
     }
 
     /// <summary>An enumeration type.</summary>

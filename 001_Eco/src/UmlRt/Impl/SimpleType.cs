@@ -70,29 +70,28 @@ namespace Eco.UmlRt.Impl
             return other != null && (other.ObjectType == ObjectType || TypeSystem.GetConverter(ObjectType, other.ObjectType, false) != null);
         }
 
-        /// <summary>Converts a value of the source type by the type system's converters.</summary>
+        /// <summary>Converts a value of the source type to this type by the type system's converters.</summary>
         public object ConvertAsObject(object value, IClassifier source)
         {
-            return Convert(value, source, false);
+            return Convert(value, source?.ObjectType ?? value?.GetType(), ObjectType, false);
         }
 
-        /// <summary>Converts a value assigned from the source type; assignment converters count too.</summary>
-        public object AssignConvertAsObject(object value, IClassifier source)
+        /// <summary>Converts a value of this type for assignment to a member of the target type; assignment converters count too.</summary>
+        public object AssignConvertAsObject(object value, IClassifier target)
         {
-            return Convert(value, source, true);
+            return Convert(value, ObjectType, target.ObjectType, true);
         }
 
-        private object Convert(object value, IClassifier source, bool forAssignment)
+        private object Convert(object value, Type sourceType, Type targetType, bool forAssignment)
         {
-            if (value == null || ObjectType.IsInstanceOfType(value))
+            if (value == null || targetType.IsInstanceOfType(value))
             {
                 return value;
             }
-            Type sourceType = source?.ObjectType ?? value.GetType();
-            ITypeConverter converter = TypeSystem.GetConverter(sourceType, ObjectType, forAssignment);
+            ITypeConverter converter = TypeSystem.GetConverter(sourceType, targetType, forAssignment);
             if (converter == null)
             {
-                throw new InvalidCastException(string.Format(CultureInfo.InvariantCulture, Eco.Internal.Units.RTModelConst.sCannotSetElementToValue, Name, value));
+                throw new InvalidCastException(string.Format(CultureInfo.InvariantCulture, Eco.Internal.Units.RTModelConst.sCannotSetElementToValue, targetType.Name, value));
             }
             return converter.Convert(value);
         }

@@ -68,6 +68,6 @@ namespace Eco.UmlRt.Impl
         public virtual bool IsStoredInObject => Persistent;
 
         /// <summary>When the value is saved.</summary>
-        public SaveAction SaveAction => Persistent ? SaveAction.AlwaysSave : SaveAction.saNever;
+        public SaveAction SaveAction => Persistent ? SaveAction.None : SaveAction.saNever;
     }
 }
