@@ -14,9 +14,10 @@ namespace Eco.UmlRt.Impl
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> converters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> assignConverters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
 
-        /// <summary>Sets the name.</summary>
+        /// <summary>Sets the name; the predefined types come with the model.</summary>
         public EcoTypeSystem(string name) : base(name)
         {
+            PredefinedTypes = new PredefinedTypesImpl(this);
         }
 
         /// <summary>All classifiers.</summary>
