@@ -75,13 +75,18 @@ namespace Eco.Internal
 
         private static IDefaultCacheLocatorInternal Internal(Locator locator) => (IDefaultCacheLocatorInternal)locator;
 
-        /// <summary>Makes a new object with an id that is not yet stored.</summary>
+        /// <summary>Makes a new object with an id that is not yet stored; the object and its members count as modified.</summary>
         public Locator CreateNewObject(IClass umlClass)
         {
             IDefaultCacheLocatorInternal locator = createLocator(umlClass);
             locator.Contents = GetClassPolicy(umlClass).CreateContents();
             locator.ObjectId = new DefaultId(Guid.NewGuid(), umlClass.InternalIndex);
-            ((byte[])locator.Contents[ClassCachePolicy.FlagsIndex])[0] = (byte)PersistenceState.Modified;
+            byte[] flags = (byte[])locator.Contents[ClassCachePolicy.FlagsIndex];
+            for (int i = 0; i < flags.Length; i++)
+            {
+                // A new object and all its members still have to be written.
+                flags[i] = (byte)PersistenceState.Modified;
+            }
             locators.Add(locator);
             return (Locator)locator;
         }
