@@ -110,7 +110,7 @@ namespace Eco.Internal
         /// <summary>The object with the id, or null.</summary>
         public Locator GetLocatorById(ObjectId id) => (Locator)locators[id];
 
-        /// <summary>The object with the id; an absent one is made with empty contents.</summary>
+        /// <summary>The object with the id; an unknown one is made with contents still to be fetched.</summary>
         public Locator GetEnsuredLocatorById(ObjectId id)
         {
             Locator result = GetLocatorById(id);
@@ -120,14 +120,20 @@ namespace Eco.Internal
                 IDefaultCacheLocatorInternal locator = createLocator(umlClass);
                 locator.Contents = GetClassPolicy(umlClass).CreateContents();
                 locator.ObjectId = id;
+                byte[] flags = (byte[])locator.Contents[ClassCachePolicy.FlagsIndex];
+                for (int i = 0; i < flags.Length; i++)
+                {
+                    // Known by id only: the object and its members are still to be fetched.
+                    flags[i] = (byte)PersistenceState.Absent;
+                }
                 locators.Add(locator);
                 result = (Locator)locator;
             }
             return result;
         }
 
-        /// <summary>Whether the object is kept in storage under a stored id.</summary>
-        public bool IsPersistent(Locator locator) => Persistent && GetIdByLocator(locator).IsStorable;
+        /// <summary>Whether the object is kept in storage (new objects too, before their first save).</summary>
+        public bool IsPersistent(Locator locator) => Persistent;
 
         /// <summary>Existence state of an object.</summary>
         public Eco.Cache.ExistenceState GetExistenceState(Locator locator) => (Eco.Cache.ExistenceState)Internal(locator).Contents[ClassCachePolicy.ExistenceIndex];

@@ -47,59 +47,67 @@ namespace Eco.Internal
             return instance;
          }
 
-          /// <summary>The shared class reference.</summary>
-          public static HandlerClassInfo SharedInstance;
+         /// <summary>The shared class reference.</summary>
+         public static HandlerClassInfo SharedInstance;
       }
       #endregion Generated constructors
 
-       /// <summary>The cache the fetched values go to.</summary>
-       public Eco.Cache.ICache Cache { get; set; }
-       /// <summary>Checks that the cache is set.</summary>
-       protected override void DoActivate()
-       {
-          EnsurePropertySet(Cache, "Cache");
-       }
-       /// <summary>
-       /// Puts each fetched object into the cache: its existence, timestamp and every member the
-       /// block holds, as its fetched value (links given as ids become the cache's locators).
-       /// </summary>
-       public void ApplyDataBlock(Eco.DataRepresentation.Datablock datablock)
-       {
-          foreach (Eco.DataRepresentation.ObjectContents contents in datablock.AllContents)
-          {
-             Eco.Cache.Locator locator = Cache.GetEnsuredLocatorById(contents.ObjectId);
-             Cache.SetExistenceState(locator, contents.ExistenceState == Eco.DataRepresentation.ExistenceState.esDeleted ? Eco.Cache.ExistenceState.Deleted : Eco.Cache.ExistenceState.ActuallyExists);
-             Cache.SetTimestamp(locator, contents.Timestamp);
-             Eco.UmlRt.IStructuralFeatureCollection features = Cache.GetUmlClass(locator).AllStructuralFeatures;
-             for (int i = 0; i < features.Count; i++)
-             {
-                if (contents.HasMember(i))
-                {
-                   Cache.SetFetchedValue(locator, features[i], ToCacheValue(contents.GetMember(i)));
-                }
-             }
-             if (Cache.GetPersistenceState(locator) != Eco.Cache.PersistenceState.Modified)
-             {
-                Cache.SetPersistenceState(locator, Eco.Cache.PersistenceState.Current);
-             }
-          }
-       }
-       private object ToCacheValue(object value)
-       {
-          if (value is Eco.DataRepresentation.ObjectId id)
-          {
-             return Cache.GetEnsuredLocatorById(id);
-          }
-          if (value is System.Collections.IEnumerable ids && !(value is string) && !(value is byte[]))
-          {
-             var locators = new System.Collections.ArrayList();
-             foreach (object item in ids)
-             {
-                locators.Add(ToCacheValue(item));
-             }
-             return locators;
-          }
-          return value;
-       }
+      /// <summary>The cache the fetched values go to.</summary>
+      public Eco.Cache.ICache Cache { get; set; }
+      /// <summary>Checks that the cache is set.</summary>
+      protected override void DoActivate()
+      {
+         EnsurePropertySet(Cache, "Cache");
+      }
+      /// <summary>
+      /// Puts each fetched object into the cache: its existence, timestamp and every member the
+      /// block holds, as its fetched value (links given as ids become the cache's locators).
+      /// </summary>
+      public void ApplyDataBlock(Eco.DataRepresentation.Datablock datablock)
+      {
+         foreach (Eco.DataRepresentation.ObjectContents contents in datablock.AllContents)
+         {
+            Eco.Cache.Locator locator = Cache.GetEnsuredLocatorById(contents.ObjectId);
+            Cache.SetExistenceState(locator, contents.ExistenceState == Eco.DataRepresentation.ExistenceState.esDeleted ? Eco.Cache.ExistenceState.Deleted : Eco.Cache.ExistenceState.ActuallyExists);
+            Cache.SetTimestamp(locator, contents.Timestamp);
+            Eco.UmlRt.IStructuralFeatureCollection features = Cache.GetUmlClass(locator).AllStructuralFeatures;
+            for (int i = 0; i < features.Count; i++)
+            {
+               if (contents.HasMember(i))
+               {
+                  Cache.SetFetchedValue(locator, features[i], ToCacheValue(contents.GetMember(i)));
+               }
+            }
+            if (Cache.GetPersistenceState(locator) != Eco.Cache.PersistenceState.Modified)
+            {
+               Cache.SetPersistenceState(locator, Eco.Cache.PersistenceState.Current);
+            }
+         }
+      }
+      private object ToCacheValue(object value)
+      {
+         if (value is Eco.DataRepresentation.ObjectId id)
+         {
+            return Cache.GetEnsuredLocatorById(id);
+         }
+         if (value is Eco.DataRepresentation.SingleAssociationEnd single)
+         {
+            return single.Id == null ? null : Cache.GetEnsuredLocatorById(single.Id);
+         }
+         if (value is Eco.DataRepresentation.MultiAssociationEnd multi)
+         {
+            return ToCacheValue(multi.Ids);
+         }
+         if (value is System.Collections.IEnumerable ids && !(value is string) && !(value is byte[]))
+         {
+            var locators = new System.Collections.ArrayList();
+            foreach (object item in ids)
+            {
+               locators.Add(ToCacheValue(item));
+            }
+            return locators;
+         }
+         return value;
+      }
    }
 }

@@ -63,6 +63,23 @@ namespace Eco.UmlRt.Impl
         /// <summary>Plain ends have no link class.</summary>
         public IAssociationEnd EndPointingToAssociationClass => null;
 
+        /// <summary>
+        /// Whether the link is kept in the owner's row: a single-valued end whose opposite is
+        /// multi-valued, or the first end of a one-to-one association.
+        /// </summary>
+        public override bool IsStoredInObject
+        {
+            get
+            {
+                if (!Persistent || !Multiplicity.IsSingle)
+                {
+                    return false;
+                }
+                IAssociationEnd opposite = OppositeEnd;
+                return opposite == null || !opposite.Multiplicity.IsSingle || ReferenceEquals(Association[0], this);
+            }
+        }
+
         /// <summary>Always an association end.</summary>
         public override FeatureType FeatureType => FeatureType.ftAssociationEnd;
 
