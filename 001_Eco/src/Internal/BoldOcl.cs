@@ -163,6 +163,18 @@ namespace Eco.Internal
 			return Result;
 		}
 
+		/// <summary>
+		/// The retrieve-condition service of a space; it shares the OCL service's help and reaches its
+		/// cache through it.
+		/// </summary>
+		public TBoldOclPsService(IEcoTypeSystem Model, TBoldOclService OclService)
+			: base(Model, OclService.Help)
+		{
+			fOcl = OclService;
+			InstallVariables();
+			TBoldDefaultOclPsSymbolFactory.InstallSymbols(this, Model, fOclTypeMethodInstaller);
+		}
+
 		#region Overridden Methods
 
 		/// <summary>
@@ -584,6 +596,14 @@ namespace Eco.Internal
 				throw;
 			}
 			return Result;
+		}
+
+		/// <summary>The action language service of a space; it shares the OCL service's help.</summary>
+		public TBoldActionService(IEcoTypeSystem Model, TBoldOclService OclService)
+			: base(Model, OclService.Help)
+		{
+			InstallVariables();
+			TBoldDefaultOclSymbolFactory.InstallSymbols(this, Model, fOclTypeMethodInstaller);
 		}
 
 		#region Overridden Methods

@@ -51,7 +51,7 @@ namespace Eco.Internal {
                     }
                 }
                 else {
-                    if (Element.ContentType == ContentType.ctObjectCollection) {
+                    if (Element.ContentType == ContentType.List) {
                         IElementCollection elements = (IElementCollection)(Element);
                         // Loads every element into the collection before the loop reads them by
                         // index. With a count of 5 this requests indexes 0 to 4. With an empty

@@ -313,7 +313,7 @@ namespace Eco.Internal {
         // empty collection.
         ValueArray = new object[((ICollection) literals).Count];
         for (i = 0; i < ValueArray.Length; i++) {
-          ValueArray[i] = literals[i].EnumValue;
+          ValueArray[i] = literals[i].Value;
         }
         Result = (IElementCollection) this.Support.CreateNewConstant(oclType.CollectionType, (object) ValueArray);
         // This array is newly built, so the result owns it.

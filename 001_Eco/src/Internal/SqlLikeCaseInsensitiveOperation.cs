@@ -7,17 +7,17 @@ namespace Eco.Internal
 	/// modelling tools can list and explain it.
 	/// </summary>
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpSQLLikeCaseInsensitive")]
-	internal class SqlLikeCaseInsensitiveOperation : OclOperationBase
+	internal partial class SqlLikeCaseInsensitiveOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpSelect")]
-	internal class SelectOperation : OclOperationBase
+	internal partial class SelectOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpSize")]
-	internal class SizeOperation : OclOperationBase
+	internal partial class SizeOperation : OclOperationBase
 	{
 	}
 
@@ -26,17 +26,17 @@ namespace Eco.Internal
 	/// string, so it must match the resource name as written.
 	/// </summary>
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpunion")]
-	internal class UnionOperation : OclOperationBase
+	internal partial class UnionOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpModifiedSinceTimeStamp")]
-	internal class ModifiedSinceTimeStampOperation : OclOperationBase
+	internal partial class ModifiedSinceTimeStampOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpLength")]
-	internal class LengthOperation : StringOperationBase
+	internal partial class LengthOperation : StringOperationBase
 	{
 	}
 
@@ -44,7 +44,7 @@ namespace Eco.Internal
 	/// Shared base for the string operations; it adds no members here, so the grouping is only in
 	/// the type hierarchy.
 	/// </summary>
-	internal abstract class StringOperationBase : OclOperationBase
+	internal abstract partial class StringOperationBase : OclOperationBase
 	{
 	}
 
@@ -53,42 +53,42 @@ namespace Eco.Internal
 	/// lookup matches the exact string.
 	/// </summary>
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelptoLower")]
-	internal class ToLowerOperation : StringOperationBase
+	internal partial class ToLowerOperation : StringOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpToUpper")]
-	internal class ToUpperOperation : StringOperationBase
+	internal partial class ToUpperOperation : StringOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAllInstancesAtTime")]
-	internal class AllInstancesAtTimeOperation : OclOperationBase
+	internal partial class AllInstancesAtTimeOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAllLoadedObjects")]
-	internal class AllLoadedObjectsOperation : OclOperationBase
+	internal partial class AllLoadedObjectsOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAllSubClasses")]
-	internal class AllSubClassesOperation : OclOperationBase
+	internal partial class AllSubClassesOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAllSuperTypes")]
-	internal class AllSuperTypesOperation : OclOperationBase
+	internal partial class AllSuperTypesOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAppend")]
-	internal class AppendOperation : OclOperationBase
+	internal partial class AppendOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAsBag")]
-	internal class AsBagOperation : CollectionConversionOperationBase
+	internal partial class AsBagOperation : CollectionConversionOperationBase
 	{
 	}
 
@@ -96,37 +96,37 @@ namespace Eco.Internal
 	/// Shared base for asBag, asSequence and asSet; it declares no members, so any shared
 	/// conversion behaviour lives outside this file.
 	/// </summary>
-	internal abstract class CollectionConversionOperationBase : OclOperationBase
+	internal abstract partial class CollectionConversionOperationBase : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAsSequence")]
-	internal class AsSequenceOperation : CollectionConversionOperationBase
+	internal partial class AsSequenceOperation : CollectionConversionOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAsSet")]
-	internal class AsSetOperation : CollectionConversionOperationBase
+	internal partial class AsSetOperation : CollectionConversionOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpasString")]
-	internal class AsStringOperation : OclOperationBase
+	internal partial class AsStringOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAssociationEnds")]
-	internal class AssociationEndsOperation : OclOperationBase
+	internal partial class AssociationEndsOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpat")]
-	internal class AtOperation : OclOperationBase
+	internal partial class AtOperation : OclOperationBase
 	{
 	}
 
 	[EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpAtTime")]
-	internal class AtTimeOperation : OclOperationBase
+	internal partial class AtTimeOperation : OclOperationBase
 	{
 	}
 }

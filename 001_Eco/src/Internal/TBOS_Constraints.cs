@@ -83,7 +83,7 @@ namespace Eco.Internal {
       // A null self, or a value that is neither an object nor an object list, returns an empty
       // list.
       if (_Self != null) {
-        if (_Self.ContentType == ContentType.ctObjectList) {
+        if (_Self.ContentType == ContentType.List) {
           foreach (object Item in (IObjectList)_Self) {
             Instance = Item as IObjectInstance;
             AddConstraintsOfClassAndSuperClasses(Params, Result, Instance, ((IObjectContainer) Instance).UmlClass, Params.SubscriberBlock);

@@ -9,6 +9,7 @@ using Eco.Ocl.ParserCore;
 using Eco.ObjectRepresentation;
 using Eco.Services;
 using Eco.Subscription;
+using Eco.Internal.Units;
 
 /* TBoldOcl */
 public partial class TBoldOcl : ITypeService, IOclTypeFactory {
@@ -378,6 +379,36 @@ public partial class TBoldOcl : ITypeService, IOclTypeFactory {
   {
     get{ return fGlobalEnv; }
   }
+  // SyntacticParse
+  //
+  // Parses the text into a syntax tree through the parser core. With StoreInDictionary the entry
+  // is kept in fOclDictionary and reused while no other evaluation is using it; otherwise the
+  // caller owns the entry.
+  protected void SyntacticParse(string Ocl, bool StoreInDictionary, ref TBoldOclEntry ResultEntry, IClassifier Context) {
+    if (StoreInDictionary) {
+      TBoldOclEntry cached = (TBoldOclEntry)fOclDictionary[Ocl];
+      if ((cached != null) && !cached.UsedByOtherEvaluation) {
+        cached.UsedByOtherEvaluation = true;
+        ResultEntry = cached;
+        return;
+      }
+    }
+    BoldOclParser parser = new BoldOclParser(OclScannerTable(), OclParserTable(), new TBoldOclParserCoreBackend(fModel));
+    TBoldOclNode root;
+    try {
+      root = (TBoldOclNode)parser.Parse(Ocl);
+    }
+    catch (EBoldOCLError E) {
+      E.OCL = Ocl;
+      throw;
+    }
+    ResultEntry = new TBoldOclEntry(Ocl, root);
+    if (StoreInDictionary && (fOclDictionary[Ocl] == null)) {
+      ResultEntry.OwnedByDictionary = true;
+      ResultEntry.UsedByOtherEvaluation = true;
+      fOclDictionary[Ocl] = ResultEntry;
+    }
+  }
   private static SSLexTable OclScannerTable() {
     SSLexTable result;
     if (T_OclScannerTable == null) {
@@ -414,7 +445,7 @@ public partial class TBoldOcl : ITypeService, IOclTypeFactory {
       else if (RootElement != null) {
         // For an empty collection held by a property, the feature's declared type is used as
         // context.
-        if ((RootElement.ContentType == ContentType.Collection) && (((IObjectContainer)(IObject)RootElement).Count == 0) && (RootElement is IProperty))
+        if ((RootElement.ContentType == ContentType.List) && (((IObjectContainer)(IObject)RootElement).Count == 0) && (RootElement is IProperty))
           ContextClassifier = ((IProperty)RootElement).StructuralFeature.Type_;
         else if (RootElement is IVariable)
           ContextClassifier = ((IVariable)RootElement).StaticUmlType;

@@ -26,5 +26,8 @@ namespace Eco.Services
 
         /// <summary>A new, empty, modifiable variable list.</summary>
         IModifiableVariableList CreateVariableList();
+
+        /// <summary>The result of checking a constraint on an object.</summary>
+        IElement CreateConstraintCheck(object result, IConstraint constraint, IObjectInstance subject);
     }
 }

@@ -72,6 +72,8 @@ namespace Eco.UmlRt
         saWhenCreated = 3,
         /// <summary>Saved as a hard link.</summary>
         saHardlink = 4,
+        /// <summary>The value is assigned by the database when the object is first saved.</summary>
+        DbAssign = 5,
     }
 
     /// <summary>What happens to linked objects when an object is deleted.</summary>

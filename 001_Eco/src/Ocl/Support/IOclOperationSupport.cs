@@ -55,7 +55,7 @@ namespace Eco.Ocl.Support
         /// <summary>The OCL type of a model type.</summary>
         IOclType GetOclTypeFor(IClassifier classifier);
 
-        /// <summary>An element converted to a type.</summary>
-        IElement ConvertElement(IOclType oclType, IElement element);
+        /// <summary>The value of an element converted to a type.</summary>
+        object ConvertElement(IOclType oclType, IElement element);
     }
 }

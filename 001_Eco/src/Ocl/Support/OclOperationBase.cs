@@ -1,5 +1,7 @@
 namespace Eco.Ocl.Support
 {
+    using Eco.ObjectRepresentation;
+
     /// <summary>
     /// The base of the OCL operations: Init declares the name, the formal parameters and the result
     /// type (given or deduced from the arguments); Evaluate computes the result from the argument
@@ -79,6 +81,32 @@ namespace Eco.Ocl.Support
             fFormalParameters = formalParameters ?? new IOclType[0];
             ResultType = null;
             DeduceMethod = deduceMethod;
+        }
+    
+        /// <summary>The value held by argument slot i (null for an empty slot).</summary>
+        protected static object ValueOf(IOclOperationParameters Params, int i)
+        {
+            return Params.Values[i].Element?.AsObject;
+        }
+
+        /// <summary>The collection held by argument slot i, or null.</summary>
+        protected IElementCollection ListOf(IOclOperationParameters Params, int i)
+        {
+            return Support.GetAsList(Params.Values[i]);
+        }
+
+        /// <summary>Puts a new constant of the result type in the result slot.</summary>
+        protected void SetResult(IOclOperationParameters Params, object value)
+        {
+            Params.Result.SetOwnedElement(Support.CreateNewConstant(Params.Result.OclType.HasUmlType() ? Params.Result.OclType : null, value));
+        }
+
+        /// <summary>Puts a new, empty collection of the result type in the result slot.</summary>
+        protected IElementCollection NewResultList(IOclOperationParameters Params)
+        {
+            IElementCollection list = (IElementCollection)Support.CreateNewVariable(Params.Result.OclType);
+            Params.Result.SetOwnedElement(list);
+            return list;
         }
     }
 }

@@ -1,0 +1,65 @@
+namespace Eco.Ocl.Support
+{
+    using System;
+    using System.Reflection;
+    using Eco.UmlRt;
+
+    /// <summary>
+    /// An operation that calls a .NET method: a static method takes all arguments, an instance
+    /// method is called on the first argument (the receiver) with the others.
+    /// </summary>
+    internal class MethodOperation : OclOperationBase
+    {
+        private readonly string fOclName;
+        private readonly MethodInfo fMethod;
+        private readonly IOclType[] fParameters;
+        private readonly IOclType fResult;
+
+        public MethodOperation(string oclName, MethodInfo method, IOclType[] parameters, IOclType result)
+        {
+            fOclName = oclName;
+            fMethod = method;
+            fParameters = parameters;
+            fResult = result;
+        }
+
+        protected override void Init()
+        {
+            InternalInit(fOclName, fParameters, fResult);
+            IsInfix = fOclName.Length > 0 && !char.IsLetter(fOclName[0]) && fParameters.Length == 2;
+        }
+
+        public override bool ResultIsReadOnly(bool[] args)
+        {
+            return true;
+        }
+
+        public override void Evaluate(IOclOperationParameters Params)
+        {
+            object[] values = new object[fParameters.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                values[i] = Params.Values[i].Element?.AsObject;
+            }
+            object result;
+            try
+            {
+                if (fMethod.IsStatic)
+                {
+                    result = fMethod.Invoke(null, values);
+                }
+                else
+                {
+                    object[] rest = new object[values.Length - 1];
+                    Array.Copy(values, 1, rest, 0, rest.Length);
+                    result = values[0] == null ? null : fMethod.Invoke(values[0], rest);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+            Params.Result.SetOwnedElement(Support.CreateNewConstant(fResult, result));
+        }
+    }
+}
