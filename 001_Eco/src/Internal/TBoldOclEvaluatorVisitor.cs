@@ -252,8 +252,8 @@ namespace Eco.Internal
             TBoldOclNode body = n.Args[1];
             TBoldOclNode results = new TBoldOclNode();
             results.Position = body.Position;
-            results.OclType = ((TOclType)body.OclType).CollectionType();
-            IElementCollection bodyValues = NewList(results);
+            OclElementList bodyValues = new OclElementList(null);
+            results.SetOwnedElement(bodyValues);
             int count = source == null ? 0 : source.Count;
             for (int i = 0; i < count; i++)
             {

@@ -240,7 +240,10 @@ namespace Eco.Internal
                 args.Add(n.Args[i]);
             }
             n.Symbol = Bind(n, args, true);
-            n.OclType = Deduce(n, args);
+            TBoldOclNode bodyValues = new TBoldOclNode();
+            IOclType bodyType = args[args.Count - 1].OclType;
+            bodyValues.OclType = bodyType.IsListType() ? bodyType : ((TOclType)bodyType).CollectionType();
+            n.OclType = Deduce(n, new List<TBoldOclNode> { args[0], bodyValues });
             return n;
         }
 

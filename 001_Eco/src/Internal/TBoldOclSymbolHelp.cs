@@ -148,9 +148,16 @@ namespace Eco.Internal
             destination.SetOwnedElement(CreateNewConstant(BooleanType, value));
         }
 
-        /// <summary>A new variable of a type, made by the variable factory.</summary>
+        /// <summary>
+        /// A new variable of a type, made by the variable factory; a collection the model has no
+        /// type for (or with no factory) is kept by the evaluator itself.
+        /// </summary>
         public IElement CreateNewVariable(IOclType oclType)
         {
+            if (oclType.IsListType() && (!oclType.HasUmlType() || VariableFactory == null))
+            {
+                return new OclElementList(oclType.HasUmlType() ? (ICollectionType)oclType.UMLType : null);
+            }
             return Factory().CreateVariable(oclType.UMLType);
         }
 

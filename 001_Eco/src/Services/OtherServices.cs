@@ -8,6 +8,11 @@ namespace Eco.Services
     /// <summary>Maps objects to external ids and back.</summary>
     public interface IExternalIdService
     {
+        /// <summary>The external id of an object.</summary>
+        string IdForObject(Eco.ObjectRepresentation.IObject obj);
+
+        /// <summary>The object with an external id, or null.</summary>
+        Eco.ObjectRepresentation.IObject ObjectForId(string id);
     }
 
     /// <summary>Lists all objects of a class.</summary>
@@ -32,5 +37,8 @@ namespace Eco.Services
 
         /// <summary>The last timestamp made at or before a time.</summary>
         int TimeStampForTime(System.DateTime time);
+
+        /// <summary>The timestamp of the last change of an object.</summary>
+        int ObjectTimeStamp(Eco.ObjectRepresentation.IObject obj);
     }
 }

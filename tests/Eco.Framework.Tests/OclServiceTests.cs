@@ -1,0 +1,67 @@
+namespace Eco.Framework.Tests
+{
+    using System;
+    using Eco.Internal;
+    using Eco.Internal.Units;
+    using Eco.UmlRt;
+    using Eco.UmlRt.Impl;
+    using Xunit;
+
+    /// <summary>Expressions are parsed and type-checked through the OCL service's entry.</summary>
+    public class OclServiceTests
+    {
+        private sealed class NoNullType : IPredefinedTypes
+        {
+            public IClassifier NullType => null;
+        }
+
+        private readonly EcoTypeSystem model = new EcoTypeSystem("Model");
+        private readonly TBoldOclService service;
+
+        public OclServiceTests()
+        {
+            foreach (Type type in new[] { typeof(bool), typeof(int), typeof(double), typeof(string), typeof(DateTime), typeof(TimeSpan) })
+            {
+                model.GetEnsuredSimpleType(type);
+            }
+            model.PredefinedTypes = new NoNullType();
+            service = new TBoldOclService(model);
+        }
+
+        private IClassifier TypeOf(string ocl)
+        {
+            return service.ExpressionType(ocl, null, true);
+        }
+
+        [Fact]
+        public void ExpressionTypesFollowOperationsIteratorsLetAndIf()
+        {
+            IClassifier integer = model.GetClassifierByType(typeof(int));
+            Assert.Same(integer, TypeOf("1 + 2 * 3"));
+            Assert.Same(model.GetClassifierByType(typeof(string)), TypeOf("'a' + 'b'"));
+            Assert.Same(model.GetClassifierByType(typeof(bool)), TypeOf("1 < 2 and not (2 = 3)"));
+            Assert.Same(integer, TypeOf("Sequence{1, 2, 3}->select(x | x > 1)->size()"));
+            Assert.Same(model.GetClassifierByType(typeof(double)), TypeOf("if 1 < 2 then 1.5 else 2.5 endif"));
+            Assert.Same(integer, TypeOf("let x = 2 in x * x"));
+            Assert.Same(model.GetClassifierByType(typeof(DateTime)), TypeOf("#2004-02-28#"));
+        }
+
+        [Fact]
+        public void TypeAndSyntaxErrorsAreReportedWithTheirPosition()
+        {
+            var typeError = Assert.ThrowsAny<EBoldOCLError>(() => TypeOf("1 + 'a'"));
+            Assert.Equal(BoldOclError.boeNoOverloadWithTheseParameterTypes, typeError.Message);
+            Assert.Equal(2, typeError.Position);
+            Assert.Equal("1 + 'a'", typeError.OCL);
+
+            var unknown = Assert.ThrowsAny<EBoldOCLError>(() => TypeOf("1 + y"));
+            Assert.Equal(BoldOclError.boeUnknownVariable, unknown.Message);
+            Assert.Equal(4, unknown.Position);
+
+            var syntax = Assert.Throws<EBoldOCLAbort>(() => TypeOf("(1 + 2"));
+            Assert.Equal(BoldOclError.boeUnmatchedParentesis, syntax.Message);
+            Assert.Equal(0, syntax.Position);
+            Assert.Null(service.ExpressionType("(1 + 2", null, false));
+        }
+    }
+}
