@@ -24,6 +24,7 @@ namespace Eco.Framework.Tests
             {
                 model.GetEnsuredSimpleType(type);
             }
+            StdTypeConverterInstaller.Install(model);
             model.PredefinedTypes = new NoNullType();
             service = new TBoldOclService(model);
         }
@@ -62,6 +63,28 @@ namespace Eco.Framework.Tests
             Assert.Equal(BoldOclError.boeUnmatchedParentesis, syntax.Message);
             Assert.Equal(0, syntax.Position);
             Assert.Null(service.ExpressionType("(1 + 2", null, false));
+        }
+
+        private object Value(string ocl)
+        {
+            return service.Evaluate(ocl).AsObject;
+        }
+
+        [Fact]
+        public void ExpressionsOnValuesEvaluate()
+        {
+            Assert.Equal(7, Value("1 + 2 * 3"));
+            Assert.Equal(-1, Value("1 - 2"));
+            Assert.Equal(2.5, Value("5 / 2"));
+            Assert.Equal(true, Value("(1 < 2) and not (2 = 3) and ('b' > 'a')"));
+            Assert.Equal(3, Value("Set{1, 2, 2, 3}->size()"));
+            Assert.Equal(2, Value("Sequence{1..5}->select(x | x > 3)->size()"));
+            Assert.Equal(1, Value("Sequence{3, 1, 2}->orderBy(x | x)->first()"));
+            Assert.Equal(30, Value("Sequence{1, 2, 3}->collect(x | x * 10)->last()"));
+            Assert.Equal(true, Value("Sequence{1..5}->forAll(x | x > 0) and Sequence{1..5}->exists(x | x = 3)"));
+            Assert.Equal("BC", Value("let s = 'abc' in s.subString(2, 3).ToUpper()"));
+            Assert.Equal("two", Value("if 2 > 1 then 'two' else 'one' endif"));
+            Assert.Equal(true, Value("nil.isNull()"));
         }
     }
 }

@@ -154,7 +154,8 @@ namespace Eco.Internal
             for (int i = 0; i < n.Elements.Count(); i++)
             {
                 Eval(n.Elements[i]);
-                if (n.Elements[i].Element != null)
+                bool duplicate = n.CollectionKind == TBOCollectionKind.OclSet && OclValues.IndexOf(list, n.Elements[i].Element) >= 0;
+                if (n.Elements[i].Element != null && !duplicate)
                 {
                     list.Add(n.Elements[i].Element);
                 }

@@ -297,13 +297,19 @@ namespace Eco.Internal
                 throw Error(BoldOclError.boeUndefinedOperation, n.Position, n.OperationName);
             }
             bool countMatched = false;
+            List<IOclOperation> candidates = new List<IOclOperation>();
             foreach (IOclOperation op in overloads)
             {
-                if (!CountFits(op, args.Count))
+                if (CountFits(op, args.Count))
                 {
-                    continue;
+                    countMatched = true;
+                    // An overload whose parameters are exactly the arguments' types goes first,
+                    // so 1 + 2 takes the Integer + rather than a Real one it also conforms to.
+                    candidates.Insert(Exact(op, args) ? 0 : candidates.Count, op);
                 }
-                countMatched = true;
+            }
+            foreach (IOclOperation op in candidates)
+            {
                 if (isIteration || Conforms(op, args))
                 {
                     for (int i = 0; i < args.Count; i++)
@@ -322,6 +328,19 @@ namespace Eco.Internal
                 throw Error(BoldOclError.boeNoOverloadWithParameterCount, n.Position, n.OperationName, args.Count);
             }
             throw Error(BoldOclError.boeNoOverloadWithTheseParameterTypes, n.Position, n.OperationName);
+        }
+
+        private static bool Exact(IOclOperation op, List<TBoldOclNode> args)
+        {
+            for (int i = 0; i < args.Count; i++)
+            {
+                IOclType formal = op.FormalParameters[Units.BoldOclSemantics.GetFormArgIndex(i, op)];
+                if (formal == null || !args[i].OclType.IsSameType(formal))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private static bool CountFits(IOclOperation op, int count)

@@ -158,13 +158,25 @@ namespace Eco.Internal
             {
                 return new OclElementList(oclType.HasUmlType() ? (ICollectionType)oclType.UMLType : null);
             }
-            return Factory().CreateVariable(oclType.UMLType);
+            if (VariableFactory == null)
+            {
+                return new OclVariable(oclType.HasUmlType() ? oclType.UMLType : null, null);
+            }
+            return VariableFactory.CreateVariable(oclType.UMLType);
         }
 
-        /// <summary>A new constant of a type holding a value, made by the variable factory.</summary>
+        /// <summary>
+        /// A new constant of a type holding a value, made by the variable factory; with no factory
+        /// the evaluator keeps the value itself.
+        /// </summary>
         public IElement CreateNewConstant(IOclType oclType, object value)
         {
-            return oclType != null && oclType.HasUmlType() ? Factory().CreateConstant(oclType.UMLType, value) : Factory().CreateConstant(value);
+            IClassifier type = oclType != null && oclType.HasUmlType() ? oclType.UMLType : null;
+            if (VariableFactory == null)
+            {
+                return type is IDataType || type == null ? new PrimitiveConstantImpl(null, type as IDataType, value) : (IElement)new OclVariable(type, value);
+            }
+            return type != null ? VariableFactory.CreateConstant(type, value) : VariableFactory.CreateConstant(value);
         }
 
         /// <summary>The OCL type of a model type.</summary>
@@ -177,15 +189,6 @@ namespace Eco.Internal
         public object ConvertElement(IOclType oclType, IElement element)
         {
             return oclType.UMLType.ConvertAsObject(element.AsObject, element.UmlType);
-        }
-
-        private IVariableFactoryService Factory()
-        {
-            if (VariableFactory == null)
-            {
-                throw new EBoldOclRunTimeError(Borland.Delphi.Units.System.LoadResourceString(typeof(BoldOclConst), BoldOclConst.sEvaluatorUnfitForEvaluation));
-            }
-            return VariableFactory;
         }
     }
 }

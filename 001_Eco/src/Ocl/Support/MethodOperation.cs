@@ -41,6 +41,17 @@ namespace Eco.Ocl.Support
             {
                 values[i] = Params.Values[i].Element?.AsObject;
             }
+            ParameterInfo[] formals = fMethod.GetParameters();
+            int first = fMethod.IsStatic ? 0 : 1;
+            for (int i = 0; i < formals.Length; i++)
+            {
+                object value = values[i + first];
+                Type target = formals[i].ParameterType;
+                if (value is IConvertible && !target.IsInstanceOfType(value) && typeof(IConvertible).IsAssignableFrom(target))
+                {
+                    values[i + first] = Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
+                }
+            }
             object result;
             try
             {
