@@ -168,11 +168,21 @@ namespace Eco.Internal
                 throw Error(BoldOclError.boeMemberofType, n.Position, n.MemberName);
             }
             IClass owner = objectType.HasUmlType() ? objectType.UMLType as IClass : null;
+            IStructuralFeature feature = owner?.AllStructuralFeatures?.GetItemByName(n.MemberName);
+            bool isOperation = n.Qualifier == null && fDictionary.Lookup(n.MemberName).Count > 0;
+            if (isOperation && (feature == null || overList))
+            {
+                // An operation written without parentheses, as in self.Books->size.
+                TBoldOclOperation call = new TBoldOclOperation();
+                call.OperationName = n.MemberName;
+                call.Position = n.Position;
+                call.Args.Add(n.MemberOf);
+                return CheckOperation(call);
+            }
             if (owner == null)
             {
                 throw Error(BoldOclError.boeMemberofAttr, n.Position, n.MemberName, objectType.Name());
             }
-            IStructuralFeature feature = owner.AllStructuralFeatures?.GetItemByName(n.MemberName);
             if (feature == null)
             {
                 throw Error(BoldOclError.boeUnknownMember, n.Position, n.MemberName, objectType.Name());
