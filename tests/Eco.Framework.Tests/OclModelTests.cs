@@ -1,6 +1,8 @@
 namespace Eco.Framework.Tests
 {
+    using System;
     using Eco.Internal;
+    using Eco.Services;
     using Eco.Internal.Units;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
@@ -13,6 +15,17 @@ namespace Eco.Framework.Tests
         private sealed class NoNullType : IPredefinedTypes
         {
             public IClassifier NullType => null;
+        }
+
+        private sealed class UndoLog : IUndoService
+        {
+            public string Log = "";
+
+            public void StartTransaction() => Log += "start ";
+
+            public void CommitTransaction() => Log += "commit ";
+
+            public void RollbackTransaction() => Log += "rollback ";
         }
 
         private readonly EcoTypeSystem model;
@@ -48,6 +61,37 @@ namespace Eco.Framework.Tests
             var error = Assert.ThrowsAny<EBoldOCLError>(() => service.ExpressionType("self.Bookz->size", shelf, true));
             Assert.Equal(BoldOclError.boeUnknownMember, error.Message);
             Assert.Equal(5, error.Position);
+        }
+
+        [Fact]
+        public void RetrieveConditionIsBuiltAndRefusesDerivedMembers()
+        {
+            var ps = new TBoldOclPsService(model, service);
+            var condition = (TBoldOclCondition)ps.CreateRetrieveCondition(null, null, "Book.allInstances()->select(b | b.State = 'In')");
+            var select = Assert.IsType<TBoldOLWIteration>(condition.RootNode);
+            Assert.Equal("select", select.OperationName);
+            Assert.Equal("b", select.LoopVar.VariableName);
+            Assert.Equal("allInstances", Assert.IsType<TBoldOLWOperation>(select.Args[0]).OperationName);
+            var equal = Assert.IsType<TBoldOLWOperation>(select.Args[1]);
+            Assert.Equal("State", Assert.IsType<TBoldOLWMember>(equal.Args[0]).MemberName);
+            Assert.Equal("In", Assert.IsType<TBoldOLWStrLiteral>(equal.Args[1]).StrValue);
+            Assert.Equal(((IClass)model.GetClassifierByType(typeof(Book))).InternalIndex, condition.ClassId);
+
+            var derived = Assert.Throws<EBoldOclRunTimeError>(() => ps.CreateRetrieveCondition(null, null, "Shelf.allInstances()->select(s | s.BookCount > 1)"));
+            Assert.Contains(BoldOclError.boeDerivedMemberNotAllowed, derived.Message);
+        }
+
+        [Fact]
+        public void ActionRunsInAnUndoTransactionRolledBackOnError()
+        {
+            var undo = new UndoLog();
+            service.set_UndoService(undo);
+            var action = new TBoldActionService(model, service);
+            Assert.Equal(6, action.Evaluate("2 * 3").AsObject);
+            var error = Assert.Throws<EBoldOclRunTimeError>(() => action.Evaluate("1 div 0"));
+            Assert.Equal(BoldOclError.borteDivisionByZero, error.Message);
+            Assert.Equal(2, error.Position);
+            Assert.Equal("start commit start rollback ", undo.Log);
         }
     }
 }

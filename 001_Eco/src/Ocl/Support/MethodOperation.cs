@@ -66,9 +66,14 @@ namespace Eco.Ocl.Support
                     result = values[0] == null ? null : fMethod.Invoke(values[0], rest);
                 }
             }
+            catch (TargetInvocationException e) when (e.InnerException is DivideByZeroException)
+            {
+                throw new Eco.Internal.EBoldOclRunTimeError(Borland.Delphi.Units.System.LoadResourceString(typeof(Eco.Internal.Units.BoldOclError), Eco.Internal.Units.BoldOclError.borteDivisionByZero), new object[] { Params.pos }, Eco.Internal.EBoldOCLError.ErrorOptions.None);
+            }
             catch (TargetInvocationException e)
             {
-                throw e.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
             }
             Params.Result.SetOwnedElement(Support.CreateNewConstant(fResult, result));
         }
