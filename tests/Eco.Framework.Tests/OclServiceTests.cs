@@ -85,6 +85,9 @@ namespace Eco.Framework.Tests
             Assert.Equal("BC", Value("let s = 'abc' in s.subString(2, 3).ToUpper()"));
             Assert.Equal("two", Value("if 2 > 1 then 'two' else 'one' endif"));
             Assert.Equal(true, Value("nil.isNull()"));
+            Assert.Equal(15, Value("Sequence{1..5}->sum"));
+            Assert.Equal(4.5, Value("Sequence{1.5, 3.0}->sum()"));
+            Assert.Equal(5, Value("Sequence{3, 5, 1}->maxValue"));
         }
     }
 }

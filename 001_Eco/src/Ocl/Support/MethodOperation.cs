@@ -2,11 +2,14 @@ namespace Eco.Ocl.Support
 {
     using System;
     using System.Reflection;
+    using Eco.ObjectRepresentation;
     using Eco.UmlRt;
 
     /// <summary>
     /// An operation that calls a .NET method: a static method takes all arguments, an instance
-    /// method is called on the first argument (the receiver) with the others.
+    /// method is called on the first argument (the receiver) with the others. A parameter of type
+    /// IElementCollection takes a collection as it is; a method returning object (with no result
+    /// type given) returns a value of the element type of its first argument.
     /// </summary>
     internal class MethodOperation : OclOperationBase
     {
@@ -25,7 +28,14 @@ namespace Eco.Ocl.Support
 
         protected override void Init()
         {
-            InternalInit(fOclName, fParameters, fResult);
+            if (fResult == null)
+            {
+                InternalInit(fOclName, fParameters, OclResultTypeDeduceMethod.rdmSameTypeAsListElemOfArg1);
+            }
+            else
+            {
+                InternalInit(fOclName, fParameters, fResult);
+            }
             IsInfix = fOclName.Length > 0 && !char.IsLetter(fOclName[0]) && fParameters.Length == 2;
         }
 
@@ -42,7 +52,14 @@ namespace Eco.Ocl.Support
                 values[i] = Params.Values[i].Element?.AsObject;
             }
             ParameterInfo[] formals = fMethod.GetParameters();
-            int first = fMethod.IsStatic ? 0 : 1;
+            for (int i = 0; i < formals.Length; i++)
+            {
+                if (formals[i].ParameterType == typeof(IElementCollection))
+                {
+                    values[i + (fMethod.IsStatic ? 0 : 1)] = Support.GetAsList(Params.Values[i + (fMethod.IsStatic ? 0 : 1)]);
+                }
+            }
+                        int first = fMethod.IsStatic ? 0 : 1;
             for (int i = 0; i < formals.Length; i++)
             {
                 object value = values[i + first];
@@ -75,7 +92,7 @@ namespace Eco.Ocl.Support
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
-            Params.Result.SetOwnedElement(Support.CreateNewConstant(fResult, result));
+            SetResult(Params, result);
         }
     }
 }

@@ -1,6 +1,7 @@
 namespace Eco.Ocl.Support
 {
     using System;
+    using Eco.ObjectRepresentation;
 
     /// <summary>Number and date functions, each installed as an OCL operation of its name.</summary>
     public static class OclStandardOperations
@@ -28,5 +29,79 @@ namespace Eco.Ocl.Support
 
         /// <summary>Whether a time lies in a range, both ends included.</summary>
         public static bool inTimeRange(TimeSpan time, TimeSpan from, TimeSpan to) => time >= from && time <= to;
+
+        /// <summary>The sum of the numbers (or times) of a collection, of their type; 0 for none.</summary>
+        public static object sum(IElementCollection list)
+        {
+            object total = null;
+            for (int i = 0; list != null && i < list.Count; i++)
+            {
+                object value = list[i]?.AsObject;
+                if (value == null)
+                {
+                    continue;
+                }
+                if (total == null)
+                {
+                    total = value;
+                }
+                else if (value is TimeSpan time)
+                {
+                    total = (TimeSpan)total + time;
+                }
+                else if (value is int number && total is int sumSoFar)
+                {
+                    total = sumSoFar + number;
+                }
+                else
+                {
+                    total = Convert.ToDouble(total) + Convert.ToDouble(value);
+                }
+            }
+            return total ?? 0;
+        }
+
+        /// <summary>The mean of the numbers of a collection; 0 for none.</summary>
+        public static double average(IElementCollection list)
+        {
+            double total = 0;
+            int count = 0;
+            for (int i = 0; list != null && i < list.Count; i++)
+            {
+                object value = list[i]?.AsObject;
+                if (value != null)
+                {
+                    total += Convert.ToDouble(value);
+                    count++;
+                }
+            }
+            return count == 0 ? 0 : total / count;
+        }
+
+        /// <summary>The largest value of a collection, or null for none.</summary>
+        public static object maxValue(IElementCollection list)
+        {
+            return Extreme(list, 1);
+        }
+
+        /// <summary>The smallest value of a collection, or null for none.</summary>
+        public static object minValue(IElementCollection list)
+        {
+            return Extreme(list, -1);
+        }
+
+        private static object Extreme(IElementCollection list, int sign)
+        {
+            object best = null;
+            for (int i = 0; list != null && i < list.Count; i++)
+            {
+                object value = list[i]?.AsObject;
+                if (value != null && (best == null || sign * ((IComparable)value).CompareTo(best) > 0))
+                {
+                    best = value;
+                }
+            }
+            return best;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Eco.Ocl.Support
     /// Installs operations into a type service: single operations, the methods of the model's
     /// value types, and static .NET methods. A method is installed only when the model has a type
     /// for each of its parameters and for its result; the .NET operator names (op_Addition, …)
-    /// give the OCL operator symbols.
+    /// give the OCL operator symbols. A parameter of type IElementCollection takes any collection.
     /// </summary>
     public class OclTypeMethodInstaller
     {
@@ -83,7 +83,8 @@ namespace Eco.Ocl.Support
                 parameters.Add(parameter.ParameterType.IsByRef ? null : TypeFor(parameter.ParameterType));
             }
             IOclType result = TypeFor(method.ReturnType);
-            if (result == null || parameters.Contains(null))
+            bool elementResult = method.ReturnType == typeof(object) && parameters.Count > 0 && parameters[0] != null && parameters[0].IsListType();
+            if ((result == null && !elementResult) || parameters.Contains(null))
             {
                 return;
             }
@@ -101,6 +102,10 @@ namespace Eco.Ocl.Support
 
         private IOclType TypeFor(Type type)
         {
+            if (type == typeof(Eco.ObjectRepresentation.IElementCollection))
+            {
+                return Eco.Internal.TOclType.AnyListType();
+            }
             IClassifier classifier = fTypeSystem?.GetClassifierByType(type);
             return classifier == null ? null : new Eco.Internal.TOclType(classifier);
         }
