@@ -21,7 +21,7 @@ namespace Eco.Internal
         public override void Evaluate(IOclOperationParameters Params)
         {
             IElement value = Params.Values[0].Element;
-            bool kind = value != null && value.AsObject != null && value.UmlType != null && value.UmlType.ConformsTo(Params.Values[1].ClassifierValue);
+            bool kind = value != null && value.AsObject != null && OclValues.TypeOf(value) != null && OclValues.TypeOf(value).ConformsTo(Params.Values[1].ClassifierValue);
             Support.MakeNewBoolean(Params.Result, kind);
         }
     }
@@ -38,7 +38,7 @@ namespace Eco.Internal
         public override void Evaluate(IOclOperationParameters Params)
         {
             IElement value = Params.Values[0].Element;
-            bool same = value != null && value.AsObject != null && value.UmlType == Params.Values[1].ClassifierValue;
+            bool same = value != null && value.AsObject != null && OclValues.TypeOf(value) == Params.Values[1].ClassifierValue;
             Support.MakeNewBoolean(Params.Result, same);
         }
     }
@@ -54,7 +54,7 @@ namespace Eco.Internal
 
         public override void Evaluate(IOclOperationParameters Params)
         {
-            Params.Result.SetReferenceClassifier(Params.Values[0].IsTypeNode ? Params.Values[0].ClassifierValue : Params.Values[0].Element?.UmlType);
+            Params.Result.SetReferenceClassifier(Params.Values[0].IsTypeNode ? Params.Values[0].ClassifierValue : OclValues.TypeOf(Params.Values[0].Element));
         }
     }
 
@@ -69,7 +69,7 @@ namespace Eco.Internal
 
         public override void Evaluate(IOclOperationParameters Params)
         {
-            IClassifier type = Params.Values[0].IsTypeNode ? Params.Values[0].ClassifierValue : Params.Values[0].Element?.UmlType;
+            IClassifier type = Params.Values[0].IsTypeNode ? Params.Values[0].ClassifierValue : OclValues.TypeOf(Params.Values[0].Element);
             SetResult(Params, type?.Name ?? Params.Values[0].OclType.Name());
         }
     }
@@ -86,7 +86,7 @@ namespace Eco.Internal
         public override void Evaluate(IOclOperationParameters Params)
         {
             IElement value = Params.Values[0].Element;
-            if (value != null && value.AsObject != null && value.UmlType != null && value.UmlType.ConformsTo(Params.Values[1].ClassifierValue))
+            if (value != null && value.AsObject != null && OclValues.TypeOf(value) != null && OclValues.TypeOf(value).ConformsTo(Params.Values[1].ClassifierValue))
             {
                 Support.TransferOrClone(Params.Values[0], Params.Result);
             }

@@ -305,9 +305,9 @@ namespace Eco.Internal
         public override void Evaluate(IOclOperationParameters Params)
         {
             IElement value = Params.Values[0].Element;
-            if (value != null && value.AsObject != null && value.UmlType != null && !value.UmlType.ConformsTo(Params.Values[1].ClassifierValue))
+            if (value != null && value.AsObject != null && OclValues.TypeOf(value) != null && !OclValues.TypeOf(value).ConformsTo(Params.Values[1].ClassifierValue))
             {
-                throw new EBoldOclRunTimeError(Borland.Delphi.Units.System.LoadResourceString(typeof(BoldOclError), BoldOclError.borteInvalidCast), new object[] { Params.pos, value.UmlType.Name, Params.Values[1].ClassifierValue.Name }, EBoldOCLError.ErrorOptions.None);
+                throw new EBoldOclRunTimeError(Borland.Delphi.Units.System.LoadResourceString(typeof(BoldOclError), BoldOclError.borteInvalidCast), new object[] { Params.pos, OclValues.TypeOf(value).Name, Params.Values[1].ClassifierValue.Name }, EBoldOCLError.ErrorOptions.None);
             }
             Support.TransferOrClone(Params.Values[0], Params.Result);
         }

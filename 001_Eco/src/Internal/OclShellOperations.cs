@@ -188,7 +188,7 @@ namespace Eco.Internal
             IElementCollection result = NewResultList(Params);
             for (int i = 0; list != null && i < list.Count; i++)
             {
-                if (list[i]?.AsObject != null && list[i].UmlType != null && list[i].UmlType.ConformsTo(type))
+                if (list[i]?.AsObject != null && OclValues.TypeOf(list[i]) != null && OclValues.TypeOf(list[i]).ConformsTo(type))
                 {
                     result.Add(list[i]);
                 }

@@ -67,6 +67,13 @@ namespace Eco.Internal
             return ((IComparable)a).CompareTo(b);
         }
 
+        /// <summary>The type of the value an element holds: an object's own class, else the element's type.</summary>
+        public static Eco.UmlRt.IClassifier TypeOf(IElement element)
+        {
+            IObjectInstance instance = (element as IObject)?.ObjectInstance ?? (element?.AsObject as IObject)?.ObjectInstance;
+            return instance?.UmlClass ?? element?.UmlType;
+        }
+
         /// <summary>The support as the OCL service's help, with all the model's standard types.</summary>
         public static TBoldOclSymbolHelp Types(this IOclOperationSupport support)
         {

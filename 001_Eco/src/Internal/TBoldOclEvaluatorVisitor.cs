@@ -164,7 +164,7 @@ namespace Eco.Internal
 
         private IElement PropertyOf(IElement owner, IStructuralFeature feature)
         {
-            IObjectInstance instance = (owner as IObject)?.ObjectInstance ?? owner as IObjectInstance;
+            IObjectInstance instance = (owner as IObject)?.ObjectInstance ?? (owner.AsObject as IObject)?.ObjectInstance;
             if (instance == null)
             {
                 return null;
@@ -240,6 +240,16 @@ namespace Eco.Internal
                 Eval(n.Args[i]);
             }
             ((OclOperationBase)n.Symbol).Evaluate(Parameters(n, n.Args.Count()));
+            SubscribeToReference(n);
+        }
+
+        /// <summary>A result the operation refers to (an extent, an element of a list) is subscribed to.</summary>
+        private void SubscribeToReference(TBoldOclNode n)
+        {
+            if (ValueSubscriber != null && !n.IsTypeNode && !n.OwnsValue && n.Element != null)
+            {
+                n.Element.SubscribeToValue(ValueSubscriber);
+            }
         }
 
         /// <summary>
