@@ -31,6 +31,17 @@ namespace Eco.Framework.Tests
             }
         }
 
+        private sealed class UndoLog : IUndoService
+        {
+            public string Log = "";
+
+            public void StartTransaction() => Log += "start ";
+
+            public void CommitTransaction() => Log += "commit ";
+
+            public void RollbackTransaction() => Log += "rollback ";
+        }
+
         private sealed class Subscriber : ISubscriber
         {
             public bool IsAlive => true;
@@ -198,6 +209,28 @@ namespace Eco.Framework.Tests
             IElement state = service.EvaluateAndSubscribe(lent, "self.State", subscriber, subscriber);
             Assert.Equal("Out", state.AsObject);
             Assert.Contains(subscriber, ((Value)lent["State"]).Subscribers);
+        }
+
+        [Fact]
+        public void ActionLanguageChangesAnObjectInsideATransaction()
+        {
+            var undo = new UndoLog();
+            service.set_UndoService(undo);
+            var action = new TBoldActionService(((IClass)shelf.UmlClass).TypeSystem, service);
+            action.Execute(shelf, "self.Books->first().State := 'In'");
+            Assert.Equal("In", ((Value)lent["State"]).AsObject);
+            Assert.Equal("start commit ", undo.Log);
+            var error = Assert.ThrowsAny<EBoldOCLError>(() => service.Evaluate(shelf, "self.Books->first().State := 'Out'"));
+            Assert.Equal(Eco.Internal.Units.BoldOclError.boeUndefinedOperation, error.Message);
+        }
+
+        [Fact]
+        public void DerivedElementFollowsItsInputs()
+        {
+            IElement count = service.GetDerivedElement(shelf, "self.Books->select(b | b.State = 'Out')->size");
+            Assert.Equal(2, count.AsObject);
+            ((Value)lent["State"]).AsObject = "In";
+            Assert.Equal(1, count.AsObject);
         }
     }
 }

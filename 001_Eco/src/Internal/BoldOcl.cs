@@ -598,12 +598,22 @@ namespace Eco.Internal
 			return Result;
 		}
 
-		/// <summary>The action language service of a space; it shares the OCL service's help.</summary>
+		/// <summary>
+		/// The action language service of a space; it shares the OCL service's help and adds the
+		/// operations that change objects (:=, delete, add, remove, removeAt, clear).
+		/// </summary>
 		public TBoldActionService(IEcoTypeSystem Model, TBoldOclService OclService)
 			: base(Model, OclService.Help)
 		{
 			InstallVariables();
 			TBoldDefaultOclSymbolFactory.InstallSymbols(this, Model, fOclTypeMethodInstaller);
+			// The operations that change objects exist in the action language only.
+			fOclTypeMethodInstaller.InstallOperation(new AssignOperation());
+			fOclTypeMethodInstaller.InstallOperation(new DeleteOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListAddOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListRemoveOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListRemoveAtOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListClearOperation());
 		}
 
 		#region Overridden Methods

@@ -43,7 +43,7 @@ namespace Eco.Ocl.ParserCore
             AddRule(Float, @"\d+\.\d+(?:[eE][+-]?\d+)?|\d+[eE][+-]?\d+");
             AddRule(Int, @"\d+");
             AddRule(Name, @"[A-Za-z_][A-Za-z0-9_]*");
-            AddRule(Symbol, @"->|::|\.\.|<=|>=|<>|[-+*/=<>()\[\]{},.|:@]");
+            AddRule(Symbol, @"->|::|:=|\.\.|<=|>=|<>|[-+*/=<>()\[\]{},.|:@]");
         }
     }
 }

@@ -7,11 +7,12 @@ namespace Eco.Ocl.ParserCore
         public BoldOclYaccTable()
         {
             AddKeywords("let", "in", "if", "then", "else", "endif", "not");
-            AddInfix(1, "implies");
-            AddInfix(2, "and", "or", "xor");
-            AddInfix(3, "=", "<>", "<", ">", "<=", ">=");
-            AddInfix(4, "+", "-");
-            AddInfix(5, "*", "/", "div", "mod");
+            AddInfix(1, ":=");
+            AddInfix(2, "implies");
+            AddInfix(3, "and", "or", "xor");
+            AddInfix(4, "=", "<>", "<", ">", "<=", ">=");
+            AddInfix(5, "+", "-");
+            AddInfix(6, "*", "/", "div", "mod");
         }
     }
 }
