@@ -89,5 +89,21 @@ namespace Eco.Framework.Tests
             Assert.Equal(4.5, Value("Sequence{1.5, 3.0}->sum()"));
             Assert.Equal(5, Value("Sequence{3, 5, 1}->maxValue"));
         }
+
+        [Fact]
+        public void CollectionAndStringOperationsEvaluate()
+        {
+            Assert.Equal(-3, Value("-(1 + 2)"));
+            Assert.Equal("**ab", Value("'ab'.pad(4, '*')"));
+            Assert.Equal(true, Value("'Hello'.sqlLike('H%l_')"));
+            Assert.Equal(4, Value("Sequence{1, 2, 3}->including(4)->size"));
+            Assert.Equal(false, Value("Sequence{1, 2, 3}->excluding(2)->includes(2)"));
+            Assert.Equal(3, Value("Sequence{1, 2}->union(Sequence{2})->size"));
+            Assert.Equal(2, Value("Sequence{5, 6, 7}->indexOf(6)"));
+            Assert.Equal(7, Value("Sequence{5, 6, 7}->at(3)"));
+            Assert.Equal(6, Value("Sequence{7, 5, 6}->orderDescending(x | x)->at0(1)"));
+            Assert.Equal(12, Value("'12'.strToInt()"));
+            Assert.Equal("a-1", Value("'{0}-{1}'.format('a', 1)"));
+        }
     }
 }
