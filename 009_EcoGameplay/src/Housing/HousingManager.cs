@@ -7,6 +7,7 @@ namespace Eco.Gameplay.Housing
     using Eco.Gameplay.Housing.Internal;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Property;
+    using Eco.Shared;
     using Eco.Shared.Localization;
     using Eco.Shared.Utils;
 
