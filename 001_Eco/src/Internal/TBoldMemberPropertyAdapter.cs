@@ -148,6 +148,8 @@ namespace Eco.Internal
 			return result;
 		}
 
+		IStructuralFeature IProperty.StructuralFeature => get_StructuralFeature();
+
 		public IStructuralFeature get_StructuralFeature()
 		{
 			IStructuralFeature result = MemberPolicy.Feature;
