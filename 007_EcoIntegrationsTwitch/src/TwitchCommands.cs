@@ -1,12 +1,10 @@
 using System;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Systems.Chat;
-using Eco.Gameplay.Systems.Messaging.Chat.Channels;
 using Eco.Gameplay.Systems.Messaging.Chat.Commands;
 using Eco.Gameplay.Systems.Tooltip;
 using Eco.Gameplay.Systems.TextLinks;
 using Eco.Core.Utils;
-using Eco.Core.Items;
 using Eco.Shared.Localization;
 using Eco.Shared.Services;
 using Eco.Shared.Utils;

@@ -27,7 +27,6 @@ using Eco.Twitch.Shared.Models.Actions;
 using Eco.Twitch.Shared.Models.Messages;
 using Eco.Integrations.Twitch.Actions;
 using Eco.Integrations.Twitch.Models;
-using Eco.Twitch.Shared.Models.Datasets.Permissions;
 using Eco.Integrations.Twitch.Datasets;
 using Eco.Gameplay.Utils;
 using Newtonsoft.Json;
@@ -149,7 +148,7 @@ namespace Eco.Integrations.Twitch
             AddHandlersByReflection();
 
             //build our connection and set our event handlers.
-            this.ebsHubConnection = new HubConnectionBuilder().WithUrl("https://ebs.example/api/v1/gameserver", options =>
+            this.ebsHubConnection = new HubConnectionBuilder().WithUrl($"{config.Config.BackendUrl}/api/v1/gameserver", options =>
             {
                 // The server id is sent in "N" format, which is 32 hex digits with no hyphens.
                 options.Headers.Add("X-Eco-ServerId", NetworkManager.Config.ID.ToString("N"));
@@ -296,6 +295,7 @@ namespace Eco.Integrations.Twitch
             // unsubscribe message gets out before the connection closes.
             if (this.markDisconnect)
             {
+                this.markDisconnect = false;
                 await ebsHubConnection.StopAsync(token);
             }
         }
@@ -348,7 +348,7 @@ namespace Eco.Integrations.Twitch
         /// </summary>
         async Task<bool> IsChannelLiveAsync(string twitchId)
         {
-            var route = $"https://ebs.example/api/v1/channel/{twitchId}/live";
+            var route = $"{config.Config.BackendUrl}/api/v1/channel/{twitchId}/live";
 
             HttpRequestMessage request = new(HttpMethod.Get, route);
             HttpClient client = new HttpClient() { Timeout = TimeSpan.FromSeconds(5) };
@@ -446,12 +446,11 @@ namespace Eco.Integrations.Twitch
                 return false;
             }
 
-            //if there are no more subscribed channels, tell the console that we want to disconnect
-            markDisconnect = SubscribedChannels.Count == 0;
-
             this.QueueSignalRMessage("UnsubscribeFromTwitchChannel", new UnsubscribeTwitchChannelPayload() { ChannelId = twitchId });
             SubscribedChannels.Remove(twitchId);
-            player?.SetTwitchEnabledOnServer(true);
+            //if there are no more subscribed channels, tell the console that we want to disconnect
+            markDisconnect = SubscribedChannels.Count == 0;
+            player?.SetTwitchEnabledOnServer(false);
 
             return true;
         }

@@ -13,6 +13,9 @@ namespace Eco.Integrations.Twitch
         [LocDescription("When enabled users who have their Twitch account link and twitch support enabled in their settings will be able to show information about this server on their Twitch channel and allow chat interaction if configured.")]
         public bool TwitchIntegrationEnabled { get; set; } = true;
 
+        [LocDescription("Address of the Twitch extension backend: its SignalR hub and its live check.")]
+        public string BackendUrl { get; set; } = "http://127.0.0.1:5280";
+
         [LocDescription("Enables the QuickJoin link on the Twitch extension for channel viewers.")]
         public bool TwitchJoinEnabled { get; set; } = false;
 

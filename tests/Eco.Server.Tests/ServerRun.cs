@@ -60,7 +60,7 @@ namespace Eco.Server.Tests
             return this.Process.ExitCode;
         }
 
-        static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", ".."));
+        internal static string RepoRoot([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", ".."));
 
         public static int FreePort()
         {

@@ -12,5 +12,7 @@ namespace Eco.Shared.Time
 
         /// <summary>The seconds in <paramref name="days"/> days.</summary>
         public static double DaysToSeconds(double days) => days * 24 * 60 * 60;
+
+        public static double SecondsToDays(double seconds) => seconds / (24 * 60 * 60);
     }
 }

@@ -17,6 +17,9 @@ namespace Eco.Shared.Utils
         public static void WriteLine(LocString message)         => Write(new LocString(message + Environment.NewLine));
         public static void WriteWarningLine(LocString message)  { Interlocked.Increment(ref warningCount); Send(w => w.WriteWarning(message + Environment.NewLine), message); }
         public static void WriteErrorLine(LocString message)    { Interlocked.Increment(ref errorCount); Send(w => w.WriteError(message + Environment.NewLine), message); }
+        public static void WriteErrorLineLocStr(string message)            => WriteErrorLine(Localizer.DoStr(message));
+        public static void WriteErrorLineLoc(FormattableString message)    => WriteErrorLine(Localizer.Do(message));
+        public static void WriteWarningLineLocStr(string message)          => WriteWarningLine(Localizer.DoStr(message));
         public static void Debug(string message)                => Writer?.Debug(message);
 
         /// <summary>Logs an error with its exception; with <paramref name="stackTrace"/> false only the exception's message is added.</summary>

@@ -4,6 +4,7 @@ namespace Eco.Gameplay.Settlements
     using Eco.Core.Plugins;
     using Eco.Core.Plugins.Interfaces;
     using Eco.Core.Systems;
+    using Eco.Gameplay.Civics;
     using Eco.Gameplay.InfluenceObjects;
     using Eco.Gameplay.Players;
     using Eco.Shared.Localization;
@@ -23,7 +24,7 @@ namespace Eco.Gameplay.Settlements
         public string GetStatus() => Localizer.Do($"{Registrars.Get<Settlement>().Count} settlements");
         public string GetCategory() => Localizer.DoStr("Civics");
 
-        /// <summary>A new settlement of the type, founded by <paramref name="creator"/> at the position.</summary>
+        /// <summary>A new settlement of the type, founded by <paramref name="creator"/> at the position, with a default election process.</summary>
         public Settlement Found(User creator, string name, SettlementType type, Vector3i position)
         {
             var registrar = Registrars.Get<Settlement>();
@@ -31,6 +32,8 @@ namespace Eco.Gameplay.Settlements
             settlement.Initialize();
             settlement.PostInit();
             registrar.Add(settlement);
+            // A new settlement holds its elections by a default process: anyone may vote, for a day.
+            CivicsRegistry.Activate(new ElectionProcess { Name = Localizer.Do($"{name} Elections"), Creator = creator, Settlement = settlement });
             return settlement;
         }
 

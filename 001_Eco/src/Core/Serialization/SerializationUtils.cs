@@ -7,5 +7,8 @@ namespace Eco.Core.Serialization
     {
         /// <summary>The object's public properties as plain JSON, with their C# names and no type info.</summary>
         public static string SerializeRawJson(object obj) => JsonConvert.SerializeObject(obj);
+
+        /// <summary>The object as JSON, indented when asked.</summary>
+        public static string SerializeJson(object obj, bool indented) => JsonConvert.SerializeObject(obj, indented ? Formatting.Indented : Formatting.None);
     }
 }

@@ -25,6 +25,9 @@ namespace Eco.Plugins.Networking
         /// <summary>The id of this server, as game clients and backends know it.</summary>
         public static Guid ServerID => Config.ID;
 
+        /// <summary>The server's player counts and the time left until the meteor hits.</summary>
+        public static ServerInfo GetServerInfo() => ServerInfo.Now();
+
         public IPluginConfig PluginConfig => this.config;
         public ThreadSafeAction<object, string> ParamChanged { get; set; } = new ThreadSafeAction<object, string>();
         public object GetEditObject() => this.config.Config;

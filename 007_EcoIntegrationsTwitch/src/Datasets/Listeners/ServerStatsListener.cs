@@ -3,6 +3,7 @@ using System.Linq;
 using Eco.Core.Utils.Threading;
 using Eco.Gameplay.Players;
 using Eco.Shared;
+using Eco.Shared.Time;
 using Eco.Shared.Utils;
 using Eco.Simulation.Time;
 using Eco.Stats;

@@ -28,6 +28,14 @@ namespace Eco.Gameplay.Civics.Misc
             return Localizer.DoStr("No district");
         }
 
+        /// <summary>The properties as a text table: one "name | value" row each, names padded to one width.</summary>
+        public static string ToStringTable(this IEnumerable<KeyValuePair<string, string>> properties)
+        {
+            var rows = properties.ToList();
+            var width = rows.Select(p => p.Key.Length).DefaultIfEmpty(0).Max();
+            return string.Join("\n", rows.Select(p => $"{p.Key.PadRight(width)} | {p.Value}"));
+        }
+
         /// <summary>The rule of the settlement's constitution that forbids <paramref name="action"/> of <paramref name="user"/>, or null.</summary>
         public static CivicCondition ForbiddingCondition(User user, Settlement settlement, CivicAction action) =>
             AllActive<ConstitutionalAmendment>(settlement, false).SelectMany(a => a.ForbiddenActions).FirstOrDefault(condition => condition.PassesCondition(user, action));

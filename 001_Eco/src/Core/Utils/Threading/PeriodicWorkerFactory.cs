@@ -11,5 +11,8 @@ namespace Eco.Core.Utils.Threading
             new RepeatableActionWorker(_ => { action(); return Task.CompletedTask; }, span) { Name = action.Method.DeclaringType?.Name + "." + action.Method.Name };
 
         public static IWorker CreateWithInterval(TimeSpan interval, Func<CancellationToken, Task> action) => new RepeatableActionWorker(action, interval);
+
+        /// <summary>A worker that calls <paramref name="action"/> now and then once per interval.</summary>
+        public static IntervalActionWorker CreateWithInterval(TimeSpan interval, Action action) => new IntervalActionWorker(action, interval);
     }
 }
