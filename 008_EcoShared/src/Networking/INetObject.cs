@@ -1,6 +1,6 @@
 namespace Eco.Shared.Networking
 {
-    /// <summary>An object of the server that clients can see and that raises events about itself.</summary>
+    /// <summary>An object of the game world that clients see.</summary>
     public interface INetObject
     {
     }

@@ -3,7 +3,7 @@ namespace Eco.Gameplay.Civics
     using System.Linq;
     using Eco.Core.Systems;
 
-    /// <summary>Keeps the settlements' proposables, each with an id of its own type.</summary>
+    /// <summary>Keeps the settlements' proposables, each with an id of its own.</summary>
     public static class CivicsRegistry
     {
         /// <summary>Registers the proposable (with a new id) if it is not yet.</summary>
@@ -11,7 +11,7 @@ namespace Eco.Gameplay.Civics
         {
             var registrar = Registrars.Get<Proposable>();
             if (registrar.Contains(proposable)) return;
-            lock (registrar) proposable.Id = registrar.Where(p => p.GetType() == proposable.GetType()).Select(p => p.Id).DefaultIfEmpty(0).Max() + 1;
+            lock (registrar) proposable.Id = registrar.Select(p => p.Id).DefaultIfEmpty(0).Max() + 1;
             registrar.Add(proposable);
         }
 

@@ -1,41 +1,52 @@
 namespace Eco.Core.Systems
 {
+    using System;
     using System.Collections;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Linq;
     using Eco.Core.Utils;
-    using Eco.Shared.Networking;
 
-    /// <summary>The objects of one type that the server keeps (settlements, elections, laws…), with callbacks for each added and removed.</summary>
-    public class Registrar<T> : INetObject, IEnumerable<T> where T : class
+    /// <summary>The objects of one type (and the types derived from it), by id. Adding and removing runs <see cref="Callbacks"/>.</summary>
+    public class Registrar : ITrackedList
     {
-        readonly List<T> items = new List<T>();
+        readonly ConcurrentDictionary<int, IHasID> objects = new ConcurrentDictionary<int, IHasID>();
 
-        /// <summary>Raised with the registrar and the object after each add and remove.</summary>
-        public RegistrarCallbacks Callbacks { get; } = new RegistrarCallbacks();
+        public Registrar(Type type) { this.Type = type; }
 
-        public int Count { get { lock (this.items) return this.items.Count; } }
+        /// <summary>The type the objects are, or derive from.</summary>
+        public Type Type { get; }
 
-        public void Add(T item)
-        {
-            lock (this.items)
-            {
-                if (this.items.Contains(item)) return;
-                this.items.Add(item);
-            }
-            this.Callbacks.OnAdd.Invoke(this, item);
-        }
+        public TrackingCallbacks Callbacks { get; set; } = new TrackingCallbacks();
 
-        public void Remove(T item)
-        {
-            lock (this.items) if (!this.items.Remove(item)) return;
-            this.Callbacks.OnRemove.Invoke(this, item);
-        }
+        public int Count => this.objects.Count;
 
         /// <summary>Takes every object out, without callbacks (for a fresh world).</summary>
-        public void Clear() { lock (this.items) this.items.Clear(); }
+        public void Clear() => this.objects.Clear();
 
-        public IEnumerator<T> GetEnumerator() { lock (this.items) return this.items.ToList().GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() => this.GetEnumerator();
+        /// <summary>The object with the id, or null.</summary>
+        public object GetById(int id) => this.objects.TryGetValue(id, out var obj) ? obj : null;
+
+        /// <summary>Adds the object; false if another object has its id already.</summary>
+        public bool Add(IHasID obj)
+        {
+            if (!this.Type.IsInstanceOfType(obj)) throw new ArgumentException($"{obj.GetType().Name} is not a {this.Type.Name}.", nameof(obj));
+            if (!this.objects.TryAdd(obj.Id, obj)) return false;
+            this.Callbacks.OnAdd.Invoke(null, obj);
+            return true;
+        }
+
+        /// <summary>Removes the object; false if it was not in the registrar.</summary>
+        public bool Remove(IHasID obj)
+        {
+            if (!this.objects.TryGetValue(obj.Id, out var held) || held != obj || !this.objects.TryRemove(obj.Id, out _)) return false;
+            this.Callbacks.OnRemove.Invoke(null, obj);
+            return true;
+        }
+
+        /// <summary>The objects, in id order.</summary>
+        protected IEnumerable<IHasID> Objects => this.objects.OrderBy(pair => pair.Key).Select(pair => pair.Value);
+
+        public IEnumerator GetEnumerator() => this.Objects.GetEnumerator();
     }
 }
