@@ -78,6 +78,8 @@ namespace Eco.Gameplay.Tests
             election.Finish();
             Assert.Equal(new[] { ban }, CivicsUtils.AllActive<Law>(town, false));
             Assert.True(CivicsUtils.Propose(mayor, town, new CivicAction_PerformExecutiveAction { AllActions = { new ChangePropertyOwner_LegalAction() } }, out _).Success);
+            amendment.ForbiddenActions.Add(new CivicCondition_Amendments());
+            Assert.Contains("does not allow to change Constitutional Amendments", CivicsUtils.Propose(mayor, town, new CivicAction_Enact(new ConstitutionalAmendment { Name = "Repeal", Settlement = town }), out _).Message.ToString());
         }
 
         [Fact]

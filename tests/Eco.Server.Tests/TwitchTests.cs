@@ -16,6 +16,7 @@ namespace Eco.Server.Tests
             using var run = new TwitchRun();
             var streamer = TwitchRun.LoggedIn("Streamer", "chan1");
             SettlementManager.Obj.Found(streamer, "Streamville", SettlementType.Town, new Vector3i(0, 0, 0));
+            for (var i = 0; i < 120; i++) SettlementManager.Obj.Found(streamer, $"Outpost {i} of the long and winding river valley beyond the hills", SettlementType.Town, new Vector3i(i * 100, 0, 0));
             streamer.Player.SetTwitchEnabled(true);
             Thread.Sleep(1000);
             Assert.False(streamer.Player.TwitchEnabledOnServer);
@@ -29,6 +30,8 @@ namespace Eco.Server.Tests
             TwitchRun.Wait(() => run.Get("/admin/datasets").Count() == 4);
             var datasets = run.Get("/admin/datasets");
             Assert.Equal("Streamville", (string)datasets["GameServerSettlementV1"]["Collection"][0]["Name"]);
+            Assert.Equal(121, datasets["GameServerSettlementV1"]["Collection"].Count());
+            Assert.True(run.Messages("PostDatasetUpdateRequestData").Count(p => (string)p["datasetName"] == "GameServerSettlementV1") >= 2);
             Assert.Equal(1, (int)datasets["GameServerDetailsV1"]["PlayersOnline"]);
             Assert.NotNull(datasets["GameServerStatV1"]["Collection"]);
             Assert.Contains("Current Connection Status: Connected", run.Plugin.GetDisplayText());
