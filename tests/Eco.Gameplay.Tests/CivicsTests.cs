@@ -78,6 +78,12 @@ namespace Eco.Gameplay.Tests
             election.Finish();
             Assert.Equal(new[] { ban }, CivicsUtils.AllActive<Law>(town, false));
             Assert.True(CivicsUtils.Propose(mayor, town, new CivicAction_PerformExecutiveAction { AllActions = { new ChangePropertyOwner_LegalAction() } }, out _).Success);
+            CivicsUtils.AllActive<ElectionProcess>(town, false).Single().DurationSeconds = 0;
+            CivicsUtils.Propose(mayor, town, new CivicAction_Enact(new Law { Name = "Unvoted", Settlement = town }), out var unvoted);
+            ElectionManager.Obj.FinishDueElections();
+            Assert.True(unvoted.Finished);
+            Assert.Null(unvoted.Winner);
+            Assert.Equal(new[] { ban }, CivicsUtils.AllActive<Law>(town, false));
             amendment.ForbiddenActions.Add(new CivicCondition_Amendments());
             Assert.Contains("does not allow to change Constitutional Amendments", CivicsUtils.Propose(mayor, town, new CivicAction_Enact(new ConstitutionalAmendment { Name = "Repeal", Settlement = town }), out _).Message.ToString());
         }
