@@ -4,20 +4,25 @@ using Eco.Gameplay.Achievements;
 using Eco.Gameplay.Achievements.AchievementTypes;
 using Eco.Gameplay.Civics;
 using Eco.Gameplay.Civics.Constitutional;
+using Eco.Gameplay.Civics.Districts;
 using Eco.Gameplay.Civics.Elections;
 using Eco.Gameplay.Civics.Laws;
 using Eco.Gameplay.Civics.Laws.ExecutiveActions;
 using Eco.Gameplay.Civics.Misc;
 using Eco.Gameplay.Components;
+using Eco.Gameplay.DynamicValues;
 using Eco.Gameplay.Economy;
 using Eco.Gameplay.GameActions;
 using Eco.Gameplay.Housing;
+using Eco.Gameplay.LegislationSystem;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Property;
 using Eco.Gameplay.Rooms;
 using Eco.Gameplay.Settlements;
+using Eco.Gameplay.Skills;
 using Eco.Gameplay.Utils;
+using Eco.Shared.Localization;
 using Eco.Shared.Math;
 using Xunit;
 
@@ -27,7 +32,7 @@ namespace Eco.Gameplay.Tests
     {
         sealed class PlaceItem : GameAction { }
 
-        sealed class ChairObject : WorldObject
+        public sealed class ChairObject : WorldObject
         {
             protected override void Initialize() => this.GetOrCreateComponent<HousingComponent>().HousingVal = new HousingValue { Category = HousingValue.RoomCategory.LivingRoom, Val = 2, TypeForRoomLimit = typeof(ChairObject) };
         }
@@ -73,6 +78,14 @@ namespace Eco.Gameplay.Tests
             election.Finish();
             Assert.Equal(new[] { ban }, CivicsUtils.AllActive<Law>(town, false));
             Assert.True(CivicsUtils.Propose(mayor, town, new CivicAction_PerformExecutiveAction { AllActions = { new ChangePropertyOwner_LegalAction() } }, out _).Success);
+            CivicsUtils.AllActive<ElectionProcess>(town, false).Single().DurationSeconds = 0;
+            CivicsUtils.Propose(mayor, town, new CivicAction_Enact(new Law { Name = "Unvoted", Settlement = town }), out var unvoted);
+            ElectionManager.Obj.FinishDueElections();
+            Assert.True(unvoted.Finished);
+            Assert.Null(unvoted.Winner);
+            Assert.Equal(new[] { ban }, CivicsUtils.AllActive<Law>(town, false));
+            amendment.ForbiddenActions.Add(new CivicCondition_Amendments());
+            Assert.Contains("does not allow to change Constitutional Amendments", CivicsUtils.Propose(mayor, town, new CivicAction_Enact(new ConstitutionalAmendment { Name = "Repeal", Settlement = town }), out _).Message.ToString());
         }
 
         [Fact]
@@ -143,6 +156,47 @@ namespace Eco.Gameplay.Tests
             deed.Residency.Residents.Add(walker);
             deed.FirePropertyChanged(nameof(Deed.Residency));
             Assert.Contains("(<style=\"Positive\">Authorized", walker.UserDisplay.GetStatus("Property"));
+        }
+
+        public sealed class CarpentryTalentGroup : TalentGroup
+        {
+            public override LocString DisplayName => Localizer.DoStr("Carpentry");
+            public override LocString DisplayDescription => Localizer.DoStr("Chairs are worth more.");
+        }
+
+        public sealed class CarpentryTalent : Talent
+        {
+            public override Type TalentGroupType => typeof(CarpentryTalentGroup);
+        }
+
+        [Fact]
+        public void TalentBenefitsAreDescribedOnlyForTalentsTheUserHas()
+        {
+            using var run = new GameplayRun();
+            var user = GameplayRun.LoggedIn("Carpenter");
+            TalentModifiedValueManager.AddTalentBenefit(typeof(ChairObject), typeof(CarpentryTalent));
+            Assert.Equal("", TalentModifiedValueManager.DescribeTalentBenefitsFor(typeof(ChairObject), user).ToString());
+            user.Talentset.Talents.Add(typeof(CarpentryTalent));
+            Assert.Equal(new[] { "<link=\"TalentGroup:CarpentryTalentGroup\">Carpentry</link>: Chairs are worth more." }, TalentModifiedValueManager.GetTalentBenefits(typeof(ChairObject), user).Select(b => b.ToString()));
+            Assert.Contains("1 benefit", TalentModifiedValueManager.DescribeTalentBenefitsFor(typeof(ChairObject), user).ToString());
+        }
+
+        [Fact]
+        public void DistrictsHoldTheirPlotsAndShowInTheStatusLine()
+        {
+            using var run = new GameplayRun();
+            FreshWorld();
+            var mayor = GameplayRun.LoggedIn("Planner");
+            var map = new DistrictMap { Name = "Zoning" };
+            var farms = map.AddDistrict("Farms");
+            map.SetDistrict(new PlotPos(1, 1), farms);
+            var deed = PropertyManager.CreateDeed(mayor, "Field");
+            PropertyManager.Claim(deed, new PlotPos(1, 1));
+            Assert.True(deed.BelongsToDistrict(farms));
+            Assert.False(new Vector3i(20, 0, 20).BelongsToDistrict(farms));
+            CivicsRegistry.Activate(map);
+            mayor.Player.SetPosition(new Vector3i(6, 0, 7));
+            Assert.Equal("Farms (Zoning)", mayor.UserDisplay.GetStatus("District"));
         }
 
         [Fact]
