@@ -195,6 +195,7 @@ namespace Eco.Framework.Tests
             Assert.Equal(3, Eval("self.Books->size"));
             Assert.Equal(2, Eval("self.Books->select(b | b.State = 'Out')->size()"));
             Assert.Equal(1, Eval("self.Books->reject(b | b.State = 'Out')->size()"));
+            Assert.Equal(2, Eval("self.Books->select(State = 'Out')->size"));
             Assert.Equal("In", Eval("self.Books->orderBy(b | b.State)->first().State"));
             Assert.Equal(2, Eval("self.Books.State->asSet()->size()"));
             Assert.Equal(true, Eval("self.Books->forAll(b | b.Shelf = self and b.oclIsKindOf(Book))"));

@@ -139,6 +139,20 @@ namespace Eco.Internal
                 reference.OclType = binding.OclType;
                 return reference;
             }
+            TBoldOclVariableBinding implicitLoopVar = fEnv.Lookup("");
+            IClass loopClass = implicitLoopVar != null && implicitLoopVar.OclType.HasUmlType() ? implicitLoopVar.OclType.UMLType as IClass : null;
+            if (loopClass?.AllStructuralFeatures?.GetItemByName(name) != null)
+            {
+                // A member of the unnamed loop variable, as in ->select(State = 'In').
+                TBoldOclVariableReference loopVar = new TBoldOclVariableReference();
+                loopVar.VariableName = "";
+                loopVar.Position = pos;
+                TBoldOclMember member = new TBoldOclMember();
+                member.MemberName = name;
+                member.Position = pos;
+                member.MemberOf = loopVar;
+                return CheckMember(member);
+            }
             IClassifier classifier = fHelp.Model?.GetClassifierByName(name);
             if (classifier == null)
             {
