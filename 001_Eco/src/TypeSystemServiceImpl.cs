@@ -30,6 +30,8 @@ namespace Eco
       return Result;
     }
 
+    IEcoTypeSystem ITypeSystemService.TypeSystem => get_TypeSystem();
+
     /// <summary>
     /// Builds the static type system from the model on the given type and registers the type-level
     /// services on a provider of its own, so they can be used without a running instance.

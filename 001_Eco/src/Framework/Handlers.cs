@@ -23,6 +23,8 @@ namespace Eco.Framework
     /// <summary>Gives the element views of cached objects.</summary>
     public interface IObjectRepresentationProvider
     {
+        /// <summary>The cache locator of an object.</summary>
+        Locator LocatorForIObject(Eco.ObjectRepresentation.IObject obj);
     }
 
     /// <summary>Fetches and stores objects of the cache.</summary>

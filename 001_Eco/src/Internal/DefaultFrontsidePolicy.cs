@@ -82,7 +82,7 @@ namespace Eco.Internal
         }
 
         /// <summary>The cache's locator behind an object of this space.</summary>
-        public Locator LocatorForIObject(IObjectInstance obj)
+        public Locator LocatorForIObject(IObject obj)
         {
             return obj as Locator ?? (obj as IContent)?.AsIObject() as Locator;
         }

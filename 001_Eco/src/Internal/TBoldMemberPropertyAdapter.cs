@@ -325,5 +325,7 @@ namespace Eco.Internal
 				return result;
 			}
 		}
+
+		IStructuralFeature IProperty.StructuralFeature => get_StructuralFeature();
 	}
 }

@@ -80,6 +80,8 @@ namespace Eco.ObjectRepresentation
     /// <summary>A property of an object.</summary>
     public interface IProperty : IElement
     {
+        /// <summary>The model member the property holds.</summary>
+        IStructuralFeature StructuralFeature { get; }
     }
 
     /// <summary>A simple-valued property.</summary>

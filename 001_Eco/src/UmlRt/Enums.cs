@@ -62,6 +62,8 @@ namespace Eco.UmlRt
     /// <summary>When a member is written to persistent storage.</summary>
     public enum SaveAction
     {
+        /// <summary>Saved whenever changed and freely writable (the usual case).</summary>
+        None = 6,
         /// <summary>Frozen: the value cannot be changed through the object.</summary>
         AlwaysSave = 0,
         /// <summary>Frozen once saved: the value can be changed only while the object is not current with storage.</summary>
@@ -72,8 +74,8 @@ namespace Eco.UmlRt
         saWhenCreated = 3,
         /// <summary>Saved as a hard link.</summary>
         saHardlink = 4,
-        /// <summary>Saved whenever changed and freely writable (the usual case).</summary>
-        None = 6,
+        /// <summary>The value is assigned by the database when the object is first saved.</summary>
+        DbAssign = 5,
     }
 
     /// <summary>What happens to linked objects when an object is deleted.</summary>
