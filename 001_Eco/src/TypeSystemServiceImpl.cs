@@ -46,8 +46,8 @@ namespace Eco
       // The expression service comes first because the persistence and action-language services
       // are both built on it.
       fStaticOclService = new TBoldOclService(fTypeSystem);
-      IOclPsService oclPsService = new TBoldOclPsService(fTypeSystem, fStaticOclService);
-      IActionLanguageService actionlService = new TBoldActionService(fTypeSystem, fStaticOclService);
+      IOclPsService oclPsService = new TBoldOclPsService(fTypeSystem, (TBoldOclService)fStaticOclService);
+      IActionLanguageService actionlService = new TBoldActionService(fTypeSystem, (TBoldOclService)fStaticOclService);
       varFactory = new VariableFactoryServiceImpl(fTypeSystem);
       // Custom operations declared on the type are installed only after the action-language
       // service exists, because they are handed both services.

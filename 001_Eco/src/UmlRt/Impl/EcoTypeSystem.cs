@@ -14,10 +14,14 @@ namespace Eco.UmlRt.Impl
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> converters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
         private readonly Dictionary<KeyValuePair<Type, Type>, ITypeConverter> assignConverters = new Dictionary<KeyValuePair<Type, Type>, ITypeConverter>();
 
-        /// <summary>Sets the name; the predefined types come with the model.</summary>
+        /// <summary>Sets the name; the predefined types and the basic simple types (Boolean, Integer, Real, String, date and time) come with the model.</summary>
         public EcoTypeSystem(string name) : base(name)
         {
             PredefinedTypes = new PredefinedTypesImpl(this);
+            foreach (Type basic in new[] { typeof(bool), typeof(int), typeof(double), typeof(string), typeof(DateTime), typeof(TimeSpan) })
+            {
+                GetEnsuredSimpleType(basic);
+            }
         }
 
         /// <summary>All classifiers.</summary>
