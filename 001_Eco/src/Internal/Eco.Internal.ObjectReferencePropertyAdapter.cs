@@ -251,7 +251,7 @@ namespace Eco.Internal
           }
           else
           {
-            result = this.FrontsidePolicy.TypeSystem.PredefinedTypes.NullType;
+            result = (Eco.UmlRt.IClass)this.FrontsidePolicy.TypeSystem.PredefinedTypes.NullType;
           }
 
           return result;

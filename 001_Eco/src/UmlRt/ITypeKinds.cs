@@ -66,6 +66,6 @@ namespace Eco.UmlRt
     public interface IPredefinedTypes
     {
         /// <summary>The type of the null value.</summary>
-        IClass NullType { get; }
+        IClassifier NullType { get; }
     }
 }

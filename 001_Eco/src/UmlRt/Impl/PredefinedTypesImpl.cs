@@ -10,6 +10,6 @@ namespace Eco.UmlRt.Impl
         }
 
         /// <summary>The type of the null value: a class with no objects, outside the model's classes.</summary>
-        public IClass NullType { get; }
+        public IClassifier NullType { get; }
     }
 }
