@@ -3,7 +3,7 @@ namespace Eco.Core.Utils
     using System;
     using System.Collections.Concurrent;
 
-    /// <summary>A dictionary that may be read and changed from any thread; enumerating it while it changes is allowed.</summary>
+    /// <summary>A dictionary that any thread may read and change; enumerating it while it changes is allowed.</summary>
     public class ThreadSafeDictionary<TKey, TValue> : ConcurrentDictionary<TKey, TValue>
     {
         /// <summary>Adds or replaces the value under the key.</summary>
