@@ -81,15 +81,6 @@ namespace Eco.World
         /// <summary>The highest block that is not empty in the column of <paramref name="pos"/>, or <see cref="WorldPosition3i.Invalid"/> for an empty column.</summary>
         public static WorldPosition3i MaxYPos(WorldPosition3i pos) => pos.X_Z(MaxYCache[pos]);
 
-        /// <summary>The height of the highest solid block in a column; -1 when it has none.</summary>
-        public static int GetTopSolidBlockY(Vector2i column) => GetTopGroundPos(column).y;
-
-        /// <summary>The water surface of a column (see <see cref="MaxWaterHeight"/>); x and z wrap around.</summary>
-        public static int GetWaterHeight(Vector2i column) => MaxWaterHeight[VoxelWorld.GetWrappedWorldPosition(column.X_Z(0)).XZ];
-
-        /// <summary>Whether a position is the highest solid block of its column.</summary>
-        public static bool IsTopGround(Vector3i pos) => pos.y >= 0 && pos.y == GetTopSolidBlockY(pos.XZ);
-
         /// <summary>Whether a position lies below the water surface of its column.</summary>
         public static bool IsUnderwater(WorldPosition3i pos) => pos.Y < MaxWaterHeight[pos];
 
@@ -138,6 +129,15 @@ namespace Eco.World
                 if (GetBlock(new Vector3i(column.x, y, column.y)).Is<Solid>()) return new Vector3i(column.x, y, column.y);
             return new Vector3i(column.x, -1, column.y);
         }
+
+        /// <summary>Whether a position is its column's highest solid block.</summary>
+        public static bool IsTopGround(Vector3i pos) => IndexOf(pos) >= 0 && GetTopGroundPos(pos.XZ).y == pos.y;
+
+        /// <summary>The height of a column's highest solid block; -1 when it has none.</summary>
+        public static int GetTopSolidBlockY(Vector2i column) => GetTopGroundPos(column).y;
+
+        /// <summary>The water surface of a column: one above its highest water block; 0 without water.</summary>
+        public static int GetWaterHeight(Vector2i column) => MaxWaterHeight?[VoxelWorld.GetWrappedWorldPosition(column.X_Z(0)).XZ] ?? 0;
 
         /// <summary>Makes a saved world the current one.</summary>
         public static void Use(WorldData loaded)
