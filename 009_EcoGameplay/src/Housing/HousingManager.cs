@@ -8,6 +8,7 @@ namespace Eco.Gameplay.Housing
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Property;
     using Eco.Shared.Localization;
+    using Eco.Shared;
     using Eco.Shared.Utils;
 
     /// <summary>Sets up the housing calculation from the settings and works a deed's value out again when its furniture changes.</summary>

@@ -1,4 +1,4 @@
-namespace Eco.Gameplay.Utils
+namespace Eco.Shared.Utils
 {
     using System;
     using System.Globalization;
@@ -23,6 +23,20 @@ namespace Eco.Gameplay.Utils
             this.r = Channel(0); this.g = Channel(1); this.b = Channel(2);
             this.a = hex.Length >= 8 ? Channel(3) : 1f;
         }
+
+        public float R { get => this.r; set => this.r = value; }
+        public float G { get => this.g; set => this.g = value; }
+        public float B { get => this.b; set => this.b = value; }
+        public float A { get => this.a; set => this.a = value; }
+
+        public static Color White => new Color(1, 1, 1);
+        public static Color Black => new Color(0, 0, 0);
+        public static Color Brown => new Color(0.6f, 0.4f, 0.2f);
+        public static Color LightBlue => new Color(0.68f, 0.85f, 0.9f);
+        public static Color LightRed => new Color(1f, 0.5f, 0.5f);
+        public static Color Green => new Color(0, 1, 0);
+        public static Color LightCyan => new Color(0.88f, 1f, 1f);
+        public static Color Cyan => new Color(0, 1, 1);
 
         /// <summary>An opaque colour of random channels.</summary>
         public static Color Random { get { lock (random) return new Color((float)random.NextDouble(), (float)random.NextDouble(), (float)random.NextDouble()); } }
