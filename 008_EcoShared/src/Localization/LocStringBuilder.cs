@@ -8,6 +8,10 @@ namespace Eco.Shared.Localization
     {
         readonly StringBuilder builder = new StringBuilder();
 
+        public LocStringBuilder Append(LocString text) { this.builder.Append(text.ToString()); return this; }
+        public LocStringBuilder AppendLine(LocString text) { this.builder.AppendLine(text.ToString()); return this; }
+        public LocStringBuilder AppendLine() { this.builder.AppendLine(); return this; }
+
         public LocStringBuilder AppendLoc(FormattableString text)
         {
             this.builder.Append(Localizer.Do(text));

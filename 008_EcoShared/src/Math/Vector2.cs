@@ -10,6 +10,9 @@ namespace Eco.Shared.Math
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
+        /// <summary>The nearest grid point.</summary>
+        public Vector2i Round => new Vector2i((int)System.Math.Round(this.x), (int)System.Math.Round(this.y));
+
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 right => new Vector2(1, 0);
         public static Vector2 up => new Vector2(0, 1);

@@ -5,6 +5,9 @@ namespace Eco.Shared.Math
     /// <summary>Block and ground-plane helpers for points in the world.</summary>
     public static class Vector3Extensions
     {
+        /// <summary>The block column (x, z) that holds the position.</summary>
+        public static Vector2i XZi(this Vector3 v) => new Vector2i((int)System.Math.Floor(v.X), (int)System.Math.Floor(v.Z));
+
         /// <summary>The block holding this point.</summary>
         public static Vector3i XYZi(this Vector3 v) => (Vector3i)v;
 

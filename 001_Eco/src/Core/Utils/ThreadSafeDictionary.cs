@@ -11,5 +11,8 @@ namespace Eco.Core.Utils
 
         /// <summary>Removes the entry under <paramref name="key"/>; false when there was none.</summary>
         public bool Remove(TKey key) => this.TryRemove(key, out _);
+
+        /// <summary>Adds or replaces the value under the key.</summary>
+        public void Add(TKey key, TValue value) => this[key] = value;
     }
 }
