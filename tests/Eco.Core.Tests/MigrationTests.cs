@@ -8,12 +8,12 @@ namespace Eco.Core.Tests
     public class MigrationTests
     {
         [Fact]
-        public void AnOldSavesClimateRecordAndClassNameLoadUnderTheirNewNamesAndANewSaveNeedsNoMigration()
+        public void AnOldSavesClimateRecordAndClassNameLoadUnderTheirNewNamesAndTheNextSaveIsReadWithoutMigrations()
         {
             var folder = Path.Combine(Path.GetTempPath(), "eco-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, StorageManager.StorageFolder));
             File.WriteAllText(Path.Combine(folder, "Storage", "ClimateSim.json"), "{ \"SeaLevel\": 7.0 }");
-            File.WriteAllText(Path.Combine(folder, "Storage", "Climate.json"), "{ \"$type\": \"Eco.Simulation.ClimateSim, Eco.Simulation\", \"SeaLevel\": 9.0 }");
+            File.WriteAllText(Path.Combine(folder, "Storage", "Climates.json"), "{ \"Old\": { \"$type\": \"Eco.Simulation.ClimateSim, Eco.Simulation\", \"SeaLevel\": 9.0 } }");
             var previous = Environment.CurrentDirectory;
             Environment.CurrentDirectory = folder;
             try
@@ -23,7 +23,7 @@ namespace Eco.Core.Tests
                 Assert.True(EcoSerializer.IsOlderVersion(11.010701));
                 var climate = StorageManager.LoadOrCreate<ClimateState>(ClimateSim.StorageKey);
                 Assert.Equal(7, climate.SeaLevel);
-                Assert.Equal(9, Assert.IsType<ClimateState>(StorageManager.LoadOrCreate<object>("Climate")).SeaLevel);
+                Assert.Equal(9, Assert.IsType<ClimateState>(StorageManager.LoadOrCreate<Dictionary<string, object>>("Climates")["Old"]).SeaLevel);
 
                 climate.SeaLevel = 8;
                 StorageManager.Obj.MarkDirty(climate);
@@ -31,6 +31,7 @@ namespace Eco.Core.Tests
                 new StorageManager();
                 Assert.False(EcoSerializer.IsOlderVersion(11.010701));
                 Assert.Equal(8, StorageManager.LoadOrCreate<ClimateState>(ClimateSim.StorageKey).SeaLevel);
+                Assert.Equal(9, Assert.IsType<ClimateState>(StorageManager.LoadOrCreate<Dictionary<string, object>>("Climates")["Old"]).SeaLevel);
             }
             finally
             {

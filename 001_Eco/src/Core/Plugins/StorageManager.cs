@@ -93,10 +93,12 @@ namespace Eco.Core.Plugins
             var storage = Obj;
             if (storage == null || storage.locked) return;
             PluginManager.Obj?.ForEach(plugin => (plugin as ISaveablePlugin)?.SaveAll());
+            // The first save over an older save rewrites every loaded record, so none keeps a form only a migration reads.
+            var upgrade = EcoSerializer.IsOlderVersion(EcoSerializer.CurrentVersion);
             KeyValuePair<object, string>[] toWrite;
             lock (storage.keys)
             {
-                toWrite = storage.dirty.Select(obj => new KeyValuePair<object, string>(obj, storage.keys[obj])).ToArray();
+                toWrite = (upgrade ? storage.keys.Keys : (IEnumerable<object>)storage.dirty).Select(obj => new KeyValuePair<object, string>(obj, storage.keys[obj])).ToArray();
                 storage.dirty.Clear();
             }
             Directory.CreateDirectory(StorageFolder);
@@ -108,6 +110,7 @@ namespace Eco.Core.Plugins
                 if (File.Exists(PathOf(entry.Value))) File.Delete(PathOf(entry.Value));
                 File.Move(temp, PathOf(entry.Value));
             }
+            EcoSerializer.SaveVersion = EcoSerializer.CurrentVersion;
         });
 
         static string PathOf(string key) => Path.Combine(StorageFolder, key + ".json");
