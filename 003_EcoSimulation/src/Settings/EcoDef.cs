@@ -30,7 +30,10 @@ namespace Eco.Simulation.Settings
         [Category("World Layers"), Description("Further rules by which layers act on each other.")]
         public IList<IWorldLayerInteraction> Interactions { get; set; } = new List<IWorldLayerInteraction>();
 
-        [Category("Species")]
+        [Category("Ecosystem"), Description("Whether animals that no player observes skip ticks.")]
+        public bool AnimalBehaviorLodding { get; set; } = true;
+
+        [Category("Ecosystem")]
         public IList<Species> Species { get; set; } = new List<Species>();
 
         static List<WorldLayerSettings> DefaultLayers() => new List<WorldLayerSettings>

@@ -10,9 +10,6 @@ namespace Eco.Shared.Math
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-        /// <summary>The nearest grid point.</summary>
-        public Vector2i Round => new Vector2i((int)System.Math.Round(this.x), (int)System.Math.Round(this.y));
-
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 right => new Vector2(1, 0);
         public static Vector2 up => new Vector2(0, 1);
@@ -29,6 +26,9 @@ namespace Eco.Shared.Math
 
         /// <summary>The grid cell holding this point.</summary>
         public Vector2i Floor => new Vector2i((int)System.Math.Floor(this.x), (int)System.Math.Floor(this.y));
+
+        /// <summary>The nearest grid point.</summary>
+        public Vector2i Round => new Vector2i((int)System.Math.Round(this.x), (int)System.Math.Round(this.y));
 
         /// <summary>The cell holding this point, each coordinate rounded up.</summary>
         public Vector2i RoundUp => new Vector2i((int)System.Math.Ceiling(this.x), (int)System.Math.Ceiling(this.y));

@@ -30,5 +30,7 @@ namespace Eco.Shared.Utils
         /// <summary>The text as a number; 0 when it is not one.</summary>
         public static float ToFloat(this string text) => float.TryParse(text?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : 0;
 
+        /// <summary>The texts joined with commas.</summary>
+        public static string CommaList(this IEnumerable<string> texts) => string.Join(", ", texts);
     }
 }

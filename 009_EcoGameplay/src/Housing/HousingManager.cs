@@ -7,8 +7,8 @@ namespace Eco.Gameplay.Housing
     using Eco.Gameplay.Housing.Internal;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Property;
-    using Eco.Shared.Localization;
     using Eco.Shared;
+    using Eco.Shared.Localization;
     using Eco.Shared.Utils;
 
     /// <summary>Sets up the housing calculation from the settings and works a deed's value out again when its furniture changes.</summary>
