@@ -15,7 +15,6 @@ namespace Eco.Core.Tests
 {
     public class RouteProbingTests : IDisposable
     {
-        static readonly Lazy<bool> blocks = new Lazy<bool>(() => { Block.Initialize(); return true; });
         readonly string previousFolder = Environment.CurrentDirectory;
         readonly string folder = Path.Combine(Path.GetTempPath(), "eco-route-" + Guid.NewGuid().ToString("N"));
 
@@ -26,7 +25,7 @@ namespace Eco.Core.Tests
             new StorageManager();
             new EcoSim();
             new WorldLayerManager().ClimateSim.Initialize(0);
-            _ = blocks.Value;
+            BlockTypes.Ensure();
             // Flat stone ground with its top at y = 1.
             BlockWorld.Initialize(new Vector3i(30, 8, 30));
             for (var x = 0; x < 30; x++)

@@ -26,7 +26,7 @@ namespace Eco.Core.Tests
     /// <summary>The world layers over a small block world, ticked in process.</summary>
     public class WorldLayerTests
     {
-        static WorldLayerTests() => Block.Initialize();
+        static WorldLayerTests() => BlockTypes.Ensure();
 
         readonly PlantSpecies grass = new PlantSpecies
         {
