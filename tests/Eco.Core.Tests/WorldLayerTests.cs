@@ -22,6 +22,7 @@ namespace Eco.Core.Tests
     [Serialized, Solid] public class TestGroundBlock : Block { }
     [Serialized, Solid, Constructed] public class TestWallBlock : Block { }
     [Serialized, Solid, PolluteGround(2)] public class TestTailingsBlock : Block { }
+    [Serialized, TreeDebris] public class TestDebrisBlock : Block { }
 
     /// <summary>The world layers over a small block world, ticked in process.</summary>
     public class WorldLayerTests
@@ -83,6 +84,12 @@ namespace Eco.Core.Tests
             // One block under the top ground, with a halving distance of 10.
             Assert.Equal(0.05f * (float)Math.Pow(0.5, 0.1), pollution.EntryWorldPos(new Vector2i(6, 6)), 4);
             Assert.Equal(0, pollution.EntryWorldPos(new Vector2i(4, 4)));
+
+            BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(2, 2, 2));
+            BlockWorld.SetBlock(typeof(TestDebrisBlock), new Vector3i(5, 2, 1));
+            manager.Tick();
+            Assert.Equal(0, pollution.EntryWorldPos(new Vector2i(2, 2)));
+            Assert.Equal(2, manager.DebrisCache.Cache[new Vector2i(5, 1)]);
         }
 
         [Fact]
