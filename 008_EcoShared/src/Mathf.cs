@@ -16,6 +16,16 @@ namespace Eco.Shared
 
         public static float Pow(float value, float power) => (float)System.Math.Pow(value, power);
 
+        public static float Min(float a, float b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
+        public static int Max(int a, int b) => a > b ? a : b;
+        public static float Abs(float value) => value < 0 ? -value : value;
+
+        /// <summary>The value a share <paramref name="t"/> (0..1) of the way from <paramref name="a"/> to <paramref name="b"/>.</summary>
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
+
+        /// <summary>Radians in degrees.</summary>
+        public static float RadToDeg(float radians) => radians * 180f / (float)System.Math.PI;
     }
 }

@@ -2,7 +2,6 @@ namespace Eco.Gameplay.Property
 {
     using Eco.Core.Properties;
     using Eco.Core.Utils;
-    using Eco.Gameplay.Utils;
     using Eco.Shared.Utils;
 
     /// <summary>A deed's housing value as last worked out: XP per day, its tooltip and summary, the value per room colour.</summary>

@@ -4,7 +4,6 @@ namespace Eco.Gameplay.Settlements
     using Eco.Core.Properties;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Players;
-    using Eco.Gameplay.Utils;
     using Eco.Shared.Utils;
     using Eco.Shared.Math;
 
