@@ -27,7 +27,7 @@ namespace Eco.Core.Tests
     /// <summary>The world layers over a small block world, ticked in process.</summary>
     public class WorldLayerTests
     {
-        static WorldLayerTests() => Block.Initialize();
+        static WorldLayerTests() => TestBlocks.Initialize();
 
         readonly PlantSpecies grass = new PlantSpecies
         {
