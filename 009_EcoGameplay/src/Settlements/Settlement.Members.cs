@@ -4,7 +4,7 @@ namespace Eco.Gameplay.Settlements
     using Eco.Core.Properties;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Players;
-    using Eco.Gameplay.Utils;
+    using Eco.Shared.Utils;
     using Eco.Shared.Math;
 
     public partial class Settlement

@@ -5,7 +5,7 @@ namespace Eco.Core.Utils
     using System.Collections.Immutable;
     using System.Linq;
 
-    /// <summary>A list that any thread may change; enumerating it walks a snapshot.</summary>
+    /// <summary>A list that may be filled from any thread and emptied at once by its reader; enumerating it walks a snapshot.</summary>
     public class ThreadSafeList<T> : IEnumerable<T>
     {
         List<T> items = new List<T>();
@@ -16,7 +16,7 @@ namespace Eco.Core.Utils
         public bool Remove(T item) { lock (this) return this.items.Remove(item); }
         public bool Contains(T item) { lock (this) return this.items.Contains(item); }
 
-        /// <summary>Takes every item out in one step.</summary>
+        /// <summary>Takes every item out of the list in one step and returns them in the order they were added.</summary>
         public ImmutableList<T> GetAndClear()
         {
             lock (this)
