@@ -8,7 +8,7 @@ using Borland.Delphi;
 using Eco.Ocl.Support;
 
 [EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpObjectTimeStamp")]
-internal class ObjectTimeStampOperation: OclOperationBase
+internal partial class ObjectTimeStampOperation: OclOperationBase
 {
 	[CLSCompliant(false)]
 	[ComVisible(false)]
@@ -40,7 +40,7 @@ internal class ObjectTimeStampOperation: OclOperationBase
 }
 
 [EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpoclGetStates")]
-internal class GetStatesOperation: OclOperationBase
+internal partial class GetStatesOperation: OclOperationBase
 {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
@@ -66,7 +66,7 @@ internal class GetStatesOperation: OclOperationBase
 }
 
 [EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpoclGetTriggers")]
-internal class GetTriggersOperation: OclOperationBase
+internal partial class GetTriggersOperation: OclOperationBase
 {
 	[ComVisible(false)]
 	[CLSCompliant(false)]
@@ -92,7 +92,7 @@ internal class GetTriggersOperation: OclOperationBase
 }
 
 [EcoOclOperationResourcedHelp("Eco.Internal.BoldOclConst:OclHelpoclIsInState")]
-internal class IsInStateOperation: OclOperationBase
+internal partial class IsInStateOperation: OclOperationBase
 {
 	[CLSCompliant(false)]
 	[ComVisible(false)]
