@@ -34,7 +34,8 @@ namespace Eco.Server.Tests
             this.ebsUrl = $"http://127.0.0.1:{ServerRun.FreePort()}";
             this.ebs = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {this.ebsUrl}") { UseShellExecute = false, RedirectStandardOutput = true });
             this.ebs.BeginOutputReadLine();
-            Wait(() => { try { return this.Get("/admin/channels") != null; } catch (AggregateException) { return false; } });
+            try { Wait(() => { try { return this.Get("/admin/channels") != null; } catch (AggregateException) { return false; } }); }
+            catch (TimeoutException) { this.ebs.Kill(); throw; }
 
             Directory.CreateDirectory(Path.Combine(this.Folder, "Configs"));
             Environment.CurrentDirectory = this.Folder;
