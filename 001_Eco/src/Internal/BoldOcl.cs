@@ -163,6 +163,18 @@ namespace Eco.Internal
 			return Result;
 		}
 
+		/// <summary>
+		/// The retrieve-condition service of a space; it shares the OCL service's help and reaches its
+		/// cache through it.
+		/// </summary>
+		public TBoldOclPsService(IEcoTypeSystem Model, TBoldOclService OclService)
+			: base(Model, OclService.Help)
+		{
+			fOcl = OclService;
+			InstallVariables();
+			TBoldDefaultOclPsSymbolFactory.InstallSymbols(this, Model, fOclTypeMethodInstaller);
+		}
+
 		#region Overridden Methods
 
 		/// <summary>
@@ -584,6 +596,24 @@ namespace Eco.Internal
 				throw;
 			}
 			return Result;
+		}
+
+		/// <summary>
+		/// The action language service of a space; it shares the OCL service's help and adds the
+		/// operations that change objects (:=, delete, add, remove, removeAt, clear).
+		/// </summary>
+		public TBoldActionService(IEcoTypeSystem Model, TBoldOclService OclService)
+			: base(Model, OclService.Help)
+		{
+			InstallVariables();
+			TBoldDefaultOclSymbolFactory.InstallSymbols(this, Model, fOclTypeMethodInstaller);
+			// The operations that change objects exist in the action language only.
+			fOclTypeMethodInstaller.InstallOperation(new AssignOperation());
+			fOclTypeMethodInstaller.InstallOperation(new DeleteOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListAddOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListRemoveOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListRemoveAtOperation());
+			fOclTypeMethodInstaller.InstallOperation(new ListClearOperation());
 		}
 
 		#region Overridden Methods
