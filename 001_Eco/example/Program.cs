@@ -2,7 +2,6 @@ namespace Eco.Example
 {
     using System;
     using System.Linq;
-    using Eco.Internal;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
 
@@ -23,7 +22,7 @@ namespace Eco.Example
 
         private static EcoTypeSystem Load(Type ecoSpaceType)
         {
-            return new ReflectionReader().Convert(ecoSpaceType);
+            return (EcoTypeSystem)new TypeSystemServiceImpl(ecoSpaceType).get_TypeSystem();
         }
 
         private static void PrintModel(EcoTypeSystem model)
