@@ -83,6 +83,15 @@ namespace Eco.World
             return true;
         }
 
+        /// <summary>Empties the position.</summary>
+        public static bool DeleteBlock(Vector3i pos) => SetBlock(typeof(EmptyBlock), pos);
+
+        /// <summary>The position just above the highest block in a column: where one stands on the ground.</summary>
+        public static Vector3i GetTopGroundPos(Vector2i column) => GetTopPos(column) + Vector3i.Up;
+
+        /// <summary>The height of the highest block that is not empty in a column; -1 when the column is empty.</summary>
+        public static int GetTopBlockY(Vector2i column) => GetTopPos(column).y;
+
         /// <summary>The highest block that is not empty in a column, or empty when the column is.</summary>
         public static Block GetTopBlock(Vector2i column) => GetBlock(GetTopPos(column));
 

@@ -23,6 +23,7 @@ namespace Eco.IntegrationTests.Framework
         /// </summary>
         private int totalExceptionCount = 0;
         private bool logging;
+        private bool reportsCleared;
 
         /// <summary>
         /// Output is posted to the console synchronization context so it doesn't interleave with
@@ -102,13 +103,14 @@ namespace Eco.IntegrationTests.Framework
         }
 
         /// <summary>
-        /// Deletes the previous reports and clears the lists only on the first call while not
-        /// logging; repeated calls are no-ops.
+        /// Clears the lists on the first call while not logging; repeated calls are no-ops. The
+        /// previous run's reports are deleted only before the run's first test.
         /// </summary>
         public void StartLogging(Eco.Gameplay.Players.User user)
         {
-            if (!this.logging)
+            if (!this.logging && !this.reportsCleared)
             {
+                this.reportsCleared = true;
                 if (File.Exists("./Dump/AutomatedTestReport.log"))
                     File.Delete("./Dump/AutomatedTestReport.log");
 
@@ -117,7 +119,9 @@ namespace Eco.IntegrationTests.Framework
 
                 if (File.Exists("./Dump/AutomatedRESULTSONLYTestReport.log"))
                     File.Delete("./Dump/AutomatedRESULTSONLYTestReport.log");
-
+            }
+            if (!this.logging)
+            {
                 this.ExceptionMessage.Clear();
                 this.Exceptions.Clear();
 

@@ -22,6 +22,7 @@ using static Eco.World.BlockManager;
 
 namespace Eco.IntegrationTests.Tests
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
     /// <summary>
     /// Chat command handler that places each concrete block type two cells in front of the admin
     /// and reports the total time, or picks up each pickupable block type.
@@ -106,13 +107,12 @@ namespace Eco.IntegrationTests.Tests
             Stopwatch sw = new Stopwatch();
             var pos = user.Position.CeilingToInt();
             sw.Restart();
-            // Unlike placement, this loop also goes over abstract types. Any type that throws is
-            // logged and skipped.
+            // Any type that throws is logged and skipped.
             foreach (var blockType in BlockTypes)
             {
                 try
                 {
-                    if (typeof(PickupableBlock).IsAssignableFrom(blockType))
+                    if (typeof(PickupableBlock).IsAssignableFrom(blockType) && !blockType.IsAbstract)
                     {
                         var spawnPos = pos + Vector3i.Forward * 2;
                         SetBlock(blockType, spawnPos);

@@ -12,6 +12,7 @@ using Eco.Shared.Utils;
 
 namespace Eco.IntegrationTests.Tests
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
     /// <summary>
     /// Gives out every registered item to exercise serialization, and also fires its left, right
     /// and interact actions.

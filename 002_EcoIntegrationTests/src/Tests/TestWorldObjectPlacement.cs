@@ -23,6 +23,7 @@ using Quaternion = Eco.Shared.Math.Quaternion;
 
 namespace Eco.IntegrationTests.Tests
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
     /// <summary>
     /// Places every spawnable world object 50 cells above the admin, then destroys it, and can also
     /// interact with it first.

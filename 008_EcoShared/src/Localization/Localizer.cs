@@ -14,5 +14,11 @@ namespace Eco.Shared.Localization
 
         /// <summary>Localizes a formatted text, formatting its arguments for the current culture.</summary>
         public static LocString Do(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
+
+        /// <summary>A text shown as it is, without translation.</summary>
+        public static LocString NotLocalizedStr(string text) => new LocString(text);
+
+        /// <summary>A formatted text shown as it is, without translation.</summary>
+        public static LocString NotLocalized(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
     }
 }

@@ -12,12 +12,19 @@ namespace Eco.Shared.Math
 
         public static Vector2i Zero => new Vector2i(0, 0);
 
+        public int X => this.x;
+        public int Y => this.y;
+
         /// <summary>The angle in radians, between -pi and pi, from another direction to this one.</summary>
         public float AngleRad(Vector2i other) => (float)System.Math.Atan2((double)other.x * this.y - (double)other.y * this.x, (double)other.x * this.x + (double)other.y * this.y);
 
         /// <summary>The block position with x from this x, z from this y, and the given height.</summary>
         public Vector3i X_Z(int y) => new Vector3i(this.x, y, this.y);
 
+        /// <summary>The column wrapped into a world of <paramref name="size"/>.</summary>
+        public Vector2i Wrap(Vector2i size) => new Vector2i(((this.x % size.x) + size.x) % size.x, ((this.y % size.y) + size.y) % size.y);
+
+        public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.x + b.x, a.y + b.y);
         public static Vector2i operator /(Vector2i a, int d) => new Vector2i(a.x / d, a.y / d);
         public static bool operator ==(Vector2i a, Vector2i b) => a.Equals(b);
         public static bool operator !=(Vector2i a, Vector2i b) => !a.Equals(b);

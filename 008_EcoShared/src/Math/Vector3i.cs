@@ -37,6 +37,7 @@ namespace Eco.Shared.Math
 
         public static Vector3i operator +(Vector3i a, Vector3i b) => new Vector3i(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3i operator -(Vector3i a, Vector3i b) => new Vector3i(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3i operator *(Vector3i a, int f) => new Vector3i(a.x * f, a.y * f, a.z * f);
         public static bool operator ==(Vector3i a, Vector3i b) => a.Equals(b);
         public static bool operator !=(Vector3i a, Vector3i b) => !a.Equals(b);
         public static implicit operator System.Numerics.Vector3(Vector3i v) => new System.Numerics.Vector3(v.x, v.y, v.z);

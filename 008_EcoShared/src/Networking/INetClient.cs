@@ -5,5 +5,10 @@ namespace Eco.Shared.Networking
     /// </summary>
     public interface INetClient
     {
+        /// <summary>Whether the client is still connected.</summary>
+        bool Connected { get; }
+
+        /// <summary>Sends the client a call of <paramref name="method"/> with the arguments.</summary>
+        void RPC(string method, params object[] args);
     }
 }

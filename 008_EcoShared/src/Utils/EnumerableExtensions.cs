@@ -12,6 +12,21 @@ namespace Eco.Shared.Utils
         /// <summary>The items as one comma-separated text.</summary>
         public static string TextList<T>(this IEnumerable<T> items, string separator = ", ") => string.Join(separator, items);
 
+        /// <summary>The items, one a line.</summary>
+        public static string NewlineList<T>(this IEnumerable<T> items) => string.Join(Environment.NewLine, items);
+
+        /// <summary>The index of the first item that matches; -1 when none does.</summary>
+        public static int FirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
+        {
+            var index = 0;
+            foreach (var item in items)
+            {
+                if (match(item)) return index;
+                index++;
+            }
+            return -1;
+        }
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (var item in items) action(item);

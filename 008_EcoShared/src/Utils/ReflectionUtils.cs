@@ -12,5 +12,11 @@ namespace Eco.Shared.Utils
             AppDomain.CurrentDomain.GetAssemblies()
                 .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .Where(type => type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && type != baseType);
+
+        /// <summary>Whether the type is part of the save: it carries [Serialized], itself or through a base class.</summary>
+        public static bool IsSerialized(Type type) => type.IsDefined(typeof(Eco.Shared.Serialization.SerializedAttribute), true);
+
+        /// <summary>The member's attribute of the type, or null.</summary>
+        public static T Attribute<T>(this MemberInfo member, bool inherit) where T : Attribute => (T)System.Attribute.GetCustomAttribute(member, typeof(T), inherit);
     }
 }

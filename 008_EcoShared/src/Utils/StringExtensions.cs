@@ -4,5 +4,7 @@ namespace Eco.Shared.Utils
     {
         /// <summary>Whether the text holds anything but white space.</summary>
         public static bool IsSet(this string text) => !string.IsNullOrWhiteSpace(text);
+
+        public static bool EqualsCaseInsensitive(this string text, string other) => string.Equals(text, other, System.StringComparison.OrdinalIgnoreCase);
     }
 }

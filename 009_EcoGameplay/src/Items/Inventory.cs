@@ -74,6 +74,16 @@ namespace Eco.Gameplay.Items
             }
         }
 
+        /// <summary>Puts the stacks in place of the inventory's own, slot by slot.</summary>
+        public void ReplaceStacks(IEnumerable<ItemStack> newStacks)
+        {
+            lock (this)
+            {
+                this.stacks.Clear();
+                this.stacks.AddRange(newStacks.Select(stack => stack ?? new ItemStack()));
+            }
+        }
+
         /// <summary>Empties every stack.</summary>
         public virtual void Clear()
         {

@@ -3,6 +3,7 @@ namespace Eco.Gameplay.Items
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Eco.Gameplay.Interactions;
     using Eco.Shared.Utils;
     using Newtonsoft.Json;
 
@@ -29,6 +30,18 @@ namespace Eco.Gameplay.Items
 
         /// <summary>How many of the item one stack holds.</summary>
         [JsonIgnore] public virtual int MaxStackSize => 100;
+
+        /// <summary>Whether the item is a tool, used on what the player aims at.</summary>
+        [JsonIgnore] public virtual bool IsTool => false;
+
+        /// <summary>The player acts with the item in hand with the left button; false when it does nothing.</summary>
+        public virtual bool OnActLeft(InteractionContext context) => false;
+
+        /// <summary>The player acts with the item in hand with the right button; false when it does nothing.</summary>
+        public virtual bool OnActRight(InteractionContext context) => false;
+
+        /// <summary>The player uses the interact key with the item in hand; false when it does nothing.</summary>
+        public virtual bool OnActInteract(InteractionContext context) => false;
 
         public override string ToString() => this.Type.Name;
     }

@@ -14,6 +14,12 @@ namespace Eco.Gameplay.Items
         [JsonIgnore] public ItemStack SelectedStack => this.SelectedIndex < this.stacks.Count ? this.stacks[this.SelectedIndex] : null;
         [JsonIgnore] public Item SelectedItem => this.SelectedStack?.Item;
 
+        /// <summary>Keeps the selection on a stack that exists after the stacks changed.</summary>
+        public void RefreshSelectableStacks()
+        {
+            if (this.SelectedIndex >= this.stacks.Count) this.SelectedIndex = System.Math.Max(0, this.stacks.Count - 1);
+        }
+
         /// <summary>Selects the stack at <paramref name="index"/>; an index outside the inventory is refused.</summary>
         public bool SelectIndex(Player player, int index)
         {

@@ -11,6 +11,9 @@ namespace Eco.Gameplay.Items
         public Inventory Backpack { get; set; } = new Inventory(24);
         public Inventory Carried { get; set; } = new Inventory(1);
 
+        /// <summary>The toolbar and backpack together, without the carried slot.</summary>
+        [JsonIgnore] public UserInventory ToolbarBackpack => this;
+
         [JsonIgnore] public override IEnumerable<ItemStack> Stacks => this.Toolbar.Stacks.Concat(this.Backpack.Stacks);
 
         public override void Clear()

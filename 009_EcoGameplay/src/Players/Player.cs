@@ -6,6 +6,7 @@ namespace Eco.Gameplay.Players
     using Eco.Gameplay.Systems.Chat;
     using Eco.Shared.Localization;
     using Eco.Shared.Math;
+    using Eco.Shared.Networking;
     using Eco.Shared.Services;
     using Quaternion = Eco.Shared.Math.Quaternion;
 
@@ -23,6 +24,8 @@ namespace Eco.Gameplay.Players
         public static ThreadSafeAction<User, bool> OnTwitchEnableStateChange { get; } = new ThreadSafeAction<User, bool>();
 
         public User User { get; }
+        /// <summary>The client the player plays with; null for a player the server made.</summary>
+        public INetClient Client => this.User.Client;
         public string Name => this.User.Name;
         public string DisplayName => this.User.Name;
         public Quaternion Rotation { get; private set; } = Quaternion.Identity;

@@ -10,6 +10,7 @@ namespace Eco.Gameplay.Players
     using Eco.Gameplay.Systems.Messaging.Chat.Commands;
     using Eco.Gameplay.Systems.Messaging.Notifications;
     using Eco.Shared.Localization;
+    using Eco.Shared.Networking;
     using Eco.Shared.Services;
     using Newtonsoft.Json;
 
@@ -30,6 +31,10 @@ namespace Eco.Gameplay.Players
         public UserInventory Inventory { get; set; } = new UserInventory();
 
         [JsonIgnore] public Player Player { get; internal set; }
+        /// <summary>The game client the user is connected with; null for a user on the server only.</summary>
+        [JsonIgnore] public INetClient Client { get; set; }
+        /// <summary>The user's windows in their client.</summary>
+        [JsonIgnore] public UserUI UserUI { get; } = new UserUI();
         [JsonIgnore] public bool LoggedIn { get; internal set; }
         /// <summary>Whether the user stands in the world with their player.</summary>
         [JsonIgnore] public bool EnteredWorld { get; internal set; }

@@ -7,6 +7,7 @@ namespace Eco.Gameplay.Players
     using Eco.Core.Plugins.Interfaces;
     using Eco.Core.Utils;
     using Eco.Shared.Localization;
+    using Eco.Shared.Math;
     using Eco.Shared.Utils;
 
     /// <summary>The server's users: saved with the world under Storage/Users.json, with their settings in Configs/Users.eco.</summary>
@@ -53,6 +54,8 @@ namespace Eco.Gameplay.Players
                 var user = Obj.users.FirstOrDefault(u => strangeId.IsSet() ? u.StrangeId == strangeId : steamId.IsSet() ? u.SteamId == steamId : u.StrangeId == null && u.SteamId == null && u.Name == name);
                 if (user != null) return user;
                 user = new User { Id = Obj.users.Count == 0 ? 1 : Obj.users.Max(u => u.Id) + 1, StrangeId = strangeId, SteamId = steamId, Name = name };
+                // A new user starts standing on the ground in the middle of the world.
+                if (World.World.Exists) user.Position = World.World.GetTopGroundPos(new Vector2i(World.World.VoxelSize.x / 2, World.World.VoxelSize.z / 2));
                 Obj.users.Add(user);
                 StorageManager.Obj.MarkDirty(Obj.users);
                 Log.WriteLine(Localizer.Do($"Created user {name} ({user.Id})."));

@@ -32,6 +32,7 @@ namespace Eco.IntegrationTests.Tests.Contracts
     using System.Collections.Generic;
     using System.Linq;
     using Eco.Shared.Voxel;
+    using World = Eco.World.World;
 
     /// <summary>
     /// Runs a payment clause contract from start to finish between a client and a contractor.

@@ -22,6 +22,7 @@ using static Eco.Gameplay.Systems.Messaging.Chat.Commands.AdminCommands;
 
 namespace Eco.IntegrationTests.Tests.Tools
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
 
     [ChatCommandHandler]
     public static class TestAxeAndChainsaw

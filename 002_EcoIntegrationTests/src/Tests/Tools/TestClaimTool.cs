@@ -11,6 +11,7 @@ using Eco.Shared.Math;
 
 namespace Eco.IntegrationTests.Tests.Tools
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
 
     [ChatCommandHandler]
     public static class TestClaimTool

@@ -17,7 +17,7 @@ using Eco.Shared.Services;
 using Eco.Shared.Utils;
 using Eco.Shared.View;
 using Eco.Simulation;
-using Gameplay.Systems.TextLinks;
+using Eco.Gameplay.Systems.TextLinks;
 using Eco.Shared.Serialization;
 using Eco.Shared.Items;
 using Eco.World;

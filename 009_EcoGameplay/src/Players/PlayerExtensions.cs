@@ -1,0 +1,18 @@
+namespace Eco.Gameplay.Players
+{
+    using System.Numerics;
+    using Eco.Gameplay.Property;
+    using Eco.Shared.Math;
+
+    public static class PlayerExtensions
+    {
+        /// <summary>Where the player stands.</summary>
+        public static Vector3 RawPos(this Player player) => player.User.Position;
+
+        /// <summary>The block the player stands in.</summary>
+        public static Vector3i WorldPosInt(this Player player) => (Vector3i)player.User.Position;
+
+        /// <summary>The plot the player stands on.</summary>
+        public static PlotPos PlotPos(this Player player) => Property.PlotPos.FromColumn(player.WorldPosInt().XZ);
+    }
+}
