@@ -1,0 +1,39 @@
+using Xunit;
+
+namespace Eco.Server.Tests
+{
+    public class IntegrationTestModeTests
+    {
+        static string Report(ServerRun server, string name) => File.ReadAllText(Path.Combine(server.Folder, "Dump", $"Automated{name}TestReport.log"));
+
+        [Fact]
+        public void TestModeRunsTheCISetReportsEachTestAndExitsWithSuccess()
+        {
+            using var server = new ServerRun("-testmode ci");
+            Assert.Equal(0, server.WaitForExit(120));
+
+            var results = Report(server, "RESULTSONLY");
+            foreach (var test in new[] { "TestPlaceAllWorldBlocks", "TestPickupBlock", "TestPropertyClaimTool", "TestSpamNotifications" })
+                Assert.Contains($"{test}: Test Passed", results);
+            // The short report holds failures only, so a run without any writes none.
+            Assert.False(File.Exists(Path.Combine(server.Folder, "Dump", "AutomatedTestReport.log")));
+            // The claim tool test claimed the plot under the test user (id 1).
+            Assert.Contains(": 1", File.ReadAllText(Path.Combine(server.Folder, "Storage", "Property.json")));
+        }
+
+        [Fact]
+        public void AFailingTestGivesTheCrashCodeAndIsReported()
+        {
+            // The test user stands above the world, so the birch that PlaceAllWorldBlocks plants in front of them cannot grow there.
+            using var server = new ServerRun("-testmode ci", prepare: folder =>
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "Storage"));
+                File.WriteAllText(Path.Combine(folder, "Storage", "Users.json"), "[{\"Id\":1,\"Name\":\"TestUser\",\"Position\":{\"X\":3.0,\"Y\":100.0,\"Z\":3.0}}]");
+            });
+            Assert.Equal(1, server.WaitForExit(120));
+
+            Assert.Contains("TestPlaceAllWorldBlocks: Test Failed with 1 exceptions.", Report(server, ""));
+            Assert.Contains("BirchBlock", Report(server, "FULL"));
+        }
+    }
+}
