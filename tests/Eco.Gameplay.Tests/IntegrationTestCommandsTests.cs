@@ -1,0 +1,90 @@
+using Eco.Core.Plugins;
+using Eco.Gameplay.Items;
+using Eco.Gameplay.Players;
+using Eco.Gameplay.Property;
+using Eco.Gameplay.Systems.Messaging.Chat;
+using Eco.IntegrationTests.Tests;
+using Eco.Mods.TechTree;
+using Eco.Plugins.Networking;
+using Eco.Shared.Authentication;
+using Eco.Shared.IoC;
+using Eco.Shared.Math;
+using Eco.Shared.Utils;
+using Eco.World.Blocks;
+using Xunit;
+
+namespace Eco.Gameplay.Tests
+{
+    using World = Eco.World.World;
+
+    public class IntegrationTestCommandsTests
+    {
+        /// <summary>A small world of stone with a grass top at height 10, and the chat with the integration tests' commands.</summary>
+        static GameplayRun WorldRun()
+        {
+            typeof(IntegrationTests.Tests.IntegrationTests).ToString();
+            var run = new GameplayRun();
+            new PropertyManager();
+            World.Initialize(new Vector3i(32, 32, 32));
+            for (var x = 0; x < 32; x++)
+                for (var z = 0; z < 32; z++)
+                {
+                    for (var y = 0; y < 10; y++) World.SetBlock(typeof(StoneBlock), new Vector3i(x, y, z));
+                    World.SetBlock(typeof(GrassBlock), new Vector3i(x, 10, z));
+                }
+            return run;
+        }
+
+        [Fact]
+        public async Task QARunTestRunsTheNamedTestOnTheWorldAndListsTheTestsForAnUnknownName()
+        {
+            using var run = WorldRun();
+            UserManager.Config.Devs.Add("Dev");
+            var dev = GameplayRun.LoggedIn("Dev");
+            dev.Position = new Vector3i(5, 11, 5);
+
+            await run.Chat.ReceiveChatAsync(dev, "/QA RunTest PlaceAllWorldBlocks");
+            Assert.Contains("Couldn't find test 'PlaceAllWorldBlocks'. Available tests:", dev.Notifications.Last().Text.ToString());
+            Assert.Contains("TestPropertyClaimTool", dev.Notifications.Last().Text.ToString());
+
+            await run.Chat.ReceiveChatAsync(dev, "/QA RunTest TestPropertyClaimTool");
+            Assert.Contains("Running test TestPropertyClaimTool", dev.Notifications.Select(n => n.Text.ToString()));
+            var plot = PropertyManager.PlotAt(new Vector3i(5, 10, 5));
+            Assert.Equal(dev, PropertyManager.GetOwner(plot));
+            Assert.Equal(1, dev.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)));
+            Assert.IsType<GrassBlock>(World.GetBlock(new Vector3i(5, 10, 5)));
+            Assert.Contains("TestPropertyClaimTool: Test Passed", File.ReadAllText(Path.Combine(run.Folder, "Dump", "AutomatedRESULTSONLYTestReport.log")));
+        }
+
+        [Fact]
+        public void ActorRPCsGiveTheActorANamePositionAndTool()
+        {
+            using var run = WorldRun();
+            CommandLine.SetCmdLine(new[] { "-allowActors" });
+            UserManager.Config.APIAdminAuthToken = "actor-secret";
+            new ActorsPlugin().Initialize(null);
+            Assert.Contains(ServiceHolder<IChatManager>.Obj.GetAllCommands(), c => c.Name == "Actor");
+            var server = new NetworkServer();
+
+            var intruder = server.Connect();
+            intruder.ReceiveRPC("AuthorizeActor", new LoginSession { username = "bot", auth_token = "wrong", auth_token_type = "actor" }, "1");
+            Assert.False(intruder.Connected);
+
+            var client = server.Connect();
+            client.ReceiveRPC("AuthorizeActor", new LoginSession { username = "bot", auth_token = "actor-secret", auth_token_type = "actor" }, "1");
+            Assert.Contains(client.SentRPCs, call => call.Method == "SetUsername" && (string)call.Args[0] == "bot-1");
+            Assert.Same(client, server.GetClient("bot-1"));
+            var actor = client.Observer.User;
+            Assert.True(actor.LoggedIn);
+
+            client.ReceiveRPC("Actor_SetPosition", new Vector3i(7, 11, 8));
+            Assert.Equal(new Vector3i(7, 11, 8), (Vector3i)actor.Position);
+            Assert.Equal(new Vector3i(7, 10, 8), client.ReceiveRPC("Actor_OccupyClosestBlock", new Vector3i(7, 11, 8), "GrassBlock"));
+            Assert.Equal(new Vector3i(8, 10, 8), client.ReceiveRPC("Actor_OccupyClosestBlock", new Vector3i(7, 11, 8), "GrassBlock"));
+
+            var tool = (ToolItem)client.ReceiveRPC("Actor_SelectOrGiveTool", typeof(PropertyToolItem));
+            Assert.Same(tool, actor.Inventory.Toolbar.SelectedItem);
+            Assert.Equal(1, actor.Inventory.TotalNumberOfItems(typeof(PropertyToolItem)));
+        }
+    }
+}
