@@ -1,5 +1,7 @@
 using Eco.Core.Plugins;
+using Eco.Gameplay.Components;
 using Eco.Gameplay.Items;
+using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Property;
 using Eco.Gameplay.Systems.Messaging.Chat;
@@ -54,6 +56,30 @@ namespace Eco.Gameplay.Tests
             Assert.Equal(1, dev.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)));
             Assert.IsType<GrassBlock>(World.GetBlock(new Vector3i(5, 10, 5)));
             Assert.Contains("TestPropertyClaimTool: Test Passed", File.ReadAllText(Path.Combine(run.Folder, "Dump", "AutomatedRESULTSONLYTestReport.log")));
+        }
+
+        [Fact]
+        public async Task WorkordersSpawnsBenchesWithOrdersAndCancelAllWorkCancelsThemWithNotice()
+        {
+            using var run = WorldRun();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(4, 11, 4);
+
+            await run.Chat.ReceiveChatAsync(admin, "/Test Workorders 3, 2");
+            var benches = WorldObjectManager.All.OfType<WorkbenchObject>().ToList();
+            Assert.Equal(3, benches.Count);
+            Assert.Equal(3, WorldObjectManager.All.OfType<StorageChestObject>().Count());
+            var mine = benches.Single(b => b.Owners == admin);
+            var other = benches.First(b => b.Owners != admin);
+            Assert.Contains(admin, other.Auth.UsersWithConsumerAccess);
+            var orders = mine.GetComponent<CraftingComponent>().WorkOrders.ToList();
+            Assert.InRange(orders.Count, 1, 2);
+
+            await run.Chat.ReceiveChatAsync(admin, $"/cancelallwork {mine.ID}");
+            Assert.Empty(mine.GetComponent<CraftingComponent>().WorkOrders);
+            Assert.StartsWith("Your work order for", admin.Notifications.Last().Text.ToString());
+            await run.Chat.ReceiveChatAsync(admin, "/cancelallwork 9999");
+            Assert.Contains("not a valid INetObject", admin.Notifications.Last().Text.ToString());
         }
 
         [Fact]

@@ -15,6 +15,9 @@ namespace Eco.Shared.Utils
         /// <summary>The items, one a line.</summary>
         public static string NewlineList<T>(this IEnumerable<T> items) => string.Join(Environment.NewLine, items);
 
+        /// <summary>A sequence of just the item.</summary>
+        public static IEnumerable<T> SingleItemAsEnumerable<T>(this T item) { yield return item; }
+
         /// <summary>The index of the first item that matches; -1 when none does.</summary>
         public static int FirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
         {

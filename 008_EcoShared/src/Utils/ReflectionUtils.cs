@@ -16,6 +16,9 @@ namespace Eco.Shared.Utils
         /// <summary>Whether the type is part of the save: it carries [Serialized], itself or through a base class.</summary>
         public static bool IsSerialized(Type type) => type.IsDefined(typeof(Eco.Shared.Serialization.SerializedAttribute), true);
 
+        /// <summary>Whether the type carries the attribute, itself or through a base class.</summary>
+        public static bool HasAttribute<T>(Type type) where T : Attribute => type.IsDefined(typeof(T), true);
+
         /// <summary>The member's attribute of the type, or null.</summary>
         public static T Attribute<T>(this MemberInfo member, bool inherit) where T : Attribute => (T)System.Attribute.GetCustomAttribute(member, typeof(T), inherit);
     }

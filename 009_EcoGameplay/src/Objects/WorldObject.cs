@@ -4,12 +4,15 @@ namespace Eco.Gameplay.Objects
     using System.Collections.Generic;
     using System.Linq;
     using System.Numerics;
+    using Eco.Gameplay.Components;
+    using Eco.Gameplay.Interactions;
     using Eco.Gameplay.Players;
     using Eco.Shared.Math;
+    using Eco.Shared.Networking;
     using Quaternion = Eco.Shared.Math.Quaternion;
 
     /// <summary>An object placed in the world, owned by a user, made of components. Placed through <see cref="WorldObjectManager"/>.</summary>
-    public abstract class WorldObject
+    public abstract class WorldObject : INetObject
     {
         readonly List<WorldObjectComponent> components = new List<WorldObjectComponent>();
 
@@ -23,6 +26,8 @@ namespace Eco.Gameplay.Objects
         public User Owners { get; private set; }
         public bool IsDestroyed { get; private set; }
         public IEnumerable<WorldObjectComponent> Components => this.components;
+        /// <summary>Who may use the object.</summary>
+        public AuthComponent Auth => this.GetOrCreateComponent<AuthComponent>();
 
         /// <summary>Called once the object stands in the world; adds the object's components.</summary>
         protected virtual void Initialize() { }
@@ -50,6 +55,12 @@ namespace Eco.Gameplay.Objects
 
         /// <summary>Makes <paramref name="user"/> the owner; null unclaims the object.</summary>
         public void Claim(User user) => this.Owners = user;
+
+        /// <summary>A player acts on the object with the left button; false when it does nothing.</summary>
+        public virtual bool OnActLeft(InteractionContext context) => false;
+
+        /// <summary>A player acts on the object with the right button; false when it does nothing.</summary>
+        public virtual bool OnActRight(InteractionContext context) => false;
 
         /// <summary>Takes the object out of the world.</summary>
         public void Destroy()

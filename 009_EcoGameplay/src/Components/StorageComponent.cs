@@ -1,0 +1,11 @@
+namespace Eco.Gameplay.Components
+{
+    using Eco.Gameplay.Items;
+    using Eco.Gameplay.Objects;
+
+    /// <summary>The inventory of a world object that holds items, such as a chest.</summary>
+    public class StorageComponent : WorldObjectComponent
+    {
+        public Inventory Inventory { get; set; } = new Inventory(16);
+    }
+}
