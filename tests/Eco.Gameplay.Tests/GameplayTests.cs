@@ -156,6 +156,26 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public async Task WorldObjectsArePlacedAgainAfterASaveAndLoad()
+        {
+            using var run = new GameplayRun();
+            var owner = GameplayRun.LoggedIn("Builder");
+            var manager = new WorldObjectManager();
+            var chest = WorldObjectManager.ForceAdd(typeof(StorageChestObject), owner, new Vector3i(2, 20, 9), Quaternion.Identity);
+            manager.SaveAll();
+            await StorageManager.UnlockSaveAndFlushAsync();
+            chest.Destroy();
+
+            run.Restart();
+            new WorldObjectManager().Initialize(null);
+            var loaded = Assert.IsType<StorageChestObject>(WorldObjectManager.TryGetObject(chest.ID));
+            Assert.Equal("Builder", loaded.Owners.Name);
+            Assert.Equal(new Vector3i(2, 20, 9), loaded.Position3i);
+            Assert.NotNull(loaded.GetComponent<Components.StorageComponent>());
+            loaded.Destroy();
+        }
+
+        [Fact]
         public void NotificationsReachTheUser()
         {
             using var run = new GameplayRun();
