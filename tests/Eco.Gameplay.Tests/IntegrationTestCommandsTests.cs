@@ -27,6 +27,7 @@ namespace Eco.Gameplay.Tests
             typeof(IntegrationTests.Tests.IntegrationTests).ToString();
             var run = new GameplayRun();
             new PropertyManager();
+            new WorldObjectManager();
             World.Initialize(new Vector3i(32, 32, 32));
             for (var x = 0; x < 32; x++)
                 for (var z = 0; z < 32; z++)
@@ -51,8 +52,7 @@ namespace Eco.Gameplay.Tests
 
             await run.Chat.ReceiveChatAsync(dev, "/QA RunTest TestPropertyClaimTool");
             Assert.Contains("Running test TestPropertyClaimTool", dev.Notifications.Select(n => n.Text.ToString()));
-            var plot = PropertyManager.PlotAt(new Vector3i(5, 10, 5));
-            Assert.Equal(dev, PropertyManager.GetOwner(plot));
+            Assert.Equal(dev, PropertyManager.GetDeed(new Vector2i(5, 5))?.Owner);
             Assert.Equal(1, dev.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)));
             Assert.IsType<GrassBlock>(World.GetBlock(new Vector3i(5, 10, 5)));
             Assert.Contains("TestPropertyClaimTool: Test Passed", File.ReadAllText(Path.Combine(run.Folder, "Dump", "AutomatedRESULTSONLYTestReport.log")));

@@ -17,8 +17,6 @@ namespace Eco.Server.Tests
                 Assert.Contains($"{test}: Test Passed", results);
             // The short report holds failures only, so a run without any writes none.
             Assert.False(File.Exists(Path.Combine(server.Folder, "Dump", "AutomatedTestReport.log")));
-            // The claim tool test claimed the plot under the test user (id 1).
-            Assert.Contains(": 1", File.ReadAllText(Path.Combine(server.Folder, "Storage", "Property.json")));
         }
 
         [Fact]

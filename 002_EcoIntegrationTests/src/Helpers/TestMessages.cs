@@ -2,6 +2,7 @@ using Eco.Gameplay.Players;
 using Eco.Gameplay.Systems.Messaging.Notifications;
 using Eco.Shared.Localization;
 using Eco.Shared.Services;
+using Eco.Shared.Utils;
 
 namespace Eco.IntegrationTests.Helpers;
 

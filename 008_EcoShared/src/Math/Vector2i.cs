@@ -11,6 +11,10 @@ namespace Eco.Shared.Math
         public Vector2i(int x, int y) { this.x = x; this.y = y; }
 
         public static Vector2i Zero => new Vector2i(0, 0);
+        public static Vector2i NegOne => new Vector2i(-1, -1);
+
+        /// <summary>The plot that holds this world position (x, z).</summary>
+        public PlotPos ToPlotPos() => PlotPos.FromWorldPos(this);
 
         public int X => this.x;
         public int Y => this.y;

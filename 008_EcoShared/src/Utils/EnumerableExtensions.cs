@@ -30,9 +30,46 @@ namespace Eco.Shared.Utils
             return -1;
         }
 
+        /// <summary>The item at <paramref name="index"/>, or the default when the list is shorter.</summary>
+        public static T IndexOrDefault<T>(this IReadOnlyList<T> list, int index) => index >= 0 && index < list.Count ? list[index] : default;
+
+        /// <summary>Adds the item unless an equal one is in the list already; true if it was added.</summary>
+        public static bool AddUnique<T>(this List<T> list, T item)
+        {
+            if (list.Contains(item)) return false;
+            list.Add(item);
+            return true;
+        }
+
         public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
         {
             foreach (var item in items) action(item);
+        }
+
+        /// <summary>Calls <paramref name="action"/> with each item and its index.</summary>
+        public static void ForEachIndex<T>(this IEnumerable<T> items, Action<T, int> action)
+        {
+            var i = 0;
+            foreach (var item in items) action(item, i++);
+        }
+
+        /// <summary>The items as a list: the same list when they are one.</summary>
+        public static List<T> AsList<T>(this IEnumerable<T> items) => items as List<T> ?? items.ToList();
+
+        /// <summary>Whether no item matches.</summary>
+        public static bool None<T>(this IEnumerable<T> items, Func<T, bool> predicate) => !items.Any(predicate);
+
+        /// <summary>Whether any item is not null.</summary>
+        public static bool AnyNotNull<T>(this IEnumerable<T> items) where T : class => items.Any(item => item != null);
+
+        /// <summary>The results of <paramref name="select"/> that are not null.</summary>
+        public static IEnumerable<TResult> SelectNonNull<T, TResult>(this IEnumerable<T> items, Func<T, TResult> select) where TResult : class => items.Select(select).Where(item => item != null);
+
+        /// <summary>The items as a list for a sentence: "a, b and c".</summary>
+        public static string CommaList<T>(this IEnumerable<T> items)
+        {
+            var texts = items.Select(item => item?.ToString()).ToList();
+            return texts.Count <= 1 ? string.Concat(texts) : string.Join(", ", texts.Take(texts.Count - 1)) + " and " + texts.Last();
         }
     }
 }

@@ -1,7 +1,6 @@
 namespace Eco.Gameplay.Players
 {
     using System.Numerics;
-    using Eco.Gameplay.Property;
     using Eco.Shared.Math;
 
     public static class PlayerExtensions
@@ -11,8 +10,5 @@ namespace Eco.Gameplay.Players
 
         /// <summary>The block the player stands in.</summary>
         public static Vector3i WorldPosInt(this Player player) => (Vector3i)player.User.Position;
-
-        /// <summary>The plot the player stands on.</summary>
-        public static PlotPos PlotPos(this Player player) => Property.PlotPos.FromColumn(player.WorldPosInt().XZ);
     }
 }

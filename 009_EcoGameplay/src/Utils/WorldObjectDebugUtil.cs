@@ -20,7 +20,7 @@ namespace Eco.Gameplay.Utils
         {
             var type = WorldObjectManager.GetTypeByName(objectName) ?? throw new ArgumentException($"There is no world object called {objectName}.");
             var obj = Spawn(type, user, position);
-            if (PropertyManager.Obj != null && PropertyManager.GetOwner(PropertyManager.PlotAt(position)) == null) PropertyManager.TryClaim(user, PropertyManager.PlotAt(position));
+            PropertyCommands.TryClaim(user, position.XZ.ToPlotPos());
             return obj;
         }
 

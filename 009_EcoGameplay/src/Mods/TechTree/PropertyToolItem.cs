@@ -13,9 +13,9 @@ namespace Eco.Mods.TechTree
         public override bool OnActRight(InteractionContext context)
         {
             if (!(context.BlockPosition is Vector3i pos)) return false;
-            var plot = PropertyManager.PlotAt(pos);
-            var owner = PropertyManager.GetOwner(plot);
-            context.Player.MsgLoc($"Plot {plot} is {(owner == null ? "unclaimed" : "owned by " + owner.Name)}.");
+            var plot = pos.XZ.ToPlotPos();
+            var deed = PropertyManager.GetDeed(plot);
+            context.Player.MsgLoc($"{plot} is {(deed == null ? "unclaimed" : $"part of {deed.Name}, owned by {deed.Owner?.Name}")}.");
             return true;
         }
 
@@ -23,12 +23,13 @@ namespace Eco.Mods.TechTree
         {
             if (!(context.BlockPosition is Vector3i pos)) return false;
             var user = context.Player.User;
-            var plot = PropertyManager.PlotAt(pos);
-            if (PropertyManager.GetOwner(plot) == user) { user.MsgLoc($"You already own plot {plot}."); return false; }
-            if (user.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)) == 0) { user.ErrorLoc($"You need a claim stake to claim plot {plot}."); return false; }
-            if (!PropertyManager.TryClaim(user, plot)) { user.ErrorLoc($"Plot {plot} belongs to {PropertyManager.GetOwner(plot)?.Name}."); return false; }
+            var plot = pos.XZ.ToPlotPos();
+            var deed = PropertyManager.GetDeed(plot);
+            if (deed?.Owner == user) { user.MsgLoc($"You already own {plot}."); return false; }
+            if (user.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)) == 0) { user.ErrorLoc($"You need a claim stake to claim {plot}."); return false; }
+            if (!PropertyCommands.TryClaim(user, plot)) { user.ErrorLoc($"{plot} belongs to {deed?.Owner?.Name}."); return false; }
             user.Inventory.TryRemoveItems(typeof(PropertyClaimItem), 1);
-            user.MsgLoc($"You claimed plot {plot}.");
+            user.MsgLoc($"You claimed {plot}.");
             return true;
         }
     }
