@@ -1,5 +1,8 @@
 using Eco.Core.Plugins;
 using Eco.Gameplay.Components;
+using Eco.Gameplay.Garbage;
+using Eco.Gameplay.Systems;
+using Eco.Gameplay.Utils;
 using Eco.Gameplay.Items;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
@@ -80,6 +83,42 @@ namespace Eco.Gameplay.Tests
             Assert.StartsWith("Your work order for", admin.Notifications.Last().Text.ToString());
             await run.Chat.ReceiveChatAsync(admin, "/cancelallwork 9999");
             Assert.Contains("not a valid INetObject", admin.Notifications.Last().Text.ToString());
+        }
+
+        [Fact]
+        public void SpoiledFoodMergesIntoOneStackLeavesFuelSlotsAndKeepsItsAgeWhenPickedUp()
+        {
+            using var run = WorldRun();
+            var user = GameplayRun.LoggedIn("Cook");
+            user.Position = new Vector3i(12, 11, 12);
+            user.Inventory.Toolbar.AddItem<TomatoItem>();
+            user.Inventory.Toolbar.AddItem<RiceItem>();
+            user.Inventory.Toolbar.AddItems<MeatPieItem>(3);
+            var lamp = WorldObjectDebugUtil.Spawn(typeof(TallowLampObject), user, new Vector2i(14, 14));
+            Assert.Equal(new Vector3i(14, 11, 14), lamp.Position3i);
+            Assert.True(lamp.GetComponent<FuelSupplyComponent>().Inventory.TryAddItems(typeof(TallowItem), 10));
+            Assert.False(lamp.GetComponent<FuelSupplyComponent>().Inventory.TryAddItems(typeof(TomatoItem), 1));
+            var icebox = WorldObjectDebugUtil.Spawn(typeof(IceboxObject), user, new Vector2i(16, 14));
+            icebox.GetComponent<StorageComponent>().Inventory.AddItems<PumpkinItem>(4);
+            var pumpkinAge = ((FoodItem)icebox.GetComponent<StorageComponent>().Inventory.NonEmptyStacks.Single().Item).SpoilageTime.Created;
+
+            var spoilage = new SpoilagePlugin();
+            Assert.Equal(0, spoilage.Tick());
+            BalanceConfig.Obj.ShelfLifeMultiplier = 0;
+            try
+            {
+                Assert.True(icebox.TryPickUpNow(user.Player, user.Inventory, 0));
+                Assert.True(icebox.IsDestroyed);
+                var pumpkins = user.Inventory.NonEmptyStacks.Single(s => s.Item is PumpkinItem);
+                Assert.Equal(pumpkinAge, ((FoodItem)pumpkins.Item).SpoilageTime.Created);
+
+                Assert.Equal(19, spoilage.Tick());
+            }
+            finally { BalanceConfig.Obj.ShelfLifeMultiplier = 1; }
+            var spoiled = Assert.Single(user.Inventory.NonEmptyStacks);
+            Assert.IsType<SpoiledFoodItem>(spoiled.Item);
+            Assert.Equal(9, spoiled.Quantity);
+            Assert.True(lamp.GetComponent<FuelSupplyComponent>().Inventory.IsEmpty);
         }
 
         [Fact]

@@ -24,6 +24,12 @@ namespace Eco.Shared.Math
         /// <summary>The world position (x, z) of the plot's first corner.</summary>
         public Vector2i WorldPos => new Vector2i(this.x * Size, this.z * Size);
 
+        /// <summary>The world position (x, z) of the plot's first corner.</summary>
+        public Vector2i CornerWorldPos => this.WorldPos;
+
+        /// <summary>The world position (x, z) of the plot's middle.</summary>
+        public Vector2i CenterWorldPos => new Vector2i(this.x * Size + Size / 2, this.z * Size + Size / 2);
+
         public static bool operator ==(PlotPos a, PlotPos b) => a.Equals(b);
         public static bool operator !=(PlotPos a, PlotPos b) => !a.Equals(b);
 

@@ -11,6 +11,9 @@ namespace Eco.Shared.Math
         public Vector2i(int x, int y) { this.x = x; this.y = y; }
 
         public static Vector2i Zero => new Vector2i(0, 0);
+        public static Vector2i One => new Vector2i(1, 1);
+        public static Vector2i Left => new Vector2i(-1, 0);
+        public static Vector2i Right => new Vector2i(1, 0);
         public static Vector2i NegOne => new Vector2i(-1, -1);
 
         /// <summary>The plot that holds this world position (x, z).</summary>
@@ -29,6 +32,7 @@ namespace Eco.Shared.Math
         public Vector2i Wrap(Vector2i size) => new Vector2i(((this.x % size.x) + size.x) % size.x, ((this.y % size.y) + size.y) % size.y);
 
         public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.x + b.x, a.y + b.y);
+        public static Vector2i operator *(Vector2i a, int f) => new Vector2i(a.x * f, a.y * f);
         public static Vector2i operator /(Vector2i a, int d) => new Vector2i(a.x / d, a.y / d);
         public static bool operator ==(Vector2i a, Vector2i b) => a.Equals(b);
         public static bool operator !=(Vector2i a, Vector2i b) => !a.Equals(b);

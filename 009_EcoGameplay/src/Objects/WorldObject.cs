@@ -6,6 +6,7 @@ namespace Eco.Gameplay.Objects
     using System.Numerics;
     using Eco.Gameplay.Components;
     using Eco.Gameplay.Interactions;
+    using Eco.Gameplay.Items;
     using Eco.Gameplay.Players;
     using Eco.Shared.Math;
     using Eco.Shared.Networking;
@@ -63,6 +64,22 @@ namespace Eco.Gameplay.Objects
 
         /// <summary>A player acts on the object with the right button; false when it does nothing.</summary>
         public virtual bool OnActRight(InteractionContext context) => false;
+
+        /// <summary>
+        /// A player picks the object up at once: what its inventories hold goes into <paramref name="inventory"/> (food keeping its age),
+        /// and the object leaves the world. False when a stack does not fit: it and the stacks after it stay, and so does the object.
+        /// </summary>
+        public bool TryPickUpNow(Player player, Inventory inventory, float delay)
+        {
+            foreach (var stack in this.Components.OfType<IHasInventory>().SelectMany(c => c.Inventory.NonEmptyStacks).ToList())
+            {
+                if (!inventory.TryAddItems(stack.Item, stack.Quantity)) return false;
+                stack.Item = null;
+                stack.Quantity = 0;
+            }
+            this.Destroy();
+            return true;
+        }
 
         /// <summary>Takes the object out of the world.</summary>
         public void Destroy()

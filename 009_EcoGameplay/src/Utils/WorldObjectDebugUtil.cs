@@ -2,6 +2,7 @@ namespace Eco.Gameplay.Utils
 {
     using System;
     using System.Linq;
+    using System.Threading.Tasks;
     using Eco.Gameplay.Components;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Players;
@@ -14,6 +15,33 @@ namespace Eco.Gameplay.Utils
     {
         /// <summary>Places an object of the type at the position for <paramref name="user"/>.</summary>
         public static WorldObject Spawn(Type type, User user, Vector3i position) => WorldObjectManager.ForceAdd(type, user, position, Quaternion.Identity);
+
+        /// <summary>Places an object of the type on the ground of the column for <paramref name="user"/>.</summary>
+        public static WorldObject Spawn(Type type, User user, Vector2i column) => Spawn(type, user, World.World.GetTopGroundPos(column));
+
+        /// <summary>
+        /// Levels a <paramref name="size"/> area from <paramref name="corner"/> (x, z) so its top layer, at the height under
+        /// <paramref name="corner"/>, is of <paramref name="blockType"/>, with nothing above and no holes below.
+        /// </summary>
+        public static void LevelTerrain(Vector2i size, Vector3i corner, Type blockType)
+        {
+            var groundY = corner.y - 1;
+            for (var x = corner.x; x < corner.x + size.x; x++)
+                for (var z = corner.z; z < corner.z + size.y; z++)
+                {
+                    var column = new Vector2i(x, z);
+                    for (var y = World.World.GetTopBlockY(column); y > groundY; y--) World.World.DeleteBlock(new Vector3i(x, y, z));
+                    for (var y = Math.Max(0, World.World.GetTopBlockY(column) + 1); y < groundY; y++) World.World.SetBlock(blockType, new Vector3i(x, y, z));
+                    World.World.SetBlock(blockType, new Vector3i(x, groundY, z));
+                }
+        }
+
+        /// <inheritdoc cref="LevelTerrain"/>
+        public static Task LevelTerrainAsync(Vector2i size, Vector3i corner, Type blockType, Player player) => Task.Run(() =>
+        {
+            LevelTerrain(size, corner, blockType);
+            player?.MsgLoc($"Levelled {size.x} x {size.y} of {blockType.Name}.");
+        });
 
         /// <summary>Places the object named <paramref name="objectName"/> (a world-object class name) for <paramref name="user"/>, who also claims the plot it stands on when it is free.</summary>
         public static WorldObject SpawnAndClaim(string objectName, User user, Vector3i position)

@@ -3,6 +3,7 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
     using System.Linq;
     using Eco.Gameplay.Items;
     using Eco.Gameplay.Players;
+    using Eco.Gameplay.Utils;
     using Eco.Shared.Math;
     using Eco.World;
 
@@ -26,14 +27,7 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
             if (blockType == null || blockType.IsAbstract) { user.ErrorLoc($"There is no block called '{blockName}'."); return; }
             var feet = (Vector3i)user.Position;
             var groundY = feet.y - 1;
-            for (var x = feet.x - width / 2; x < feet.x - width / 2 + width; x++)
-                for (var z = feet.z - depth / 2; z < feet.z - depth / 2 + depth; z++)
-                {
-                    var column = new Vector2i(x, z);
-                    for (var y = World.GetTopBlockY(column); y > groundY; y--) World.DeleteBlock(new Vector3i(x, y, z));
-                    for (var y = System.Math.Max(0, World.GetTopBlockY(column) + 1); y <= groundY; y++) World.SetBlock(blockType, new Vector3i(x, y, z));
-                    World.SetBlock(blockType, new Vector3i(x, groundY, z));
-                }
+            WorldObjectDebugUtil.LevelTerrain(new Vector2i(width, depth), new Vector3i(feet.x - width / 2, feet.y, feet.z - depth / 2), blockType);
             user.MsgLoc($"Levelled {width} x {depth} of {blockType.Name} at height {groundY}.");
         }
     }
