@@ -122,6 +122,20 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public async Task HammersTakeDownEveryConstructedBlockAheadOfThePlayer()
+        {
+            using var run = WorldRun();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(5, 11, 5);
+            var hammer = (ToolItem)Item.Get(typeof(HammerItem));
+            var durability = hammer.Durability;
+
+            await run.Chat.ReceiveChatAsync(admin, "/Test Hammers");
+            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(5, 11, 7)));
+            Assert.Equal(durability - 0.5f, hammer.Durability);
+        }
+
+        [Fact]
         public void ActorRPCsGiveTheActorANamePositionAndTool()
         {
             using var run = WorldRun();

@@ -31,8 +31,27 @@ namespace Eco.Gameplay.Interactions
                 HitPosition   = this.Position,
                 BlockPosition = this.BlockPosition,
             };
-            if (this.BlockPosition is Vector3i pos) context.Block = World.World.GetBlock(pos);
+            // Without a reported target, the player aims at the first block ahead of them, as they face.
+            if (context.BlockPosition == null && context.Target == null) context.BlockPosition = AimedBlock(player);
+            if (context.BlockPosition is Vector3i pos) context.Block = World.World.GetBlock(pos);
             return context;
+        }
+
+        /// <summary>How far a player reaches, in blocks.</summary>
+        public const float Reach = 3;
+
+        /// <summary>The first block that is not empty within reach along the player's facing, from the middle of the block they stand in.</summary>
+        static Vector3i? AimedBlock(Player player)
+        {
+            var q = player.Rotation;
+            var forward = new Vector3(2 * (q.x * q.z + q.w * q.y), 2 * (q.y * q.z - q.w * q.x), 1 - 2 * (q.x * q.x + q.y * q.y));
+            var start = (Vector3)(Vector3i)player.User.Position + new Vector3(0.5f);
+            for (var step = 0.1f; step <= Reach; step += 0.1f)
+            {
+                var pos = (Vector3i)(start + forward * step);
+                if (!(World.World.GetBlock(pos) is Eco.World.Blocks.EmptyBlock)) return pos;
+            }
+            return null;
         }
     }
 }

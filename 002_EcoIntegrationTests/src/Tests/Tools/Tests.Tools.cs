@@ -10,7 +10,6 @@ using Eco.IntegrationTests.Helpers;
 using Eco.Simulation;
 using Eco.Simulation.Agents;
 using Eco.Simulation.Types;
-using Eco.Simulation.Types.FluentBuilder;
 using Eco.Gameplay.Blocks;
 using Eco.World;
 using Eco.World.Blocks;
