@@ -136,6 +136,22 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public async Task AxesAndChainsawFellTheTreesTheyAreSwungAt()
+        {
+            using var run = WorldRun();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(20, 11, 20);
+            var oldTree = Simulation.EcoSim.PlantSim.SpawnPlant(new BirchSpecies(), new Vector3i(24, 11, 20));
+
+            await run.Chat.ReceiveChatAsync(admin, "/Test AxesAndChainsaw");
+            Assert.True(oldTree.Dead);
+            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(24, 11, 20)));
+            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(20, 11, 22)));
+            Assert.Equal(10, admin.Inventory.TotalNumberOfItems(typeof(LogItem)));
+            Assert.Empty(Simulation.EcoSim.PlantSim.PlantsWithinRange(new Vector2i(20, 20), 10));
+        }
+
+        [Fact]
         public void ActorRPCsGiveTheActorANamePositionAndTool()
         {
             using var run = WorldRun();

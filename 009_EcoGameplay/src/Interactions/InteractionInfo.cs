@@ -1,10 +1,10 @@
 namespace Eco.Gameplay.Interactions
 {
     using System.Numerics;
-    using Eco.Gameplay.Objects;
     using Eco.Gameplay.Players;
     using Eco.Shared.Items;
     using Eco.Shared.Math;
+    using Eco.Shared.Networking;
 
     /// <summary>What a client reports of one act: how the player acted and what they aimed at.</summary>
     public class InteractionInfo
@@ -12,8 +12,8 @@ namespace Eco.Gameplay.Interactions
         public InteractionMethod Method { get; set; }
         /// <summary>The block aimed at, when a block was.</summary>
         public Vector3i? BlockPosition { get; set; }
-        /// <summary>The world object aimed at, when one was.</summary>
-        public WorldObject TargetObject { get; set; }
+        /// <summary>The object aimed at (a world object, a plant), when one was.</summary>
+        public INetObject TargetObject { get; set; }
         /// <summary>The point that was hit.</summary>
         public Vector3? Position { get; set; }
         public float Distance { get; set; }

@@ -31,6 +31,9 @@ namespace Eco.Gameplay.Items
         /// <summary>How many of the item one stack holds.</summary>
         [JsonIgnore] public virtual int MaxStackSize => 100;
 
+        /// <summary>A copy of the item, with its own state (a tool's wear, food's age).</summary>
+        [JsonIgnore] public Item Clone => (Item)this.MemberwiseClone();
+
         /// <summary>Whether the item is a tool, used on what the player aims at.</summary>
         [JsonIgnore] public virtual bool IsTool => false;
 

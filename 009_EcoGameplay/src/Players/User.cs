@@ -32,6 +32,7 @@ namespace Eco.Gameplay.Players
         public string TwitchId { get; set; }
         public Vector3 Position { get; set; }
         public UserInventory Inventory { get; set; } = new UserInventory();
+        public Food.Stomach Stomach { get; set; } = new Food.Stomach();
 
         [JsonIgnore] public Player Player { get; internal set; }
         /// <summary>The game client the user is connected with; null for a user on the server only.</summary>

@@ -15,7 +15,6 @@ using Eco.Shared.Networking;
 using Eco.Shared.Utils;
 using Eco.Simulation;
 using Eco.Simulation.Agents;
-using Eco.Simulation.RouteProbing;
 using Eco.Simulation.Types;
 using Eco.World;
 using static Eco.Gameplay.Systems.Messaging.Chat.Commands.AdminCommands;

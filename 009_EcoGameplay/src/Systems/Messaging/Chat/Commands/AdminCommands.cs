@@ -20,6 +20,14 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
             else user.ErrorLoc($"{count} {item} do not fit in your inventory.");
         }
 
+        [ChatCommand("Fells every tree within the range around you: /killtrees range.", ChatAuthorizationLevel.Admin)]
+        public static void KillTrees(User user, int range)
+        {
+            var trees = Simulation.EcoSim.PlantSim.PlantsWithinRange(((Vector3i)user.Position).XZ, range, plant => plant.IsTree).ToList();
+            trees.ForEach(tree => tree.Kill());
+            user.MsgLoc($"Felled {trees.Count} trees.");
+        }
+
         [ChatCommand("Levels the ground around you: /level width, depth, block. The top layer under your feet becomes the block; what stands above is removed.", ChatAuthorizationLevel.Admin)]
         public static void Level(User user, int width, int depth, string blockName)
         {
