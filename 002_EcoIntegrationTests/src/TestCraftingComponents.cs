@@ -18,7 +18,7 @@ using Eco.Core.Utils;
 using Eco.Shared.Services;
 using Eco.Shared.Networking;
 using Vector3i = Eco.Shared.Math.Vector3i;
-using Math = Eco.Shared.Utils.Mathf;
+using Math = Eco.Shared.Mathf;
 using Eco.Plugins.Networking;
 using Eco.Gameplay.Systems.Messaging.Chat;
 using Eco.World.Blocks;

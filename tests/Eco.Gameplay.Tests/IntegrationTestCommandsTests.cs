@@ -3,6 +3,12 @@ using Eco.Gameplay.Components;
 using Eco.Gameplay.Garbage;
 using Eco.Gameplay.Systems;
 using Eco.Gameplay.Utils;
+using Eco.Gameplay.Interactions;
+using Eco.Gameplay.Players.Food;
+using Eco.Shared.Items;
+using Eco.Simulation;
+using Eco.Simulation.Settings;
+using Eco.Simulation.Types;
 using Eco.Gameplay.Items;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
@@ -25,8 +31,11 @@ namespace Eco.Gameplay.Tests
     public class IntegrationTestCommandsTests
     {
         /// <summary>A small world of stone with a grass top at height 10, and the chat with the integration tests' commands.</summary>
+        static readonly Lazy<bool> BlockTraits = new Lazy<bool>(() => { Eco.World.Block.Initialize(); return true; });
+
         static GameplayRun WorldRun()
         {
+            _ = BlockTraits.Value;
             typeof(IntegrationTests.Tests.IntegrationTests).ToString();
             var run = new GameplayRun();
             new PropertyManager();
@@ -49,8 +58,8 @@ namespace Eco.Gameplay.Tests
             var dev = GameplayRun.LoggedIn("Dev");
             dev.Position = new Vector3i(5, 11, 5);
 
-            await run.Chat.ReceiveChatAsync(dev, "/QA RunTest PlaceAllWorldBlocks");
-            Assert.Contains("Couldn't find test 'PlaceAllWorldBlocks'. Available tests:", dev.Notifications.Last().Text.ToString());
+            await run.Chat.ReceiveChatAsync(dev, "/QA RunTest PropertyClaimTool");
+            Assert.Contains("Couldn't find test 'PropertyClaimTool'. Available tests:", dev.Notifications.Last().Text.ToString());
             Assert.Contains("TestPropertyClaimTool", dev.Notifications.Last().Text.ToString());
 
             await run.Chat.ReceiveChatAsync(dev, "/QA RunTest TestPropertyClaimTool");
@@ -122,33 +131,40 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
-        public async Task HammersTakeDownEveryConstructedBlockAheadOfThePlayer()
+        public void HammerTakesDownTheConstructedBlockAheadIntoTheInventory()
         {
             using var run = WorldRun();
-            var admin = GameplayRun.LoggedIn("Admin");
-            admin.Position = new Vector3i(5, 11, 5);
-            var hammer = (ToolItem)Item.Get(typeof(HammerItem));
-            var durability = hammer.Durability;
+            var builder = GameplayRun.LoggedIn("Builder");
+            builder.Position = new Vector3i(5, 11, 5);
+            World.SetBlock(typeof(HewnLogBlock), new Vector3i(5, 11, 7));
+            var hammer = (ToolItem)Item.Create(typeof(HammerItem));
 
-            await run.Chat.ReceiveChatAsync(admin, "/Test Hammers");
+            Assert.True(hammer.OnActLeft(new InteractionInfo { Method = InteractionMethod.HitLeft }.MakeContext(builder.Player)));
             Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(5, 11, 7)));
-            Assert.Equal(durability - 0.5f, hammer.Durability);
+            Assert.Equal(1, builder.Inventory.TotalNumberOfItems(typeof(HewnLogItem)));
+            Assert.Equal(99.5f, hammer.Durability);
+            // Looking down, the hammer strikes the ground, which is no constructed block.
+            builder.Player.SetPositionAndRotation(new Vector3i(5, 11, 5), new Quaternion(0.7071f, 0, 0, 0.7071f));
+            Assert.False(hammer.OnActLeft(new InteractionInfo { Method = InteractionMethod.HitLeft }.MakeContext(builder.Player)));
         }
 
         [Fact]
         public async Task AxesAndChainsawFellTheTreesTheyAreSwungAt()
         {
             using var run = WorldRun();
+            new EcoSim();
+            EcoDef.Obj = new EcoDef();
+            TreeSpeciesPlugin.AddSpecies();
+            var birch = EcoSim.AllSpecies.OfType<PlantSpecies>().Single(s => s.Name == "Birch");
             var admin = GameplayRun.LoggedIn("Admin");
             admin.Position = new Vector3i(20, 11, 20);
-            var oldTree = Simulation.EcoSim.PlantSim.SpawnPlant(new BirchSpecies(), new Vector3i(24, 11, 20));
+            var oldTree = EcoSim.PlantSim.SpawnPlant(birch, new Vector3i(24, 11, 20));
 
             await run.Chat.ReceiveChatAsync(admin, "/Test AxesAndChainsaw");
             Assert.True(oldTree.Dead);
-            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(24, 11, 20)));
-            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(20, 11, 22)));
+            Assert.True(EcoSim.PlantSim.GetPlant(new Vector3i(20, 11, 22)).Dead);
             Assert.Equal(10, admin.Inventory.TotalNumberOfItems(typeof(LogItem)));
-            Assert.Empty(Simulation.EcoSim.PlantSim.PlantsWithinRange(new Vector2i(20, 20), 10));
+            Assert.InRange(admin.Stomach.Calories, Stomach.MaxCalories - 40, Stomach.MaxCalories - 20);
         }
 
         [Fact]

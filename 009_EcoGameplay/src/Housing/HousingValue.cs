@@ -4,7 +4,7 @@ namespace Eco.Gameplay.Housing
     using System.Collections.Generic;
     using System.Linq;
     using Eco.Shared.Localization;
-    using Eco.Gameplay.Utils;
+    using Eco.Shared.Utils;
 
     /// <summary>What a piece of furniture adds to the room it stands in.</summary>
     public class HousingValue

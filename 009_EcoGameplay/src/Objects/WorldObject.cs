@@ -13,7 +13,7 @@ namespace Eco.Gameplay.Objects
     using Quaternion = Eco.Shared.Math.Quaternion;
 
     /// <summary>An object placed in the world, owned by a user, made of components. Placed through <see cref="WorldObjectManager"/>.</summary>
-    public abstract class WorldObject : INetObject
+    public abstract class WorldObject : INetObject, IInteractableObject
     {
         readonly List<WorldObjectComponent> components = new List<WorldObjectComponent>();
 

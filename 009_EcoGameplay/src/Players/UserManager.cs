@@ -55,7 +55,7 @@ namespace Eco.Gameplay.Players
                 if (user != null) return user;
                 user = new User { Id = Obj.users.Count == 0 ? 1 : Obj.users.Max(u => u.Id) + 1, StrangeId = strangeId, SteamId = steamId, Name = name };
                 // A new user starts standing on the ground in the middle of the world.
-                if (World.World.Exists) user.Position = World.World.GetTopGroundPos(new Vector2i(World.World.VoxelSize.x / 2, World.World.VoxelSize.z / 2));
+                if (World.World.Exists) user.Position = World.World.GetTopGroundPos(new Vector2i(World.World.VoxelSize.x / 2, World.World.VoxelSize.z / 2)) + Vector3i.Up;
                 Obj.users.Add(user);
                 StorageManager.Obj.MarkDirty(Obj.users);
                 Log.WriteLine(Localizer.Do($"Created user {name} ({user.Id})."));

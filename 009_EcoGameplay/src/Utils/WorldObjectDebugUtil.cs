@@ -17,7 +17,7 @@ namespace Eco.Gameplay.Utils
         public static WorldObject Spawn(Type type, User user, Vector3i position) => WorldObjectManager.ForceAdd(type, user, position, Quaternion.Identity);
 
         /// <summary>Places an object of the type on the ground of the column for <paramref name="user"/>.</summary>
-        public static WorldObject Spawn(Type type, User user, Vector2i column) => Spawn(type, user, World.World.GetTopGroundPos(column));
+        public static WorldObject Spawn(Type type, User user, Vector2i column) => Spawn(type, user, World.World.GetTopGroundPos(column) + Vector3i.Up);
 
         /// <summary>
         /// Levels a <paramref name="size"/> area from <paramref name="corner"/> (x, z) so its top layer, at the height under
@@ -63,7 +63,7 @@ namespace Eco.Gameplay.Utils
         public static WorkOrder AddWorkOrderForObject(this WorldObject obj, StorageComponent storage, int quantity)
         {
             var crafting = obj.GetComponent<CraftingComponent>() ?? throw new ArgumentException($"{obj} is no crafting table.");
-            var recipe = crafting.Recipes[Eco.Shared.Utils.RandomUtil.Range(0, crafting.Recipes.Count - 1)];
+            var recipe = crafting.Recipes[Eco.Shared.Utils.RandomUtil.Range(0, crafting.Recipes.Count)];
             return crafting.AddWorkOrder(obj.Owners, recipe, quantity, storage);
         }
     }

@@ -23,8 +23,10 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
         [ChatCommand("Fells every tree within the range around you: /killtrees range.", ChatAuthorizationLevel.Admin)]
         public static void KillTrees(User user, int range)
         {
-            var trees = Simulation.EcoSim.PlantSim.PlantsWithinRange(((Vector3i)user.Position).XZ, range, plant => plant.IsTree).ToList();
-            trees.ForEach(tree => tree.Kill());
+            var center = (Vector3i)user.Position;
+            var trees = Simulation.EcoSim.PlantSim.All.Where(plant => !plant.Dead && Plants.Trees.IsTree(plant.Species)
+                && System.Math.Abs(plant.Position.X - center.x) <= range && System.Math.Abs(plant.Position.Z - center.z) <= range).ToList();
+            trees.ForEach(Plants.Trees.Kill);
             user.MsgLoc($"Felled {trees.Count} trees.");
         }
 
