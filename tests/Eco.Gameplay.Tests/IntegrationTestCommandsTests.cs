@@ -154,8 +154,8 @@ namespace Eco.Gameplay.Tests
             using var run = WorldRun();
             new EcoSim();
             EcoDef.Obj = new EcoDef();
-            TreeSpeciesPlugin.AddSpecies();
-            var birch = EcoSim.AllSpecies.OfType<PlantSpecies>().Single(s => s.Name == "Birch");
+            var birch = new PlantSpecies { Name = "Birch" };
+            EcoDef.Obj.Species.Add(birch);
             var admin = GameplayRun.LoggedIn("Admin");
             admin.Position = new Vector3i(20, 11, 20);
             var oldTree = EcoSim.PlantSim.SpawnPlant(birch, new Vector3i(24, 11, 20));
