@@ -8,6 +8,9 @@ namespace Eco.Shared.Math
         /// <summary>The block holding this point.</summary>
         public static Vector3i XYZi(this Vector3 v) => (Vector3i)v;
 
+        /// <summary>Each coordinate rounded up.</summary>
+        public static Vector3i CeilingToInt(this Vector3 v) => new Vector3i((int)System.Math.Ceiling(v.X), (int)System.Math.Ceiling(v.Y), (int)System.Math.Ceiling(v.Z));
+
         /// <summary>The nearest block corner.</summary>
         public static Vector3i Round(this Vector3 v) => new Vector3i((int)System.Math.Round(v.X), (int)System.Math.Round(v.Y), (int)System.Math.Round(v.Z));
 

@@ -12,6 +12,24 @@ namespace Eco.Shared.Utils
         /// <summary>The items as one comma-separated text.</summary>
         public static string TextList<T>(this IEnumerable<T> items, string separator = ", ") => string.Join(separator, items);
 
+        /// <summary>The items, one a line.</summary>
+        public static string NewlineList<T>(this IEnumerable<T> items) => string.Join(Environment.NewLine, items);
+
+        /// <summary>A sequence of just the item.</summary>
+        public static IEnumerable<T> SingleItemAsEnumerable<T>(this T item) { yield return item; }
+
+        /// <summary>The index of the first item that matches; -1 when none does.</summary>
+        public static int FirstIndex<T>(this IEnumerable<T> items, Func<T, bool> match)
+        {
+            var index = 0;
+            foreach (var item in items)
+            {
+                if (match(item)) return index;
+                index++;
+            }
+            return -1;
+        }
+
         /// <summary>The item at <paramref name="index"/>, or the default when the list is shorter.</summary>
         public static T IndexOrDefault<T>(this IReadOnlyList<T> list, int index) => index >= 0 && index < list.Count ? list[index] : default;
 

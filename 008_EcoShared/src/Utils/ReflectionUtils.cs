@@ -25,6 +25,15 @@ namespace Eco.Shared.Utils
 
         static readonly System.Collections.Concurrent.ConcurrentDictionary<Assembly, Type[]> typesCache = new System.Collections.Concurrent.ConcurrentDictionary<Assembly, Type[]>();
 
+        /// <summary>Whether the type is part of the save: it carries [Serialized], itself or through a base class.</summary>
+        public static bool IsSerialized(Type type) => type.IsDefined(typeof(Eco.Shared.Serialization.SerializedAttribute), true);
+
+        /// <summary>Whether the type carries the attribute, itself or through a base class.</summary>
+        public static bool HasAttribute<T>(Type type) where T : Attribute => type.IsDefined(typeof(T), true);
+
+        /// <summary>The member's attribute of the type, or null.</summary>
+        public static T Attribute<T>(this MemberInfo member, bool inherit) where T : Attribute => (T)System.Attribute.GetCustomAttribute(member, typeof(T), inherit);
+
         /// <summary>The member's name without the generic arity suffix ("List`1" gives "List").</summary>
         public static string NameNoGeneric(this MemberInfo member)
         {

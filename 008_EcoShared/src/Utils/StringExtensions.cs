@@ -14,6 +14,8 @@ namespace Eco.Shared.Utils
             for (var i = 0; i < text.Length; i += size) yield return text.Substring(i, System.Math.Min(size, text.Length - i));
         }
 
+        public static bool EqualsCaseInsensitive(this string text, string other) => string.Equals(text, other, System.StringComparison.OrdinalIgnoreCase);
+
         /// <summary>The text split into words at its capitals: "SaltWater" gives "Salt Water", "HTTPServer" gives "HTTP Server".</summary>
         public static string RemoveCamelCase(this string text)
         {

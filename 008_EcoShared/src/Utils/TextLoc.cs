@@ -10,6 +10,7 @@ namespace Eco.Shared.Utils
         public static LocString BoldLoc(FormattableString text) => new LocString(Text.Bold(Localizer.Do(text)));
         public static LocString BoldLocStr(string text) => new LocString(Text.Bold(Localizer.DoStr(text)));
         public static LocString ErrorLoc(FormattableString text) => new LocString(Text.Error(Localizer.Do(text)));
+        public static LocString ErrorLight(LocString text) => new LocString(Text.Style("ErrorLight", text));
         public static LocString ErrorLightLocStr(string text) => new LocString(Text.Style("ErrorLight", Localizer.DoStr(text)));
         public static LocString ItalicsLocStr(string text) => new LocString($"<i>{Localizer.DoStr(text)}</i>");
         public static LocString PositiveLocStr(string text) => new LocString(Text.Positive(Localizer.DoStr(text)));

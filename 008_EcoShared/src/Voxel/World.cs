@@ -15,6 +15,9 @@ namespace Eco.Shared.Voxel
         /// <summary>The same position with x and z wrapped into the world.</summary>
         public static Vector3i GetWrappedWorldPosition(Vector3i pos) => new Vector3i(Wrap(pos.x, VoxelSize.x), pos.y, Wrap(pos.z, VoxelSize.z));
 
+        /// <summary>The same column with x and z wrapped into the world.</summary>
+        public static Vector2i GetWrappedWorldPosition(Vector2i column) => new Vector2i(Wrap(column.x, VoxelSize.x), Wrap(column.y, VoxelSize.z));
+
         /// <summary>The straight distance between two positions along the shorter way round the world.</summary>
         public static float WrappedDistance(Vector3i a, Vector3i b)
         {

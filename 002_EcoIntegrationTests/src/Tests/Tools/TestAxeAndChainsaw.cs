@@ -15,13 +15,13 @@ using Eco.Shared.Networking;
 using Eco.Shared.Utils;
 using Eco.Simulation;
 using Eco.Simulation.Agents;
-using Eco.Simulation.RouteProbing;
 using Eco.Simulation.Types;
 using Eco.World;
 using static Eco.Gameplay.Systems.Messaging.Chat.Commands.AdminCommands;
 
 namespace Eco.IntegrationTests.Tests.Tools
 {
+    using Helpers = Eco.IntegrationTests.Framework.Helpers;
 
     [ChatCommandHandler]
     public static class TestAxeAndChainsaw
