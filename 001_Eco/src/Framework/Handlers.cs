@@ -24,7 +24,7 @@ namespace Eco.Framework
     public interface IObjectRepresentationProvider
     {
         /// <summary>The cache locator of an object.</summary>
-        Locator LocatorForIObject(Eco.ObjectRepresentation.IObjectInstance obj);
+        Locator LocatorForIObject(Eco.ObjectRepresentation.IObject obj);
     }
 
     /// <summary>Fetches and stores objects of the cache.</summary>

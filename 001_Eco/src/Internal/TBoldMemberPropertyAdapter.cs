@@ -148,8 +148,6 @@ namespace Eco.Internal
 			return result;
 		}
 
-		IStructuralFeature IProperty.StructuralFeature => get_StructuralFeature();
-
 		public IStructuralFeature get_StructuralFeature()
 		{
 			IStructuralFeature result = MemberPolicy.Feature;
@@ -327,5 +325,7 @@ namespace Eco.Internal
 				return result;
 			}
 		}
+
+		IStructuralFeature IProperty.StructuralFeature => get_StructuralFeature();
 	}
 }

@@ -18,5 +18,7 @@ namespace Eco.Shared.Time
 
         /// <summary>The hours in <paramref name="seconds"/> seconds.</summary>
         public static double SecondsToHours(double seconds) => seconds / (60 * 60);
+
+        public static double SecondsToDays(double seconds) => seconds / (24 * 60 * 60);
     }
 }
