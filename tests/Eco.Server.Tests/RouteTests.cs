@@ -8,9 +8,13 @@ namespace Eco.Server.Tests
 {
     public class RouteTests
     {
+        /// <summary>The block types, set up once for the test process (a second set-up throws); other in-process tests meet this world.</summary>
+        static readonly Lazy<bool> blockTypes = new Lazy<bool>(() => { Eco.World.Block.Initialize(); return true; });
+
         [Fact]
         public void PositionsWrapInXZStayInsideTheHeightAndTheTopCacheFollowsBlockChanges()
         {
+            _ = blockTypes.Value;
             BlockWorld.Initialize(new Vector3i(10, 8, 10));
             Assert.True(WorldPosition3i.TryCreate(new Vector3i(-1, 3, 12), out var pos));
             Assert.Equal(WorldPosition3i.FromWrapped(9, 3, 2), pos);
