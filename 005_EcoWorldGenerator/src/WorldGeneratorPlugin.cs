@@ -53,7 +53,7 @@ namespace Eco.WorldGenerator
             {
                 var top = HeightAt(module.GetValue((double)x / size.x, 0, (double)z / size.z), size.y);
                 for (var y = 0; y <= top; y++) World.SetBlock(typeof(StoneBlock), new Vector3i(x, y, z));
-                for (var y = top + 1; y < settings.WaterLevel && y < size.y; y++) World.SetBlock(typeof(WaterBlock), new Vector3i(x, y, z));
+                for (var y = top + 1; y <= settings.WaterLevel && y < size.y; y++) World.SetBlock(typeof(WaterBlock), new Vector3i(x, y, z));
             }
             World.Save();
             Log.WriteLine(Localizer.DoStr("World generated"));

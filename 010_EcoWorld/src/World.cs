@@ -28,7 +28,7 @@ namespace Eco.World
         /// <summary>The height of the highest block that is not empty in each column (x, z); -1 for an empty column.</summary>
         public static Array2D<int> MaxYCache { get; private set; }
 
-        /// <summary>The water surface in each column (x, z): one above its highest water block; 0 for a column without water.</summary>
+        /// <summary>The water surface in each column (x, z): the height of its highest water block; 0 for a column without water.</summary>
         public static Array2D<int> MaxWaterHeight { get; private set; }
 
         /// <summary>The edge length, in blocks, of the cubes the world is counted in.</summary>
@@ -112,8 +112,8 @@ namespace Eco.World
                 var column = VoxelWorld.GetWrappedWorldPosition(pos).XZ;
                 if (!(palette[typeIndex] is EmptyBlock)) MaxYCache[column] = System.Math.Max(MaxYCache[column], pos.y);
                 else if (MaxYCache[column] == pos.y) MaxYCache[column] = GetTopPos(column).y;
-                if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y + 1);
-                else if (MaxWaterHeight[column] == pos.y + 1) MaxWaterHeight[column] = GetWaterSurface(column);
+                if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y);
+                else if (MaxWaterHeight[column] == pos.y) MaxWaterHeight[column] = GetWaterSurface(column);
             }
             WrappedWorldPosition3i.TryCreate(pos, out var changed);
             OnBlockChanged.Invoke(changed);
@@ -168,7 +168,7 @@ namespace Eco.World
         static int GetWaterSurface(Vector2i column)
         {
             for (var y = VoxelSize.y - 1; y >= 0; y--)
-                if (GetBlock(new Vector3i(column.x, y, column.y)).IsWater()) return y + 1;
+                if (GetBlock(new Vector3i(column.x, y, column.y)).IsWater()) return y;
             return 0;
         }
 

@@ -106,6 +106,36 @@ namespace Eco.Core.Tests
         }
 
         [Fact]
+        public void TheFlowMapLeadsLandTowardTheSea()
+        {
+            // Land with its top at y = 7; a sea of 300 columns (x < 10) over ground at y = 3, its water up to y = 6.
+            BlockWorld.Initialize(new Vector3i(30, 12, 30));
+            for (var x = 0; x < 30; x++)
+                for (var z = 0; z < 30; z++)
+                    for (var y = 0; y <= 6; y++)
+                        BlockWorld.SetBlock(x < 10 && y > 3 ? typeof(WaterBlock) : typeof(StoneBlock), new Vector3i(x, y, z));
+            for (var x = 10; x < 30; x++)
+                for (var z = 0; z < 30; z++)
+                    BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(x, 7, z));
+            WorldLayerManager.Obj.ClimateSim.State.SeaLevel = 6;
+            new RouteManager();
+            RouteManager.InitRouteCache();
+
+            // From every column the map's waypoints lead to the sea's surface: flat land to the nearest shore (x wraps: 29
+            // lies next to 0), the shore one step down to the water.
+            var map = FlowMapper.Generate();
+            Assert.All(WorldPosition3i.WorldXZIter(), column =>
+            {
+                var pos = map[column];
+                for (var i = 0; i < 30 && BlockWorld.MaxWaterHeight[pos] == 0; i++) pos = map[pos];
+                Assert.True(pos.Y == 6 && BlockWorld.MaxWaterHeight[pos] == 6, $"{column}: {pos}");
+            });
+            Assert.Equal(WorldPosition3i.FromWrapped(5, 6, 15), map[WorldPosition3i.FromWrapped(5, 0, 15)]);
+            Assert.Equal(10, map[WorldPosition3i.FromWrapped(13, 7, 15)].X);
+            Assert.Equal(29, map[WorldPosition3i.FromWrapped(22, 7, 15)].X);
+        }
+
+        [Fact]
         public void AnAnimalRouteRunsFromItsPositionToTheTargetAndNowhereWithoutGround()
         {
             for (var y = 0; y <= 1; y++) BlockWorld.SetBlock(typeof(EmptyBlock), new Vector3i(20, y, 20));

@@ -49,7 +49,7 @@ namespace Eco.Simulation.RouteProbing
                         newWater.Clear();
                         // The fill stops at columns already numbered or dry, so every underwater
                         // column is filled exactly once.
-                        Flooding.FloodFill(wp, v => waterBodyMap[v] != 0 || !World.World.IsUnderwater(v), v =>
+                        Flooding.FloodFill(wp.X_Z(World.World.GetTopSolidBlockY(((Vector3i)wp).XZ)), v => waterBodyMap[v] != 0 || !World.World.IsUnderwater(v), v =>
                         {
                             waterBodyMap[v] = waterBodyNumber;
                             newWater.Add(v);

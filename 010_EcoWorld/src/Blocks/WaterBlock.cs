@@ -3,7 +3,7 @@ namespace Eco.World.Blocks
     using Eco.Shared.Serialization;
 
     /// <summary>Water, filling the world up to its water level.</summary>
-    [Serialized, UnderWater]
+    [Serialized]
     public class WaterBlock : Block, IWaterBlock
     {
     }
