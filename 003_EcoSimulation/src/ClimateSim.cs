@@ -10,12 +10,7 @@ namespace Eco.Simulation
         public ClimateState State { get; private set; }
 
         /// <summary>Loads the saved climate, or starts with the sea at <paramref name="defaultSeaLevel"/>.</summary>
-        public void Initialize(float defaultSeaLevel)
-        {
-            var exists = StorageManager.Exists(StorageKey);
-            this.State = StorageManager.LoadOrCreate<ClimateState>(StorageKey);
-            if (!exists) this.State.SeaLevel = defaultSeaLevel;
-        }
+        public void Initialize(float defaultSeaLevel) => this.State = StorageManager.LoadOrCreate(StorageKey, () => new ClimateState { SeaLevel = defaultSeaLevel });
 
         /// <summary>Takes over edited settings.</summary>
         public void ApplySettings(ClimateState settings)

@@ -21,7 +21,9 @@ namespace Eco.Core.Tests
                 _ = typeof(ClimateState);
                 new StorageManager();
                 Assert.True(EcoSerializer.IsOlderVersion(11.010701));
-                var climate = StorageManager.LoadOrCreate<ClimateState>(ClimateSim.StorageKey);
+                var sim = new ClimateSim();
+                sim.Initialize(12);
+                var climate = sim.State;
                 Assert.Equal(7, climate.SeaLevel);
                 Assert.Equal(9, Assert.IsType<ClimateState>(StorageManager.LoadOrCreate<Dictionary<string, object>>("Climates")["Old"]).SeaLevel);
 

@@ -48,9 +48,9 @@ namespace Eco.Core.Plugins
         /// <summary>
         /// Loads the object stored under <paramref name="key"/>. When the save has none, the migrations that apply to the
         /// save may supply it from older records, handed back under this key or as the default record of <typeparamref name="T"/>;
-        /// otherwise it is created.
+        /// otherwise it is created, by <paramref name="create"/> when given.
         /// </summary>
-        public static T LoadOrCreate<T>(string key) where T : class, new()
+        public static T LoadOrCreate<T>(string key, Func<T> create = null) where T : class, new()
         {
             var obj = (T)Read(key, typeof(T));
             if (obj == null)
@@ -59,7 +59,7 @@ namespace Eco.Core.Plugins
                 foreach (var migration in EcoSerializer.Migrations<IDataStoreMigration>())
                     migration.Migrate(access, typeof(T), (migrated, migratedKey) => { if ((migratedKey == key || migratedKey == ExclusiveAccess.DefaultRecord) && migrated is T found) obj = found; });
             }
-            obj ??= new T();
+            obj ??= create?.Invoke() ?? new T();
             lock (Obj.keys) Obj.keys[obj] = key;
             return obj;
         }
