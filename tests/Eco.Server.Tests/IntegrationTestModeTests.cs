@@ -13,7 +13,7 @@ namespace Eco.Server.Tests
             Assert.Equal(0, server.WaitForExit(120));
 
             var results = Report(server, "RESULTSONLY");
-            foreach (var test in new[] { "TestPropertyClaimTool", "TestSpamNotifications" })
+            foreach (var test in new[] { "TestPlaceAllWorldBlocks", "TestPickupBlock", "TestPropertyClaimTool", "TestSpamNotifications" })
                 Assert.Contains($"{test}: Test Passed", results);
             // The short report holds failures only, so a run without any writes none.
             Assert.False(File.Exists(Path.Combine(server.Folder, "Dump", "AutomatedTestReport.log")));

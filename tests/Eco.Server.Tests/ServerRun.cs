@@ -3,9 +3,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 
-// Each test starts a server under Mono; run them one at a time so their start-up times hold on a busy machine.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Eco.Server.Tests
 {
     /// <summary>The server started under Mono as a user would, in a run folder of its own.</summary>

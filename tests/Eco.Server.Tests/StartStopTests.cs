@@ -3,6 +3,9 @@ using System.Net;
 using System.Net.Sockets;
 using Xunit;
 
+// Each test starts a server under Mono; run them one at a time so their start-up times hold on a busy machine.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Eco.Server.Tests
 {
     public class StartStopTests

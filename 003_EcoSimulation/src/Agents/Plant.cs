@@ -33,6 +33,9 @@ namespace Eco.Simulation.Agents
         /// <summary>Whether something, such as a block above, keeps the plant from growing.</summary>
         public bool GrowthBlocked { get; set; }
 
+        /// <summary>Whether a player tends the plant.</summary>
+        public bool Tended { get; set; }
+
         public bool Dead { get; set; }
         public bool Alive => !this.Dead;
 
