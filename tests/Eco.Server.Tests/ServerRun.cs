@@ -9,6 +9,7 @@ namespace Eco.Server.Tests
     sealed class ServerRun : IDisposable
     {
         readonly StringBuilder output = new StringBuilder();
+        readonly ManualResetEventSlim outputClosed = new ManualResetEventSlim();
         public Process Process { get; }
         public string Folder { get; }
         public int Port { get; }
@@ -33,7 +34,7 @@ namespace Eco.Server.Tests
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             };
             this.Process = new Process { StartInfo = info };
-            this.Process.OutputDataReceived += (_, e) => { lock (this.output) this.output.AppendLine(e.Data); };
+            this.Process.OutputDataReceived += (_, e) => { if (e.Data == null) this.outputClosed.Set(); else lock (this.output) this.output.AppendLine(e.Data); };
             this.Process.ErrorDataReceived  += (_, e) => { lock (this.output) this.output.AppendLine(e.Data); };
             this.Process.Start();
             this.Process.BeginOutputReadLine();
@@ -57,6 +58,7 @@ namespace Eco.Server.Tests
         {
             if (!this.Process.WaitForExit(seconds * 1000)) throw new Exception("Server did not exit. Output:\n" + this.Output);
             this.Process.WaitForExit();
+            this.outputClosed.Wait(TimeSpan.FromSeconds(10)); // Mono may still be delivering the last lines
             return this.Process.ExitCode;
         }
 
