@@ -3,15 +3,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 
-// Each test starts a server under Mono; run them one at a time so their start-up times hold on a busy machine.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Eco.Server.Tests
 {
     /// <summary>The server started under Mono as a user would, in a run folder of its own.</summary>
     sealed class ServerRun : IDisposable
     {
         readonly StringBuilder output = new StringBuilder();
+        readonly ManualResetEventSlim outputClosed = new ManualResetEventSlim();
         public Process Process { get; }
         public string Folder { get; }
         public int Port { get; }
@@ -36,7 +34,7 @@ namespace Eco.Server.Tests
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             };
             this.Process = new Process { StartInfo = info };
-            this.Process.OutputDataReceived += (_, e) => { lock (this.output) this.output.AppendLine(e.Data); };
+            this.Process.OutputDataReceived += (_, e) => { if (e.Data == null) this.outputClosed.Set(); else lock (this.output) this.output.AppendLine(e.Data); };
             this.Process.ErrorDataReceived  += (_, e) => { lock (this.output) this.output.AppendLine(e.Data); };
             this.Process.Start();
             this.Process.BeginOutputReadLine();
@@ -60,6 +58,7 @@ namespace Eco.Server.Tests
         {
             if (!this.Process.WaitForExit(seconds * 1000)) throw new Exception("Server did not exit. Output:\n" + this.Output);
             this.Process.WaitForExit();
+            this.outputClosed.Wait(TimeSpan.FromSeconds(10)); // Mono may still be delivering the last lines
             return this.Process.ExitCode;
         }
 
