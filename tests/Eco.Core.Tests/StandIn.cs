@@ -2,8 +2,8 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using Eco.Server.Tests;
 
-// The tests set environment variables and the working folder, which the whole process shares; ServerRun.cs,
-// linked in, keeps them from running in parallel.
+// The tests set environment variables and the working folder, which the whole process shares.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Eco.Core.Tests
 {
