@@ -149,6 +149,17 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public async Task TestHammersStrikesEachBlockTypeMarkedConstructed()
+        {
+            using var run = WorldRun();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(5, 11, 5);
+            await run.Chat.ReceiveChatAsync(admin, "/Test Hammers");
+            Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(5, 11, 7)));
+            Assert.True(Item.AllItems.OfType<HammerItem>().Single().Durability < 100);
+        }
+
+        [Fact]
         public async Task AxesAndChainsawFellTheTreesTheyAreSwungAt()
         {
             using var run = WorldRun();

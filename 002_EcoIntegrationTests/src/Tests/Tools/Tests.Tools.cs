@@ -57,9 +57,9 @@ namespace Eco.IntegrationTests.Tests.Tools
                 foreach (Type blockType in BlockManager.BlockTypes)
                 {
                     // Verify it's a constructed block.
-                    if (!typeof(Constructed).IsAssignableFrom(blockType))
+                    if (!Block.Is<Constructed>(blockType))
                     {
-                        // Only block types assignable to Constructed are struck; everything else
+                        // Only block types marked Constructed are struck; everything else
                         // is skipped.
                         continue;
                     }
