@@ -7,8 +7,9 @@ namespace Eco.Server.Tests
     {
         static bool HasDisplay => !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"));
 
-        /// <summary>Places in the window, from its top left corner: the File menu and its items, and the Network settings grid's port value.</summary>
-        const int FileX = 32, FileY = 13, OpenY = 36, SaveY = 58, PortX = 678, PortY = 182;
+        /// <summary>Places in the window, from its top left corner: the File menu and its items, the Network settings grid's port value,
+        /// the menu after File (Route Probing's commands), the Dev tab and a part of its display text clear of the caret.</summary>
+        const int FileX = 32, FileY = 13, OpenY = 36, SaveY = 58, PortX = 678, PortY = 182, CommandsX = 108, DevX = 181, TabsY = 41, TextX = 60, TextY = 100;
 
         static void AssertSoon(string file, string text)
         {
@@ -66,6 +67,40 @@ namespace Eco.Server.Tests
             XUser.Window("Open");
             XUser.Enter(other);
             AssertSoon(config, "\"Description\": \"read back\"");
+        }
+
+        /// <summary>A display tab's text refreshes by itself: Route Probing's page shows its tick count moving on.</summary>
+        [Fact]
+        public void DisplayTabTextRefreshes()
+        {
+            if (!HasDisplay) return;
+            using var server = new ServerRun("", gui: true);
+            server.WaitFor("Server window open");
+            var window = XUser.Window("Eco Server");
+            XUser.Click(window, DevX, TabsY);
+            // Blank, then the first text, then a refreshed one.
+            var seen = new HashSet<string>();
+            for (var tries = 0; tries < 40 && seen.Count < 3; tries++, Thread.Sleep(250))
+                seen.Add(Convert.ToBase64String(XUser.Pixels(window, TextX, TextY, 300, 45)));
+            Assert.Equal(3, seen.Count);
+        }
+
+        /// <summary>A plugin's command menu item runs its command: Route Probing > Re-Scan rebuilds the route cache, so the next save writes it.</summary>
+        [Fact]
+        public void CommandMenuItemRunsThePluginsCommand()
+        {
+            if (!HasDisplay) return;
+            using var server = new ServerRun("", gui: true);
+            server.WaitFor("Server window open");
+            Thread.Sleep(1000); // the route cache's first full build, after the quick one of a new world
+            var saved = Path.Combine(server.Folder, "Storage", "RouteProbing.json");
+            File.Delete(saved); // written again only once the cache changes
+            var window = XUser.Window("Eco Server");
+            XUser.Click(window, CommandsX, FileY);
+            XUser.Click(window, CommandsX + 14, OpenY);
+            server.Process.StandardInput.WriteLine("exit");
+            Assert.Equal(0, server.WaitForExit());
+            Assert.Contains("\"RegionID\"", File.ReadAllText(saved));
         }
 
         /// <summary>Closing the window stops the server as `exit` does: the world is saved and the exit code is 0.</summary>

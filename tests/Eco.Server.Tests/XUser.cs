@@ -38,9 +38,23 @@ namespace Eco.Server.Tests
             XCloseDisplay(display);
         }
 
+        /// <summary>The pixels of a rectangle within <paramref name="window"/>, as the screen shows them.</summary>
+        public static byte[] Pixels(string window, int x, int y, int width, int height)
+        {
+            var display = XOpenDisplay(null);
+            var image = XGetImage(display, (IntPtr)long.Parse(window), x, y, (uint)width, (uint)height, ~0UL, 2); // ZPixmap
+            var pixels = new byte[Marshal.ReadInt32(image, 44) * height];          // bytes_per_line * height
+            Marshal.Copy(Marshal.ReadIntPtr(image, 16), pixels, 0, pixels.Length); // data
+            XDestroyImage(image);
+            XCloseDisplay(display);
+            return pixels;
+        }
+
         [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
         [DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
         [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, byte[] message);
+        [DllImport("libX11.so.6")] static extern IntPtr XGetImage(IntPtr display, IntPtr drawable, int x, int y, uint width, uint height, ulong planes, int format);
+        [DllImport("libX11.so.6")] static extern int XDestroyImage(IntPtr image);
         [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
     }
 }
