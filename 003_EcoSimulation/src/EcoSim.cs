@@ -12,8 +12,11 @@ namespace Eco.Simulation
     public class EcoSim : Singleton<EcoSim>
     {
         readonly PlantSim plantSim = new PlantSim();
+        readonly AnimalSim animalSim = new AnimalSim();
 
         public static PlantSim PlantSim => Obj.plantSim;
+
+        public static AnimalSim AnimalSim => Obj?.animalSim;
 
         /// <summary>The species of <see cref="EcoDef"/>.</summary>
         public static IEnumerable<Species> AllSpecies => EcoDef.Obj.Species;

@@ -4,3 +4,6 @@ namespace Eco.Shared.Math.Wrapping { }
 namespace Eco.World.Utils { }
 namespace Eco.Stats { }
 namespace Eco.Simulation.WorldLayers.Walls { }
+namespace Eco.Core.Services { }
+namespace Eco.Core.Data.QuickLog { }
+namespace Eco.Shared.World { }

@@ -21,6 +21,7 @@ namespace Eco.World
         static WorldData data;
         static readonly List<Block> palette = new List<Block>();
         static readonly object sync = new object();
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk> chunks = new System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk>();
 
         /// <summary>Called with the position of every block that changes.</summary>
         public static ThreadSafeAction<WrappedWorldPosition3i> OnBlockChanged { get; } = new ThreadSafeAction<WrappedWorldPosition3i>();
@@ -106,6 +107,7 @@ namespace Eco.World
                 if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y + 1);
                 else if (MaxWaterHeight[column] == pos.y + 1) MaxWaterHeight[column] = GetWaterSurface(column);
             }
+            GetChunkWorld(pos).LastUpdated = DateTime.Now;
             WrappedWorldPosition3i.TryCreate(pos, out var changed);
             OnBlockChanged.Invoke(changed);
             return true;
@@ -129,6 +131,23 @@ namespace Eco.World
                 if (GetBlock(new Vector3i(column.x, y, column.y)).Is<Solid>()) return new Vector3i(column.x, y, column.y);
             return new Vector3i(column.x, -1, column.y);
         }
+
+        /// <summary>The chunk holding a position; null above or below the world.</summary>
+        public static WorldChunk GetChunkWorld(Vector3i pos)
+        {
+            if (IndexOf(pos) < 0) return null;
+            var wrapped = VoxelWorld.GetWrappedWorldPosition(pos);
+            return chunks.GetOrAdd(new Vector3i(wrapped.x / ChunkSize, wrapped.y / ChunkSize, wrapped.z / ChunkSize), _ => new WorldChunk());
+        }
+
+        /// <summary>Whether a position is its column's highest solid block.</summary>
+        public static bool IsTopGround(Vector3i pos) => IndexOf(pos) >= 0 && GetTopGroundPos(pos.XZ).y == pos.y;
+
+        /// <summary>The height of a column's highest solid block; -1 when it has none.</summary>
+        public static int GetTopSolidBlockY(Vector2i column) => GetTopGroundPos(column).y;
+
+        /// <summary>The water surface of a column: one above its highest water block; 0 without water.</summary>
+        public static int GetWaterHeight(Vector2i column) => MaxWaterHeight?[VoxelWorld.GetWrappedWorldPosition(column.X_Z(0)).XZ] ?? 0;
 
         /// <summary>Makes a saved world the current one.</summary>
         public static void Use(WorldData loaded)

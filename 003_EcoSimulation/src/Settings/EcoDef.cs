@@ -30,8 +30,15 @@ namespace Eco.Simulation.Settings
         [Category("World Layers"), Description("Further rules by which layers act on each other.")]
         public IList<IWorldLayerInteraction> Interactions { get; set; } = new List<IWorldLayerInteraction>();
 
+        [Category("Species"), Description("Whether animals that no one observes skip their ticks.")]
+        public bool AnimalBehaviorLodding { get; set; }
+
         [Category("Species")]
-        public IList<Species> Species { get; set; } = new List<Species>();
+        public IList<Species> Species { get; set; } = new List<Species>
+        {
+            new AnimalSpecies { Name = "Hare", Health = 1, FearFactor = 1.5f, WanderingSpeed = 1.5f, RunningSpeed = 6, InitialPopulation = 20 },
+            new AnimalSpecies { Name = "Fox", Health = 2, IsPredator = true, DetectionRange = 12, WanderingSpeed = 1.5f, RunningSpeed = 5, InitialPopulation = 4 },
+        };
 
         static List<WorldLayerSettings> DefaultLayers() => new List<WorldLayerSettings>
         {

@@ -24,6 +24,16 @@ namespace Eco.Simulation.Time
             get { lock (sync) return current.StoredSeconds + sinceOffset.Elapsed.TotalSeconds; }
         }
 
+        /// <summary>The world time at a real time of this run.</summary>
+        public static double FromRealTime(DateTime time) => Seconds - (DateTime.Now - time).TotalSeconds;
+
+        /// <summary>Whether the world's hour of day (world seconds taken as seconds of 24-hour days) lies between 20:00 and 6:00.</summary>
+        public static bool IsNight()
+        {
+            var hour = Seconds / 3600 % 24;
+            return hour >= 20 || hour < 6;
+        }
+
         /// <summary>Moves the clock forward by <paramref name="seconds"/> without waiting.</summary>
         public static void ForceAdvanceTime(double seconds)
         {

@@ -1,5 +1,6 @@
 using System;
 using Eco.Shared.Math;
+using Range = Eco.Shared.Math.Range;
 
 namespace Eco.Simulation.Types
 {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Eco.Shared.Math;
+using Range = Eco.Shared.Math.Range;
 using Eco.Shared.World;
 
 namespace Eco.Simulation.Types

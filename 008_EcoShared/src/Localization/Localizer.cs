@@ -16,7 +16,7 @@ namespace Eco.Shared.Localization
         /// <summary>Text that is shown as it is, in every language.</summary>
         public static LocString NotLocalized(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
 
-        public static LocString Do(FormattableString text) => new LocString(text.ToString(CultureInfo.CurrentCulture));
+        public static LocString Do(FormattableString t) => new LocString(t.ToString(CultureInfo.CurrentCulture));
 
         /// <summary>A text shown as it is, without translation.</summary>
         public static LocString NotLocalizedStr(string text) => new LocString(text);

@@ -30,5 +30,12 @@ namespace Eco.Shared.Utils
         /// <summary>Adds <paramref name="value"/> under the key, or, when the key is there, stores <paramref name="update"/> of the old and the given value.</summary>
         public static void AddOrUpdate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value, Func<TValue, TValue, TValue> update) =>
             dictionary[key] = dictionary.TryGetValue(key, out var current) ? update(current, value) : value;
+
+        /// <summary>Lets a key-value pair be taken apart into its key and value, as newer frameworks allow.</summary>
+        public static void Deconstruct<TKey, TValue>(this KeyValuePair<TKey, TValue> pair, out TKey key, out TValue value)
+        {
+            key = pair.Key;
+            value = pair.Value;
+        }
     }
 }

@@ -69,5 +69,26 @@ namespace Eco.Shared.Utils
 
         /// <summary>The item at <paramref name="index"/>, or the last one when the index lies outside the list.</summary>
         public static T GetAtIndexOrLast<T>(this IList<T> items, int index) => items[index < 0 || index >= items.Count ? items.Count - 1 : index];
+
+        /// <summary>Puts <paramref name="item"/> at <paramref name="index"/>, dropping the items from there on (and padding with defaults up to it).</summary>
+        public static void InsertAtIndex<T>(this List<T> list, int index, T item)
+        {
+            if (list.Count > index) list.RemoveRange(index, list.Count - index);
+            while (list.Count < index) list.Add(default);
+            list.Add(item);
+        }
+
+        /// <summary>The tree below <paramref name="root"/>, depth first, each node with its depth (0 for the root).</summary>
+        public static IEnumerable<(T, int)> DepthFirstTraversal<T>(this T root, Func<T, IEnumerable<T>> children)
+        {
+            var stack = new Stack<(T, int)>();
+            stack.Push((root, 0));
+            while (stack.Count > 0)
+            {
+                var (node, depth) = stack.Pop();
+                yield return (node, depth);
+                foreach (var child in (children(node) ?? Enumerable.Empty<T>()).Reverse()) stack.Push((child, depth + 1));
+            }
+        }
     }
 }

@@ -13,5 +13,10 @@ namespace Eco.Shared.Utils
 
         public bool Success { get; }
         public LocString Message { get; }
+
+        /// <summary>A failure that says nothing.</summary>
+        public static Result FailedNoMessage { get; } = new Result(false, LocString.Empty);
+
+        public static implicit operator bool(Result result) => result.Success;
     }
 }

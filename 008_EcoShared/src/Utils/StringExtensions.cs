@@ -30,5 +30,9 @@ namespace Eco.Shared.Utils
         /// <summary>The text as a number; 0 when it is not one.</summary>
         public static float ToFloat(this string text) => float.TryParse(text?.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var value) ? value : 0;
 
+
+        /// <summary>The text without <paramref name="suffix"/> at its end, when it ends with it.</summary>
+        public static string TrimEndString(this string text, string suffix) =>
+            text != null && suffix.IsSet() && text.EndsWith(suffix, System.StringComparison.Ordinal) ? text.Substring(0, text.Length - suffix.Length).TrimEnd() : text;
     }
 }

@@ -17,6 +17,8 @@ namespace Eco.Shared.Utils
         public static string InfoLight(string text) => Style("InfoLight", text);
         /// <summary>The text placed at a horizontal position, in percent of the font size.</summary>
         public static string Pos(int position, string text) => $"<pos={position}%>{text}";
+        /// <summary>The text placed at a horizontal position in pixels, whatever the font size.</summary>
+        public static string PosIgnoreFont(int position, string text) => $"<pos={position}>{text}";
         public static string StyledInt(int value) => Style("Number", value.ToString(CultureInfo.InvariantCulture));
         public static string StyledNum(float value) => Style("Number", Num(value));
         public static string StyledPercent(float fraction) => Style("Number", Percent(fraction));

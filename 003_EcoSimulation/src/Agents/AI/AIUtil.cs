@@ -202,7 +202,7 @@ namespace Eco.Simulation.Agents.AI
                 facing,
                 startGround,
                 targetGround,
-                maxQueue, maxSteps, routeProps, oceanMove: true);
+                maxQueue, maxSteps, routeProps);
         }
 
         public static Route? GetRouteToAny(Vector3 facing, Vector3 startPathPos, Queue<Vector3> targetOptions, TraversalData traversal, out Vector3 originalTarget, int maxQueue = 1000, int maxSteps = 40, float subtractDistance = 0, RouteProperties routeProps = null)
