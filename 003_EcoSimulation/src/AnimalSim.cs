@@ -17,7 +17,7 @@ namespace Eco.Simulation
     using BlockWorld = Eco.World.World;
 
     /// <summary>
-    /// The animals of the world. Once the walkable-ground cache is built it spawns each species' initial population; each
+    /// The animals of the world. Once the walkable-ground cache is fully built it spawns each species' initial population; each
     /// tick it moves the animals along their routes, ticks those whose time has come, and then the trackers.
     /// </summary>
     public class AnimalSim
@@ -45,7 +45,9 @@ namespace Eco.Simulation
 
         public void Tick()
         {
-            if (!this.Populated && RouteManager.Obj?.Grid?.Count > 0 && !RouteManager.CurrentlyFlooding) this.Populate();
+            // Waits for a full build of the cache (a quick one is thrown away on the next update), and holds the cache meanwhile.
+            if (!this.Populated && RouteManager.NeedToUpdateBlocks && RouteManager.Obj.Grid?.Count > 0 && RouteManager.Obj.RegionCount?.Count > 0 && !RouteManager.CurrentlyFlooding)
+                RouteManager.Obj.Modify(_ => this.Populate());
             foreach (var animal in this.animals.Keys)
             {
                 if (animal.Dead)

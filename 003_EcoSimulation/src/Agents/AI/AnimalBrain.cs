@@ -35,14 +35,16 @@ namespace Eco.Simulation.Agents.AI
         /// <summary>Routes the animal to a walkable spot in <paramref name="direction"/>, turning it by up to <paramref name="maxTurn"/> degrees on later tries.</summary>
         static BTResult RouteTo(Animal animal, Vector2 direction, float maxTurn, bool wander, AnimalState state)
         {
-            var start = animal.Position;
+            // Routes start from the walkable spot under the animal, as the search needs one.
+            var startPathPos = RouteManager.NearestWalkablePathPosAbove(animal.Position.XYZi(), 2);
+            var start = startPathPos.IsValid ? (Vector3)startPathPos : animal.Position;
             for (var tries = 0; tries < 5; tries++)
             {
                 var dir = direction.Rotate(RandomUtil.Range(-1f, 1f) * maxTurn * tries / 4);
                 var target = start + (dir * RandomUtil.Range(MinRouteDistance, MaxRouteDistance)).X_Z();
                 var targetPathPos = RouteManager.NearestWalkablePathPosAbove(target.XYZi(), 10);
                 if (!targetPathPos.IsValid) continue;
-                var route = AIUtil.GetRoute(animal.FacingDir, start, targetPathPos, animal.Species.GetTraversalData(wander), routeProps: new RouteProperties { MaxTargetLocationHeightDelta = animal.Species.ClimbHeight }, allowBasic: false);
+                var route = AIUtil.GetRoute(animal.FacingDir, start, targetPathPos, animal.Species.GetTraversalData(wander), allowBasic: false);
                 if (!route.IsValid) continue;
                 animal.SetRoute(route, state);
                 animal.NextTick = WorldTime.Seconds + route.TravelTime();
