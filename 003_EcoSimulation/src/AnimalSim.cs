@@ -50,13 +50,12 @@ namespace Eco.Simulation
                 RouteManager.Obj.Modify(_ => this.Populate());
             foreach (var animal in this.animals.Keys)
             {
-                if (animal.Dead)
-                {
-                    animal.Destroy();
-                    continue;
-                }
-                animal.UpdateMovement();
-                if (!animal.IsReady()) continue;
+                if (animal.Dead) animal.Destroy();
+                else animal.UpdateMovement();
+            }
+            // Animals whose tick is due think in the order it fell due.
+            foreach (ITickable animal in this.animals.Keys.Where(a => a.IsReady()).OrderBy(a => a))
+            {
                 animal.Tick();
                 this.PerfStats.Tick();
             }

@@ -21,7 +21,7 @@ namespace Eco.Simulation
 
         public string GetStatus() => EcoSim.AnimalSim == null ? string.Empty : Localizer.Do($"{EcoSim.AnimalSim.All.Count()} animals, {EcoSim.AnimalSim.All.Count(a => a.IsMoving)} moving");
 
-        public override string ToString() => Localizer.DoStr("Animals");
+        public override string ToString() => Localizer.DoStr("Wildlife");
 
         /// <summary>The status, the ticks per second since the last call, and each animal's species, state and block.</summary>
         public string GetDisplayText()

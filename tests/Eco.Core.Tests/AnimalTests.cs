@@ -21,7 +21,6 @@ namespace Eco.Core.Tests
 {
     public class AnimalTests : IDisposable
     {
-        static readonly Lazy<bool> blocks = new Lazy<bool>(() => { Block.Initialize(); return true; });
         readonly string previousFolder = Environment.CurrentDirectory;
         readonly string folder = Path.Combine(Path.GetTempPath(), "eco-animals-" + Guid.NewGuid().ToString("N"));
         readonly AnimalSpecies hare = new AnimalSpecies { Name = "Hare", FearFactor = 1.5f, RunningSpeed = 6, InitialPopulation = 5 };
@@ -35,7 +34,7 @@ namespace Eco.Core.Tests
             new EcoSim();
             new WorldTime();
             new WorldLayerManager().ClimateSim.Initialize(0);
-            _ = blocks.Value;
+            _ = RouteProbingTests.blocks.Value;
             // Flat stone ground 40 x 40 with its top at y = 1, so animals stand at y = 2.
             BlockWorld.Initialize(new Vector3i(40, 8, 40));
             for (var x = 0; x < 40; x++)
@@ -148,6 +147,19 @@ namespace Eco.Core.Tests
         }
 
         [Fact]
+        public void TheSimulationTicksOnlyTheAnimalsWhoseTickIsDue()
+        {
+            var waiting = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(5, 2, 5), new DebugBrain());
+            var due = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(9, 2, 9), new DebugBrain());
+            waiting.NextTick = WorldTime.Seconds + 100;
+            waiting.LastUpdated = due.LastUpdated = 0;
+            Run(1);
+            Assert.Equal(0, waiting.LastUpdated);
+            Assert.NotEqual(0, due.LastUpdated);
+            Assert.True(due.NextTick > WorldTime.Seconds);
+        }
+
+        [Fact]
         public void AIUtilFindsAGroundRouteToATargetAndNoneToWhereTheAnimalStands()
         {
             var route = AIUtil.GetRoute(Vector3.UnitX, new Vector3(3, 2, 3), new Vector3(12, 2, 8), this.hare.GetTraversalData(true), allowBasic: false);
@@ -189,6 +201,7 @@ namespace Eco.Core.Tests
                 BehaviorDebug.Set(first);
                 Assert.Same(first, BehaviorDebug.CurrentDebugging);
                 Assert.Contains("Health: 1/1", BehaviorDebug.LastComposedResult);
+                Assert.Contains("-- Flee", BehaviorDebug.LastComposedResult);
                 Run(2);
                 Assert.Contains((first, "AnimalPosition"), sent);
                 Assert.NotEmpty(BehaviorDebug.TickSummary);

@@ -14,7 +14,7 @@ namespace Eco.Core.Tests
 {
     public class RouteProbingTests : IDisposable
     {
-        static readonly Lazy<bool> blocks = new Lazy<bool>(() => { Block.Initialize(); return true; });
+        internal static readonly Lazy<bool> blocks = new Lazy<bool>(() => { Block.Initialize(); return true; });
         readonly string previousFolder = Environment.CurrentDirectory;
         readonly string folder = Path.Combine(Path.GetTempPath(), "eco-route-" + Guid.NewGuid().ToString("N"));
 

@@ -157,6 +157,7 @@ namespace Eco.Simulation.Agents.AI
 
             while (TickSummary.Count > 10) TickSummary.Dequeue();
 
+            tempResults.ForEach(result => stringBuilder.Append(result.Item2));
             LastComposedResult = stringBuilder.ToString();
 
 
