@@ -6,4 +6,3 @@ namespace Eco.Stats { }
 namespace Eco.Simulation.WorldLayers.Walls { }
 namespace Eco.Core.Services { }
 namespace Eco.Core.Data.QuickLog { }
-namespace Eco.Shared.World { }

@@ -34,7 +34,7 @@ namespace Eco.Core.Tests
             new EcoSim();
             new WorldTime();
             new WorldLayerManager().ClimateSim.Initialize(0);
-            _ = RouteProbingTests.blocks.Value;
+            BlockTypes.Ensure();
             // Flat stone ground 40 x 40 with its top at y = 1, so animals stand at y = 2.
             BlockWorld.Initialize(new Vector3i(40, 8, 40));
             for (var x = 0; x < 40; x++)

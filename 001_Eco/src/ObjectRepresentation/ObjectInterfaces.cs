@@ -58,6 +58,12 @@ namespace Eco.ObjectRepresentation
     /// <summary>A list of objects.</summary>
     public interface IObjectList : IObjectContainer, ICollection
     {
+        /// <summary>Number of objects.</summary>
+        new int Count { get; }
+
+        /// <summary>The object at a position.</summary>
+        IObject this[int index] { get; }
+
         /// <summary>Makes sure the objects in a range are fetched.</summary>
         void EnsureRange(int fromIndex, int toIndex);
 
@@ -74,6 +80,8 @@ namespace Eco.ObjectRepresentation
     /// <summary>A property of an object.</summary>
     public interface IProperty : IElement
     {
+        /// <summary>The model member the property holds.</summary>
+        IStructuralFeature StructuralFeature { get; }
     }
 
     /// <summary>A simple-valued property.</summary>

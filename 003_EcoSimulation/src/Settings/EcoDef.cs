@@ -30,10 +30,10 @@ namespace Eco.Simulation.Settings
         [Category("World Layers"), Description("Further rules by which layers act on each other.")]
         public IList<IWorldLayerInteraction> Interactions { get; set; } = new List<IWorldLayerInteraction>();
 
-        [Category("Species"), Description("Whether animals that no one observes skip their ticks.")]
-        public bool AnimalBehaviorLodding { get; set; }
+        [Category("Ecosystem"), Description("Whether animals that no player observes skip ticks.")]
+        public bool AnimalBehaviorLodding { get; set; } = true;
 
-        [Category("Species")]
+        [Category("Ecosystem")]
         public IList<Species> Species { get; set; } = new List<Species>
         {
             new AnimalSpecies { Name = "Hare", Health = 1, FearFactor = 1.5f, WanderingSpeed = 1.5f, RunningSpeed = 6, InitialPopulation = 20 },

@@ -5,14 +5,17 @@ namespace Eco.Shared.Math
     /// <summary>Block and ground-plane helpers for points in the world.</summary>
     public static class Vector3Extensions
     {
-        /// <summary>The block column (x, z) that holds the position.</summary>
-        public static Vector2i XZi(this Vector3 v) => new Vector2i((int)System.Math.Floor(v.X), (int)System.Math.Floor(v.Z));
-
         /// <summary>The block holding this point.</summary>
         public static Vector3i XYZi(this Vector3 v) => (Vector3i)v;
 
+        /// <summary>Each coordinate rounded up.</summary>
+        public static Vector3i CeilingToInt(this Vector3 v) => new Vector3i((int)System.Math.Ceiling(v.X), (int)System.Math.Ceiling(v.Y), (int)System.Math.Ceiling(v.Z));
+
         /// <summary>The nearest block corner.</summary>
         public static Vector3i Round(this Vector3 v) => new Vector3i((int)System.Math.Round(v.X), (int)System.Math.Round(v.Y), (int)System.Math.Round(v.Z));
+
+        /// <summary>The block column (x, z) that holds the position.</summary>
+        public static Vector2i XZi(this Vector3 v) => new Vector2i((int)System.Math.Floor(v.X), (int)System.Math.Floor(v.Z));
 
         /// <summary>The point on the ground plane: x, and z as y.</summary>
         public static Vector2 XZ(this Vector3 v) => new Vector2(v.X, v.Z);

@@ -1,12 +1,12 @@
 namespace Eco.Shared.Utils
 {
-    using System.Threading;
+    using System;
 
-    /// <summary>Holds one instance of <typeparamref name="T"/>, made on first use of <see cref="Obj"/>.</summary>
+    /// <summary>Holds the one instance of <typeparamref name="T"/>, made on first use.</summary>
     public class AutoSingleton<T> where T : class, new()
     {
-        static T obj;
+        static readonly Lazy<T> instance = new Lazy<T>(() => new T());
 
-        public static T Obj => LazyInitializer.EnsureInitialized(ref obj);
+        public static T Obj => instance.Value;
     }
 }

@@ -8,26 +8,21 @@ namespace Eco.Shared.Utils
     {
         static readonly Random random = new Random();
 
-        public float r;
-        public float g;
-        public float b;
-        public float a;
+        public float R { get; set; }
+        public float G { get; set; }
+        public float B { get; set; }
+        public float A { get; set; }
 
-        public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b, float a = 1) { this.R = r; this.G = g; this.B = b; this.A = a; }
 
         /// <summary>The colour of a hex text such as "#FF8000" or "FF8000CC".</summary>
         public Color(string hex) : this(0, 0, 0)
         {
             hex = hex.TrimStart('#');
             float Channel(int i) => int.Parse(hex.Substring(i * 2, 2), NumberStyles.HexNumber) / 255f;
-            this.r = Channel(0); this.g = Channel(1); this.b = Channel(2);
-            this.a = hex.Length >= 8 ? Channel(3) : 1f;
+            this.R = Channel(0); this.G = Channel(1); this.B = Channel(2);
+            this.A = hex.Length >= 8 ? Channel(3) : 1f;
         }
-
-        public float R { get => this.r; set => this.r = value; }
-        public float G { get => this.g; set => this.g = value; }
-        public float B { get => this.b; set => this.b = value; }
-        public float A { get => this.a; set => this.a = value; }
 
         public static Color White => new Color(1, 1, 1);
         public static Color Black => new Color(0, 0, 0);
@@ -42,7 +37,7 @@ namespace Eco.Shared.Utils
         public static Color Random { get { lock (random) return new Color((float)random.NextDouble(), (float)random.NextDouble(), (float)random.NextDouble()); } }
 
         /// <summary>The colour as "#RRGGBB".</summary>
-        public string HexRGB => $"#{(int)(this.r * 255):X2}{(int)(this.g * 255):X2}{(int)(this.b * 255):X2}";
+        public string HexRGB => $"#{(int)(this.R * 255):X2}{(int)(this.G * 255):X2}{(int)(this.B * 255):X2}";
 
         /// <summary>The colour as "#RRGGBB", for markup.</summary>
         public static implicit operator string(Color color) => color.HexRGB;
@@ -50,9 +45,9 @@ namespace Eco.Shared.Utils
         public static bool operator ==(Color x, Color y) => x.Equals(y);
         public static bool operator !=(Color x, Color y) => !x.Equals(y);
 
-        public bool Equals(Color other) => this.r == other.r && this.g == other.g && this.b == other.b && this.a == other.a;
+        public bool Equals(Color other) => this.R == other.R && this.G == other.G && this.B == other.B && this.A == other.A;
         public override bool Equals(object obj) => obj is Color other && this.Equals(other);
-        public override int GetHashCode() => (this.r, this.g, this.b, this.a).GetHashCode();
-        public override string ToString() => this.HexRGB;
+        public override int GetHashCode() => (this.R, this.G, this.B, this.A).GetHashCode();
+        public override string ToString() => $"{this.R:0.##} {this.G:0.##} {this.B:0.##} {this.A:0.##}";
     }
 }

@@ -23,5 +23,8 @@ namespace Eco.Shared.Utils
 
         /// <summary>True with the probability <paramref name="chance"/> (0..1).</summary>
         public static bool Chance(float chance) => Value < chance;
+
+        /// <summary>True or false, even odds.</summary>
+        public static bool CoinToss() => Range(0, 2) == 1;
     }
 }

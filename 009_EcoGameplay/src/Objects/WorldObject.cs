@@ -4,12 +4,16 @@ namespace Eco.Gameplay.Objects
     using System.Collections.Generic;
     using System.Linq;
     using System.Numerics;
+    using Eco.Gameplay.Components;
+    using Eco.Gameplay.Interactions;
+    using Eco.Gameplay.Items;
     using Eco.Gameplay.Players;
     using Eco.Shared.Math;
+    using Eco.Shared.Networking;
     using Quaternion = Eco.Shared.Math.Quaternion;
 
     /// <summary>An object placed in the world, owned by a user, made of components. Placed through <see cref="WorldObjectManager"/>.</summary>
-    public abstract class WorldObject
+    public abstract class WorldObject : INetObject, IInteractableObject
     {
         readonly List<WorldObjectComponent> components = new List<WorldObjectComponent>();
 
@@ -25,6 +29,8 @@ namespace Eco.Gameplay.Objects
         /// <summary>Whether the object works; a disabled object counts for nothing.</summary>
         public bool Enabled { get; set; } = true;
         public IEnumerable<WorldObjectComponent> Components => this.components;
+        /// <summary>Who may use the object.</summary>
+        public AuthComponent Auth => this.GetOrCreateComponent<AuthComponent>();
 
         /// <summary>Called once the object stands in the world; adds the object's components.</summary>
         protected virtual void Initialize() { }
@@ -52,6 +58,28 @@ namespace Eco.Gameplay.Objects
 
         /// <summary>Makes <paramref name="user"/> the owner; null unclaims the object.</summary>
         public void Claim(User user) => this.Owners = user;
+
+        /// <summary>A player acts on the object with the left button; false when it does nothing.</summary>
+        public virtual bool OnActLeft(InteractionContext context) => false;
+
+        /// <summary>A player acts on the object with the right button; false when it does nothing.</summary>
+        public virtual bool OnActRight(InteractionContext context) => false;
+
+        /// <summary>
+        /// A player picks the object up at once: what its inventories hold goes into <paramref name="inventory"/> (food keeping its age),
+        /// and the object leaves the world. False when a stack does not fit: it and the stacks after it stay, and so does the object.
+        /// </summary>
+        public bool TryPickUpNow(Player player, Inventory inventory, float delay)
+        {
+            foreach (var stack in this.Components.OfType<IHasInventory>().SelectMany(c => c.Inventory.NonEmptyStacks).ToList())
+            {
+                if (!inventory.TryAddItems(stack.Item, stack.Quantity)) return false;
+                stack.Item = null;
+                stack.Quantity = 0;
+            }
+            this.Destroy();
+            return true;
+        }
 
         /// <summary>Takes the object out of the world.</summary>
         public void Destroy()
