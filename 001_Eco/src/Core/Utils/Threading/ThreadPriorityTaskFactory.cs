@@ -14,10 +14,13 @@ namespace Eco.Core.Utils.Threading
 
         public ThreadPriorityTaskFactory(ThreadPriority priority) { this.priority = priority; }
 
-        /// <summary>Runs <paramref name="work"/> on a new background thread; the task ends with the work.</summary>
+        /// <summary>
+        /// Runs <paramref name="work"/> on a new background thread; the task ends with the work. What awaits the task goes on
+        /// elsewhere, not on this thread, which ends (and may be aborted at process exit) once the work is done.
+        /// </summary>
         public Task StartNew(string name, Func<Task> work)
         {
-            var done = new TaskCompletionSource<bool>();
+            var done = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             var thread = new Thread(() =>
             {
                 try { work().GetAwaiter().GetResult(); done.SetResult(true); }
