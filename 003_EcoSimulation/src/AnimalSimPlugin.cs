@@ -21,7 +21,7 @@ namespace Eco.Simulation
     /// Ticks the animal simulation four times a second while the server runs. Its tab in the server window lists the animals;
     /// its menu spawns an animal that runs between the two columns of its settings, with its behaviour shown, and stops that.
     /// </summary>
-    [Priority(-20)]
+    [Priority(10)]
     public class AnimalSimPlugin : IThreadedPlugin, IShutdownablePlugin, IServerPlugin, IGUIPlugin, IHasDisplayTabs, IDisplayTab, IConfigurablePlugin, IEditablePlugin, ICommandablePlugin
     {
         readonly PluginConfig<AnimalSimConfig> config = new PluginConfig<AnimalSimConfig>("Wildlife");
