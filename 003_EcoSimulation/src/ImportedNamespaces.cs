@@ -4,4 +4,5 @@ namespace Eco.Shared.Math.Wrapping { }
 namespace Eco.World.Utils { }
 namespace Eco.Stats { }
 namespace Eco.Simulation.WorldLayers.Walls { }
+namespace Eco.Core.Services { }
 namespace Eco.Core.Data.QuickLog { }

@@ -21,6 +21,7 @@ namespace Eco.World
         static WorldData data;
         static readonly List<Block> palette = new List<Block>();
         static readonly object sync = new object();
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk> chunks = new System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk>();
 
         /// <summary>Called with the position of every block that changes.</summary>
         public static ThreadSafeAction<WrappedWorldPosition3i> OnBlockChanged { get; } = new ThreadSafeAction<WrappedWorldPosition3i>();
@@ -115,6 +116,7 @@ namespace Eco.World
                 if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y);
                 else if (MaxWaterHeight[column] == pos.y) MaxWaterHeight[column] = GetWaterSurface(column);
             }
+            GetChunkWorld(pos).LastUpdated = DateTime.Now;
             WrappedWorldPosition3i.TryCreate(pos, out var changed);
             OnBlockChanged.Invoke(changed);
             return true;
@@ -143,6 +145,14 @@ namespace Eco.World
             for (var y = System.Math.Min(MaxYCache?[VoxelWorld.GetWrappedWorldPosition(column.X_Z(0)).XZ] ?? -1, VoxelSize.y - 1); y >= 0; y--)
                 if (GetBlock(new Vector3i(column.x, y, column.y)).Is<Solid>()) return new Vector3i(column.x, y, column.y);
             return new Vector3i(column.x, -1, column.y);
+        }
+
+        /// <summary>The chunk holding a position; null above or below the world.</summary>
+        public static WorldChunk GetChunkWorld(Vector3i pos)
+        {
+            if (IndexOf(pos) < 0) return null;
+            var wrapped = VoxelWorld.GetWrappedWorldPosition(pos);
+            return chunks.GetOrAdd(new Vector3i(wrapped.x / ChunkSize, wrapped.y / ChunkSize, wrapped.z / ChunkSize), _ => new WorldChunk());
         }
 
         /// <summary>Makes a saved world the current one.</summary>

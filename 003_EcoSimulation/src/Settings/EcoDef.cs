@@ -34,7 +34,11 @@ namespace Eco.Simulation.Settings
         public bool AnimalBehaviorLodding { get; set; } = true;
 
         [Category("Ecosystem")]
-        public IList<Species> Species { get; set; } = new List<Species>();
+        public IList<Species> Species { get; set; } = new List<Species>
+        {
+            new AnimalSpecies { Name = "Hare", Health = 1, FearFactor = 1.5f, WanderingSpeed = 1.5f, RunningSpeed = 6, InitialPopulation = 20 },
+            new AnimalSpecies { Name = "Fox", Health = 2, IsPredator = true, DetectionRange = 12, WanderingSpeed = 1.5f, RunningSpeed = 5, InitialPopulation = 4 },
+        };
 
         static List<WorldLayerSettings> DefaultLayers() => new List<WorldLayerSettings>
         {
