@@ -160,6 +160,25 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public async Task TestBowsSpawnsAHareOnWalkableGroundNearTheUser()
+        {
+            using var run = WorldRun();
+            new EcoSim();
+            new Eco.Simulation.Time.WorldTime();
+            new Eco.Simulation.WorldLayers.WorldLayerManager().ClimateSim.Initialize(0);
+            new Eco.Simulation.RouteProbing.RouteManager();
+            Eco.Simulation.RouteProbing.RouteManager.InitRouteCache();
+            EcoDef.Obj = new EcoDef();
+            var dev = GameplayRun.LoggedIn("Admin");
+            dev.Position = new Vector3i(16, 11, 16);
+            await run.Chat.ReceiveChatAsync(dev, "/QA TestBows");
+            var hare = Assert.Single(EcoSim.AnimalSim.All);
+            Assert.Equal("Hare", hare.Species.Name);
+            Assert.Equal(11, (int)hare.Position.Y);
+            hare.Destroy();
+        }
+
+        [Fact]
         public async Task AxesAndChainsawFellTheTreesTheyAreSwungAt()
         {
             using var run = WorldRun();
