@@ -65,6 +65,7 @@ namespace Eco.Server.Tests
             using var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false });
             using var server = new ServerRun($"-parentPID {parent.Id}");
             server.WaitFor("Saving world done");
+            Thread.Sleep(1000); // the server looks its parent up once its start has returned, which may come after the first save
             parent.Kill();
             Assert.Equal(0, server.WaitForExit());
             Assert.Contains("Parent process exited, shutting down.", server.Output);

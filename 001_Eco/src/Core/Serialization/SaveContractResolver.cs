@@ -53,7 +53,9 @@ namespace Eco.Core.Serialization
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
             {
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(ItemType(value.GetType())));
-                foreach (var item in (IEnumerable)value) list.Add(item);
+                // A collection that other threads change is read through its snapshot.
+                var items = value.GetType().GetInterface(typeof(Eco.Core.Utils.ISnapshotable<>).Name)?.GetProperty("Snapshot").GetValue(value) ?? value;
+                foreach (var item in (IEnumerable)items) list.Add(item);
                 serializer.Serialize(writer, list);
             }
 
