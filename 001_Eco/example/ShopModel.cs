@@ -26,8 +26,13 @@ namespace Eco.Example
 
     /// <summary>A customer.</summary>
     [UmlElement(Id = "customer")]
-    public class Customer
+    public class Customer : ShopObject
     {
+        /// <summary>The object of a customer in the space.</summary>
+        public Customer(Eco.ObjectImplementation.IContent content) : base(content)
+        {
+        }
+
         /// <summary>The customer's name.</summary>
         [UmlElement(Index = 0)]
         [UmlTaggedValue("Eco.Length", "40")]
@@ -68,8 +73,13 @@ namespace Eco.Example
     <Transition Source=""Paid"" Target=""Shipped"" Trigger=""Ship"" />
   </Transitions>
 </StateMachine>")]
-    public class Order
+    public class Order : ShopObject
     {
+        /// <summary>The object of an order in the space.</summary>
+        public Order(Eco.ObjectImplementation.IContent content) : base(content)
+        {
+        }
+
         /// <summary>The order number.</summary>
         [UmlElement(Index = 0)]
         public int Number { get; set; }

@@ -26,12 +26,19 @@ namespace Eco.Internal
 
         private readonly Dictionary<IClass, ClassFrontsidePolicy> classPolicies = new Dictionary<IClass, ClassFrontsidePolicy>();
 
-        /// <summary>Sets the cache, the type system and the services of the space.</summary>
+        /// <summary>Sets the cache, the type system and the services of the space; each member change in the cache is sent to the object's subscribers.</summary>
         public DefaultFrontsidePolicy(ICache cache, IEcoTypeSystem typeSystem, IEcoServiceProvider serviceProvider)
         {
             Cache = cache;
             TypeSystem = typeSystem;
             ServiceProvider = serviceProvider;
+            for (ICache next = cache; next != null; next = (next as UndoCacheWrapper)?.NextCache)
+            {
+                if (next is CacheImpl cacheImpl)
+                {
+                    cacheImpl.MemberChanged += (locator, member) => (locator as DefaultFrontsideLocator)?.MemberChanged(member);
+                }
+            }
         }
 
         /// <summary>The cache.</summary>

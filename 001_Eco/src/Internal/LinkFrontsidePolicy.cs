@@ -65,8 +65,7 @@ namespace Eco.Internal {
   public LinkFrontsidePolicy(IAssociationEnd assocEnd, ClassFrontsidePolicy owner)
  : base(assocEnd, owner) {
    fAssocEnd = assocEnd;
-   // This is null when the end's Type_ is not an IClass.
-   fReferredClass = ((assocEnd as IStructuralFeature).Type_ as IClass);
+   fReferredClass = assocEnd.Class_;
    fOppositeEnd = AssociationEnd.OppositeEnd;
   }
 

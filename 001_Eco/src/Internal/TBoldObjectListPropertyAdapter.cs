@@ -401,6 +401,7 @@ namespace Eco.Internal
 		{
 			
 			object AObj = fAdaptedList()[fromPos];
+			fAdaptedList().RemoveAt(fromPos);
 			fAdaptedList().Insert(toPos, AObj);
 			
 		}
