@@ -18,6 +18,8 @@ namespace Eco.Example
             EcoTypeSystem broken = Load(typeof(BrokenSpace));
             PrintErrors(broken);
             ObjectsDemo.Run();
+            StateMachineDemo.Run();
+            UndoDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;
         }
 

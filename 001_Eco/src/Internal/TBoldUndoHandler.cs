@@ -75,7 +75,7 @@ namespace Eco.Internal
             TBoldFreeStandingValueSpace space = fTransactionSpace;
             fTransactionNesting = 0;
             fTransactionSpace = null;
-            Restore(space);
+            Restore(space, TBoldUndoState.busUndoing);
         }
 
         /// <summary>Refuses block operations while a transaction is open.</summary>
@@ -85,6 +85,60 @@ namespace Eco.Internal
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sCannotCommit"));
             }
+        }
+
+        /// <summary>Starts a named block: the changes that follow are recorded in it.</summary>
+        public void SetCheckPoint(string blockName)
+        {
+            EnsureNotInTransaction();
+            if (string.IsNullOrEmpty(blockName))
+            {
+                throw new ArgumentException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sInvalidBlockName"));
+            }
+            UndoList.AddBlock(blockName, null);
+        }
+
+        /// <summary>Puts back the values a block of the undo list recorded; the values it replaces go to a redo block of the same name.</summary>
+        public void UndoBlock(string blockName)
+        {
+            Replay(UndoList, RedoList, blockName, TBoldUndoState.busUndoing);
+        }
+
+        /// <summary>Puts back the values an undone block replaced; the block goes back to the undo list.</summary>
+        public void RedoBlock(string blockName)
+        {
+            Replay(RedoList, UndoList, blockName, TBoldUndoState.busRedoing);
+        }
+
+        /// <summary>
+        /// The block is first moved to the top of its list, which fails when a later block touches
+        /// the same objects; then the current values of every member it holds are kept in a block of
+        /// the other list, and the block's values are put back.
+        /// </summary>
+        private void Replay(TBoldUndoBlockList from, TBoldUndoBlockList to, string blockName, TBoldUndoState state)
+        {
+            EnsureNotInTransaction();
+            if (!from.CanMoveToTop(from.AssertedIndexOf(blockName)))
+            {
+                throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sCannotMoveToTop"));
+            }
+            from.MoveToTop(blockName);
+            TBoldUndoBlock block = from.CurrentBlock;
+            TBoldUndoBlock opposite = to.AddBlock(blockName, null);
+            foreach (Locator locator in block.ValueSpace.AllLocators())
+            {
+                TBoldFreeStandingObjectContents recorded = block.ValueSpace.GetFSObjectContentsByObjectId(locator);
+                TBoldFreeStandingObjectContents current = Record(opposite.ValueSpace, Cache, locator);
+                for (int i = 0; i < recorded.MemberCount; i++)
+                {
+                    if (recorded[i] != null)
+                    {
+                        RecordMember(current, Cache, locator, i);
+                    }
+                }
+            }
+            from.InternalRemoveBlock(blockName);
+            Restore(block.ValueSpace, state);
         }
 
         /// <summary>Saved objects can no longer be undone: blocks holding them are dropped.</summary>
@@ -157,9 +211,9 @@ namespace Eco.Internal
         }
 
         /// <summary>Puts the recorded values and states back into the cache.</summary>
-        private void Restore(TBoldFreeStandingValueSpace space)
+        private void Restore(TBoldFreeStandingValueSpace space, TBoldUndoState state)
         {
-            State = TBoldUndoState.busUndoing;
+            State = state;
             try
             {
                 foreach (Locator locator in space.AllLocators())

@@ -153,19 +153,20 @@ namespace Eco.UmlRt
         Initial = 0,
     }
 
-    /// <summary>Which states of a state machine to list.</summary>
+    /// <summary>Which states of a state machine to list; the kinds combine.</summary>
+    [System.Flags]
     public enum StateFilter
     {
-        /// <summary>Every state.</summary>
-        All = 0,
         /// <summary>States without regions.</summary>
         Leaf = 1,
         /// <summary>States with regions.</summary>
         Composite = 2,
         /// <summary>States with more than one region.</summary>
-        Orthogonal = 3,
+        Orthogonal = 4,
         /// <summary>States inside another state.</summary>
-        Nested = 4,
+        Nested = 8,
+        /// <summary>Every state.</summary>
+        All = Leaf | Composite | Orthogonal | Nested,
     }
 
     /// <summary>Kind of a classifier.</summary>

@@ -1,0 +1,55 @@
+namespace Eco.Framework.Tests
+{
+    using System;
+    using Eco.Cache;
+    using Eco.Framework;
+    using Eco.Internal;
+    using Eco.UmlRt;
+    using Eco.UmlRt.Impl;
+    using Xunit;
+
+    /// <summary>Named undo blocks are undone and redone, merge when nothing between them depends on them, and keep their order otherwise.</summary>
+    public class UndoBlockTests
+    {
+        [Fact]
+        public void BlocksUndoRedoAndMerge()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
+            factory.Owner = new DefaultFrontsidePolicy(cache, model, new EcoServiceProvider());
+            var undo = new UndoImpl(model);
+            undo.set_Cache(cache);
+            undo.set_ObjectRepresentationProvider(factory.Owner);
+            undo.Activate();
+            ICache undoable = undo.get_UndoableCache();
+            var handler = (TBoldUndoHandler)undo.get_UndoService();
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            Locator first = undoable.CreateNewObject(bookClass);
+            Locator second = undoable.CreateNewObject(bookClass);
+            undoable.SetCurrentValue(first, state, "In");
+
+            handler.SetCheckPoint("lend");
+            undoable.SetCurrentValue(first, state, "Out");
+            handler.SetCheckPoint("other");
+            undoable.SetCurrentValue(second, state, "In");
+            handler.SetCheckPoint("lost");
+            undoable.SetCurrentValue(first, state, "Lost");
+            TBoldUndoBlockList list = handler.UndoList;
+
+            Assert.False(list.CanMoveBlock(list.IndexOf("lost"), list.IndexOf("lend")));
+            Assert.True(list.CanMergeBlock(list.IndexOf("lost"), list.IndexOf("lend")));
+            list.MergeBlocks("lend", "lost");
+            Assert.Equal(-1, list.IndexOf("lost"));
+            handler.UndoBlock("lend");
+            Assert.Equal("In", undoable.GetCurrentValue(first, state));
+            Assert.Equal("In", undoable.GetCurrentValue(second, state));
+            handler.RedoBlock("lend");
+            Assert.Equal("Lost", undoable.GetCurrentValue(first, state));
+            handler.SetCheckPoint("found");
+            undoable.SetCurrentValue(first, state, "In");
+            Assert.Throws<InvalidOperationException>(() => handler.UndoBlock("lend"));
+        }
+    }
+}
