@@ -17,6 +17,7 @@ namespace Eco.Example
             Console.WriteLine("Model with a mistake (" + typeof(BrokenSpace).Name + "):");
             EcoTypeSystem broken = Load(typeof(BrokenSpace));
             PrintErrors(broken);
+            OclDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;
         }
 

@@ -26,8 +26,13 @@ namespace Eco.Example
 
     /// <summary>A customer.</summary>
     [UmlElement(Id = "customer")]
-    public class Customer
+    public class Customer : ShopObject
     {
+        /// <summary>The object of a customer in the space.</summary>
+        public Customer(Eco.ObjectImplementation.IContent content) : base(content)
+        {
+        }
+
         /// <summary>The customer's name.</summary>
         [UmlElement(Index = 0)]
         [UmlTaggedValue("Eco.Length", "40")]
@@ -52,6 +57,7 @@ namespace Eco.Example
 
     /// <summary>An order: opened, then paid once its total is positive, then shipped.</summary>
     [UmlElement(Id = "order")]
+    [UmlMetaAttribute("constraint", "HasNumber=self.Number > 0")]
     [StateMachine(@"<StateMachine Name=""Order"" StateAttribute=""State"">
   <Vertexes>
     <Vertex Kind=""VertexKindInitialState"" Name=""Start"" />
@@ -68,8 +74,13 @@ namespace Eco.Example
     <Transition Source=""Paid"" Target=""Shipped"" Trigger=""Ship"" />
   </Transitions>
 </StateMachine>")]
-    public class Order
+    public class Order : ShopObject
     {
+        /// <summary>The object of an order in the space.</summary>
+        public Order(Eco.ObjectImplementation.IContent content) : base(content)
+        {
+        }
+
         /// <summary>The order number.</summary>
         [UmlElement(Index = 0)]
         public int Number { get; set; }

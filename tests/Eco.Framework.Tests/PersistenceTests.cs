@@ -7,6 +7,7 @@ namespace Eco.Framework.Tests
     using Eco.DataRepresentation;
     using Eco.Framework;
     using Eco.Internal;
+    using Eco.MemoryPersistenceMapper;
     using Eco.Persistence;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
@@ -15,75 +16,6 @@ namespace Eco.Framework.Tests
     /// <summary>Objects saved from one cache are fetched, with their links, into another.</summary>
     public class PersistenceTests
     {
-        /// <summary>Storage kept in memory: rows of member values by stored id.</summary>
-        private sealed class MemoryMapper : IPersistenceMapper
-        {
-            private readonly Dictionary<ObjectId, ObjectContents> rows = new Dictionary<ObjectId, ObjectContents>();
-            private int nextKey = 1;
-
-            public bool SupportsSync => false;
-
-            public SyncVersion CurrentSyncVersion => null;
-
-            public void Fetch(ObjectIdList ids, out Datablock datablock, int[] memberIds, FetchStrategy fetchStrategy)
-            {
-                datablock = new Datablock();
-                foreach (ObjectId id in ids)
-                {
-                    ObjectContents row = rows[id];
-                    ObjectContents contents = datablock.GetEnsuredObjectContents(id);
-                    contents.ExistenceState = row.ExistenceState;
-                    for (int i = 0; i < 16; i++)
-                    {
-                        if (row.HasMember(i))
-                        {
-                            contents.SetMember(i, row.GetMember(i));
-                        }
-                    }
-                }
-            }
-
-            public void Update(Datablock datablock, OptimisticLockingPrecondition precondition, out IdTranslationList translationList, out int timestamp, out SyncVersion syncVersion, out UpdateResult result)
-            {
-                translationList = new IdTranslationList { Timestamp = 1 };
-                foreach (ObjectContents contents in datablock.AllContents)
-                {
-                    if (!contents.ObjectId.IsStorable)
-                    {
-                        translationList.Add(contents.ObjectId, new DefaultId(nextKey++, contents.ObjectId.ClassId));
-                    }
-                }
-                foreach (ObjectContents contents in datablock.AllContents)
-                {
-                    ObjectId id = translationList.Translate(contents.ObjectId);
-                    if (!rows.TryGetValue(id, out ObjectContents row))
-                    {
-                        row = new ObjectContents(id) { ExistenceState = Eco.DataRepresentation.ExistenceState.esExists };
-                        rows.Add(id, row);
-                    }
-                    for (int i = 0; i < 16; i++)
-                    {
-                        if (contents.HasMember(i))
-                        {
-                            object value = contents.GetMember(i);
-                            row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(translationList.Translate(end.Id), end.OrderNo) : value);
-                        }
-                    }
-                }
-                timestamp = 1;
-                syncVersion = null;
-                result = new UpdateResult();
-            }
-
-            public void FetchIDListWithCondition(AbstractCondition condition, out ObjectIdList ids, int maxResults, int offset) => throw new NotSupportedException();
-
-            public void GetChangesSince(SyncVersion version, ICollection ignoredVersions, out DBChangeCollection changes, out SyncVersion currentVersion) => throw new NotSupportedException();
-
-            public void TimeForVersion(int version, out DateTime time) => throw new NotSupportedException();
-
-            public void VersionForTime(DateTime time, out int version) => throw new NotSupportedException();
-        }
-
         [Fact]
         public void SavedObjectsAreFetchedIntoAnotherCache()
         {

@@ -36,6 +36,9 @@ namespace Eco.DataRepresentation
             return members.ContainsKey(index);
         }
 
+        /// <summary>The indexes of the members that were given values.</summary>
+        public IEnumerable<int> MemberIndexes => members.Keys;
+
         /// <summary>The value of a member, or null.</summary>
         public object GetMember(int index)
         {

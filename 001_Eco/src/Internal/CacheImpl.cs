@@ -98,6 +98,9 @@ namespace Eco.Internal
             Internal(locator).Contents = null;
         }
 
+        /// <summary>The objects in the cache.</summary>
+        public ICollection AllLocators => locators.GetLocators();
+
         /// <summary>Whether the object is in the cache.</summary>
         public bool Contains(Locator locator) => locator != null && locators.ContainsInstance(Internal(locator));
 

@@ -164,7 +164,7 @@ namespace Eco.Internal
 
         private IElement PropertyOf(IElement owner, IStructuralFeature feature)
         {
-            IObjectInstance instance = (owner as IObject)?.ObjectInstance ?? (owner.AsObject as IObject)?.ObjectInstance;
+            IObjectInstance instance = (owner as IObject)?.ObjectInstance ?? (owner.AsObject as IObject)?.ObjectInstance ?? (owner.AsObject as IObjectProvider)?.AsIObject()?.ObjectInstance;
             if (instance == null)
             {
                 return null;

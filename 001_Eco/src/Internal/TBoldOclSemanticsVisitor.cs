@@ -177,13 +177,13 @@ namespace Eco.Internal
             IOclType ownerType = n.MemberOf.OclType;
             bool overList = ownerType.IsListType();
             IOclType objectType = overList ? ownerType.ElementType : ownerType;
-            if (n.MemberOf.IsTypeNode)
+            bool isOperation = n.Qualifier == null && fDictionary.Lookup(n.MemberName).Count > 0;
+            if (n.MemberOf.IsTypeNode && !isOperation)
             {
                 throw Error(BoldOclError.boeMemberofType, n.Position, n.MemberName);
             }
-            IClass owner = objectType.HasUmlType() ? objectType.UMLType as IClass : null;
+            IClass owner = objectType.HasUmlType() && !n.MemberOf.IsTypeNode ? objectType.UMLType as IClass : null;
             IStructuralFeature feature = owner?.AllStructuralFeatures?.GetItemByName(n.MemberName);
-            bool isOperation = n.Qualifier == null && fDictionary.Lookup(n.MemberName).Count > 0;
             if (isOperation && (feature == null || overList))
             {
                 // An operation written without parentheses, as in self.Books->size.

@@ -149,12 +149,12 @@ namespace Eco.Internal
         }
 
         /// <summary>
-        /// A new variable of a type, made by the variable factory; a collection the model has no
-        /// type for (or with no factory) is kept by the evaluator itself.
+        /// A new variable of a type, made by the variable factory; a collection is kept by the
+        /// evaluator itself, as the factory's variables hold one value.
         /// </summary>
         public IElement CreateNewVariable(IOclType oclType)
         {
-            if (oclType.IsListType() && (!oclType.HasUmlType() || VariableFactory == null))
+            if (oclType.IsListType())
             {
                 return new OclElementList(oclType.HasUmlType() ? (ICollectionType)oclType.UMLType : null);
             }

@@ -53,6 +53,10 @@ namespace Eco.Ocl.Support
                 {
                     total = sumSoFar + number;
                 }
+                else if (value is decimal amount && total is decimal amountSoFar)
+                {
+                    total = amountSoFar + amount;
+                }
                 else
                 {
                     total = Convert.ToDouble(total) + Convert.ToDouble(value);

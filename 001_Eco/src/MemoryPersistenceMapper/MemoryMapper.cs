@@ -1,0 +1,209 @@
+namespace Eco.MemoryPersistenceMapper
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using Eco.DataRepresentation;
+    using Eco.Framework;
+    using Eco.Persistence;
+
+    /// <summary>
+    /// A store kept in memory: the members of each object by its key, the timestamp of the save that
+    /// last wrote it, and a log of the changes of every save.
+    /// </summary>
+    public class MemoryMapper : IPersistenceMapper
+    {
+        private readonly Dictionary<object, ObjectContents> rows = new Dictionary<object, ObjectContents>();
+        private readonly List<KeyValuePair<int, DBChange>> changeLog = new List<KeyValuePair<int, DBChange>>();
+        private readonly List<DateTime> saveTimes = new List<DateTime> { DateTime.Now };
+        private int nextKey = 1;
+
+        /// <summary>Answers the retrieve conditions handed to FetchIDListWithCondition: the keys of the objects that meet it.</summary>
+        public Func<AbstractCondition, IEnumerable<ObjectContents>, IEnumerable<ObjectId>> ConditionEvaluator { get; set; }
+
+        /// <summary>The timestamp of the latest save.</summary>
+        public int Timestamp => saveTimes.Count - 1;
+
+        /// <summary>Changes of others are seen by fetching again; the change log is read through GetChangesSince.</summary>
+        public bool SupportsSync => false;
+
+        /// <summary>The timestamp of the latest save, as a version.</summary>
+        public SyncVersion CurrentSyncVersion => new SyncVersion(Timestamp);
+
+        /// <summary>The stored objects.</summary>
+        public IEnumerable<ObjectContents> Objects => rows.Values;
+
+        /// <summary>Reads the stored members of the objects; an object not stored comes back deleted.</summary>
+        public void Fetch(ObjectIdList ids, out Datablock datablock, int[] memberIds, FetchStrategy fetchStrategy)
+        {
+            datablock = new Datablock();
+            foreach (ObjectId id in ids)
+            {
+                ObjectContents contents = datablock.GetEnsuredObjectContents(id);
+                if (!rows.TryGetValue(id.Key, out ObjectContents row))
+                {
+                    contents.ExistenceState = ExistenceState.esDeleted;
+                    continue;
+                }
+                contents.ExistenceState = ExistenceState.esExists;
+                contents.Timestamp = row.Timestamp;
+                foreach (int i in row.MemberIndexes)
+                {
+                    if (memberIds == null || memberIds.Length == 0 || Array.IndexOf(memberIds, i) >= 0)
+                    {
+                        contents.SetMember(i, row.GetMember(i));
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes new, changed and deleted objects under a new timestamp. When a member the precondition
+        /// expects holds another value in the store, or an expected object is gone, nothing is written
+        /// and the result lists the stored contents that conflict.
+        /// </summary>
+        public void Update(Datablock datablock, OptimisticLockingPrecondition precondition, out IdTranslationList translationList, out int timestamp, out SyncVersion syncVersion, out UpdateResult result)
+        {
+            var conflicts = new List<ObjectContents>();
+            foreach (ObjectContents expected in precondition?.Datablock.AllContents ?? new ObjectContents[0])
+            {
+                if (!rows.TryGetValue(expected.ObjectId.Key, out ObjectContents row))
+                {
+                    conflicts.Add(new ObjectContents(expected.ObjectId) { ExistenceState = ExistenceState.esDeleted });
+                    continue;
+                }
+                foreach (int i in expected.MemberIndexes)
+                {
+                    if (!Same(expected.GetMember(i), row.GetMember(i)))
+                    {
+                        conflicts.Add(row);
+                        break;
+                    }
+                }
+            }
+            translationList = new IdTranslationList();
+            syncVersion = SyncVersion.None;
+            timestamp = Timestamp;
+            if (conflicts.Count > 0)
+            {
+                result = new OptimisticLockingResult(conflicts);
+                return;
+            }
+            timestamp = saveTimes.Count;
+            saveTimes.Add(DateTime.Now);
+            translationList.Timestamp = timestamp;
+            foreach (ObjectContents contents in datablock.AllContents)
+            {
+                if (!contents.ObjectId.IsStorable)
+                {
+                    translationList.Add(contents.ObjectId, new DefaultId(nextKey++, contents.ObjectId.ClassId));
+                }
+            }
+            foreach (ObjectContents contents in datablock.AllContents)
+            {
+                ObjectId id = translationList.Translate(contents.ObjectId);
+                if (contents.ExistenceState == ExistenceState.esDeleted)
+                {
+                    rows.Remove(id.Key);
+                    Log(timestamp, id, DBChange.ChangeKind.tck_DeletedObject, null);
+                    continue;
+                }
+                DBChange.ChangeKind kind = DBChange.ChangeKind.tck_ChangedObject;
+                if (!rows.TryGetValue(id.Key, out ObjectContents row))
+                {
+                    row = new ObjectContents(id) { ExistenceState = ExistenceState.esExists };
+                    rows.Add(id.Key, row);
+                    kind = DBChange.ChangeKind.tck_CreatedObject;
+                }
+                row.Timestamp = timestamp;
+                var changed = new List<int>();
+                foreach (int i in contents.MemberIndexes)
+                {
+                    object value = contents.GetMember(i);
+                    row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id == null ? null : translationList.Translate(end.Id), end.OrderNo) : Stored(value));
+                    changed.Add(i);
+                }
+                Log(timestamp, id, kind, changed.ToArray());
+            }
+            syncVersion = new SyncVersion(timestamp);
+            result = new UpdateResult();
+        }
+
+        /// <summary>The keys of the stored objects of the condition's class that meet it, from offset, at most maxResults (-1: all).</summary>
+        public void FetchIDListWithCondition(AbstractCondition condition, out ObjectIdList ids, int maxResults, int offset)
+        {
+            if (ConditionEvaluator == null)
+            {
+                throw new NotSupportedException(condition.GetType().Name);
+            }
+            ids = new ObjectIdList();
+            int skipped = 0;
+            foreach (ObjectId id in ConditionEvaluator(condition, rows.Values))
+            {
+                if (skipped++ < offset)
+                {
+                    continue;
+                }
+                if (maxResults >= 0 && ids.Count >= maxResults)
+                {
+                    break;
+                }
+                ids.Add(id);
+            }
+        }
+
+        /// <summary>The changes logged after the version, leaving out the saves whose versions are ignored.</summary>
+        public void GetChangesSince(SyncVersion version, ICollection ignoredVersions, out DBChangeCollection changes, out SyncVersion currentVersion)
+        {
+            var ignored = new HashSet<long>();
+            foreach (SyncVersion v in ignoredVersions ?? new SyncVersion[0])
+            {
+                ignored.Add(v.Version);
+            }
+            changes = new DBChangeCollection();
+            foreach (KeyValuePair<int, DBChange> entry in changeLog)
+            {
+                if (entry.Key > (version?.Version ?? -1) && !ignored.Contains(entry.Key))
+                {
+                    changes.Add(entry.Value);
+                }
+            }
+            currentVersion = CurrentSyncVersion;
+        }
+
+        /// <summary>When the save with the timestamp was made.</summary>
+        public void TimeForVersion(int version, out DateTime time)
+        {
+            time = saveTimes[Math.Max(0, Math.Min(version, Timestamp))];
+        }
+
+        /// <summary>The timestamp of the latest save made at or before the time.</summary>
+        public void VersionForTime(DateTime time, out int version)
+        {
+            version = 0;
+            while (version < Timestamp && saveTimes[version + 1] <= time)
+            {
+                version++;
+            }
+        }
+
+        private static object Stored(object value)
+        {
+            return value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id, end.OrderNo) : value;
+        }
+
+        private static bool Same(object expected, object stored)
+        {
+            if (expected is SingleAssociationEnd a)
+            {
+                return Equals(a.Id?.Key, (stored as SingleAssociationEnd)?.Id?.Key);
+            }
+            return Equals(expected, stored is SingleAssociationEnd b ? b.Id : stored);
+        }
+
+        private void Log(int timestamp, ObjectId id, DBChange.ChangeKind kind, int[] members)
+        {
+            changeLog.Add(new KeyValuePair<int, DBChange>(timestamp, new DBChange(id, kind, members)));
+        }
+    }
+}
