@@ -38,7 +38,6 @@ namespace Eco.Example
             Ocl.set_ExtentService(new ExtentServiceImpl(Cache));
             Action = new TBoldActionService(model, Ocl);
             Frontside.DerivedMemberManager = new OclDerivedMemberManager(Ocl);
-            Cache.MemberChanged += (locator, member) => ((DefaultFrontsideLocator)locator).MemberChanged(member);
             Persistence = new TBoldSystemPersistenceHandler(model)
             {
                 Cache = Cache,

@@ -94,7 +94,6 @@ namespace Eco.Framework.Tests
             ocl.set_ExtentService(new ExtentServiceImpl(cache));
             policy.DerivedMemberManager = new OclDerivedMemberManager(ocl);
             policy.PersistenceHandler = new TBoldSystemPersistenceHandler(model) { Cache = cache };
-            cache.MemberChanged += (locator, member) => ((DefaultFrontsideLocator)locator).MemberChanged(member);
             IObjectInstance basket = New(cache, model, typeof(Basket));
             var items = new List<IObjectInstance>();
             foreach (decimal price in new[] { 0.5m, 2m, 3m })
