@@ -18,6 +18,7 @@ namespace Eco.Example
             EcoTypeSystem broken = Load(typeof(BrokenSpace));
             PrintErrors(broken);
             ObjectsDemo.Run();
+            OclDemo.Run();
             StateMachineDemo.Run();
             UndoDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;

@@ -57,6 +57,7 @@ namespace Eco.Example
 
     /// <summary>An order: opened, then paid once its total is positive, then shipped.</summary>
     [UmlElement(Id = "order")]
+    [UmlMetaAttribute("constraint", "HasNumber=self.Number > 0")]
     [StateMachine(@"<StateMachine Name=""Order"" StateAttribute=""State"">
   <Vertexes>
     <Vertex Kind=""VertexKindInitialState"" Name=""Start"" />
