@@ -4,8 +4,8 @@ namespace Eco.Example
     using System.Collections.Generic;
     using System.Linq;
     using Eco.Cache;
-    using Eco.Framework;
     using Eco.Internal;
+    using Eco.MemoryPersistenceMapper;
     using Eco.ObjectImplementation;
     using Eco.ObjectRepresentation;
     using Eco.Services;
@@ -30,54 +30,10 @@ namespace Eco.Example
             public void Receive(object sender, EventArgs e) => Console.WriteLine("  subscriber told: " + what + " changed");
         }
 
-        /// <summary>The parts of a Shop space: its model, front side, undo and services.</summary>
-        internal sealed class Space
+        /// <summary>A Shop space kept in memory.</summary>
+        internal static DemoSpace NewSpace()
         {
-            public EcoTypeSystem Model;
-            public DefaultFrontsidePolicy Frontside;
-            public UndoImpl Undo;
-
-            /// <summary>A new object of the model class behind <paramref name="type"/>, set up as the class policy sets up objects without object code.</summary>
-            public IObjectInstance New(Type type)
-            {
-                ICache cache = Frontside.Cache;
-                Locator locator = cache.CreateNewObject((IClass)Model.GetClassifierByType(type));
-                cache.SetExistenceState(locator, ExistenceState.ActuallyExists);
-                ((IContent)locator).LoopbackValid();
-                return (IObjectInstance)locator;
-            }
-        }
-
-        /// <summary>Builds a Shop space kept in memory.</summary>
-        internal static Space NewSpace()
-        {
-            var space = new Space();
-            space.Model = (EcoTypeSystem)new TypeSystemServiceImpl(typeof(ShopSpace)).get_TypeSystem();
-            var services = new EcoServiceProvider();
-            var subscriptions = new AutoSubscriptionServiceImpl();
-            var variables = new VariableFactoryServiceImpl(space.Model);
-            services.RegisterEcoService(typeof(IAutoSubscriptionService), subscriptions);
-            services.RegisterEcoService(typeof(IVariableFactoryService), variables);
-            var factory = new DefaultLocatorFactoryImpl();
-            var cache = new CacheImpl(space.Model, space.Model.TopSortedClasses, factory.CreateLocator);
-            space.Undo = new UndoImpl(space.Model);
-            space.Undo.set_Cache(cache);
-            space.Frontside = factory.Owner = new DefaultFrontsidePolicy(space.Undo.get_UndoableCache(), space.Model, services);
-            space.Frontside.PersistenceHandler = new TBoldSystemPersistenceHandler(space.Model)
-            {
-                Cache = cache,
-                FetchHandler = new TBoldFetchedBlockHandler { Cache = cache },
-            };
-            space.Undo.set_ObjectRepresentationProvider(factory.Owner);
-            space.Undo.Activate();
-            var ocl = new TBoldOclService(space.Model);
-            ocl.set_AutoSubscriptionService(subscriptions);
-            ocl.set_VariableFactory(variables);
-            ocl.set_UndoService(space.Undo.get_UndoService());
-            services.RegisterEcoService(typeof(IOclService), ocl);
-            services.RegisterEcoService(typeof(IActionLanguageService), new TBoldActionService(space.Model, ocl));
-            services.RegisterEcoService(typeof(IUndoService), space.Undo.get_UndoService());
-            return space;
+            return new DemoSpace(DemoSpace.LoadModel(), new MemoryMapper());
         }
 
         /// <summary>Makes a customer with orders and prints what the space gives back.</summary>
@@ -85,7 +41,7 @@ namespace Eco.Example
         {
             Console.WriteLine();
             Console.WriteLine("Objects in a Shop space:");
-            Space space = NewSpace();
+            DemoSpace space = NewSpace();
             IObjectInstance ann = space.New(typeof(Customer));
             ann.Properties["Name"].AsObject = "Ann";
             ann.Properties["Since"].AsObject = new DateTime(2026, 1, 5);
@@ -110,6 +66,7 @@ namespace Eco.Example
             orders.Move(0, 2);
             Console.WriteLine("  order at index 0 moved to index 2: Orders = " + Numbers(orders));
 
+            Console.WriteLine("  derived OrderCount = " + ann.Properties["OrderCount"].AsObject);
             made[1].Properties["Total"].SubscribeToValue(new Printer("order 2's Total"));
             made[1].Properties["Total"].AsObject = 25m;
             Console.WriteLine("  order 2's Total now " + made[1].Properties["Total"].AsObject);
@@ -128,7 +85,7 @@ namespace Eco.Example
             Console.WriteLine("  Ann deleted; orders left in the space: " + made.Count(o => Exists(space, o)) + " of " + made.Count);
         }
 
-        private static bool Exists(Space space, IObjectInstance obj)
+        private static bool Exists(DemoSpace space, IObjectInstance obj)
         {
             Locator locator = space.Frontside.LocatorForIObject(obj);
             return space.Frontside.Cache.Contains(locator);

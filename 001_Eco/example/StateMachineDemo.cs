@@ -14,7 +14,7 @@ namespace Eco.Example
         {
             Console.WriteLine();
             Console.WriteLine("An order's state machine:");
-            ObjectsDemo.Space space = ObjectsDemo.NewSpace();
+            DemoSpace space = ObjectsDemo.NewSpace();
             IObjectInstance order = space.New(typeof(Order));
             order.Properties["Number"].AsObject = 7;
             IObjectStateMachine machine = ((DefaultFrontsideLocator)order).get_StateMachine();
@@ -26,23 +26,25 @@ namespace Eco.Example
             Fire(space, order, machine, "Ship");
         }
 
-        private static void Fire(ObjectsDemo.Space space, IObjectInstance order, IObjectStateMachine machine, string trigger)
+        private static void Fire(DemoSpace space, IObjectInstance order, IObjectStateMachine machine, string trigger)
         {
             string before = (string)order.Properties["State"].AsObject;
+            bool valid = machine.GetTriggers().Cast<ITrigger>().Any(t => t.Name == trigger);
+            Console.WriteLine("  " + trigger + " in " + before + ": " + (!valid ? "not a trigger of this state" : machine.CanTrigger(trigger, new object[0]) ? "guard holds" : "guard does not hold"));
             try
             {
                 machine.Trigger(trigger, new object[0]);
                 if (!space.Frontside.Cache.Contains(space.Frontside.LocatorForIObject(order)))
                 {
-                    Console.WriteLine("  " + trigger + ": " + before + " -> final state reached; the finished order left the space");
+                    Console.WriteLine("    fired: " + before + " -> final state reached; the finished order left the space");
                     return;
                 }
-                Console.WriteLine("  " + trigger + " (Total " + order.Properties["Total"].AsObject + "): " + before + " -> " + order.Properties["State"].AsObject
+                Console.WriteLine("    fired (Total " + order.Properties["Total"].AsObject + "): " + before + " -> " + order.Properties["State"].AsObject
                     + (order.Properties["PaidOn"].AsObject != null ? ", PaidOn set" : string.Empty));
             }
             catch (Exception refused)
             {
-                Console.WriteLine("  " + trigger + " (Total " + order.Properties["Total"].AsObject + ") refused in " + before + ": " + refused.GetType().Name + " " + refused.Message
+                Console.WriteLine("    refused (Total " + order.Properties["Total"].AsObject + "): " + refused.GetType().Name + " " + refused.Message
                     + "; State still " + order.Properties["State"].AsObject);
             }
         }

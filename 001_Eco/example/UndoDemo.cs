@@ -13,7 +13,7 @@ namespace Eco.Example
         {
             Console.WriteLine();
             Console.WriteLine("Undo blocks:");
-            ObjectsDemo.Space space = ObjectsDemo.NewSpace();
+            DemoSpace space = ObjectsDemo.NewSpace();
             var undo = (TBoldUndoHandler)space.Undo.get_UndoService();
             IObjectInstance ann = space.New(typeof(Customer));
             IObjectInstance order = space.New(typeof(Order));

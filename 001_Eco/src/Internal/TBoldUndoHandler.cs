@@ -1,6 +1,7 @@
 namespace Eco.Internal
 {
     using System;
+    using System.Collections.Generic;
     using Borland.Delphi;
     using Eco.Cache;
     using Eco.Framework;
@@ -15,8 +16,7 @@ namespace Eco.Internal
     [TUnitName("Eco.Internal.BoldUndoHandler")]
     public class TBoldUndoHandler : EcoSpacePartWithTypeSystem, IUndoService, IUndohandler
     {
-        private int fTransactionNesting;
-        private TBoldFreeStandingValueSpace fTransactionSpace;
+        private readonly List<TBoldFreeStandingValueSpace> fTransactionSpaces = new List<TBoldFreeStandingValueSpace>();
 
         /// <summary>Sets the model; the cache is set before activation.</summary>
         public TBoldUndoHandler(IEcoTypeSystem TypeSystem) : base(TypeSystem)
@@ -41,40 +41,33 @@ namespace Eco.Internal
         public TBoldUndoState State { get; private set; }
 
         /// <summary>Whether a transaction is open.</summary>
-        public bool InTransaction => fTransactionNesting > 0;
+        public bool InTransaction => fTransactionSpaces.Count > 0;
 
-        /// <summary>Opens a transaction; transactions nest, and only the outermost records values.</summary>
+        /// <summary>Opens a transaction; transactions nest, and each records the values members had when it started.</summary>
         public void StartTransaction()
         {
-            if (fTransactionNesting++ == 0)
-            {
-                fTransactionSpace = new TBoldFreeStandingValueSpace();
-            }
+            fTransactionSpaces.Add(new TBoldFreeStandingValueSpace());
         }
 
         /// <summary>Closes a transaction, keeping its changes.</summary>
         public void CommitTransaction()
         {
-            if (fTransactionNesting == 0)
+            if (!InTransaction)
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToCommitTransaction"));
             }
-            if (--fTransactionNesting == 0)
-            {
-                fTransactionSpace = null;
-            }
+            fTransactionSpaces.RemoveAt(fTransactionSpaces.Count - 1);
         }
 
-        /// <summary>Ends every open transaction and puts back the values members had when the outermost one started.</summary>
+        /// <summary>Ends the innermost transaction and puts back the values members had when it started.</summary>
         public void RollbackTransaction()
         {
-            if (fTransactionNesting == 0)
+            if (!InTransaction)
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToRollbackTransaction"));
             }
-            TBoldFreeStandingValueSpace space = fTransactionSpace;
-            fTransactionNesting = 0;
-            fTransactionSpace = null;
+            TBoldFreeStandingValueSpace space = fTransactionSpaces[fTransactionSpaces.Count - 1];
+            fTransactionSpaces.RemoveAt(fTransactionSpaces.Count - 1);
             Restore(space, TBoldUndoState.busUndoing);
         }
 
@@ -152,9 +145,9 @@ namespace Eco.Internal
         public void HandleCacheMember(ICache cache, Locator locator, IStructuralFeature StructuralFeature)
         {
             int index = StructuralFeature.IndexInAllStructuralFeatures;
-            if (fTransactionSpace != null)
+            foreach (TBoldFreeStandingValueSpace space in fTransactionSpaces)
             {
-                RecordMember(Record(fTransactionSpace, cache, locator), cache, locator, index);
+                RecordMember(Record(space, cache, locator), cache, locator, index);
             }
             if (State == TBoldUndoState.busNormal)
             {
@@ -167,9 +160,9 @@ namespace Eco.Internal
         /// <summary>Records an object's states before they change; a new object is recorded as not yet existing.</summary>
         public void HandleCacheObject(ICache cache, Locator locator, bool RegardAsExisting)
         {
-            if (fTransactionSpace != null)
+            foreach (TBoldFreeStandingValueSpace space in fTransactionSpaces)
             {
-                RecordObject(fTransactionSpace, cache, locator, RegardAsExisting);
+                RecordObject(space, cache, locator, RegardAsExisting);
             }
             if (State == TBoldUndoState.busNormal)
             {
