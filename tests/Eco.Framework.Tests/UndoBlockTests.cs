@@ -14,18 +14,7 @@ namespace Eco.Framework.Tests
         [Fact]
         public void BlocksUndoRedoAndMerge()
         {
-            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
-            var factory = new DefaultLocatorFactoryImpl();
-            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
-            factory.Owner = new DefaultFrontsidePolicy(cache, model, new EcoServiceProvider());
-            var undo = new UndoImpl(model);
-            undo.set_Cache(cache);
-            undo.set_ObjectRepresentationProvider(factory.Owner);
-            undo.Activate();
-            ICache undoable = undo.get_UndoableCache();
-            var handler = (TBoldUndoHandler)undo.get_UndoService();
-            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
-            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            (ICache undoable, TBoldUndoHandler handler, IClass bookClass, IStructuralFeature state) = Space();
             Locator first = undoable.CreateNewObject(bookClass);
             Locator second = undoable.CreateNewObject(bookClass);
             undoable.SetCurrentValue(first, state, "In");
@@ -50,6 +39,41 @@ namespace Eco.Framework.Tests
             handler.SetCheckPoint("found");
             undoable.SetCurrentValue(first, state, "In");
             Assert.Throws<InvalidOperationException>(() => handler.UndoBlock("lend"));
+        }
+
+        [Fact]
+        public void InnerRollbackPutsBackOnlyTheInnerChanges()
+        {
+            (ICache undoable, TBoldUndoHandler handler, IClass bookClass, IStructuralFeature state) = Space();
+            Locator book = undoable.CreateNewObject(bookClass);
+            undoable.SetCurrentValue(book, state, "In");
+
+            handler.StartTransaction();
+            undoable.SetCurrentValue(book, state, "Out");
+            handler.StartTransaction();
+            undoable.SetCurrentValue(book, state, "Lost");
+            handler.RollbackTransaction();
+            Assert.Equal("Out", undoable.GetCurrentValue(book, state));
+            handler.RollbackTransaction();
+            Assert.Equal("In", undoable.GetCurrentValue(book, state));
+            Assert.Throws<InvalidOperationException>(() => handler.RollbackTransaction());
+        }
+
+        private static (ICache, TBoldUndoHandler, IClass, IStructuralFeature) Space()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
+            factory.Owner = new DefaultFrontsidePolicy(cache, model, new EcoServiceProvider());
+            var undo = new UndoImpl(model);
+            undo.set_Cache(cache);
+            undo.set_ObjectRepresentationProvider(factory.Owner);
+            undo.Activate();
+            ICache undoable = undo.get_UndoableCache();
+            var handler = (TBoldUndoHandler)undo.get_UndoService();
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            return (undoable, handler, bookClass, state);
         }
     }
 }
