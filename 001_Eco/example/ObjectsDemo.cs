@@ -8,10 +8,7 @@ namespace Eco.Example
     using Eco.MemoryPersistenceMapper;
     using Eco.ObjectImplementation;
     using Eco.ObjectRepresentation;
-    using Eco.Services;
     using Eco.Subscription;
-    using Eco.UmlRt;
-    using Eco.UmlRt.Impl;
 
     /// <summary>Makes Shop objects in a space and works with their members, links, subscriptions and deletion.</summary>
     public static class ObjectsDemo

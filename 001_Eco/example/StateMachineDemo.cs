@@ -6,10 +6,10 @@ namespace Eco.Example
     using Eco.ObjectRepresentation;
     using Eco.UmlRt;
 
-    /// <summary>Drives an order through its state machine, then undoes and redoes named blocks of changes.</summary>
+    /// <summary>Drives an order through its state machine: guards, triggers the state lacks, effects and the final state.</summary>
     public static class StateMachineDemo
     {
-        /// <summary>Fires the order's triggers and works with undo blocks.</summary>
+        /// <summary>Fires the order's triggers before and after its total is set.</summary>
         public static void Run()
         {
             Console.WriteLine();
