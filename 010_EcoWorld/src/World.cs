@@ -21,6 +21,7 @@ namespace Eco.World
         static WorldData data;
         static readonly List<Block> palette = new List<Block>();
         static readonly object sync = new object();
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk> chunks = new System.Collections.Concurrent.ConcurrentDictionary<Vector3i, WorldChunk>();
 
         /// <summary>Called with the position of every block that changes.</summary>
         public static ThreadSafeAction<WrappedWorldPosition3i> OnBlockChanged { get; } = new ThreadSafeAction<WrappedWorldPosition3i>();
@@ -28,7 +29,7 @@ namespace Eco.World
         /// <summary>The height of the highest block that is not empty in each column (x, z); -1 for an empty column.</summary>
         public static Array2D<int> MaxYCache { get; private set; }
 
-        /// <summary>The water surface in each column (x, z): one above its highest water block; 0 for a column without water.</summary>
+        /// <summary>The water surface in each column (x, z): the height of its highest water block; 0 for a column without water.</summary>
         public static Array2D<int> MaxWaterHeight { get; private set; }
 
         /// <summary>The edge length, in blocks, of the cubes the world is counted in.</summary>
@@ -112,9 +113,10 @@ namespace Eco.World
                 var column = VoxelWorld.GetWrappedWorldPosition(pos).XZ;
                 if (!(palette[typeIndex] is EmptyBlock)) MaxYCache[column] = System.Math.Max(MaxYCache[column], pos.y);
                 else if (MaxYCache[column] == pos.y) MaxYCache[column] = GetTopPos(column).y;
-                if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y + 1);
-                else if (MaxWaterHeight[column] == pos.y + 1) MaxWaterHeight[column] = GetWaterSurface(column);
+                if (palette[typeIndex].IsWater()) MaxWaterHeight[column] = System.Math.Max(MaxWaterHeight[column], pos.y);
+                else if (MaxWaterHeight[column] == pos.y) MaxWaterHeight[column] = GetWaterSurface(column);
             }
+            GetChunkWorld(pos).LastUpdated = DateTime.Now;
             WrappedWorldPosition3i.TryCreate(pos, out var changed);
             OnBlockChanged.Invoke(changed);
             return true;
@@ -145,6 +147,14 @@ namespace Eco.World
             return new Vector3i(column.x, -1, column.y);
         }
 
+        /// <summary>The chunk holding a position; null above or below the world.</summary>
+        public static WorldChunk GetChunkWorld(Vector3i pos)
+        {
+            if (IndexOf(pos) < 0) return null;
+            var wrapped = VoxelWorld.GetWrappedWorldPosition(pos);
+            return chunks.GetOrAdd(new Vector3i(wrapped.x / ChunkSize, wrapped.y / ChunkSize, wrapped.z / ChunkSize), _ => new WorldChunk());
+        }
+
         /// <summary>Makes a saved world the current one.</summary>
         public static void Use(WorldData loaded)
         {
@@ -168,7 +178,7 @@ namespace Eco.World
         static int GetWaterSurface(Vector2i column)
         {
             for (var y = VoxelSize.y - 1; y >= 0; y--)
-                if (GetBlock(new Vector3i(column.x, y, column.y)).IsWater()) return y + 1;
+                if (GetBlock(new Vector3i(column.x, y, column.y)).IsWater()) return y;
             return 0;
         }
 
