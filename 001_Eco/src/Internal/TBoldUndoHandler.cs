@@ -1,6 +1,7 @@
 namespace Eco.Internal
 {
     using System;
+    using System.Collections.Generic;
     using Borland.Delphi;
     using Eco.Cache;
     using Eco.Framework;
@@ -15,8 +16,7 @@ namespace Eco.Internal
     [TUnitName("Eco.Internal.BoldUndoHandler")]
     public class TBoldUndoHandler : EcoSpacePartWithTypeSystem, IUndoService, IUndohandler
     {
-        private int fTransactionNesting;
-        private TBoldFreeStandingValueSpace fTransactionSpace;
+        private readonly List<TBoldFreeStandingValueSpace> fTransactionSpaces = new List<TBoldFreeStandingValueSpace>();
 
         /// <summary>Sets the model; the cache is set before activation.</summary>
         public TBoldUndoHandler(IEcoTypeSystem TypeSystem) : base(TypeSystem)
@@ -41,41 +41,34 @@ namespace Eco.Internal
         public TBoldUndoState State { get; private set; }
 
         /// <summary>Whether a transaction is open.</summary>
-        public bool InTransaction => fTransactionNesting > 0;
+        public bool InTransaction => fTransactionSpaces.Count > 0;
 
-        /// <summary>Opens a transaction; transactions nest, and only the outermost records values.</summary>
+        /// <summary>Opens a transaction; transactions nest, and each records the values members had when it started.</summary>
         public void StartTransaction()
         {
-            if (fTransactionNesting++ == 0)
-            {
-                fTransactionSpace = new TBoldFreeStandingValueSpace();
-            }
+            fTransactionSpaces.Add(new TBoldFreeStandingValueSpace());
         }
 
         /// <summary>Closes a transaction, keeping its changes.</summary>
         public void CommitTransaction()
         {
-            if (fTransactionNesting == 0)
+            if (!InTransaction)
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToCommitTransaction"));
             }
-            if (--fTransactionNesting == 0)
-            {
-                fTransactionSpace = null;
-            }
+            fTransactionSpaces.RemoveAt(fTransactionSpaces.Count - 1);
         }
 
-        /// <summary>Ends every open transaction and puts back the values members had when the outermost one started.</summary>
+        /// <summary>Ends the innermost transaction and puts back the values members had when it started.</summary>
         public void RollbackTransaction()
         {
-            if (fTransactionNesting == 0)
+            if (!InTransaction)
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sUnmatchedCallToRollbackTransaction"));
             }
-            TBoldFreeStandingValueSpace space = fTransactionSpace;
-            fTransactionNesting = 0;
-            fTransactionSpace = null;
-            Restore(space);
+            TBoldFreeStandingValueSpace space = fTransactionSpaces[fTransactionSpaces.Count - 1];
+            fTransactionSpaces.RemoveAt(fTransactionSpaces.Count - 1);
+            Restore(space, TBoldUndoState.busUndoing);
         }
 
         /// <summary>Refuses block operations while a transaction is open.</summary>
@@ -85,6 +78,60 @@ namespace Eco.Internal
             {
                 throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sCannotCommit"));
             }
+        }
+
+        /// <summary>Starts a named block: the changes that follow are recorded in it.</summary>
+        public void SetCheckPoint(string blockName)
+        {
+            EnsureNotInTransaction();
+            if (string.IsNullOrEmpty(blockName))
+            {
+                throw new ArgumentException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sInvalidBlockName"));
+            }
+            UndoList.AddBlock(blockName, null);
+        }
+
+        /// <summary>Puts back the values a block of the undo list recorded; the values it replaces go to a redo block of the same name.</summary>
+        public void UndoBlock(string blockName)
+        {
+            Replay(UndoList, RedoList, blockName, TBoldUndoState.busUndoing);
+        }
+
+        /// <summary>Puts back the values an undone block replaced; the block goes back to the undo list.</summary>
+        public void RedoBlock(string blockName)
+        {
+            Replay(RedoList, UndoList, blockName, TBoldUndoState.busRedoing);
+        }
+
+        /// <summary>
+        /// The block is first moved to the top of its list, which fails when a later block touches
+        /// the same objects; then the current values of every member it holds are kept in a block of
+        /// the other list, and the block's values are put back.
+        /// </summary>
+        private void Replay(TBoldUndoBlockList from, TBoldUndoBlockList to, string blockName, TBoldUndoState state)
+        {
+            EnsureNotInTransaction();
+            if (!from.CanMoveToTop(from.AssertedIndexOf(blockName)))
+            {
+                throw new InvalidOperationException(Borland.Delphi.Units.System.LoadResString(typeof(Units.UndoConst), "Eco.Internal.UndoConst:sCannotMoveToTop"));
+            }
+            from.MoveToTop(blockName);
+            TBoldUndoBlock block = from.CurrentBlock;
+            TBoldUndoBlock opposite = to.AddBlock(blockName, null);
+            foreach (Locator locator in block.ValueSpace.AllLocators())
+            {
+                TBoldFreeStandingObjectContents recorded = block.ValueSpace.GetFSObjectContentsByObjectId(locator);
+                TBoldFreeStandingObjectContents current = Record(opposite.ValueSpace, Cache, locator);
+                for (int i = 0; i < recorded.MemberCount; i++)
+                {
+                    if (recorded[i] != null)
+                    {
+                        RecordMember(current, Cache, locator, i);
+                    }
+                }
+            }
+            from.InternalRemoveBlock(blockName);
+            Restore(block.ValueSpace, state);
         }
 
         /// <summary>Saved objects can no longer be undone: blocks holding them are dropped.</summary>
@@ -98,9 +145,9 @@ namespace Eco.Internal
         public void HandleCacheMember(ICache cache, Locator locator, IStructuralFeature StructuralFeature)
         {
             int index = StructuralFeature.IndexInAllStructuralFeatures;
-            if (fTransactionSpace != null)
+            foreach (TBoldFreeStandingValueSpace space in fTransactionSpaces)
             {
-                RecordMember(Record(fTransactionSpace, cache, locator), cache, locator, index);
+                RecordMember(Record(space, cache, locator), cache, locator, index);
             }
             if (State == TBoldUndoState.busNormal)
             {
@@ -113,9 +160,9 @@ namespace Eco.Internal
         /// <summary>Records an object's states before they change; a new object is recorded as not yet existing.</summary>
         public void HandleCacheObject(ICache cache, Locator locator, bool RegardAsExisting)
         {
-            if (fTransactionSpace != null)
+            foreach (TBoldFreeStandingValueSpace space in fTransactionSpaces)
             {
-                RecordObject(fTransactionSpace, cache, locator, RegardAsExisting);
+                RecordObject(space, cache, locator, RegardAsExisting);
             }
             if (State == TBoldUndoState.busNormal)
             {
@@ -157,9 +204,9 @@ namespace Eco.Internal
         }
 
         /// <summary>Puts the recorded values and states back into the cache.</summary>
-        private void Restore(TBoldFreeStandingValueSpace space)
+        private void Restore(TBoldFreeStandingValueSpace space, TBoldUndoState state)
         {
-            State = TBoldUndoState.busUndoing;
+            State = state;
             try
             {
                 foreach (Locator locator in space.AllLocators())
