@@ -44,6 +44,7 @@ namespace Eco.Example
                 PersistenceMapper = mapper,
                 FetchHandler = new TBoldFetchedBlockHandler { Cache = Cache },
                 OptimisticLockHandler = new TBoldOptimisticLockHandler { Cache = Cache },
+                ChangeHandler = new ChangeHandlerImpl(Cache),
             };
             Frontside.PersistenceHandler = Persistence;
             services.RegisterEcoService(typeof(IOclService), Ocl);

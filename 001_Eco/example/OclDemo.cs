@@ -27,7 +27,8 @@ namespace Eco.Example
         {
             Console.WriteLine();
             Console.WriteLine("OCL over a customer and its orders:");
-            var space = new DemoSpace(DemoSpace.LoadModel(), new MemoryMapper());
+            EcoTypeSystem model = DemoSpace.LoadModel();
+            var space = new DemoSpace(model, new MemoryMapper(model));
             TBoldOclService ocl = space.Ocl;
             TBoldActionService action = space.Action;
 

@@ -19,6 +19,7 @@ namespace Eco.Example
             PrintErrors(broken);
             ObjectsDemo.Run();
             OclDemo.Run();
+            PersistenceDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;
         }
 

@@ -20,7 +20,7 @@ namespace Eco.Framework.Tests
         public void SavedObjectsAreFetchedIntoAnotherCache()
         {
             EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
-            var mapper = new MemoryMapper();
+            var mapper = new MemoryMapper(model);
             var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
             var shelfClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Shelf));
             IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");

@@ -5,7 +5,10 @@ namespace Eco.MemoryPersistenceMapper
     using System.Collections.Generic;
     using Eco.DataRepresentation;
     using Eco.Framework;
+    using System.Linq;
     using Eco.Persistence;
+    using Eco.UmlRt;
+    using Eco.UmlRt.Impl;
 
     /// <summary>
     /// A store kept in memory: the members of each object by its key, the timestamp of the save that
@@ -16,7 +19,14 @@ namespace Eco.MemoryPersistenceMapper
         private readonly Dictionary<object, ObjectContents> rows = new Dictionary<object, ObjectContents>();
         private readonly List<KeyValuePair<int, DBChange>> changeLog = new List<KeyValuePair<int, DBChange>>();
         private readonly List<DateTime> saveTimes = new List<DateTime> { DateTime.Now };
+        private readonly EcoTypeSystem model;
         private int nextKey = 1;
+
+        /// <summary>A store for objects of the model; the model tells which stored single ends make up a multi end.</summary>
+        public MemoryMapper(EcoTypeSystem model)
+        {
+            this.model = model;
+        }
 
         /// <summary>Answers the retrieve conditions handed to FetchIDListWithCondition: the keys of the objects that meet it.</summary>
         public Func<AbstractCondition, IEnumerable<ObjectContents>, IEnumerable<ObjectId>> ConditionEvaluator { get; set; }
@@ -54,6 +64,14 @@ namespace Eco.MemoryPersistenceMapper
                         contents.SetMember(i, row.GetMember(i));
                     }
                 }
+                IStructuralFeatureCollection features = ClassOf(id).AllStructuralFeatures;
+                foreach (int i in memberIds ?? new int[0])
+                {
+                    if (!row.HasMember(i) && features[i] is IAssociationEnd end && !end.Multiplicity.IsSingle)
+                    {
+                        contents.SetMember(i, new MultiAssociationEnd(LinkedTo(id, end.OppositeEnd)));
+                    }
+                }
             }
         }
 
@@ -74,7 +92,7 @@ namespace Eco.MemoryPersistenceMapper
                 }
                 foreach (int i in expected.MemberIndexes)
                 {
-                    if (!Same(expected.GetMember(i), row.GetMember(i)))
+                    if (row.HasMember(i) && !Same(expected.GetMember(i), row.GetMember(i)))
                     {
                         conflicts.Add(row);
                         break;
@@ -185,6 +203,30 @@ namespace Eco.MemoryPersistenceMapper
             {
                 version++;
             }
+        }
+
+        private IClass ClassOf(ObjectId id)
+        {
+            return (IClass)model.TopSortedClasses[id.ClassId];
+        }
+
+        /// <summary>The stored objects whose single end (the opposite of a multi end) points at the object, in their order.</summary>
+        private ObjectIdList LinkedTo(ObjectId id, IAssociationEnd opposite)
+        {
+            var linked = new List<KeyValuePair<int, ObjectId>>();
+            foreach (ObjectContents row in rows.Values)
+            {
+                if (ClassOf(row.ObjectId).ConformsTo(opposite.Owner) && row.GetMember(opposite.IndexInAllStructuralFeatures) is SingleAssociationEnd end && Equals(end.Id?.Key, id.Key))
+                {
+                    linked.Add(new KeyValuePair<int, ObjectId>(end.OrderNo, row.ObjectId));
+                }
+            }
+            var ids = new ObjectIdList();
+            foreach (KeyValuePair<int, ObjectId> entry in linked.OrderBy(e => e.Key))
+            {
+                ids.Add(entry.Value);
+            }
+            return ids;
         }
 
         private static object Stored(object value)

@@ -1,0 +1,72 @@
+namespace Eco.Framework.Tests
+{
+    using System.Collections;
+    using Eco.Cache;
+    using Eco.Framework;
+    using Eco.Internal;
+    using Eco.MemoryPersistenceMapper;
+    using Eco.UmlRt;
+    using Eco.UmlRt.Impl;
+    using Xunit;
+
+    /// <summary>The in-memory store: multi links from stored single ends, deletes seen on a new fetch, conflicting saves refused.</summary>
+    public class MemoryMapperTests
+    {
+        [Fact]
+        public void ChangesDeletesAndConflictsReachTheOtherCache()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            var mapper = new MemoryMapper(model);
+            var shelfClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Shelf));
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            IStructuralFeature books = shelfClass.AllStructuralFeatures.GetItemByName("Books");
+            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            IStructuralFeature shelfOfBook = bookClass.AllStructuralFeatures.GetItemByName("Shelf");
+            (CacheImpl first, TBoldSystemPersistenceHandler firstHandler) = Space(model, mapper);
+            Locator shelf = first.CreateNewObject(shelfClass);
+            Locator kept = first.CreateNewObject(bookClass);
+            Locator gone = first.CreateNewObject(bookClass);
+            foreach (Locator book in new[] { kept, gone })
+            {
+                first.SetCurrentValue(book, state, "In");
+                first.SetCurrentValue(book, shelfOfBook, shelf);
+            }
+            firstHandler.UpdateDatabaseWithList(shelf, kept, gone);
+            (CacheImpl second, TBoldSystemPersistenceHandler secondHandler) = Space(model, mapper);
+            Locator shelfThere = second.GetEnsuredLocatorById(first.GetIdByLocator(shelf));
+            secondHandler.Fetch(new[] { shelfThere }, new[] { books.IndexInAllStructuralFeatures }, FetchStrategy.fsEager);
+            Assert.Equal(2, ((IList)second.GetCurrentValue(shelfThere, books)).Count);
+
+            first.SetCurrentValue(kept, state, "Out");
+            first.SetExistenceState(gone, Eco.Cache.ExistenceState.Deleted);
+            first.SetPersistenceState(gone, PersistenceState.Modified);
+            firstHandler.UpdateDatabaseWithList(kept, gone);
+            Locator keptThere = second.GetEnsuredLocatorById(first.GetIdByLocator(kept));
+            Locator goneThere = second.GetEnsuredLocatorById(first.GetIdByLocator(gone));
+            secondHandler.Fetch(new[] { keptThere, goneThere }, new[] { state.IndexInAllStructuralFeatures }, FetchStrategy.fsEager);
+            Assert.Equal("Out", second.GetCurrentValue(keptThere, state));
+            Assert.Equal(Eco.Cache.ExistenceState.Deleted, second.GetExistenceState(goneThere));
+
+            second.SetCurrentValue(keptThere, state, "Lost");
+            first.SetCurrentValue(kept, state, "In");
+            firstHandler.UpdateDatabaseWithList(kept);
+            Assert.Throws<OptimisticLockException>(() => secondHandler.UpdateDatabaseWithList(keptThere));
+        }
+
+        private static (CacheImpl, TBoldSystemPersistenceHandler) Space(EcoTypeSystem model, MemoryMapper mapper)
+        {
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator) { Persistent = true };
+            factory.Owner = new DefaultFrontsidePolicy(cache, model, new EcoServiceProvider());
+            var handler = new TBoldSystemPersistenceHandler(model)
+            {
+                Cache = cache,
+                PersistenceMapper = mapper,
+                FetchHandler = new TBoldFetchedBlockHandler { Cache = cache },
+                OptimisticLockHandler = new TBoldOptimisticLockHandler { Cache = cache },
+                ChangeHandler = new ChangeHandlerImpl(cache),
+            };
+            return (cache, handler);
+        }
+    }
+}
