@@ -47,6 +47,8 @@ namespace Eco.Example
                 ChangeHandler = new ChangeHandlerImpl(Cache),
             };
             Frontside.PersistenceHandler = Persistence;
+            Ocl.set_PersistenceService(new PersistenceServiceImpl(Persistence, Frontside));
+            Query = new TBoldOclPsService(model, Ocl);
             services.RegisterEcoService(typeof(IOclService), Ocl);
             services.RegisterEcoService(typeof(IActionLanguageService), Action);
             services.RegisterEcoService(typeof(IUndoService), Undo.get_UndoService());
@@ -69,6 +71,9 @@ namespace Eco.Example
 
         /// <summary>The action language.</summary>
         public TBoldActionService Action { get; }
+
+        /// <summary>Queries the store by OCL conditions.</summary>
+        public TBoldOclPsService Query { get; }
 
         /// <summary>Persistence.</summary>
         public TBoldSystemPersistenceHandler Persistence { get; }

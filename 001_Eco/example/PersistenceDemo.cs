@@ -45,6 +45,18 @@ namespace Eco.Example
             Fetch(second, annThere);
             Console.WriteLine("  after a refresh the second space sees orders " + Orders(second, annThere));
 
+            var third = new DemoSpace(model, mapper);
+            foreach (string query in new[] { "Order.allInstances->select(o | o.Total > 12)", "Order.allInstances->select(o | o.Customer.Name = 'Ann' and o.Total < 18)", "Customer.allInstances->select(c | c.Orders->exists(o | o.Total > 18))" })
+            {
+                var found = new ArrayList();
+                foreach (IObjectInstance order in third.Query.Execute(query))
+                {
+                    Fetch(third, order);
+                    found.Add(order.UmlClass.Name + " " + order.Properties[0].AsObject);
+                }
+                Console.WriteLine("  a third space asks the store " + query + ": [" + string.Join(", ", found.ToArray()) + "]");
+            }
+
             IObjectInstance orderThere = second.Object(first.IdOf(orders[0]));
             orderThere.Properties["Total"].AsObject = 50m;
             orders[0].Properties["Total"].AsObject = 16m;
@@ -59,10 +71,9 @@ namespace Eco.Example
             {
                 Console.WriteLine("  the second space's save of 50 is refused: " + refused.GetType().Name + " " + refused.Message);
             }
-            var third = new DemoSpace(model, mapper);
             IObjectInstance stored = third.Object(first.IdOf(orders[0]));
-            Fetch(third, stored);
-            Console.WriteLine("  a new space reads the stored Total " + stored.Properties["Total"].AsObject);
+            third.Persistence.Fetch(new[] { (Locator)stored }, new[] { stored.UmlClass.AllStructuralFeatures.GetItemByName("Total").IndexInAllStructuralFeatures }, FetchStrategy.fsEager);
+            Console.WriteLine("  the third space reads the stored Total " + stored.Properties["Total"].AsObject);
         }
 
         private static void Save(DemoSpace space, params IObjectInstance[] objects)

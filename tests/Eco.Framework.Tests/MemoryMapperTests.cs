@@ -1,6 +1,8 @@
 namespace Eco.Framework.Tests
 {
     using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
     using Eco.Cache;
     using Eco.Framework;
     using Eco.Internal;
@@ -51,6 +53,32 @@ namespace Eco.Framework.Tests
             first.SetCurrentValue(kept, state, "In");
             firstHandler.UpdateDatabaseWithList(kept);
             Assert.Throws<OptimisticLockException>(() => secondHandler.UpdateDatabaseWithList(keptThere));
+        }
+
+        [Fact]
+        public void RetrieveConditionIsAnsweredFromTheStoredObjects()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            model.GetEnsuredSimpleType(typeof(bool));
+            var mapper = new MemoryMapper(model);
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            (CacheImpl cache, TBoldSystemPersistenceHandler handler) = Space(model, mapper);
+            var books = new List<Locator>();
+            foreach (string value in new[] { "In", "Out", "In" })
+            {
+                Locator book = cache.CreateNewObject(bookClass);
+                cache.SetCurrentValue(book, state, value);
+                books.Add(book);
+            }
+            handler.UpdateDatabaseWithList(books.ToArray());
+            var ps = new TBoldOclPsService(model, new TBoldOclService(model));
+
+            ArrayList found = handler.GetAllWithCondition(ps.CreateRetrieveCondition(null, null, "Book.allInstances->select(b | b.State = 'In' and not (b.State = 'Lost'))"), -1, 0);
+
+            Assert.Equal(2, found.Count);
+            Assert.Contains(books[0], found.Cast<Locator>());
+            Assert.Contains(books[2], found.Cast<Locator>());
         }
 
         private static (CacheImpl, TBoldSystemPersistenceHandler) Space(EcoTypeSystem model, MemoryMapper mapper)

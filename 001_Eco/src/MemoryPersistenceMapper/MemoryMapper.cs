@@ -4,6 +4,7 @@ namespace Eco.MemoryPersistenceMapper
     using System.Collections;
     using System.Collections.Generic;
     using Eco.DataRepresentation;
+    using Eco.Internal;
     using Eco.Framework;
     using System.Linq;
     using Eco.Persistence;
@@ -27,9 +28,6 @@ namespace Eco.MemoryPersistenceMapper
         {
             this.model = model;
         }
-
-        /// <summary>Answers the retrieve conditions handed to FetchIDListWithCondition: the keys of the objects that meet it.</summary>
-        public Func<AbstractCondition, IEnumerable<ObjectContents>, IEnumerable<ObjectId>> ConditionEvaluator { get; set; }
 
         /// <summary>The timestamp of the latest save.</summary>
         public int Timestamp => saveTimes.Count - 1;
@@ -147,18 +145,23 @@ namespace Eco.MemoryPersistenceMapper
             result = new UpdateResult();
         }
 
-        /// <summary>The keys of the stored objects of the condition's class that meet it, from offset, at most maxResults (-1: all).</summary>
+        /// <summary>
+        /// The ids of the stored objects the condition's expression gives, evaluated on the stored
+        /// members, from offset, at most maxResults (-1: all).
+        /// </summary>
         public void FetchIDListWithCondition(AbstractCondition condition, out ObjectIdList ids, int maxResults, int offset)
         {
-            if (ConditionEvaluator == null)
+            var ocl = condition as TBoldOclCondition;
+            if (ocl == null)
             {
-                throw new NotSupportedException(condition.GetType().Name);
+                throw new NotSupportedException(condition?.GetType().Name);
             }
             ids = new ObjectIdList();
+            object result = new StoredConditionEvaluator(this).Evaluate(ocl.RootNode);
             int skipped = 0;
-            foreach (ObjectId id in ConditionEvaluator(condition, rows.Values))
+            foreach (object item in result as IEnumerable<object> ?? new[] { result })
             {
-                if (skipped++ < offset)
+                if (!(item is ObjectContents row) || skipped++ < offset)
                 {
                     continue;
                 }
@@ -166,7 +169,7 @@ namespace Eco.MemoryPersistenceMapper
                 {
                     break;
                 }
-                ids.Add(id);
+                ids.Add(row.ObjectId);
             }
         }
 
@@ -203,6 +206,36 @@ namespace Eco.MemoryPersistenceMapper
             {
                 version++;
             }
+        }
+
+        /// <summary>The stored row of an object, or null when it is not stored.</summary>
+        internal ObjectContents Row(ObjectId id)
+        {
+            return id != null && rows.TryGetValue(id.Key, out ObjectContents row) ? row : null;
+        }
+
+        /// <summary>The stored objects of a class and its subclasses.</summary>
+        internal List<object> AllOf(IClass umlClass)
+        {
+            return rows.Values.Where(r => ClassOf(r.ObjectId).ConformsTo(umlClass)).OrderBy(r => r.ObjectId.Key).Cast<object>().ToList();
+        }
+
+        /// <summary>The value of a stored member: objects as their rows, a multi end as the rows linked to the object.</summary>
+        internal object MemberValue(ObjectContents row, int index)
+        {
+            IStructuralFeature feature = ClassOf(row.ObjectId).AllStructuralFeatures[index];
+            if (feature is IAssociationEnd end && !end.Multiplicity.IsSingle && !row.HasMember(index))
+            {
+                return LinkedTo(row.ObjectId, end.OppositeEnd).Cast<ObjectId>().Select(Row).Cast<object>().ToList();
+            }
+            object value = row.GetMember(index);
+            return value is SingleAssociationEnd single ? Row(single.Id) : value;
+        }
+
+        /// <summary>The class with the model's index.</summary>
+        internal IClass ClassAt(int topSortedIndex)
+        {
+            return (IClass)model.TopSortedClasses[topSortedIndex];
         }
 
         private IClass ClassOf(ObjectId id)
