@@ -40,6 +40,7 @@ namespace Eco.Example
                 order.Properties["Number"].AsObject = ((IObjectList)ann.Properties["Orders"]).Count + 1;
                 order.Properties["Total"].AsObject = total;
                 order.Properties["Customer"].AsObject = ann.AsObject;
+                order.Properties["Priority"].AsObject = total > 10m ? Priority.Urgent : Priority.Normal;
             }
 
             foreach (string expression in new[]
@@ -56,6 +57,8 @@ namespace Eco.Example
                 "self.Name.ToUpper() + self.Name.Substring(1)",
                 "self.Orders->orderBy(o | o.Total)->collect(o | o.Number)",
                 "(7 + 3) * 2 div 3",
+                "self.Orders->select(o | o.Priority = Priority::Urgent)->collect(o | o.Number)",
+                "Priority::Low",
                 "if self.OrderCount > 2 then 'regular' else 'new' endif",
                 "let big = self.Orders->select(o | o.Total > 10) in big->size * 100",
                 "self.Orders->first().oclIsKindOf(Order)",

@@ -105,6 +105,10 @@ namespace Eco.Example
         [UmlMetaAttribute("aggregation", Eco.UmlRt.AggregationKind.Composite)]
         public Customer Customer { get; set; }
 
+        /// <summary>How soon the order is wanted.</summary>
+        [UmlElement(Index = 5)]
+        public Priority Priority { get; set; }
+
         /// <summary>Pays the order.</summary>
         [UmlElement]
         [UmlTaggedValue("Eco.IsTrigger", "true")]

@@ -85,7 +85,7 @@ namespace Eco.UmlRt.Impl
             var result = (SimpleType)SimpleTypes[type];
             if (result == null)
             {
-                result = new SimpleType(this, type);
+                result = type.IsEnum ? new EnumerationType(this, type) : new SimpleType(this, type);
                 SimpleTypes[type] = result;
                 classifiers.Add(result);
             }

@@ -1,0 +1,7 @@
+namespace Eco.UmlRt.Impl
+{
+    /// <summary>Literals of an enumeration.</summary>
+    public class EnumerationLiteralCollection : ElementList<IEnumerationLiteral>, IEnumerationLiteralCollection
+    {
+    }
+}
