@@ -71,7 +71,7 @@ namespace Eco.Example
 
             Console.WriteLine("  derived OrderCount = " + ann.Properties["OrderCount"].AsObject);
             var printer = new Printer();
-            IElement count = ocl.EvaluateAndSubscribe(ann, "self.OrderCount", printer, printer);
+            ocl.EvaluateAndSubscribe(ann, "self.OrderCount", printer, null);
 
             IObjectInstance extra = space.New(typeof(Order));
             extra.Properties["Customer"].AsObject = ann.AsObject;

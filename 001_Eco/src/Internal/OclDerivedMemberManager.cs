@@ -1,6 +1,7 @@
 namespace Eco.Internal
 {
     using System;
+    using System.Collections.Generic;
     using Eco.Framework;
     using Eco.ObjectRepresentation;
     using Eco.Services;
@@ -11,11 +12,12 @@ namespace Eco.Internal
     /// <summary>
     /// Computes a derived member from its derivation OCL on the member's object each time it is read,
     /// so it follows its inputs. The evaluation subscribes to the inputs it reads: when one of them
-    /// changes, the member's own subscribers are told that the member changed.
+    /// changes, the member's own subscribers are told once that the member changed.
     /// </summary>
     public class OclDerivedMemberManager : IDerivedMemberManager
     {
         private readonly IOclService oclService;
+        private readonly Dictionary<KeyValuePair<DefaultFrontsideLocator, IStructuralFeature>, InputChanged> watchers = new Dictionary<KeyValuePair<DefaultFrontsideLocator, IStructuralFeature>, InputChanged>();
 
         /// <summary>Sets the service that evaluates the derivations.</summary>
         public OclDerivedMemberManager(IOclService oclService)
@@ -27,7 +29,12 @@ namespace Eco.Internal
         public object GetMemberValue(IProperty member)
         {
             var owner = (DefaultFrontsideLocator)((TBoldMemberPropertyAdapter)member).get_Owner();
-            var changed = new InputChanged(owner, member.StructuralFeature);
+            var key = new KeyValuePair<DefaultFrontsideLocator, IStructuralFeature>(owner, member.StructuralFeature);
+            if (!watchers.TryGetValue(key, out InputChanged changed) || !changed.IsAlive)
+            {
+                changed = new InputChanged(owner, member.StructuralFeature);
+                watchers[key] = changed;
+            }
             return oclService.EvaluateAndSubscribe(owner, ((StructuralFeature)member.StructuralFeature).DerivationOcl.Body, changed, changed).AsObject;
         }
 
