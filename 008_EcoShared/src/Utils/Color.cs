@@ -28,6 +28,10 @@ namespace Eco.Shared.Utils
         public static Color Black => new Color(0, 0, 0);
         public static Color Brown => new Color(0.6f, 0.4f, 0.2f);
         public static Color LightBlue => new Color(0.68f, 0.85f, 0.9f);
+        public static Color LightRed => new Color(1f, 0.5f, 0.5f);
+        public static Color Green => new Color(0, 1, 0);
+        public static Color LightCyan => new Color(0.88f, 1f, 1f);
+        public static Color Cyan => new Color(0, 1, 1);
 
         /// <summary>An opaque colour of random channels.</summary>
         public static Color Random { get { lock (random) return new Color((float)random.NextDouble(), (float)random.NextDouble(), (float)random.NextDouble()); } }

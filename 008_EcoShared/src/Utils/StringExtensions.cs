@@ -40,5 +40,9 @@ namespace Eco.Shared.Utils
 
         /// <summary>The texts joined with commas.</summary>
         public static string CommaList(this IEnumerable<string> texts) => string.Join(", ", texts);
+
+        /// <summary>The text without <paramref name="suffix"/> at its end, when it ends with it.</summary>
+        public static string TrimEndString(this string text, string suffix) =>
+            text != null && suffix.IsSet() && text.EndsWith(suffix, System.StringComparison.Ordinal) ? text.Substring(0, text.Length - suffix.Length).TrimEnd() : text;
     }
 }
