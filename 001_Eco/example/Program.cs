@@ -19,6 +19,8 @@ namespace Eco.Example
             PrintErrors(broken);
             ObjectsDemo.Run();
             OclDemo.Run();
+            StateMachineDemo.Run();
+            UndoDemo.Run();
             PersistenceDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;
         }
