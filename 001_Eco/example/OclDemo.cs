@@ -1,11 +1,8 @@
 namespace Eco.Example
 {
     using System;
-    using Eco.Cache;
-    using Eco.Framework;
     using Eco.Internal;
     using Eco.MemoryPersistenceMapper;
-    using Eco.ObjectImplementation;
     using Eco.ObjectRepresentation;
     using Eco.Services;
     using Eco.Subscription;

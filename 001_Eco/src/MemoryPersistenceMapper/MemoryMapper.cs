@@ -3,10 +3,10 @@ namespace Eco.MemoryPersistenceMapper
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using Eco.DataRepresentation;
-    using Eco.Internal;
-    using Eco.Framework;
     using System.Linq;
+    using Eco.DataRepresentation;
+    using Eco.Framework;
+    using Eco.Internal;
     using Eco.Persistence;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
@@ -136,7 +136,12 @@ namespace Eco.MemoryPersistenceMapper
                 foreach (int i in contents.MemberIndexes)
                 {
                     object value = contents.GetMember(i);
-                    row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id == null ? null : translationList.Translate(end.Id), end.OrderNo) : Stored(value));
+                    if (value is MultiAssociationEnd)
+                    {
+                        // A multi end is kept as the single ends at its other side.
+                        continue;
+                    }
+                    row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id == null ? null : translationList.Translate(end.Id), end.OrderNo) : value);
                     changed.Add(i);
                 }
                 Log(timestamp, id, kind, changed.ToArray());
@@ -262,18 +267,13 @@ namespace Eco.MemoryPersistenceMapper
             return ids;
         }
 
-        private static object Stored(object value)
-        {
-            return value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id, end.OrderNo) : value;
-        }
-
         private static bool Same(object expected, object stored)
         {
             if (expected is SingleAssociationEnd a)
             {
                 return Equals(a.Id?.Key, (stored as SingleAssociationEnd)?.Id?.Key);
             }
-            return Equals(expected, stored is SingleAssociationEnd b ? b.Id : stored);
+            return Equals(expected, stored);
         }
 
         private void Log(int timestamp, ObjectId id, DBChange.ChangeKind kind, int[] members)
