@@ -30,7 +30,8 @@ namespace Eco.Example
         /// <summary>A Shop space kept in memory.</summary>
         internal static DemoSpace NewSpace()
         {
-            return new DemoSpace(DemoSpace.LoadModel(), new MemoryMapper());
+            Eco.UmlRt.Impl.EcoTypeSystem model = DemoSpace.LoadModel();
+            return new DemoSpace(model, new MemoryMapper(model));
         }
 
         /// <summary>Makes a customer with orders and prints what the space gives back.</summary>

@@ -1,11 +1,8 @@
 namespace Eco.Example
 {
     using System;
-    using Eco.Cache;
-    using Eco.Framework;
     using Eco.Internal;
     using Eco.MemoryPersistenceMapper;
-    using Eco.ObjectImplementation;
     using Eco.ObjectRepresentation;
     using Eco.Services;
     using Eco.Subscription;
@@ -27,7 +24,8 @@ namespace Eco.Example
         {
             Console.WriteLine();
             Console.WriteLine("OCL over a customer and its orders:");
-            var space = new DemoSpace(DemoSpace.LoadModel(), new MemoryMapper());
+            EcoTypeSystem model = DemoSpace.LoadModel();
+            var space = new DemoSpace(model, new MemoryMapper(model));
             TBoldOclService ocl = space.Ocl;
             TBoldActionService action = space.Action;
 
@@ -39,6 +37,7 @@ namespace Eco.Example
                 order.Properties["Number"].AsObject = ((IObjectList)ann.Properties["Orders"]).Count + 1;
                 order.Properties["Total"].AsObject = total;
                 order.Properties["Customer"].AsObject = ann.AsObject;
+                order.Properties["Priority"].AsObject = total > 10m ? Priority.Urgent : Priority.Normal;
             }
 
             foreach (string expression in new[]
@@ -55,6 +54,8 @@ namespace Eco.Example
                 "self.Name.ToUpper() + self.Name.Substring(1)",
                 "self.Orders->orderBy(o | o.Total)->collect(o | o.Number)",
                 "(7 + 3) * 2 div 3",
+                "self.Orders->select(o | o.Priority = Priority::Urgent)->collect(o | o.Number)",
+                "Priority::Low",
                 "if self.OrderCount > 2 then 'regular' else 'new' endif",
                 "let big = self.Orders->select(o | o.Total > 10) in big->size * 100",
                 "self.Orders->first().oclIsKindOf(Order)",
@@ -67,7 +68,7 @@ namespace Eco.Example
 
             Console.WriteLine("  derived OrderCount = " + ann.Properties["OrderCount"].AsObject);
             var printer = new Printer();
-            IElement count = ocl.EvaluateAndSubscribe(ann, "self.OrderCount", printer, printer);
+            ocl.EvaluateAndSubscribe(ann, "self.OrderCount", printer, null);
 
             IObjectInstance extra = space.New(typeof(Order));
             extra.Properties["Customer"].AsObject = ann.AsObject;

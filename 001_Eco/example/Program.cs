@@ -21,6 +21,7 @@ namespace Eco.Example
             OclDemo.Run();
             StateMachineDemo.Run();
             UndoDemo.Run();
+            PersistenceDemo.Run();
             return shop.Errors.Count == 0 && broken.Errors.Count > 0 ? 0 : 1;
         }
 

@@ -3,9 +3,13 @@ namespace Eco.MemoryPersistenceMapper
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Linq;
     using Eco.DataRepresentation;
     using Eco.Framework;
+    using Eco.Internal;
     using Eco.Persistence;
+    using Eco.UmlRt;
+    using Eco.UmlRt.Impl;
 
     /// <summary>
     /// A store kept in memory: the members of each object by its key, the timestamp of the save that
@@ -16,10 +20,14 @@ namespace Eco.MemoryPersistenceMapper
         private readonly Dictionary<object, ObjectContents> rows = new Dictionary<object, ObjectContents>();
         private readonly List<KeyValuePair<int, DBChange>> changeLog = new List<KeyValuePair<int, DBChange>>();
         private readonly List<DateTime> saveTimes = new List<DateTime> { DateTime.Now };
+        private readonly EcoTypeSystem model;
         private int nextKey = 1;
 
-        /// <summary>Answers the retrieve conditions handed to FetchIDListWithCondition: the keys of the objects that meet it.</summary>
-        public Func<AbstractCondition, IEnumerable<ObjectContents>, IEnumerable<ObjectId>> ConditionEvaluator { get; set; }
+        /// <summary>A store for objects of the model; the model tells which stored single ends make up a multi end.</summary>
+        public MemoryMapper(EcoTypeSystem model)
+        {
+            this.model = model;
+        }
 
         /// <summary>The timestamp of the latest save.</summary>
         public int Timestamp => saveTimes.Count - 1;
@@ -54,6 +62,14 @@ namespace Eco.MemoryPersistenceMapper
                         contents.SetMember(i, row.GetMember(i));
                     }
                 }
+                IStructuralFeatureCollection features = ClassOf(id).AllStructuralFeatures;
+                foreach (int i in memberIds ?? new int[0])
+                {
+                    if (!row.HasMember(i) && features[i] is IAssociationEnd end && !end.Multiplicity.IsSingle)
+                    {
+                        contents.SetMember(i, new MultiAssociationEnd(LinkedTo(id, end.OppositeEnd)));
+                    }
+                }
             }
         }
 
@@ -74,7 +90,7 @@ namespace Eco.MemoryPersistenceMapper
                 }
                 foreach (int i in expected.MemberIndexes)
                 {
-                    if (!Same(expected.GetMember(i), row.GetMember(i)))
+                    if (row.HasMember(i) && !Same(expected.GetMember(i), row.GetMember(i)))
                     {
                         conflicts.Add(row);
                         break;
@@ -120,7 +136,12 @@ namespace Eco.MemoryPersistenceMapper
                 foreach (int i in contents.MemberIndexes)
                 {
                     object value = contents.GetMember(i);
-                    row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id == null ? null : translationList.Translate(end.Id), end.OrderNo) : Stored(value));
+                    if (value is MultiAssociationEnd)
+                    {
+                        // A multi end is kept as the single ends at its other side.
+                        continue;
+                    }
+                    row.SetMember(i, value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id == null ? null : translationList.Translate(end.Id), end.OrderNo) : value);
                     changed.Add(i);
                 }
                 Log(timestamp, id, kind, changed.ToArray());
@@ -129,18 +150,23 @@ namespace Eco.MemoryPersistenceMapper
             result = new UpdateResult();
         }
 
-        /// <summary>The keys of the stored objects of the condition's class that meet it, from offset, at most maxResults (-1: all).</summary>
+        /// <summary>
+        /// The ids of the stored objects the condition's expression gives, evaluated on the stored
+        /// members, from offset, at most maxResults (-1: all).
+        /// </summary>
         public void FetchIDListWithCondition(AbstractCondition condition, out ObjectIdList ids, int maxResults, int offset)
         {
-            if (ConditionEvaluator == null)
+            var ocl = condition as TBoldOclCondition;
+            if (ocl == null)
             {
-                throw new NotSupportedException(condition.GetType().Name);
+                throw new NotSupportedException(condition?.GetType().Name);
             }
             ids = new ObjectIdList();
+            object result = new StoredConditionEvaluator(this).Evaluate(ocl.RootNode);
             int skipped = 0;
-            foreach (ObjectId id in ConditionEvaluator(condition, rows.Values))
+            foreach (object item in result as IEnumerable<object> ?? new[] { result })
             {
-                if (skipped++ < offset)
+                if (!(item is ObjectContents row) || skipped++ < offset)
                 {
                     continue;
                 }
@@ -148,7 +174,7 @@ namespace Eco.MemoryPersistenceMapper
                 {
                     break;
                 }
-                ids.Add(id);
+                ids.Add(row.ObjectId);
             }
         }
 
@@ -187,9 +213,58 @@ namespace Eco.MemoryPersistenceMapper
             }
         }
 
-        private static object Stored(object value)
+        /// <summary>The stored row of an object, or null when it is not stored.</summary>
+        internal ObjectContents Row(ObjectId id)
         {
-            return value is SingleAssociationEnd end ? new SingleAssociationEnd(end.Id, end.OrderNo) : value;
+            return id != null && rows.TryGetValue(id.Key, out ObjectContents row) ? row : null;
+        }
+
+        /// <summary>The stored objects of a class and its subclasses.</summary>
+        internal List<object> AllOf(IClass umlClass)
+        {
+            return rows.Values.Where(r => ClassOf(r.ObjectId).ConformsTo(umlClass)).OrderBy(r => r.ObjectId.Key).Cast<object>().ToList();
+        }
+
+        /// <summary>The value of a stored member: objects as their rows, a multi end as the rows linked to the object.</summary>
+        internal object MemberValue(ObjectContents row, int index)
+        {
+            IStructuralFeature feature = ClassOf(row.ObjectId).AllStructuralFeatures[index];
+            if (feature is IAssociationEnd end && !end.Multiplicity.IsSingle && !row.HasMember(index))
+            {
+                return LinkedTo(row.ObjectId, end.OppositeEnd).Cast<ObjectId>().Select(Row).Cast<object>().ToList();
+            }
+            object value = row.GetMember(index);
+            return value is SingleAssociationEnd single ? Row(single.Id) : value;
+        }
+
+        /// <summary>The class with the model's index.</summary>
+        internal IClass ClassAt(int topSortedIndex)
+        {
+            return (IClass)model.TopSortedClasses[topSortedIndex];
+        }
+
+        private IClass ClassOf(ObjectId id)
+        {
+            return (IClass)model.TopSortedClasses[id.ClassId];
+        }
+
+        /// <summary>The stored objects whose single end (the opposite of a multi end) points at the object, in their order.</summary>
+        private ObjectIdList LinkedTo(ObjectId id, IAssociationEnd opposite)
+        {
+            var linked = new List<KeyValuePair<int, ObjectId>>();
+            foreach (ObjectContents row in rows.Values)
+            {
+                if (ClassOf(row.ObjectId).ConformsTo(opposite.Owner) && row.GetMember(opposite.IndexInAllStructuralFeatures) is SingleAssociationEnd end && Equals(end.Id?.Key, id.Key))
+                {
+                    linked.Add(new KeyValuePair<int, ObjectId>(end.OrderNo, row.ObjectId));
+                }
+            }
+            var ids = new ObjectIdList();
+            foreach (KeyValuePair<int, ObjectId> entry in linked.OrderBy(e => e.Key))
+            {
+                ids.Add(entry.Value);
+            }
+            return ids;
         }
 
         private static bool Same(object expected, object stored)
@@ -198,7 +273,7 @@ namespace Eco.MemoryPersistenceMapper
             {
                 return Equals(a.Id?.Key, (stored as SingleAssociationEnd)?.Id?.Key);
             }
-            return Equals(expected, stored is SingleAssociationEnd b ? b.Id : stored);
+            return Equals(expected, stored);
         }
 
         private void Log(int timestamp, ObjectId id, DBChange.ChangeKind kind, int[] members)
