@@ -69,7 +69,7 @@ namespace Eco.Example
     <Transition Source=""Start"" Target=""Open"" />
     <Transition Source=""Open"" Target=""Paid"" Trigger=""Pay"">
       <Guard>self.Total &gt; 0</Guard>
-      <Effect>self.PaidOn := DateTime.Now</Effect>
+      <Effect>self.PaidOn := #2026-12-14 12:00#</Effect>
     </Transition>
     <Transition Source=""Paid"" Target=""Shipped"" Trigger=""Ship"" />
   </Transitions>
