@@ -14,6 +14,7 @@ using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Property;
 using Eco.Gameplay.Systems.Messaging.Chat;
+using Eco.IntegrationTests.Helpers;
 using Eco.IntegrationTests.Tests;
 using Eco.Mods.TechTree;
 using Eco.Plugins.Networking;
@@ -68,6 +69,25 @@ namespace Eco.Gameplay.Tests
             Assert.Equal(1, dev.Inventory.TotalNumberOfItems(typeof(PropertyClaimItem)));
             Assert.IsType<GrassBlock>(World.GetBlock(new Vector3i(5, 10, 5)));
             Assert.Contains("TestPropertyClaimTool: Test Passed", File.ReadAllText(Path.Combine(run.Folder, "Dump", "AutomatedRESULTSONLYTestReport.log")));
+        }
+
+        [Fact]
+        public void ComponentHelpersFindTheOwnersClosestObjectAndSpawnOnlyWhenNoneIsFound()
+        {
+            using var run = WorldRun();
+            var (ann, bob) = (GameplayRun.LoggedIn("HelperAnn"), GameplayRun.LoggedIn("HelperBob"));
+            ann.Position = new Vector3i(2, 11, 2);
+            Assert.Null(Components<StorageComponent>.OwnedBy(ann).ClosestTo(ann));
+
+            var near = Components<StorageComponent>.OwnedBy(ann).ClosestTo(ann).OrSpawnAndClaim("StorageChestObject", new Vector3i(4, 11, 4), ann);
+            var far = WorldObjectDebugUtil.SpawnAndClaim<StorageComponent>("StorageChestObject", ann, new Vector3i(20, 11, 20));
+            var bobs = WorldObjectDebugUtil.SpawnAndClaim<StorageComponent>("StorageChestObject", bob, new Vector3i(2, 11, 3));
+
+            Assert.Same(near, Components<StorageComponent>.OwnedBy(ann).ClosestTo(ann));
+            Assert.Same(bobs, Components<StorageComponent>.OwnedBy(bob).ClosestTo(new System.Numerics.Vector3(30, 11, 30)));
+            Assert.Contains(bobs, Components<StorageComponent>.All);
+            Assert.Same(near, near.OrSpawnAndClaim("StorageChestObject", new Vector3i(8, 11, 8), ann));
+            Assert.Equal(new[] { near, far }.OrderBy(c => c.Parent.ID), Components<StorageComponent>.OwnedBy(ann).OrderBy(c => c.Parent.ID));
         }
 
         [Fact]

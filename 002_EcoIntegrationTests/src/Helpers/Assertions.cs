@@ -7,6 +7,7 @@ using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
 using Eco.Gameplay.Property;
 using Eco.Gameplay.Systems.Tooltip;
+using Eco.Gameplay.Utils;
 using Eco.IntegrationTests.Managers;
 using Eco.Shared.Math;
 using Eco.Shared.Utils;

@@ -1,6 +1,7 @@
 using Eco.Gameplay;
 using Eco.Gameplay.Objects;
 using Eco.Gameplay.Players;
+using Eco.Gameplay.Utils;
 using Eco.Shared.Math;
 using System.Text.RegularExpressions;
 

@@ -21,6 +21,9 @@ namespace Eco.Gameplay.Objects
         public Guid ObjectID { get; } = Guid.NewGuid();
         public Vector3 Position { get; internal set; }
         public Quaternion Rotation { get; internal set; }
+        /// <summary>Where the object stands.</summary>
+        public Vector3 RawPos() => this.Position;
+
         public Vector3i Position3i => new Vector3i((int)Math.Floor(this.Position.X), (int)Math.Floor(this.Position.Y), (int)Math.Floor(this.Position.Z));
         public User Creator { get; internal set; }
         /// <summary>The user who owns the object; null when unclaimed.</summary>
