@@ -8,6 +8,6 @@ namespace Eco.Mods.TechTree
     [Serialized]
     public class StorageChestObject : WorldObject
     {
-        protected override void Initialize() => this.GetOrCreateComponent<StorageComponent>();
+        protected override void Initialize() => this.GetOrCreateComponent<PublicStorageComponent>();
     }
 }
