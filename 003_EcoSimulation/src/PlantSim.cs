@@ -1,5 +1,6 @@
 namespace Eco.Simulation
 {
+    using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Linq;
@@ -14,8 +15,15 @@ namespace Eco.Simulation
 
         public IEnumerable<Plant> All => this.plants.Values;
 
+        /// <summary>Makes the plants; the game sets its own kind of plant.</summary>
+        public static Func<PlantSpecies, Vector3i, Plant> Create { get; set; } = (species, position) => new Plant(species, position);
+
         /// <summary>Puts a seedling of a species at a position, replacing any plant there.</summary>
-        public Plant SpawnPlant(PlantSpecies species, Vector3i position) => this.plants[position] = new Plant(species, position);
+        public Plant SpawnPlant(PlantSpecies species, Vector3i position) => this.plants[position] = Create(species, position);
+
+        /// <summary>The plants that match, whose column is at most <paramref name="range"/> blocks from <paramref name="center"/> on each axis.</summary>
+        public IEnumerable<Plant> PlantsWithinRange(Vector2i center, int range, Func<Plant, bool> match) =>
+            this.plants.Values.Where(p => Math.Abs(p.Position.X - center.x) <= range && Math.Abs(p.Position.Z - center.y) <= range && match(p));
 
         /// <summary>The plant at a position, or null.</summary>
         public Plant GetPlant(Vector3i position) => this.plants.TryGetValue(position, out var plant) ? plant : null;

@@ -1,5 +1,8 @@
 using Eco.Core.Plugins;
+using Eco.Gameplay.Civics.Misc;
 using Eco.Gameplay.Components;
+using Eco.Gameplay.Economy;
+using Eco.Gameplay.Economy.Contracts;
 using Eco.Gameplay.Garbage;
 using Eco.Gameplay.Systems;
 using Eco.Gameplay.Utils;
@@ -41,6 +44,7 @@ namespace Eco.Gameplay.Tests
             var run = new GameplayRun();
             new PropertyManager();
             new WorldObjectManager();
+            WorldObjectManager.All.ToList().ForEach(obj => obj.Destroy());
             World.Initialize(new Vector3i(32, 32, 32));
             for (var x = 0; x < 32; x++)
                 for (var z = 0; z < 32; z++)
@@ -98,7 +102,7 @@ namespace Eco.Gameplay.Tests
             admin.Position = new Vector3i(4, 11, 4);
 
             await run.Chat.ReceiveChatAsync(admin, "/Test Workorders 3, 2");
-            var benches = WorldObjectManager.All.OfType<WorkbenchObject>().ToList();
+            var benches = WorldObjectManager.All.OfType<WorkbenchObject>().OrderBy(b => b.ID).ToList();
             Assert.Equal(3, benches.Count);
             Assert.Equal(3, WorldObjectManager.All.OfType<StorageChestObject>().Count());
             var mine = benches.Single(b => b.Owners == admin);
@@ -204,8 +208,7 @@ namespace Eco.Gameplay.Tests
             using var run = WorldRun();
             new EcoSim();
             EcoDef.Obj = new EcoDef();
-            var birch = new PlantSpecies { Name = "Birch" };
-            EcoDef.Obj.Species.Add(birch);
+            var birch = EcoDef.Obj.Species.OfType<PlantSpecies>().Single(s => s.Name == "Birch");
             var admin = GameplayRun.LoggedIn("Admin");
             admin.Position = new Vector3i(20, 11, 20);
             var oldTree = EcoSim.PlantSim.SpawnPlant(birch, new Vector3i(24, 11, 20));
@@ -215,6 +218,44 @@ namespace Eco.Gameplay.Tests
             Assert.True(EcoSim.PlantSim.GetPlant(new Vector3i(20, 11, 22)).Dead);
             Assert.Equal(10, admin.Inventory.TotalNumberOfItems(typeof(LogItem)));
             Assert.InRange(admin.Stomach.Calories, Stomach.MaxCalories - 40, Stomach.MaxCalories - 20);
+        }
+
+        [Fact]
+        public async Task ContractsSpawnPostsOneProposedContractPerClauseKindBesideFilledStoragesAndAFelledBirch()
+        {
+            using var run = WorldRun();
+            new EcoSim();
+            EcoDef.Obj = new EcoDef();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(4, 11, 4);
+
+            await run.Chat.ReceiveChatAsync(admin, "/Contracts Spawn");
+            var other = TestUtils.GetOrCreateOtherUser(admin);
+            Assert.Equal(100000, CurrencyManager.DefaultCurrency.GetBalance(other));
+            var board = WorldObjectManager.All.OfType<ContractBoardObject>().Single().GetComponent<ContractBoardComponent>();
+            Assert.Equal(typeof(ContractClause).CreatableTypes().OrderBy(t => t.Name), board.Contracts.Select(c => c.Clauses.Single().GetType()).OrderBy(t => t.Name));
+            Assert.All(board.Contracts, c => Assert.True(c.Valid() && c.State == ProposableState.Drafter && c.Creator == other));
+            Assert.Equal(new[] { nameof(ContractClauseCustom), nameof(ContractClauseNested) }, board.Contracts.Where(c => !c.AutoAccept).Select(c => c.Clauses[0].GetType().Name).OrderBy(n => n));
+            Assert.Equal(2, board.Contracts.Select(c => c.Clauses[0]).OfType<ContractClauseNested>().Single().Clauses.OfType<ContractClauseCustom>().Count());
+            Assert.All(WorldObjectManager.All.OfType<StockpileObject>(), pile => Assert.False(pile.GetComponent<PublicStorageComponent>().Storage.IsEmpty));
+            Assert.Equal(6, WorldObjectManager.All.OfType<ConstructionPostObject>().Count());
+            Assert.Single(EcoSim.PlantSim.All, p => p.Species.Name == "Birch" && p.Dead);
+        }
+
+        [Fact]
+        public async Task ContractsTestPaymentPostsThePaymentContractAndFailsWithoutAClientToTakeItOn()
+        {
+            using var run = WorldRun();
+            var admin = GameplayRun.LoggedIn("Admin");
+            admin.Position = new Vector3i(4, 11, 4);
+            await run.Chat.ReceiveChatAsync(admin, "/Contracts Test bond");
+            Assert.Equal("No contract test found for bond.", admin.Notifications.Last().Text.ToString());
+
+            await run.Chat.ReceiveChatAsync(admin, "/Contracts Test payment");
+            var contract = Assert.Single(WorldObjectManager.All.OfType<ContractBoardObject>().Single().GetComponent<ContractBoardComponent>().Contracts);
+            Assert.Equal(1000, ((ContractClausePayment)contract.Clauses.Single()).Payment);
+            Assert.Equal(TestUtils.GetOrCreateOtherUser(admin), contract.Creator);
+            Assert.Contains("Unable to move the contractor to a contract board", admin.Notifications.Last().Text.ToString());
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace Eco.Simulation.Settings
         {
             new AnimalSpecies { Name = "Hare", Health = 1, FearFactor = 1.5f, WanderingSpeed = 1.5f, RunningSpeed = 6, InitialPopulation = 20 },
             new AnimalSpecies { Name = "Fox", Health = 2, IsPredator = true, DetectionRange = 12, WanderingSpeed = 1.5f, RunningSpeed = 5, InitialPopulation = 4 },
+            new PlantSpecies { Name = "Birch", GrowthLayer = "BirchGrowth", YieldLayer = "BirchYield", PopulationLayer = "Birch", SeedsLayer = "BirchSeeds" },
         };
 
         static List<WorldLayerSettings> DefaultLayers() => new List<WorldLayerSettings>
@@ -46,6 +47,10 @@ namespace Eco.Simulation.Settings
             new TemperatureLayerSettings { VoxelsPerEntry = 4 },
             new WorldLayerSettings { Name = LayerNames.ConstructedSpace, Category = WorldLayerCategory.World, ValueType = WorldLayerValueType.FractionOrConcentration, VoxelsPerEntry = 2, MaxColor = Color.Brown },
             new WorldLayerSettings { Name = LayerNames.GroundPollutionSpread, Category = WorldLayerCategory.Pollution, VoxelsPerEntry = 2, MaxColor = Color.Brown },
+            new WorldLayerSettings { Name = "BirchGrowth" },
+            new WorldLayerSettings { Name = "BirchYield" },
+            new WorldLayerSettings { Name = "BirchSeeds" },
+            new PlantLayerSettings { Name = "Birch" },
         };
     }
 }

@@ -13,6 +13,9 @@ namespace Eco.Shared.Math
         /// <summary>No rotation.</summary>
         public static Quaternion Identity => new Quaternion(0, 0, 0, 1);
 
+        /// <summary>The vector turned by the rotation.</summary>
+        public static System.Numerics.Vector3 operator *(Quaternion q, System.Numerics.Vector3 v) => System.Numerics.Vector3.Transform(v, new System.Numerics.Quaternion(q.x, q.y, q.z, q.w));
+
         public override string ToString() => $"({this.x}, {this.y}, {this.z}, {this.w})";
     }
 }

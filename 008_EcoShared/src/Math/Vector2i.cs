@@ -32,6 +32,7 @@ namespace Eco.Shared.Math
         /// <summary>The column wrapped into a world of <paramref name="size"/>.</summary>
         public Vector2i Wrap(Vector2i size) => new Vector2i(((this.x % size.x) + size.x) % size.x, ((this.y % size.y) + size.y) % size.y);
 
+        public static implicit operator Vector2i((int x, int y) xy) => new Vector2i(xy.x, xy.y);
         public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.x + b.x, a.y + b.y);
         public static Vector2i operator *(Vector2i a, int f) => new Vector2i(a.x * f, a.y * f);
 

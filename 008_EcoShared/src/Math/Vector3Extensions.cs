@@ -22,6 +22,16 @@ namespace Eco.Shared.Math
 
         public static Vector3 WithY(this Vector3 v, float y) => new Vector3(v.X, y, v.Z);
 
+        /// <summary>The vector pointing the other way.</summary>
+        public static Vector3 Inverse(this Vector3 v) => -v;
+
+        /// <summary>The turn about the up axis that faces the forward axis (+Z) along the direction.</summary>
+        public static Quaternion ToQuat(this Vector3 direction)
+        {
+            var half = (float)System.Math.Atan2(direction.X, direction.Z) / 2;
+            return new Quaternion(0, (float)System.Math.Sin(half), 0, (float)System.Math.Cos(half));
+        }
+
         public static float Magnitude(this Vector3 v) => v.Length();
 
         /// <summary>This direction scaled to length 1 (zero stays zero).</summary>

@@ -15,6 +15,13 @@ namespace Eco.Shared.Utils
         /// <summary>The items, one a line.</summary>
         public static string NewlineList<T>(this IEnumerable<T> items) => string.Join(Environment.NewLine, items);
 
+        /// <summary>One of the items, picked at random; the default when there are none.</summary>
+        public static T Random<T>(this IEnumerable<T> items)
+        {
+            var list = items as IReadOnlyList<T> ?? items.ToList();
+            return list.Count == 0 ? default : list[RandomUtil.Range(0, list.Count)];
+        }
+
         /// <summary>A sequence of just the item.</summary>
         public static IEnumerable<T> SingleItemAsEnumerable<T>(this T item) { yield return item; }
 

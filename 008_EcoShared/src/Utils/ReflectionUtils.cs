@@ -13,6 +13,9 @@ namespace Eco.Shared.Utils
                 .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .Where(type => type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && type != baseType);
 
+        /// <summary>The derived types that can be made with no arguments.</summary>
+        public static IEnumerable<Type> CreatableTypes(this Type baseType) => baseType.DerivedTypes().Where(type => type.GetConstructor(Type.EmptyTypes) != null);
+
         /// <summary>The types (public or not) of every loaded assembly that carry the attribute.</summary>
         public static IEnumerable<Type> GetTypesWithAttribute<T>() where T : Attribute =>
             AppDomain.CurrentDomain.GetAssemblies().SelectMany(assembly => assembly.GetTypesCached()).Where(type => type.IsDefined(typeof(T), false));

@@ -2,6 +2,7 @@ namespace Eco.Gameplay.Civics
 {
     using System.Linq;
     using Eco.Core.Systems;
+    using Eco.Gameplay.Civics.Misc;
 
     /// <summary>Keeps the settlements' proposables, each with an id of its own.</summary>
     public static class CivicsRegistry

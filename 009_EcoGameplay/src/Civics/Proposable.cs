@@ -1,5 +1,6 @@
 namespace Eco.Gameplay.Civics
 {
+    using Eco.Gameplay.Civics.Misc;
     using Eco.Gameplay.Objects;
     using Eco.Gameplay.Settlements;
     using Eco.Shared.Localization;

@@ -24,6 +24,9 @@ namespace Eco.Gameplay.Objects
         /// <summary>Where the object stands.</summary>
         public Vector3 RawPos() => this.Position;
 
+        /// <summary>The ray, given in the object's own frame, in the world.</summary>
+        public Ray LocalToWorld(Ray local) => new Ray(this.Position + this.Rotation * local.FirstPos, this.Rotation * local.Dir);
+
         public Vector3i Position3i => new Vector3i((int)Math.Floor(this.Position.X), (int)Math.Floor(this.Position.Y), (int)Math.Floor(this.Position.Z));
         public User Creator { get; internal set; }
         /// <summary>The user who owns the object; null when unclaimed.</summary>

@@ -38,6 +38,7 @@ namespace Eco.Gameplay.Objects
         {
             this.saved = StorageManager.LoadOrCreate<List<SavedWorldObject>>(StorageKey);
             ServiceHolder<IWorldObjectManager>.Obj = this;
+            Simulation.PlantSim.Create = (species, position) => new Plants.DamageablePlant(species, position);
         }
 
         static readonly Lazy<Dictionary<string, Type>> Types = new Lazy<Dictionary<string, Type>>(() => AppDomain.CurrentDomain.GetAssemblies()

@@ -1,8 +1,11 @@
 namespace Eco.Gameplay.Players
 {
     using System;
+    using System.Linq;
     using System.Numerics;
+    using ConcurrentCollections;
     using Eco.Core.Utils;
+    using Eco.Gameplay.Objects;
     using Eco.Gameplay.Rooms;
     using Eco.Gameplay.Systems.Chat;
     using Eco.Shared.Localization;
@@ -41,10 +44,16 @@ namespace Eco.Gameplay.Players
         /// <summary>Raised with the plot the player left when they move onto another plot.</summary>
         public ThreadSafeAction<PlotPos> OnChangedPlotPosition { get; } = new ThreadSafeAction<PlotPos>();
 
+        /// <summary>The world objects in the player's view, which their client is kept up to date on; refreshed as the player moves.</summary>
+        public ConcurrentHashSet<WorldObject> MonitoredObjects { get; } = new ConcurrentHashSet<WorldObject>();
+
         public void SetPosition(Vector3 position)
         {
             var previousPlot = this.PlotPos();
             this.User.Position = position;
+            var inView = WorldObjectManager.All.Where(obj => Math.Abs(obj.Position.X - position.X) <= this.ViewDistance && Math.Abs(obj.Position.Z - position.Z) <= this.ViewDistance).ToList();
+            foreach (var obj in this.MonitoredObjects.Except(inView).ToList()) this.MonitoredObjects.TryRemove(obj);
+            foreach (var obj in inView) this.MonitoredObjects.Add(obj);
             this.User.CurrentRoom = RoomData.Obj?.GetRoom((Vector3i)position);
             if (previousPlot != this.PlotPos()) this.OnChangedPlotPosition.Invoke(previousPlot);
         }

@@ -20,7 +20,7 @@ namespace Eco.Gameplay.Property
         {
             var holder = PropertyManager.GetDeed(plot);
             if (holder != null && holder.Owner != user) return false;
-            if (holder == null) PropertyManager.Claim(DeedsOf(user).FirstOrDefault() ?? PropertyManager.CreateDeed(user, $"{user.Name}'s Property"), plot);
+            if (holder == null) PropertyManager.Claim(DeedsOf(user).FirstOrDefault() ?? PropertyManager.CreateDeed(user), plot);
             return true;
         }
 

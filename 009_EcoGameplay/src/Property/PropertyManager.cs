@@ -19,9 +19,10 @@ namespace Eco.Gameplay.Property
         public string GetStatus() => Localizer.Do($"{Registrars.Get<Deed>().Count} deeds");
         public string GetCategory() => Localizer.DoStr("Property");
 
-        /// <summary>A new deed of <paramref name="owner"/>, holding no land yet.</summary>
-        public static Deed CreateDeed(User owner, string name)
+        /// <summary>A new deed of <paramref name="owner"/>, holding no land yet; named after the owner when no name is given.</summary>
+        public static Deed CreateDeed(User owner, string name = null)
         {
+            name ??= $"{owner.Name}'s Property";
             var registrar = Registrars.Get<Deed>();
             var deed = new Deed { Name = name, Owner = owner, Creator = owner, Id = registrar.Select(d => d.Id).DefaultIfEmpty(0).Max() + 1 };
             registrar.Add(deed);
@@ -36,6 +37,13 @@ namespace Eco.Gameplay.Property
             if (previous != null) { previous.Plots.Remove(plot); previous.FirePropertyChanged(nameof(Deed.Plots)); }
             deed.Plots.Add(plot);
             deed.FirePropertyChanged(nameof(Deed.Plots));
+        }
+
+        /// <summary>Makes <paramref name="owner"/> the deed's owner and gives it the plot, whoever held either.</summary>
+        public static void ForceClaim(Deed deed, User owner, PlotPos plot)
+        {
+            deed.Owner = owner;
+            Claim(deed, plot);
         }
 
         /// <summary>The deed holding the plot, or null.</summary>

@@ -15,6 +15,13 @@ namespace Eco.Gameplay.Utils
             return user;
         }
 
+        /// <summary>A test user other than <paramref name="user"/>, made when missing, logged in.</summary>
+        public static User GetOrCreateOtherUser(User user)
+        {
+            var other = GetOrCreateOtherUser(1);
+            return other == user ? GetOrCreateOtherUser(2) : other;
+        }
+
         /// <summary><paramref name="count"/> other test users; none for a count below one.</summary>
         public static IEnumerable<User> GetOrCreateOtherUsers(int count) => Enumerable.Range(1, System.Math.Max(0, count)).Select(GetOrCreateOtherUser).ToList();
     }

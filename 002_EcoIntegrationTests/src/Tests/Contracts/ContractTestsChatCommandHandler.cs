@@ -9,7 +9,6 @@ namespace Eco.IntegrationTests.Tests.Contracts
     using Eco.Gameplay.Economy.Money;
     using Eco.Gameplay.Items;
     using Eco.Gameplay.Objects;
-    using Eco.Gameplay.Player.Icons;
     using Eco.Gameplay.Players;
     using Eco.Gameplay.Property;
     using Eco.Gameplay.Settlements;

@@ -4,6 +4,7 @@ namespace Eco.Plugins.Networking
     using System.Collections.Generic;
     using System.Linq;
     using System.Reflection;
+    using System.Threading;
     using Eco.Gameplay.Players;
     using Eco.Shared.Authentication;
     using Eco.Shared.Localization;
@@ -34,10 +35,14 @@ namespace Eco.Plugins.Networking
         /// <summary>The calls sent to the client, oldest first.</summary>
         public IReadOnlyList<(string Method, object[] Args)> SentRPCs { get { lock (this.sent) return this.sent.ToArray(); } }
 
+        /// <summary>Set each time the server sends the client something.</summary>
+        public AutoResetEvent ClientUpdateEvent { get; } = new AutoResetEvent(false);
+
         public void RPC(string method, params object[] args)
         {
             if (!this.Connected) return;
             lock (this.sent) this.sent.Add((method, args));
+            this.ClientUpdateEvent.Set();
         }
 
         /// <summary>Runs the [RPC] method the client called, with its arguments; returns what the method returns.</summary>

@@ -5,6 +5,7 @@ namespace Eco.Gameplay.Civics.Elections
     using System.Linq;
     using Eco.Core.Utils;
     using Eco.Gameplay.Civics.Elections.Internal;
+    using Eco.Gameplay.Civics.Misc;
     using Eco.Gameplay.Players;
     using Eco.Shared.Localization;
     using Eco.Shared.Utils;

@@ -7,6 +7,7 @@ namespace Eco.Gameplay.Civics.Elections
     using Eco.Core.Systems;
     using Eco.Core.Utils;
     using Eco.Core.Utils.Threading;
+    using Eco.Gameplay.Civics.Misc;
     using Eco.Gameplay.Players;
     using Eco.Gameplay.Settlements;
     using Eco.Shared.Localization;

@@ -4,6 +4,7 @@ namespace Eco.Gameplay.Civics.GameValues
     using System.Collections.Generic;
     using System.Linq;
     using Eco.Shared.Localization;
+    using Eco.Shared.Utils;
 
     /// <summary>Types picked from those derived from a base type (game actions, items…).</summary>
     public class GamePickerList
@@ -19,6 +20,14 @@ namespace Eco.Gameplay.Civics.GameValues
             if (!this.BaseType.IsAssignableFrom(type)) throw new ArgumentException(Localizer.Do($"{type.Name} is no {this.BaseType.Name}."));
             if (!this.Selected.Contains(type)) this.Selected.Add(type);
             return this;
+        }
+
+        /// <summary>Picks, in place of the current picks, at least <paramref name="min"/> of the base type's types at random (all of them when there are fewer).</summary>
+        public void Randomize(int min = 1)
+        {
+            var types = this.BaseType.DerivedTypes().OrderBy(_ => RandomUtil.Range(0, int.MaxValue)).ToList();
+            this.Selected.Clear();
+            this.Selected.AddRange(types.Take(RandomUtil.Range(Math.Min(min, types.Count), types.Count + 1)));
         }
 
         public bool Empty() => this.Selected.Count == 0;

@@ -5,6 +5,9 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
     using Eco.Gameplay.Players;
     using Eco.Gameplay.Utils;
     using Eco.Shared.Math;
+    using Eco.Shared.Utils;
+    using Eco.Simulation.Agents;
+    using Eco.Simulation.Types;
     using Eco.World;
 
     /// <summary>Commands for server admins.</summary>
@@ -18,6 +21,14 @@ namespace Eco.Gameplay.Systems.Messaging.Chat.Commands
             if (item == null) { user.ErrorLoc($"There is no item called '{itemName}'."); return; }
             if (user.Inventory.TryAddItems(item.Type, count)) user.MsgLoc($"Gave you {count} {item}.");
             else user.ErrorLoc($"{count} {item} do not fit in your inventory.");
+        }
+
+        /// <summary>Puts a seedling of the plant species named <paramref name="speciesName"/> at the position.</summary>
+        public static Plant SpawnPlant(string speciesName, Vector3i position)
+        {
+            var species = Simulation.EcoSim.AllSpecies.OfType<PlantSpecies>().FirstOrDefault(s => s.Name.EqualsCaseInsensitive(speciesName))
+                ?? throw new System.ArgumentException($"There is no plant species called {speciesName}.");
+            return Simulation.EcoSim.PlantSim.SpawnPlant(species, position);
         }
 
         [ChatCommand("Fells every tree within the range around you: /killtrees range.", ChatAuthorizationLevel.Admin)]
