@@ -256,6 +256,13 @@ namespace Eco.Gameplay.Tests
             Assert.Equal(1000, ((ContractClausePayment)contract.Clauses.Single()).Payment);
             Assert.Equal(TestUtils.GetOrCreateOtherUser(admin), contract.Creator);
             Assert.Contains("Unable to move the contractor to a contract board", admin.Notifications.Last().Text.ToString());
+
+            var client = new NetworkServer().Connect();
+            client.ActivateSession(new LoginSession { username = "Admin" });
+            await run.Chat.ReceiveChatAsync(admin, "/Contracts Test payment");
+            var board = WorldObjectManager.All.OfType<ContractBoardObject>().Single();
+            Assert.Contains(client.SentRPCs, call => call.Method == "IntegrationTests.IntegrationTestsManager.Interact" && (int)call.Args[0] == board.ID);
+            Assert.Contains("Contract Board UI wasn't opened during timeout", admin.Notifications.Last().Text.ToString());
         }
 
         [Fact]
