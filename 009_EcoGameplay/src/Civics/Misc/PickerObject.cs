@@ -5,12 +5,6 @@ namespace Eco.Gameplay.Civics.Misc
     /// <summary>Picks a world object, such as the storage a clause takes items from.</summary>
     public class PickerObject : Picker
     {
-        public WorldObject Object { get; private set; }
-
-        public override void ForceLocation(WorldObject worldObject)
-        {
-            this.Object = worldObject;
-            this.Pos = worldObject.Position3i;
-        }
+        public override void ForceLocation(WorldObject worldObject) => this.Pos = worldObject.Position3i;
     }
 }
