@@ -13,6 +13,9 @@ using Xunit;
 using EcoWeaver = Eco.Fody.ModuleWeaver;
 using HookWeaver = PropertyChanged.Fody.ModuleWeaver;
 
+// One test loads a second assembly named Eco.Core; Mono's loader can crash when another test loads types meanwhile.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Eco.Fody.Tests
 {
     /// <summary>
