@@ -151,5 +151,21 @@ namespace Eco.Core.Tests
 
             Assert.False(AIUtil.GetRouteFacingTarget(Vector3.UnitZ, new Vector3(3, 2, 3), new Vector3(20, 2, 20), traversal, 0).IsValid);
         }
+
+        [Fact]
+        public void ASaveWaitsForTheCacheBuildInProgress()
+        {
+            var manager = new RouteManager();
+            StorageManager.Obj.MarkDirty(manager);
+            Task save = null;
+            manager.Modify(_ =>
+            {
+                save = StorageManager.UnlockSaveAndFlushAsync();
+                Assert.False(save.Wait(300));
+                RouteManager.InitRouteCache(true);
+            });
+            save.Wait();
+            Assert.Contains("\"RegionID\"", File.ReadAllText(Path.Combine(StorageManager.StorageFolder, "RouteManager.json")));
+        }
     }
 }

@@ -106,7 +106,10 @@ namespace Eco.Core.Plugins
             foreach (var entry in toWrite)
             {
                 var temp = PathOf(entry.Value) + ".tmp";
-                File.WriteAllText(temp, JsonConvert.SerializeObject(entry.Key, Formatting.Indented, Settings));
+                // Under the lock that Singleton.Modify takes, so a record is not written while its owner changes it.
+                string json;
+                lock (entry.Key) json = JsonConvert.SerializeObject(entry.Key, Formatting.Indented, Settings);
+                File.WriteAllText(temp, json);
                 if (File.Exists(PathOf(entry.Value))) File.Delete(PathOf(entry.Value));
                 File.Move(temp, PathOf(entry.Value));
             }
