@@ -162,7 +162,7 @@ namespace Eco.Core.Tests
             {
                 save = StorageManager.UnlockSaveAndFlushAsync();
                 Assert.False(save.Wait(300));
-                RouteManager.InitRouteCache(true);
+                RouteManager.InitRouteCache();
             });
             save.Wait();
             Assert.Contains("\"RegionID\"", File.ReadAllText(Path.Combine(StorageManager.StorageFolder, "RouteManager.json")));

@@ -9,7 +9,7 @@ namespace Eco.Server.Tests
     public class RouteTests
     {
         /// <summary>The block types, set up once for the test process (a second set-up throws); other in-process tests meet this world.</summary>
-        static readonly Lazy<bool> blockTypes = new Lazy<bool>(() => { Eco.World.Block.Initialize(); return true; });
+        internal static readonly Lazy<bool> blockTypes = new Lazy<bool>(() => { Eco.World.Block.Initialize(); return true; });
 
         [Fact]
         public void PositionsWrapInXZStayInsideTheHeightAndTheTopCacheFollowsBlockChanges()

@@ -35,6 +35,7 @@ namespace Eco.Server.Tests
             server.WaitFor("World generated");
             Stop(server);
 
+            _ = RouteTests.blockTypes.Value;
             BlockWorld.Use(JsonConvert.DeserializeObject<WorldData>(File.ReadAllText(Path.Combine(server.Folder, "Storage", "WorldData.json"))));
             for (var x = 0; x < 8; x++)
                 Assert.Equal(WorldGeneratorPlugin.HeightAt((x * 30 + 6) / 255f * 2 - 1, 16), BlockWorld.GetTopPos(new Vector2i(x, 3)).y);
