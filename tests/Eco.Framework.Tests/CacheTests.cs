@@ -1,3 +1,6 @@
+// The framework's units start one another from their class constructors; begun on several threads at once, Mono can crash there.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Eco.Framework.Tests
 {
     using System;
