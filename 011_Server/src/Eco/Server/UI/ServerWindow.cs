@@ -19,7 +19,8 @@ namespace Eco.Server.UI
             {
                 Application.EnableVisualStyles();
                 form = new ServerMainForm();
-                form.FormClosed += (_, _) => onClosed();
+                // Forgotten first: the stop that onClosed starts calls Close while the closed form tears down its handle.
+                form.FormClosed += (_, _) => { form = null; onClosed(); };
                 form.Shown += (_, _) => Log.WriteLine(Localizer.Do($"Server window open, tabs: {form.Controls.OfType<TabControl>().SelectMany(t => t.TabPages.Cast<TabPage>()).Select(p => p.Text).TextList()}"));
                 Application.Run(form);
             })
