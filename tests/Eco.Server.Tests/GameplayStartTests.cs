@@ -15,6 +15,7 @@ namespace Eco.Server.Tests
             });
             server.WaitFor("#IPC#SERVER_INITIALIZATION_FINISHED");
             Assert.Contains("Chat: ", server.Output);
+            server.WaitFor("Backup saved to"); // the start-up backup copies Storage after the IPC line
             File.Delete(Path.Combine(server.Folder, "Storage", "Users.json"));
             server.Process.StandardInput.WriteLine("exit");
             Assert.Equal(0, server.WaitForExit());
