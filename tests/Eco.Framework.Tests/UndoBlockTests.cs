@@ -4,11 +4,14 @@ namespace Eco.Framework.Tests
     using Eco.Cache;
     using Eco.Framework;
     using Eco.Internal;
+    using Eco.Internal.Units;
+    using Eco.ObjectRepresentation;
+    using Eco.Services;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
     using Xunit;
 
-    /// <summary>Named undo blocks are undone and redone, merge when nothing between them depends on them, and keep their order otherwise.</summary>
+    /// <summary>Named undo blocks are undone and redone, merge when nothing between them depends on them, keep their order otherwise, and bring deleted objects back.</summary>
     public class UndoBlockTests
     {
         [Fact]
@@ -57,6 +60,36 @@ namespace Eco.Framework.Tests
             handler.RollbackTransaction();
             Assert.Equal("In", undoable.GetCurrentValue(book, state));
             Assert.Throws<InvalidOperationException>(() => handler.RollbackTransaction());
+        }
+
+        [Fact]
+        public void DeletedNewObjectIsRefusedAndItsUndoneBlockBringsItBack()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            var services = new EcoServiceProvider();
+            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
+            var undo = new UndoImpl(model);
+            undo.set_Cache(cache);
+            factory.Owner = new DefaultFrontsidePolicy(undo.get_UndoableCache(), model, services);
+            undo.set_ObjectRepresentationProvider(factory.Owner);
+            undo.Activate();
+            var handler = (TBoldUndoHandler)undo.get_UndoService();
+            services.RegisterEcoService(typeof(IUndoService), handler);
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
+            Locator book = undo.get_UndoableCache().CreateNewObject(bookClass);
+            cache.SetCurrentValue(book, state, "In");
+
+            handler.SetCheckPoint("drop");
+            ((IObject)book).Delete();
+            Assert.False(cache.Contains(book));
+            var refused = Assert.Throws<InvalidOperationException>(() => ((IObject)book).Delete());
+            Assert.Equal(BORepresentationConst.sCannotDeleteDeletedObject, refused.Message);
+            handler.UndoBlock("drop");
+            Assert.True(cache.Contains(book));
+            Assert.Equal("In", cache.GetCurrentValue(book, state));
         }
 
         private static (ICache, TBoldUndoHandler, IClass, IStructuralFeature) Space()

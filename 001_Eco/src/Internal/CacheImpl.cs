@@ -91,11 +91,10 @@ namespace Eco.Internal
             return (Locator)locator;
         }
 
-        /// <summary>Drops an object and its contents.</summary>
+        /// <summary>Drops an object from the cache; its contents stay, so it still reads as deleted and an undo can bring it back.</summary>
         public void DestroyObject(Locator locator)
         {
             locators.Remove(Internal(locator));
-            Internal(locator).Contents = null;
         }
 
         /// <summary>The objects in the cache.</summary>
@@ -141,8 +140,15 @@ namespace Eco.Internal
         /// <summary>Existence state of an object.</summary>
         public Eco.Cache.ExistenceState GetExistenceState(Locator locator) => (Eco.Cache.ExistenceState)Internal(locator).Contents[ClassCachePolicy.ExistenceIndex];
 
-        /// <summary>Sets the existence state of an object.</summary>
-        public void SetExistenceState(Locator locator, Eco.Cache.ExistenceState state) => Internal(locator).Contents[ClassCachePolicy.ExistenceIndex] = state;
+        /// <summary>Sets the existence state of an object; a dropped object made to exist again (by an undo) is held again.</summary>
+        public void SetExistenceState(Locator locator, Eco.Cache.ExistenceState state)
+        {
+            Internal(locator).Contents[ClassCachePolicy.ExistenceIndex] = state;
+            if (state == Eco.Cache.ExistenceState.ActuallyExists && !Contains(locator))
+            {
+                locators.Add(Internal(locator));
+            }
+        }
 
         /// <summary>Persistence state of an object.</summary>
         public PersistenceState GetPersistenceState(Locator locator) => (PersistenceState)(ObjectFlags(locator)[0] & Units.BoldSystem.bmmPersistenceState);
