@@ -12,7 +12,7 @@ namespace Eco.Framework.Tests
     using Xunit;
     using static Eco.Framework.Tests.ReflectionReaderTests;
 
-    /// <summary>Expressions are evaluated on objects of the model: navigation, iterators, object equality and subscription.</summary>
+    /// <summary>Expressions are evaluated on objects of the model: navigation, iterators, object equality, nil and subscription.</summary>
     public class OclObjectTests
     {
         private sealed class Subscriptions : IAutoSubscriptionService, IAutoSubscriptionContext
@@ -195,6 +195,14 @@ namespace Eco.Framework.Tests
             Assert.Equal(true, Eval("self.Books->forAll(b | b.Shelf = self and b.oclIsKindOf(Book))"));
             Assert.Equal(false, Eval("self.Books->exists(b | b.State = 'Lost')"));
             Assert.Same(lent, service.Evaluate(shelf, "self.Books->first()").AsObject);
+        }
+
+        [Fact]
+        public void LinkComparesWithNil()
+        {
+            ((Value)lent["Shelf"]).AsObject = null;
+            Assert.Equal(1, Eval("self.Books->select(b | b.Shelf = nil)->size"));
+            Assert.Equal(2, Eval("self.Books->select(b | b.Shelf <> nil)->size"));
         }
 
         [Fact]

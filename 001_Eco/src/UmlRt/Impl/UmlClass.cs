@@ -127,9 +127,13 @@ namespace Eco.UmlRt.Impl
             return -1;
         }
 
-        /// <summary>Whether this class is the other or one of its subclasses.</summary>
+        /// <summary>Whether this class is the other or one of its subclasses; the null type conforms to every type.</summary>
         public bool ConformsTo(IClassifier other)
         {
+            if (ReferenceEquals(this, TypeSystem?.PredefinedTypes?.NullType))
+            {
+                return true;
+            }
             for (IClass c = this; c != null; c = c.SuperClass)
             {
                 if (ReferenceEquals(c, other))
