@@ -50,6 +50,14 @@ namespace Eco.Framework.Tests
         }
 
         [Fact]
+        public void ConstraintChecksAreBooleans()
+        {
+            IClassifier boolean = model.GetClassifierByType(typeof(bool));
+            Assert.Same(boolean.CollectionType, service.ExpressionType("self.constraints", shelf, true));
+            Assert.Same(boolean, service.ExpressionType("self.constraints->exists(k | not k)", shelf, true));
+        }
+
+        [Fact]
         public void UnknownMemberIsReportedAtItsPosition()
         {
             var error = Assert.ThrowsAny<EBoldOCLError>(() => service.ExpressionType("self.Bookz->size", shelf, true));

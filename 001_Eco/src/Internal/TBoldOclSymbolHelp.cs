@@ -77,10 +77,10 @@ namespace Eco.Internal
         /// <summary>A collection of strings.</summary>
         public IOclType StringListType { get; }
 
-        /// <summary>A collection of constraints (the constraints are given as their names).</summary>
+        /// <summary>A collection of constraint checks: one Boolean per constraint, true where it holds.</summary>
         public IOclType ConstraintListType
         {
-            get { return StringListType; }
+            get { return BooleanType == null ? TOclType.AnyListType() : ((TOclType)BooleanType).CollectionType(); }
         }
 
         /// <summary>The model.</summary>
