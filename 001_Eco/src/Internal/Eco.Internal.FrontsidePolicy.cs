@@ -45,6 +45,7 @@ namespace Eco.Internal {
       // The position is looked up only after the write, because the cache decides where the new
       // entry lands.
       result = ((System.Collections.IList)objectL1).IndexOf(oppLocator);
+      Reorder(new System.Collections.ArrayList((System.Collections.ICollection)objectL1), oppPolicy);
       return result;
     }
 
@@ -205,6 +206,7 @@ namespace Eco.Internal {
         if (newLocator != null && OppositeEnd.Ordering == Eco.UmlRt.OrderingKind.DEFAULT) GetOppositeEndPolicy().EnsureContentsCurrent(newLocator);
         _cache5.SetCurrentValue(locator, Feature, newLocator);
         EndModify(locator);
+        if (newLocator != null) ((MultilinkFrontsidePolicy)GetOppositeEndPolicy()).Reorder(new ArrayList((ICollection)_cache5.GetCurrentValue(newLocator, OppositeEnd)), this);
       }
     }
   }

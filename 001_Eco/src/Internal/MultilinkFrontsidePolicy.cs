@@ -46,16 +46,16 @@ namespace Eco.Internal {
   /// <summary>
   /// Stores each locator's list position as its order number on singleEndPolicy's feature. It
   /// writes and calls EndModify only where the stored number differs. For A, B, C stored as 0, 2,
-  /// 1, B becomes 1, C becomes 2 and A is untouched. It acts only when Ordering is ordUnordered.
+  /// 1, B becomes 1, C becomes 2 and A is untouched. An unordered end keeps no order numbers.
   /// </summary>
-  protected void Reorder(IList Locators, MemberFrontsidePolicy singleEndPolicy) {
+  protected internal void Reorder(IList Locators, MemberFrontsidePolicy singleEndPolicy) {
    int i;
    Int32 vInt321;
    ICache vICache1;
    Int32 vInt322;
    Locator vLocator1;
    vICache1 = GetCache();
-   if (AssociationEnd.Ordering == OrderingKind.ordUnordered) {
+   if (AssociationEnd.Ordering != OrderingKind.ordUnordered) {
     vInt321 = 0;
     vInt322 = Locators.Count - 1;
     i = vInt321;

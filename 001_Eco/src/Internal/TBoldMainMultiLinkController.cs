@@ -3,6 +3,7 @@ namespace Eco.Internal
     using System;
     using Borland.Delphi;
     using System.Collections;
+    using System.Linq;
     using Eco.Internal.CoreGate;
     using Eco.Internal.Units;
     using Eco.UmlRt;
@@ -56,15 +57,22 @@ namespace Eco.Internal
         {
         }
 
-        /// <summary>Marks the list of the object as possibly out of order after an order number changed.</summary>
+        /// <summary>Puts the list of the object in the order of its objects' order numbers after one of them changed.</summary>
         public void MarkPossiblyOutOfOrder(IDefaultCacheLocatorInternal OwningObject)
         {
             if (OwningObject == null)
             {
                 return;
             }
-            object[] contents = OwningCache.GetObjectContents(OwningObject);
-            SetFlags(contents, (byte)(GetFlags(contents) | BoldSystem.bmfMayBeOutOfOrder));
+            MemberCachePolicy singleEnd = OwningCache.GetMemberPolicy(AssociationEnd.OppositeEnd);
+            ArrayList list = GetList(OwningObject);
+            IDefaultCacheLocatorInternal[] ordered = list.Cast<IDefaultCacheLocatorInternal>().OrderBy(singleEnd.GetOrderNo).ToArray();
+            if (!ordered.SequenceEqual(list.Cast<IDefaultCacheLocatorInternal>()))
+            {
+                list.Clear();
+                list.AddRange(ordered);
+                ValueChanged(OwningObject);
+            }
         }
 
         /// <summary>Removes the old object from the current and the fetched list.</summary>

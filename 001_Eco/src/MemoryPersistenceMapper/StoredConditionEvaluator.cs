@@ -2,9 +2,12 @@ namespace Eco.MemoryPersistenceMapper
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
+    using System.Text.RegularExpressions;
     using Eco.DataRepresentation;
     using Eco.Internal;
+    using Eco.Internal.Units;
 
     /// <summary>
     /// Evaluates a retrieve condition's light-weight tree on the stored rows: objects are their
@@ -172,6 +175,14 @@ namespace Eco.MemoryPersistenceMapper
                     return Arithmetic(a, b, (x, y) => x * y);
                 case "/":
                     return Convert.ToDouble(a) / Convert.ToDouble(b);
+                case "sqlLike":
+                    return a is string text && b is string pattern && Regex.IsMatch(text, BoldOclSymbolImplementations.FixSQLRegExp(pattern), RegexOptions.Singleline);
+                case "length":
+                    return (a as string)?.Length;
+                case "toLower":
+                    return (a as string)?.ToLower(CultureInfo.CurrentCulture);
+                case "toUpper":
+                    return (a as string)?.ToUpper(CultureInfo.CurrentCulture);
             }
             throw new NotSupportedException(n.OperationName);
         }
@@ -200,6 +211,11 @@ namespace Eco.MemoryPersistenceMapper
             if (a is ObjectContents x && b is ObjectContents y)
             {
                 return Equals(x.ObjectId.Key, y.ObjectId.Key);
+            }
+            if ((a is Enum && b is string) || (a is string && b is Enum))
+            {
+                // An enum literal stands as its name.
+                return a.ToString() == b.ToString();
             }
             return Equals(a, b);
         }
