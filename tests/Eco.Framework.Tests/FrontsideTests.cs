@@ -59,6 +59,7 @@ namespace Eco.Framework.Tests
             [UmlElement(Index = 0)]
             [UmlMetaAttribute("association", typeof(TeamPackage.TeamPlayers), Index = 0)]
             [UmlMetaAttribute("multiplicity", "0..*")]
+            [UmlTaggedValue("Eco.Ordered", "true")]
             public IList<Player> Players { get; set; }
         }
 

@@ -81,6 +81,42 @@ namespace Eco.Framework.Tests
             Assert.Contains(books[2], found.Cast<Locator>());
         }
 
+        [Fact]
+        public void EnumLiteralIsComparedWithTheStoredValue()
+        {
+            ArrayList found = StoredBooks(out List<Locator> books, "Book.allInstances->select(b | b.Cover = Color::Green)");
+
+            Assert.Same(books[1], Assert.Single(found));
+        }
+
+        [Fact]
+        public void StringOperationsAreAnsweredFromTheStoredObjects()
+        {
+            ArrayList found = StoredBooks(out List<Locator> books, "Book.allInstances->select(b | b.State.sqlLike('_u%') and b.State.length = 3 and b.State.toLower = 'out' and b.State.toUpper = 'OUT')");
+
+            Assert.Same(books[1], Assert.Single(found));
+        }
+
+        /// <summary>Stores a red book that is in, a green one that is out and a red one that is in, then asks the store.</summary>
+        private static ArrayList StoredBooks(out List<Locator> books, string query)
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
+            model.GetEnsuredSimpleType(typeof(bool));
+            var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
+            (CacheImpl cache, TBoldSystemPersistenceHandler handler) = Space(model, new MemoryMapper(model));
+            books = new List<Locator>();
+            foreach (OclEnumTests.Color cover in new[] { OclEnumTests.Color.Red, OclEnumTests.Color.Green, OclEnumTests.Color.Red })
+            {
+                Locator book = cache.CreateNewObject(bookClass);
+                cache.SetCurrentValue(book, bookClass.AllStructuralFeatures.GetItemByName("State"), cover == OclEnumTests.Color.Green ? "Out" : "In");
+                cache.SetCurrentValue(book, bookClass.AllStructuralFeatures.GetItemByName("Cover"), cover);
+                books.Add(book);
+            }
+            handler.UpdateDatabaseWithList(books.ToArray());
+            var ps = new TBoldOclPsService(model, new TBoldOclService(model));
+            return handler.GetAllWithCondition(ps.CreateRetrieveCondition(null, null, query), -1, 0);
+        }
+
         private static (CacheImpl, TBoldSystemPersistenceHandler) Space(EcoTypeSystem model, MemoryMapper mapper)
         {
             var factory = new DefaultLocatorFactoryImpl();

@@ -3,12 +3,16 @@ namespace Eco.Framework.Tests
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Linq;
     using Eco.Cache;
     using Eco.DataRepresentation;
     using Eco.Framework;
     using Eco.Internal;
     using Eco.MemoryPersistenceMapper;
+    using Eco.ObjectImplementation;
+    using Eco.ObjectRepresentation;
     using Eco.Persistence;
+    using Eco.Services;
     using Eco.UmlRt;
     using Eco.UmlRt.Impl;
     using Xunit;
@@ -43,17 +47,58 @@ namespace Eco.Framework.Tests
             Assert.Equal(first.GetIdByLocator(shelf), second.GetIdByLocator((Locator)second.GetCurrentValue(fetched, shelfOfBook)));
         }
 
+        [Fact]
+        public void OrderedEndIsFetchedInLinkOrderAlsoAfterAMove()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(FrontsideTests.TeamSpace));
+            var mapper = new MemoryMapper(model);
+            (CacheImpl first, TBoldSystemPersistenceHandler firstHandler) = Space(model, mapper);
+            var all = new List<Locator>();
+            IObjectInstance New(Type type)
+            {
+                all.Add(first.CreateNewObject((IClass)model.GetClassifierByType(type)));
+                ((IContent)all[all.Count - 1]).LoopbackValid();
+                return (IObjectInstance)all[all.Count - 1];
+            }
+            IObjectInstance[] made = { New(typeof(FrontsideTests.Player)), New(typeof(FrontsideTests.Player)), New(typeof(FrontsideTests.Player)) };
+            IObjectInstance team = New(typeof(FrontsideTests.Team));
+            IStructuralFeature playersEnd = team.UmlClass.AllStructuralFeatures[0];
+            object[] Keys(CacheImpl cache, IEnumerable list) => list.Cast<Locator>().Select(l => cache.GetIdByLocator(l).Key).ToArray();
+            object[] SavedAndFetched()
+            {
+                firstHandler.UpdateDatabaseWithList(all.ToArray());
+                (CacheImpl second, TBoldSystemPersistenceHandler secondHandler) = Space(model, mapper);
+                Locator teamThere = second.GetEnsuredLocatorById(first.GetIdByLocator((Locator)team));
+                secondHandler.Fetch(new[] { teamThere }, new[] { 0 }, FetchStrategy.fsEager);
+                return Keys(second, (IList)second.GetCurrentValue(teamThere, playersEnd));
+            }
+            var players = (TBoldObjectListPropertyAdapter)team.Properties["Players"];
+            Assert.Empty(SavedAndFetched());
+
+            made[2].Properties["Team"].AsObject = team.AsObject;
+            players.Add(made[0]);
+            Assert.Equal(Keys(first, new[] { made[2], made[0] }), SavedAndFetched());
+            made[1].Properties["Team"].AsObject = team.AsObject;
+            Assert.Equal(Keys(first, new[] { made[2], made[0], made[1] }), SavedAndFetched());
+            players.Move(2, 0);
+            Assert.Equal(Keys(first, new[] { made[1], made[2], made[0] }), Keys(first, players));
+            Assert.Equal(Keys(first, new[] { made[1], made[2], made[0] }), SavedAndFetched());
+        }
+
         private static (CacheImpl, TBoldSystemPersistenceHandler) Space(EcoTypeSystem model, IPersistenceMapper mapper)
         {
             var factory = new DefaultLocatorFactoryImpl();
             var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator) { Persistent = true };
-            factory.Owner = new DefaultFrontsidePolicy(cache, model, new EcoServiceProvider());
+            var services = new EcoServiceProvider();
+            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
+            factory.Owner = new DefaultFrontsidePolicy(cache, model, services);
             var handler = new TBoldSystemPersistenceHandler(model)
             {
                 Cache = cache,
                 PersistenceMapper = mapper,
                 FetchHandler = new TBoldFetchedBlockHandler { Cache = cache },
             };
+            factory.Owner.PersistenceHandler = handler;
             return (cache, handler);
         }
     }

@@ -55,6 +55,9 @@ namespace Eco.Framework.Tests
             public Shelf Shelf { get; set; }
 
             [UmlElement]
+            public OclEnumTests.Color Cover { get; set; }
+
+            [UmlElement]
             [UmlTaggedValue("Eco.IsTrigger", "true")]
             public void Lend()
             {
