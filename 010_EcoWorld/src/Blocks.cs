@@ -77,8 +77,8 @@ namespace Eco.World
                     // list types whose Is<T> is false.
                     attributeToBlockTypes.GetOrAdd(attr.GetType(), () => new List<Type>()).Add(blockType);
                 }
-                // Every derived type gets an entry, even with no attributes, so Get and Is only
-                // throw for types absent from DerivedTypes.
+                // Every concrete type gets an entry, even with no attributes; abstract block types
+                // get none, so Get throws for them and Is(Type) is false.
                 blockAttributes.Add(blockType, attrs);
             }
             // Built as arrays only after every block type is scanned, so lookups never see a
@@ -94,7 +94,7 @@ namespace Eco.World
         public bool Is<T>() where T: BlockAttribute => blockTypeToAttributesHash[GetType()].Contains(typeof(T));
 
         /// <summary> Returns true if the block of type specified has the attribute type specified.</summary>
-        public static bool Is<T>(Type blockType) where T: BlockAttribute => blockTypeToAttributesHash[blockType].Contains(typeof(T));
+        public static bool Is<T>(Type blockType) where T: BlockAttribute => blockTypeToAttributesHash.GetOrDefault(blockType)?.Contains(typeof(T)) == true;
 
         /// <summary> Returns null if blockTypeToAttributes doesn't have the specified BlockAttribute type attached</summary>
         public T? Get<T>() where T: BlockAttribute => blockAttributes[GetType()].GetOrDefault(typeof(T)) as T;

@@ -179,6 +179,7 @@ namespace Eco.Gameplay.Tests
             var admin = GameplayRun.LoggedIn("Admin");
             admin.Position = new Vector3i(5, 11, 5);
             await run.Chat.ReceiveChatAsync(admin, "/Test Hammers");
+            Assert.DoesNotContain(admin.Notifications, n => n.Text.ToString().Contains("failed"));
             Assert.IsType<EmptyBlock>(World.GetBlock(new Vector3i(5, 11, 7)));
             Assert.True(Item.AllItems.OfType<HammerItem>().Single().Durability < 100);
         }
