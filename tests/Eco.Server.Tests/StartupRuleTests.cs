@@ -21,6 +21,14 @@ namespace Eco.Server.Tests
         }
 
         [Fact]
+        public void AnAbsolutePathAfterASwitchIsItsValue()
+        {
+            CommandLine.SetCmdLine(new[] { "Eco.Server.exe", "-errorlog", "/tmp/err.log", "-nogui" });
+            Assert.Equal("/tmp/err.log", CommandLine.GetValueArg("errorlog"));
+            Assert.True(CommandLine.GetValuelessArg("nogui"));
+        }
+
+        [Fact]
         public void PluginErrorIsFoundInsideAggregatesAndInnerExceptions()
         {
             var taken = new AddressTakenError(null, new Shared.Localization.LocString("port"));

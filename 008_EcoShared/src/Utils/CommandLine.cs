@@ -21,7 +21,8 @@ namespace Eco.Shared.Utils
             {
                 if (!TryGetName(args[i], out var argName, out var value) || !argName.Equals(name, StringComparison.OrdinalIgnoreCase)) continue;
                 if (value != null) return value;
-                return i + 1 < args.Length && !TryGetName(args[i + 1], out _, out _) ? args[i + 1] : null;
+                // An absolute path ("/...") after the argument is its value, not a switch.
+                return i + 1 < args.Length && (args[i + 1].StartsWith("/") || !TryGetName(args[i + 1], out _, out _)) ? args[i + 1] : null;
             }
             return null;
         }
