@@ -136,6 +136,23 @@ namespace Eco.Gameplay.Tests
         }
 
         [Fact]
+        public void HousingTiersOfTheConfigFileReplaceTheDefaults()
+        {
+            using var run = new GameplayRun();
+            FreshWorld();
+            new DifficultySettings();
+            new RoomData();
+            File.WriteAllText("Configs/Housing.eco", "{ \"Tiers\": [ { \"SoftCap\": 1, \"HardCap\": 1 }, { \"SoftCap\": 1, \"HardCap\": 1 } ] }");
+            Assert.Equal("2 housing tiers", new HousingManager().GetStatus().ToString());
+            var owner = GameplayRun.LoggedIn("Owner");
+            var deed = PropertyManager.CreateDeed(owner, "Hut");
+            PropertyManager.Claim(deed, new PlotPos(0, 0));
+            RoomData.Obj.AddRoom(new[] { new Vector3i(1, 1, 1) }, new Dictionary<int, int> { [2] = 20 });
+            WorldObjectManager.ForceAdd(typeof(ChairObject), owner, new Vector3i(1, 1, 1), Quaternion.Identity);
+            Assert.Equal(1f, deed.CachedHouseValue.HousingSkillRate);
+        }
+
+        [Fact]
         public void StatusLinesFollowTheUserOntoADeed()
         {
             using var run = new GameplayRun();

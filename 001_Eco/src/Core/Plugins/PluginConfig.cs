@@ -5,7 +5,8 @@ namespace Eco.Core.Plugins
 
     /// <summary>
     /// Settings of type <typeparamref name="T"/> read from Configs/{name}.eco (JSON). A missing file
-    /// is written with the defaults, so the owner can see and change them.
+    /// is written with the defaults, so the owner can see and change them. What the file holds replaces
+    /// the defaults, lists included.
     /// </summary>
     public class PluginConfig<T> : IPluginConfig where T : class, new()
     {
@@ -17,7 +18,7 @@ namespace Eco.Core.Plugins
         public PluginConfig(string name, bool updateListenersOnChange = true)
         {
             this.Name = name;
-            this.Config = File.Exists(this.FilePath) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(this.FilePath)) ?? new T() : new T();
+            this.Config = File.Exists(this.FilePath) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(this.FilePath), new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace }) ?? new T() : new T();
             if (!File.Exists(this.FilePath)) this.Save();
         }
 

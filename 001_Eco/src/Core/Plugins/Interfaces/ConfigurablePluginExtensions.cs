@@ -18,7 +18,7 @@ namespace Eco.Core.Plugins.Interfaces
         public static async Task LoadConfigAsync(this IConfigurablePlugin plugin, string path)
         {
             var json = await Task.Run(() => File.ReadAllText(path));
-            JsonConvert.PopulateObject(json, plugin.PluginConfig.ConfigObj);
+            JsonConvert.PopulateObject(json, plugin.PluginConfig.ConfigObj, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
             plugin.PluginConfig.Save();
             plugin.ParamChanged?.Invoke(plugin.PluginConfig.ConfigObj, null);
         }
