@@ -99,7 +99,8 @@ namespace Eco.World
         {
             var index = IndexOf(pos);
             if (index < 0) return false;
-            lock (sync)
+            // Also under the record's own lock, which a save takes while it writes the world.
+            lock (sync) lock (data)
             {
                 var typeIndex = data.Palette.IndexOf(blockType.FullName);
                 if (typeIndex < 0)

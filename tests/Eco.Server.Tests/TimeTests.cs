@@ -23,5 +23,18 @@ namespace Eco.Server.Tests
             Assert.True(second.WaitForExit(60000));
             Assert.True(JObject.Parse(File.ReadAllText(saved)).Value<double>("StoredSeconds") > first);
         }
+
+        [Fact]
+        public void TheWorldIsSavedEverySaveFrequencySecondsSoAKilledServerKeepsItsTime()
+        {
+            using var server = new ServerRun("", prepare: folder => File.WriteAllText(Path.Combine(folder, "Configs", "Storage.eco"), "{ \"SaveFrequency\": 1 }"));
+            server.WaitFor("Backup saved to");
+            Thread.Sleep(4000);
+            server.Process.Kill();
+            server.Process.WaitForExit();
+            double Saved(string folder) => JObject.Parse(File.ReadAllText(Path.Combine(folder, "Time.json"))).Value<double>("StoredSeconds");
+            var atStart = Saved(Directory.GetDirectories(Path.Combine(server.Folder, "Backup")).Single());
+            Assert.True(Saved(Path.Combine(server.Folder, "Storage")) >= atStart + 2, $"saved at start {atStart}");
+        }
     }
 }

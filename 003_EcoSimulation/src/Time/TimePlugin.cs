@@ -23,9 +23,10 @@ namespace Eco.Simulation.Time
             // World time is stored under the key "Time" and is created when no saved copy exists.
             this.worldTime = StorageManager.LoadOrCreate<WorldTime>("Time");
             // The save interval is read once here, so later edits to SaveFrequency do not change
-            // this worker.
+            // this worker. Each run saves the world: every saveable plugin, this one included, marks
+            // its records, which are then written.
             this.saveWorker = PeriodicWorkerFactory.Create(span: TimeSpan.FromSeconds(StorageManager.Config.SaveFrequency),
-                action: this.SaveAll);
+                action: () => StorageManager.SaveAndFlushAsync().Wait());
         }
 
         public string GetCategory() => Localizer.DoStr("System");

@@ -33,6 +33,7 @@ namespace Eco.Core.Plugins
 
         readonly Dictionary<object, string> keys = new Dictionary<object, string>();
         readonly HashSet<object> dirty = new HashSet<object>();
+        readonly object saving = new object();
         bool locked = true;
 
         public static StorageConfig Config => Obj.config.Config;
@@ -92,28 +93,32 @@ namespace Eco.Core.Plugins
         {
             var storage = Obj;
             if (storage == null || storage.locked) return;
-            PluginManager.Obj?.ForEach(plugin => (plugin as ISaveablePlugin)?.SaveAll());
-            // The first save over an older save rewrites every loaded record, so none keeps a form only a migration reads.
-            var upgrade = EcoSerializer.IsOlderVersion(EcoSerializer.CurrentVersion);
-            KeyValuePair<object, string>[] toWrite;
-            lock (storage.keys)
+            // One save at a time: the periodic save may still run when the stop's save begins.
+            lock (storage.saving)
             {
-                toWrite = (upgrade ? storage.keys.Keys : (IEnumerable<object>)storage.dirty).Select(obj => new KeyValuePair<object, string>(obj, storage.keys[obj])).ToArray();
-                storage.dirty.Clear();
+                PluginManager.Obj?.ForEach(plugin => (plugin as ISaveablePlugin)?.SaveAll());
+                // The first save over an older save rewrites every loaded record, so none keeps a form only a migration reads.
+                var upgrade = EcoSerializer.IsOlderVersion(EcoSerializer.CurrentVersion);
+                KeyValuePair<object, string>[] toWrite;
+                lock (storage.keys)
+                {
+                    toWrite = (upgrade ? storage.keys.Keys : (IEnumerable<object>)storage.dirty).Select(obj => new KeyValuePair<object, string>(obj, storage.keys[obj])).ToArray();
+                    storage.dirty.Clear();
+                }
+                Directory.CreateDirectory(StorageFolder);
+                toWrite = toWrite.Append(new KeyValuePair<object, string>(EcoSerializer.CurrentVersion, VersionKey)).ToArray();
+                foreach (var entry in toWrite)
+                {
+                    var temp = PathOf(entry.Value) + ".tmp";
+                    // Under the lock that Singleton.Modify takes, so a record is not written while its owner changes it.
+                    string json;
+                    lock (entry.Key) json = JsonConvert.SerializeObject(entry.Key, Formatting.Indented, Settings);
+                    File.WriteAllText(temp, json);
+                    if (File.Exists(PathOf(entry.Value))) File.Delete(PathOf(entry.Value));
+                    File.Move(temp, PathOf(entry.Value));
+                }
+                EcoSerializer.SaveVersion = EcoSerializer.CurrentVersion;
             }
-            Directory.CreateDirectory(StorageFolder);
-            toWrite = toWrite.Append(new KeyValuePair<object, string>(EcoSerializer.CurrentVersion, VersionKey)).ToArray();
-            foreach (var entry in toWrite)
-            {
-                var temp = PathOf(entry.Value) + ".tmp";
-                // Under the lock that Singleton.Modify takes, so a record is not written while its owner changes it.
-                string json;
-                lock (entry.Key) json = JsonConvert.SerializeObject(entry.Key, Formatting.Indented, Settings);
-                File.WriteAllText(temp, json);
-                if (File.Exists(PathOf(entry.Value))) File.Delete(PathOf(entry.Value));
-                File.Move(temp, PathOf(entry.Value));
-            }
-            EcoSerializer.SaveVersion = EcoSerializer.CurrentVersion;
         });
 
         static string PathOf(string key) => Path.Combine(StorageFolder, key + ".json");
