@@ -1,3 +1,4 @@
+using System.Net.Sockets;
 using Xunit;
 
 namespace Eco.Server.Tests
@@ -17,6 +18,20 @@ namespace Eco.Server.Tests
                 Assert.Contains($"{test}: Test Passed", results);
             // The short report holds failures only, so a run without any writes none.
             Assert.False(File.Exists(Path.Combine(server.Folder, "Dump", "AutomatedTestReport.log")));
+        }
+
+        [Fact]
+        public void WithAClientLoggedInAsTheTestUserTheClientTestsRunToo()
+        {
+            using var server = new ServerRun("-testmode ci -clientActive");
+            server.WaitFor("Game server listening");
+            using var tcp = new TcpClient("127.0.0.1", server.Port);
+            var (reader, _) = GameClientTests.LogIn(tcp, "TestUser");
+            var received = Task.Run(() => { var all = new List<string>(); string line; while ((line = reader.ReadLine()) != null) all.Add(line); return all; });
+            Assert.Equal(0, server.WaitForExit(180));
+
+            Assert.Contains("TestPlaceObjects: Test Passed", Report(server, "RESULTSONLY"));
+            Assert.Contains(received.Result, line => line.Contains("IntegrationTestsFinished"));
         }
 
         [Fact]

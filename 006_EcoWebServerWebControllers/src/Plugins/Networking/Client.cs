@@ -6,10 +6,12 @@ namespace Eco.Plugins.Networking
     using System.Reflection;
     using System.Threading;
     using Eco.Gameplay.Players;
+    using Eco.Gameplay.Systems.Messaging.Notifications;
     using Eco.Shared.Authentication;
     using Eco.Shared.Localization;
     using Eco.Shared.Networking;
     using Eco.Shared.Utils;
+    using Newtonsoft.Json.Linq;
 
     /// <summary>
     /// One connected game client: its login session, the player it looks through once logged in, and the calls the
@@ -31,8 +33,10 @@ namespace Eco.Plugins.Networking
         /// <summary>The player the client plays, once its session is active.</summary>
         public Player Observer { get; private set; }
         public string Username => this.Session?.username;
+        /// <summary>The game port's connection the client came through; null for a client made in-process.</summary>
+        internal ClientConnection Connection { get; set; }
 
-        /// <summary>The calls sent to the client, oldest first.</summary>
+        /// <summary>The calls sent to a client made in-process, oldest first; a connected client's go out through its connection.</summary>
         public IReadOnlyList<(string Method, object[] Args)> SentRPCs { get { lock (this.sent) return this.sent.ToArray(); } }
 
         /// <summary>Set each time the server sends the client something.</summary>
@@ -41,7 +45,8 @@ namespace Eco.Plugins.Networking
         public void RPC(string method, params object[] args)
         {
             if (!this.Connected) return;
-            lock (this.sent) this.sent.Add((method, args));
+            if (this.Connection != null) this.Connection.Send(method, args);
+            else lock (this.sent) this.sent.Add((method, args));
             this.ClientUpdateEvent.Set();
         }
 
@@ -50,6 +55,9 @@ namespace Eco.Plugins.Networking
         {
             if (!this.Connected) throw new InvalidOperationException("The client is disconnected.");
             if (!Handlers.Value.TryGetValue(method, out var handler)) throw new MissingMethodException($"There is no RPC '{method}'.");
+            // Arguments that come as JSON through the connection are read as the handler's parameter types.
+            var types = handler.GetParameters().Skip(1).Select(p => p.ParameterType).ToArray();
+            args = args.Select((arg, i) => arg is JToken json && i < types.Length ? json.ToObject(types[i]) : arg).ToArray();
             try { return handler.Invoke(null, new object[] { this }.Concat(args).ToArray()); }
             catch (TargetInvocationException e) when (e.InnerException != null) { throw e.InnerException; }
         }
@@ -63,6 +71,7 @@ namespace Eco.Plugins.Networking
             user.Client = this;
             UserManager.LogIn(user);
             this.Observer = user.Player;
+            user.OnNotification.Add(this.Notify);
             Log.WriteLine(Localizer.Do($"{user.Name} logged in."));
         }
 
@@ -72,14 +81,19 @@ namespace Eco.Plugins.Networking
             if (!this.Connected) return;
             this.RPC("Disconnect", (string)reason);
             this.Connected = false;
+            this.Connection?.Close();
             var user = this.Observer?.User;
             if (user != null)
             {
+                user.OnNotification.Remove(this.Notify);
                 UserManager.LogOut(user);
                 user.Client = null;
             }
             this.Observer = null;
             NetworkServer.Obj?.Remove(this);
         }
+
+        /// <summary>Passes a message that reached the user on to the client, to show it.</summary>
+        void Notify(Notification notification) => this.RPC("Notification", (string)notification.Text, notification.Category.ToString(), notification.Style.ToString());
     }
 }

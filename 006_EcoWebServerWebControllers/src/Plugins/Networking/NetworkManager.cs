@@ -13,9 +13,10 @@ namespace Eco.Plugins.Networking
     /// <summary>
     /// The game server's network: listens on <see cref="NetworkConfig.GameServerPort"/> for game
     /// clients. It starts first, so a port held by another program stops the start with an <see cref="AddressTakenError"/>.
+    /// Once every plugin is initialized it accepts the clients, each through a <see cref="ClientConnection"/>.
     /// </summary>
     [Priority(-100)]
-    public class NetworkManager : Singleton<NetworkManager>, IServerPlugin, IInitializablePlugin, IShutdownablePlugin, IGUIPlugin, IConfigurablePlugin, IEditablePlugin, IHasDisplayTabs, IDisplayTab
+    public class NetworkManager : Singleton<NetworkManager>, IServerPlugin, IInitializablePlugin, IThreadedPlugin, IShutdownablePlugin, IGUIPlugin, IConfigurablePlugin, IEditablePlugin, IHasDisplayTabs, IDisplayTab
     {
         readonly PluginConfig<NetworkConfig> config = new PluginConfig<NetworkConfig>("Network");
         TcpListener listener;
@@ -45,7 +46,9 @@ namespace Eco.Plugins.Networking
         {
             var address = string.IsNullOrEmpty(Config.IPAddress) ? IPAddress.Any : IPAddress.Parse(Config.IPAddress);
             var listener = new TcpListener(address, Config.GameServerPort);
-            listener.Server.ExclusiveAddressUse = true;
+            // Connections the server closed linger on the port for a while; a restart may still listen on it. A port
+            // another program listens on stays refused.
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             try
             {
                 listener.Start();
@@ -58,10 +61,24 @@ namespace Eco.Plugins.Networking
             Log.WriteLine(Localizer.Do($"Game server listening on {listener.LocalEndpoint}"));
         }
 
+        public void Run() => Task.Run(() => this.AcceptClientsAsync(this.listener));
+
+        async Task AcceptClientsAsync(TcpListener listener)
+        {
+            while (true)
+            {
+                TcpClient tcp;
+                try { tcp = await listener.AcceptTcpClientAsync(); }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { return; }
+                _ = new ClientConnection(tcp).ServeAsync();
+            }
+        }
+
         public Task ShutdownAsync()
         {
             this.listener?.Stop();
             this.listener = null;
+            foreach (var client in NetworkServer.Obj?.Clients ?? new Client[0]) client.Disconnect(Localizer.DoStr("The server stopped."));
             return Task.CompletedTask;
         }
     }

@@ -17,10 +17,10 @@ namespace Eco.Plugins.Networking
         public string GetStatus()   => Localizer.Do($"{this.Clients.Count} clients connected.");
         public string GetCategory() => Localizer.DoStr("Network");
 
-        /// <summary>Takes in a newly connected client.</summary>
-        public Client Connect()
+        /// <summary>Takes in a newly connected client, which talks through <paramref name="connection"/> when it came through the game port.</summary>
+        public Client Connect(ClientConnection connection = null)
         {
-            var client = new Client();
+            var client = new Client { Connection = connection };
             lock (this.clients) this.clients.Add(client);
             return client;
         }
