@@ -1,8 +1,9 @@
 #!/usr/bin/env python3
 # Stand-in for the game client, the host program players play with (not part of this repo): it only connects to the
 # game port, logs in, forwards typed lines and prints what the server sends. No game logic.
-#   client.py HOST PORT NAME [--actor TOKEN]
-# Logs in as the player NAME (Login), or with --actor as an actor (AuthorizeActor, token type "actor"). Each line on
+#   client.py HOST PORT NAME [--actor TOKEN] [--twitch CHANNEL]
+# Logs in as the player NAME (Login; --twitch gives the Twitch channel linked to the account), or with --actor as an
+# actor (AuthorizeActor, token type "actor"). Each line on
 # stdin is sent as a chat line, except "!Method [json args...]", sent as that call. Prints each call the server makes
 # ("Method [args]") and each answer ("Method -> result" or "Method failed: error"), one a line. Ends when stdin ends
 # (once every call is answered) or when the server closes the connection.
@@ -21,6 +22,7 @@ def main():
     parser.add_argument("port", type=int)
     parser.add_argument("name")
     parser.add_argument("--actor", metavar="TOKEN", help="log in as an actor with this token")
+    parser.add_argument("--twitch", metavar="CHANNEL", help="the Twitch channel linked to the player's account")
     options = parser.parse_args()
 
     sock = socket.create_connection((options.host, options.port))
@@ -56,7 +58,7 @@ def main():
     if options.actor:
         call("AuthorizeActor", [{"username": options.name, "auth_token": options.actor, "auth_token_type": "actor"}, "stand-in"])
     else:
-        call("Login", [{"username": options.name, "user_id": options.name}])
+        call("Login", [{"username": options.name, "user_id": options.name, "twitch_id": options.twitch}])
 
     for line in sys.stdin:
         line = line.strip()

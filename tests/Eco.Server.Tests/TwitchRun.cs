@@ -22,6 +22,8 @@ namespace Eco.Server.Tests
         readonly Process ebs;
         readonly string ebsUrl;
 
+        /// <summary>The backend stand-in's address.</summary>
+        public string Url => this.ebsUrl;
         public string Folder { get; } = Path.Combine(Path.GetTempPath(), "eco-twitch-" + Guid.NewGuid().ToString("N"));
         public TwitchPlugin Plugin { get; }
         public ChatManager Chat { get; }

@@ -10,6 +10,8 @@ namespace Eco.Shared.Authentication
         public string auth_token;
         /// <summary>What kind of token <see cref="auth_token"/> is.</summary>
         public string auth_token_type;
+        /// <summary>The Twitch channel linked to the account, if any.</summary>
+        public string twitch_id;
 
         /// <summary>Whether the session names a user and carries a token.</summary>
         public bool Valid => this.username.IsSet() && this.auth_token.IsSet();

@@ -62,12 +62,13 @@ namespace Eco.Plugins.Networking
             catch (TargetInvocationException e) when (e.InnerException != null) { throw e.InnerException; }
         }
 
-        /// <summary>Logs the session's user in: the user is found or made, gets a player, and the client plays it.</summary>
+        /// <summary>Logs the session's user in: the user is found or made, with the Twitch channel of the session, gets a player, and the client plays it.</summary>
         public void ActivateSession(LoginSession session)
         {
             var user = UserManager.GetOrCreateUser(session.user_id, null, session.username)
                 ?? throw new InvalidOperationException($"No user for session {session.username}.");
             this.Session = session;
+            user.TwitchId = session.twitch_id;
             user.Client = this;
             UserManager.LogIn(user);
             this.Observer = user.Player;

@@ -9,7 +9,7 @@ namespace Eco.Plugins.Networking
     using Eco.Shared.Networking;
     using Eco.Shared.Utils;
 
-    /// <summary>The calls a player's game client makes: logging in and chatting. Actors log in with AuthorizeActor.</summary>
+    /// <summary>The calls a player's game client makes: logging in, chatting, turning Twitch on or off. Actors log in with AuthorizeActor.</summary>
     public static class ClientRPCs
     {
         /// <summary>
@@ -31,5 +31,9 @@ namespace Eco.Plugins.Networking
         [RPC]
         public static Task Chat(Client client, string line) =>
             ServiceHolder<IChatManager>.Obj.ReceiveChatAsync(client.Observer?.User ?? throw new InvalidOperationException("Log in first."), line);
+
+        /// <summary>Turns the player's Twitch integration on or off, for the Twitch channel of their login.</summary>
+        [RPC]
+        public static void SetTwitchEnabled(Client client, bool enabled) => (client.Observer ?? throw new InvalidOperationException("Log in first.")).SetTwitchEnabled(enabled);
     }
 }
