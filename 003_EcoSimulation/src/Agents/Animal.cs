@@ -241,9 +241,14 @@ namespace Eco.Simulation.Agents
                 var to = segments[i];
                 var span = to.Time - from.Time;
                 var t = span <= 0 ? 1 : Math.Max(0, Math.Min(1, (elapsed - from.Time) / span));
-                var dir = to.EndPos - from.EndPos;
+                // The step's end the short way round the world's edge.
+                var end = VoxelWorld.ClosestWrappedLocation(from.EndPos, to.EndPos);
+                var dir = end - from.EndPos;
                 if (dir.X != 0 || dir.Z != 0) this.FacingDir = Vector3.Normalize(new Vector3(dir.X, 0, dir.Z));
-                return VoxelWorld.GetWrappedWorldPosition(Vector3.Lerp(from.EndPos, to.EndPos, t));
+                var pos = Vector3.Lerp(from.EndPos, end, t);
+                // Over a step the feet keep the height of the column they are over, never inside the ground or in the air.
+                pos.Y = pos.XYZi().XZ == from.EndPos.XYZi().XZ ? from.EndPos.Y : to.EndPos.Y;
+                return VoxelWorld.GetWrappedWorldPosition(pos);
             }
             return segments[segments.Length - 1].EndPos;
         }
