@@ -131,6 +131,31 @@ namespace Eco.Core.Tests
         }
 
         [Fact]
+        public void ARunningBrainAnimalRunsOverAStepAndAcrossTheWorldsEdgeAndBack()
+        {
+            // Ground two blocks higher over x = 0..3: the short way from x = 36 to x = 2 climbs a step at the world's edge.
+            for (var x = 0; x < 4; x++)
+                for (var z = 0; z < 40; z++)
+                    for (var y = 2; y <= 3; y++)
+                        BlockWorld.SetBlock(typeof(StoneBlock), new Vector3i(x, y, z));
+            RouteManager.InitRouteCache();
+            var animal = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(36, 2, 5), null);
+            Assert.True(RunningBrain.SetupAnimal(animal, new Vector3i(36, 2, 5), new Vector3i(2, 4, 9), true));
+            BehaviorDebug.Set(animal); // as the menu does; the brain then thinks every second of the run
+
+            bool reachedTarget = false, cameBack = false;
+            for (var i = 0; i < 200 && !cameBack; i++)
+            {
+                WorldTime.ForceAdvanceTime(0.1);
+                EcoSim.AnimalSim.Tick();
+                Assert.True(OnWalkableGround(animal.Position), animal.Position.ToString());
+                reachedTarget |= Vector3.Distance(animal.Position, new Vector3(2, 4, 9)) < 1;
+                cameBack = reachedTarget && Vector3.Distance(animal.Position, new Vector3(36, 2, 5)) < 1;
+            }
+            Assert.True(cameBack, animal.Position.ToString());
+        }
+
+        [Fact]
         public void BrainTickLiftsAnAnimalOutOfTheGroundAndMakesItHungrier()
         {
             var animal = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(10, 0, 10), new DebugBrain());
