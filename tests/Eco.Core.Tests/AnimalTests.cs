@@ -91,9 +91,10 @@ namespace Eco.Core.Tests
         [Fact]
         public void APreyNextToAPredatorRunsAwayFromIt()
         {
-            var prey = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(20, 2, 20), null);
-            var predator = EcoSim.AnimalSim.SpawnAnimal(this.fox, new Vector3(22, 2, 20), new DebugBrain());
-            var far = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(20, 2, 36), new DebugBrain());
+            // The predator stands two blocks away across the world's edge.
+            var prey = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(1, 2, 20), null);
+            var predator = EcoSim.AnimalSim.SpawnAnimal(this.fox, new Vector3(39, 2, 20), new DebugBrain());
+            var far = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(1, 2, 36), new DebugBrain());
             // The tracker looks for prey at most every two seconds.
             for (var i = 0; i < 30 && !prey.ShouldFlee; i++)
             {
@@ -107,7 +108,7 @@ namespace Eco.Core.Tests
             Run(1);
             Assert.Equal(AnimalState.Run, prey.State);
             Run(1);
-            Assert.True(prey.Position.X < 20, prey.Position.ToString());
+            Assert.InRange(prey.Position.X, 1.5f, 20f);
             Run(2);
             Assert.True(Eco.Shared.Voxel.World.WrappedDistance(prey.Position, predator.Position) > 4, prey.Position.ToString());
         }

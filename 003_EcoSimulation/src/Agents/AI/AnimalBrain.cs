@@ -7,6 +7,7 @@ namespace Eco.Simulation.Agents.AI
     using Eco.Simulation.RouteProbing;
     using Eco.Simulation.Time;
     using Vector2 = Eco.Shared.Math.Vector2;
+    using VoxelWorld = Eco.Shared.Voxel.World;
 
     /// <summary>
     /// The brain of the animals the simulation spawns: flees from a predator it saw lately, else wanders to a walkable
@@ -27,7 +28,8 @@ namespace Eco.Simulation.Agents.AI
         /// <summary>Runs from the predator, turning up to 90 degrees either way when the way straight ahead is blocked.</summary>
         static BTResult Flee(Animal animal)
         {
-            var away = (animal.Position - animal.FleePosition).XZ().Normalized;
+            // Away from the predator the short way round the world's edge, as the tracker measures it.
+            var away = (animal.Position - VoxelWorld.ClosestWrappedLocation(animal.Position, animal.FleePosition)).XZ().Normalized;
             if (away == Vector2.zero) away = Vector2.right.Rotate(RandomUtil.Range(0f, 360f));
             return RouteTo(animal, away, 90, false, AnimalState.Run);
         }
