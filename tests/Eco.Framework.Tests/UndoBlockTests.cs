@@ -1,10 +1,13 @@
 namespace Eco.Framework.Tests
 {
     using System;
+    using System.Linq;
     using Eco.Cache;
     using Eco.Framework;
     using Eco.Internal;
     using Eco.Internal.Units;
+    using Eco.MemoryPersistenceMapper;
+    using Eco.ObjectImplementation;
     using Eco.ObjectRepresentation;
     using Eco.Services;
     using Eco.UmlRt;
@@ -90,6 +93,42 @@ namespace Eco.Framework.Tests
             handler.UndoBlock("drop");
             Assert.True(cache.Contains(book));
             Assert.Equal("In", cache.GetCurrentValue(book, state));
+        }
+
+        [Fact]
+        public void UndoingAMoveOnAnOrderedEndOfSavedObjectsPutsBackTheOrder()
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(typeof(FrontsideTests.TeamSpace));
+            var services = new EcoServiceProvider();
+            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator) { Persistent = true };
+            var undo = new UndoImpl(model);
+            undo.set_Cache(cache);
+            factory.Owner = new DefaultFrontsidePolicy(undo.get_UndoableCache(), model, services);
+            undo.set_ObjectRepresentationProvider(factory.Owner);
+            undo.Activate();
+            var handler = (TBoldUndoHandler)undo.get_UndoService();
+            var persistence = new TBoldSystemPersistenceHandler(model) { Cache = cache, PersistenceMapper = new MemoryMapper(model), FetchHandler = new TBoldFetchedBlockHandler { Cache = cache } };
+            factory.Owner.PersistenceHandler = persistence;
+            IObjectInstance New(Type type) => (IObjectInstance)undo.get_UndoableCache().CreateNewObject((IClass)model.GetClassifierByType(type));
+            IObjectInstance team = New(typeof(FrontsideTests.Team));
+            var players = (TBoldObjectListPropertyAdapter)team.Properties["Players"];
+            IObjectInstance[] made = { New(typeof(FrontsideTests.Player)), New(typeof(FrontsideTests.Player)), New(typeof(FrontsideTests.Player)) };
+            foreach (IObjectInstance player in made)
+            {
+                players.Add(player);
+            }
+            persistence.UpdateDatabaseWithList(made.Append(team).Cast<Locator>().ToArray());
+            int[] Order() => players.Cast<object>().Select(o => Array.IndexOf(made, o)).ToArray();
+
+            handler.SetCheckPoint("move");
+            players.Move(2, 0);
+            Assert.Equal(new[] { 2, 0, 1 }, Order());
+            handler.UndoBlock("move");
+            Assert.Equal(new[] { 0, 1, 2 }, Order());
+            handler.RedoBlock("move");
+            Assert.Equal(new[] { 2, 0, 1 }, Order());
         }
 
         private static (ICache, TBoldUndoHandler, IClass, IStructuralFeature) Space()

@@ -6,7 +6,7 @@ namespace Eco.Internal {
     public partial class DirectSingleLink {
         /// <summary>
         /// Position of the link in its ordered list; -1 when no position was read from the cache,
-        /// as in the shared nil value and in AssignContent when the opposite end is ordered.
+        /// as in the shared nil value and in AssignContent when the opposite end is unordered.
         /// </summary>
         private System.Int32 fOrderno;
         private Eco.Cache.Locator fTarget;
@@ -433,9 +433,9 @@ namespace Eco.Internal {
             else if (feature.IsStoredInObject) {
                 target = (Eco.Cache.Locator)Cache.GetCurrentValue(Loc, feature);
                 orderNo = -1;
-                // The cache is asked for an order number only when the opposite end is Unordered;
+                // The cache is asked for an order number only when the opposite end is ordered;
                 // otherwise the link keeps -1.
-                if (((Eco.UmlRt.IAssociationEnd)feature).OppositeEnd.Ordering == Eco.UmlRt.OrderingKind.Unordered) {
+                if (((Eco.UmlRt.IAssociationEnd)feature).OppositeEnd.Ordering != Eco.UmlRt.OrderingKind.Unordered) {
                     orderNo = Cache.GetCurrentOrderNo(Loc, feature);
                 }
                 link = new DirectSingleLink(target, orderNo);

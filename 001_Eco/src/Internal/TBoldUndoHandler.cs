@@ -224,6 +224,10 @@ namespace Eco.Internal
                         }
                         object old = value.Contents is DirectSingleLink link ? link.Target : value.Contents;
                         Cache.SetCurrentValue(locator, features[i], old);
+                        if (value.Contents is DirectSingleLink ordered && ordered.OrderNo >= 0)
+                        {
+                            Cache.SetCurrentOrderNo(locator, features[i], ordered.OrderNo);
+                        }
                         Cache.SetMemberPersistenceState(locator, features[i], value.BoldPersistenceState);
                     }
                     Cache.SetExistenceState(locator, contents.BoldExistenceState);
