@@ -68,18 +68,8 @@ namespace Eco.Framework.Tests
         [Fact]
         public void DeletedNewObjectIsRefusedAndItsUndoneBlockBringsItBack()
         {
-            EcoTypeSystem model = new ReflectionReader().Convert(typeof(ReflectionReaderTests.LibrarySpace));
-            var services = new EcoServiceProvider();
-            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
-            var factory = new DefaultLocatorFactoryImpl();
-            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
-            var undo = new UndoImpl(model);
-            undo.set_Cache(cache);
-            factory.Owner = new DefaultFrontsidePolicy(undo.get_UndoableCache(), model, services);
-            undo.set_ObjectRepresentationProvider(factory.Owner);
-            undo.Activate();
+            (EcoTypeSystem model, CacheImpl cache, UndoImpl undo, DefaultFrontsidePolicy _) = UndoableSpace(typeof(ReflectionReaderTests.LibrarySpace));
             var handler = (TBoldUndoHandler)undo.get_UndoService();
-            services.RegisterEcoService(typeof(IUndoService), handler);
             var bookClass = (IClass)model.GetClassifierByType(typeof(ReflectionReaderTests.Book));
             IStructuralFeature state = bookClass.AllStructuralFeatures.GetItemByName("State");
             Locator book = undo.get_UndoableCache().CreateNewObject(bookClass);
@@ -98,19 +88,11 @@ namespace Eco.Framework.Tests
         [Fact]
         public void UndoingAMoveOnAnOrderedEndOfSavedObjectsPutsBackTheOrder()
         {
-            EcoTypeSystem model = new ReflectionReader().Convert(typeof(FrontsideTests.TeamSpace));
-            var services = new EcoServiceProvider();
-            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
-            var factory = new DefaultLocatorFactoryImpl();
-            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator) { Persistent = true };
-            var undo = new UndoImpl(model);
-            undo.set_Cache(cache);
-            factory.Owner = new DefaultFrontsidePolicy(undo.get_UndoableCache(), model, services);
-            undo.set_ObjectRepresentationProvider(factory.Owner);
-            undo.Activate();
+            (EcoTypeSystem model, CacheImpl cache, UndoImpl undo, DefaultFrontsidePolicy frontside) = UndoableSpace(typeof(FrontsideTests.TeamSpace));
             var handler = (TBoldUndoHandler)undo.get_UndoService();
+            cache.Persistent = true;
             var persistence = new TBoldSystemPersistenceHandler(model) { Cache = cache, PersistenceMapper = new MemoryMapper(model), FetchHandler = new TBoldFetchedBlockHandler { Cache = cache } };
-            factory.Owner.PersistenceHandler = persistence;
+            frontside.PersistenceHandler = persistence;
             IObjectInstance New(Type type) => (IObjectInstance)undo.get_UndoableCache().CreateNewObject((IClass)model.GetClassifierByType(type));
             IObjectInstance team = New(typeof(FrontsideTests.Team));
             var players = (TBoldObjectListPropertyAdapter)team.Properties["Players"];
@@ -129,6 +111,23 @@ namespace Eco.Framework.Tests
             Assert.Equal(new[] { 0, 1, 2 }, Order());
             handler.RedoBlock("move");
             Assert.Equal(new[] { 2, 0, 1 }, Order());
+        }
+
+        /// <summary>A space of the model whose front side works through the undoable cache, with the undo service registered.</summary>
+        private static (EcoTypeSystem, CacheImpl, UndoImpl, DefaultFrontsidePolicy) UndoableSpace(Type spaceType)
+        {
+            EcoTypeSystem model = new ReflectionReader().Convert(spaceType);
+            var services = new EcoServiceProvider();
+            services.RegisterEcoService(typeof(IAutoSubscriptionService), new AutoSubscriptionServiceImpl());
+            var factory = new DefaultLocatorFactoryImpl();
+            var cache = new CacheImpl(model, model.TopSortedClasses, factory.CreateLocator);
+            var undo = new UndoImpl(model);
+            undo.set_Cache(cache);
+            factory.Owner = new DefaultFrontsidePolicy(undo.get_UndoableCache(), model, services);
+            undo.set_ObjectRepresentationProvider(factory.Owner);
+            undo.Activate();
+            services.RegisterEcoService(typeof(IUndoService), undo.get_UndoService());
+            return (model, cache, undo, factory.Owner);
         }
 
         private static (ICache, TBoldUndoHandler, IClass, IStructuralFeature) Space()
