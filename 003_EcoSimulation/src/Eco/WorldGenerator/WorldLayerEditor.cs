@@ -514,8 +514,11 @@ public class WorldLayerEditor : SplitContainer, ITabPage
 
         bitmap.UnlockBits(bitmapData);
         
-        box.Image = bitmap;
-        Invalidate();
+        this.UIThread(() =>
+        {
+            box.Image = bitmap;
+            Invalidate();
+        });
     }
 
     private void DrawLayer(WorldLayer layer, GradientColor gradientMap, Bitmap bitmap, byte[] rgbValues, int stride, bool transparent)
