@@ -38,6 +38,10 @@ namespace Eco.Internal
 					// A non-null new target is added to the outer end's indirect list. Clearing
 					// the link instead raises PreChange on the outer object and removes the
 					// previous target.
+					if ((OldObject != null) && (OldObject != NewLocator))
+					{
+						fOtherOuterController.AdjustIndirectRemove(OldObject, OuterLocator);
+					}
 					fOtherOuterController.AdjustIndirectAdd(NewLocator, OuterLocator);
 				}
 				else
