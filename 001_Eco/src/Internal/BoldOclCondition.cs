@@ -726,10 +726,11 @@ namespace Eco.Internal {
         }
 
         /// <summary>
-        /// This override calls only the string-literal visit, so a visitor gets neither
-        /// VisitTBoldOLWNode nor VisitTBoldOLWLiteral for a string literal.
+        /// This override calls the base visits first, so a visitor gets VisitTBoldOLWNode and
+        /// VisitTBoldOLWLiteral before VisitTBoldOLWStrLiteral for a string literal.
         /// </summary>
         public override void AcceptVisitor(TBoldOLWNodeVisitor V) {
+            base.AcceptVisitor(V);
             V.VisitTBoldOLWStrLiteral(this);
         }
         
