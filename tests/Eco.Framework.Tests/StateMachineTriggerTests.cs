@@ -13,7 +13,7 @@ namespace Eco.Framework.Tests
     using Xunit;
     using static Eco.Framework.Tests.FrontsideTests;
 
-    /// <summary>A trigger moves an object only when its guard holds, runs the effect, and a finished machine ends the object.</summary>
+    /// <summary>A trigger moves an object only when its guard holds, runs the effect, enters the states around a nested target, and a finished machine ends the object.</summary>
     public class StateMachineTriggerTests
     {
         [EcoSpacePackage(typeof(TicketPackage))]
@@ -29,9 +29,12 @@ namespace Eco.Framework.Tests
 
         [UmlElement]
         [StateMachine(@"<StateMachine Name=""Ticket"" StateAttribute=""State""><Vertexes>
-<Vertex Kind=""VertexKindInitialState"" Name=""Start"" /><Vertex Kind=""VertexKindState"" Name=""Open"" /><Vertex Kind=""VertexKindState"" Name=""Solved"" /><Vertex Kind=""VertexKindFinalState"" Name=""Closed"" /></Vertexes>
+<Vertex Kind=""VertexKindInitialState"" Name=""Start"" /><Vertex Kind=""VertexKindState"" Name=""Open"" /><Vertex Kind=""VertexKindState"" Name=""Solved"" /><Vertex Kind=""VertexKindFinalState"" Name=""Closed"" />
+<Vertex Kind=""VertexKindState"" Name=""Work""><Regions><Region Name=""Steps""><Vertexes><Vertex Kind=""VertexKindInitialState"" Name=""WorkStart"" />
+<Vertex Kind=""VertexKindState"" Name=""Review""><Regions><Region Name=""Rounds""><Vertexes><Vertex Kind=""VertexKindInitialState"" Name=""ReviewStart"" /><Vertex Kind=""VertexKindState"" Name=""Draft"" /><Vertex Kind=""VertexKindState"" Name=""Final"" /></Vertexes>
+<Transitions><Transition Source=""Work.Review.ReviewStart"" Target=""Work.Review.Draft"" /></Transitions></Region></Regions></Vertex></Vertexes><Transitions><Transition Source=""Work.WorkStart"" Target=""Work.Review"" /></Transitions></Region></Regions></Vertex></Vertexes>
 <Transitions><Transition Source=""Start"" Target=""Open"" /><Transition Source=""Open"" Target=""Solved"" Trigger=""Solve""><Guard>self.Points &gt; 0</Guard><Effect>self.Note := 'solved'</Effect></Transition>
-<Transition Source=""Solved"" Target=""Closed"" Trigger=""Close"" /></Transitions></StateMachine>")]
+<Transition Source=""Solved"" Target=""Closed"" Trigger=""Close"" /><Transition Source=""Open"" Target=""Work.Review.Final"" Trigger=""Escalate"" /></Transitions></StateMachine>")]
         public class Ticket : Frontend
         {
             public Ticket(IContent content) : base(content)
@@ -57,6 +60,12 @@ namespace Eco.Framework.Tests
             [UmlElement]
             [UmlTaggedValue("Eco.IsTrigger", "true")]
             public void Close()
+            {
+            }
+
+            [UmlElement]
+            [UmlTaggedValue("Eco.IsTrigger", "true")]
+            public void Escalate()
             {
             }
         }
@@ -88,6 +97,11 @@ namespace Eco.Framework.Tests
             factory.Owner.Cache.SetExistenceState(locator, ExistenceState.ActuallyExists);
             ((IContent)locator).LoopbackValid();
             var ticket = (IObjectInstance)locator;
+            Locator escalated = factory.Owner.Cache.CreateNewObject((IClass)model.GetClassifierByType(typeof(Ticket)));
+            factory.Owner.Cache.SetExistenceState(escalated, ExistenceState.ActuallyExists);
+            ((IContent)escalated).LoopbackValid();
+            ((DefaultFrontsideLocator)escalated).get_StateMachine().Trigger("Escalate", new object[0]);
+            Assert.Equal("Work.Review.Final", ((IObjectInstance)escalated).Properties["State"].AsObject);
             IObjectStateMachine machine = ((DefaultFrontsideLocator)locator).get_StateMachine();
             Assert.Equal("Open", ticket.Properties["State"].AsObject);
 

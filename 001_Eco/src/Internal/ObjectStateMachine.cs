@@ -650,16 +650,19 @@ namespace Eco.Internal
         /// <summary>
         /// Container is the state or state machine that owns the final state's region. Once every
         /// region of it is final, a composite state with outgoing transitions must take an
-        /// untriggered one. Otherwise the owner is deleted, for example when the top-level regions
-        /// all finish.
+        /// untriggered one. When the container is the state machine itself, the owner is deleted
+        /// once the top-level regions all finish.
         /// </summary>
         void FinalStateReached(IFinalState finalState)
         {
             IRegionContainer Container = ((IVertex)finalState).Container.Container;
             if (this.AllRegionsInFinalState(Container))
             {
-                if (Container is IState && ((IVertex)(IState)Container).Outgoing.Count > 0)
-                    this.InternalTrigger((IState)Container, (ITrigger)null, (IExternalVariableList)null, true);
+                if (Container is IState)
+                {
+                    if (((IVertex)(IState)Container).Outgoing.Count > 0)
+                        this.InternalTrigger((IState)Container, (ITrigger)null, (IExternalVariableList)null, true);
+                }
                 else
                     this.fStateMachineAccess.GetOwner().Delete();
             }
@@ -789,11 +792,23 @@ namespace Eco.Internal
                     IRegion region = enumerator.Current as IRegion;
                     // Regions that do not hold the start state are entered through their mandatory
                     // initial transition. The region that holds it directly recurses into it. If
-                    // the start state sits deeper in a region, neither branch is taken.
+                    // the start state sits deeper in a region, the direct state containing it is
+                    // entered on the way to it.
                     if (StartState == null || !region.AllStates.Contains(StartState))
                         this.InternalTrigger(region.InitialState, (ITrigger)null, this.fVariableFactoryService.EmptyVariableList, true);
                     else if (region.States.Contains(StartState))
                         this.EnterContainer(StartState, StartState);
+                    else
+                    {
+                        foreach (IState state in region.States)
+                        {
+                            if (state.Contains(StartState))
+                            {
+                                this.EnterContainer(state, StartState);
+                                break;
+                            }
+                        }
+                    }
                 }
             }
             finally
