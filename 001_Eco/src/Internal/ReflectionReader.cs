@@ -697,7 +697,7 @@ namespace Eco.Internal
                     Eco.Internal.Units.BoldHandlesConst.sAssociationHasNoEnds, 
                     association.Name));
             association1 = new AssociationEndNormal((UmlClass)UMLdiscard3.Class_, UMLdiscard3.Owner.Name + "__" + UMLdiscard3.Name);
-            association1.Visibility = UMLdiscard3.Visibility;
+            association1.Visibility = VisibilityKind.Private;
             association1.Multiplicity = MultiplicityImpl.Multi;
             association1.Ordering = OrderingKind.Unordered;
             association1.Aggregation = AggregationKind.None;
