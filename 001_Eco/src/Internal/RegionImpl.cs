@@ -166,6 +166,7 @@ namespace Eco.Internal
 			// The collections are rebuilt on each call, so repeated Ecoify does not accumulate
 			// states.
 			this.fStates = new Eco.UmlRt.Impl.StateNamedCollection();
+			this.fInitialState = null;
 			this.fAllStates = new Eco.UmlRt.Impl.StateCollection();
 			string StateAttributeName = Eco.UmlRt.EcoTaggedValues.StateAttribute.GetValue(this.TaggedValues);
 			// A region with its own state attribute tagged value becomes the defining region for
