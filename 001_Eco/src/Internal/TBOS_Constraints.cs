@@ -85,7 +85,7 @@ namespace Eco.Internal {
       if (_Self != null) {
         if (_Self.ContentType == ContentType.List) {
           foreach (object Item in (IObjectList)_Self) {
-            Instance = Item as IObjectInstance;
+            Instance = (Item as IObjectInstance) ?? ((IObject)Item).ObjectInstance;
             AddConstraintsOfClassAndSuperClasses(Params, Result, Instance, ((IObjectContainer) Instance).UmlClass, Params.SubscriberBlock);
           }
         }
