@@ -124,8 +124,8 @@ namespace Eco.Internal
                 HandleOptimisticFailiure(UpdResult);
             else
             {
-                // A null array counts as zero entries here. EndUpdateForAll below still receives
-                // it.
+                // A null array counts as zero entries here. EndUpdateForAll below treats it the
+                // same way.
                 for (I = 0; I < ((!(LocatorsToUpdate != null)) ? 0 : LocatorsToUpdate.Length); I++)
                 {
                     L = LocatorsToUpdate[I];
@@ -143,7 +143,7 @@ namespace Eco.Internal
                 ArrayList LocatorsToDestroy = new ArrayList();
                 try
                 {
-                    EndUpdateForAll(LocatorsToUpdate, LocatorsToDestroy);
+                    EndUpdateForAll(LocatorsToUpdate ?? new Locator[0], LocatorsToDestroy);
                 }
                 finally
                 {
