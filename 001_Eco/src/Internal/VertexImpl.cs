@@ -137,7 +137,7 @@ namespace Eco.Internal
 				{
 					TriggeredFoundList[Trigger] = DummyFakeTriggerless;
 				}
-				else
+				else if (!EcoSupport.ReferenceEqualsFix(DummyFakeTriggerless, TriggeredFoundList[Trigger]))
 				{
 					TriggeredFoundList[Trigger] = FakeTriggerless;
 				}
