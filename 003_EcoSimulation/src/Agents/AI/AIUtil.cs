@@ -216,9 +216,8 @@ namespace Eco.Simulation.Agents.AI
             {
                 originalTarget = targetOptions.Dequeue();
                 var targetPos = GetPathPosNear(startPathPos, originalTarget, subtractDistance);
-                // One option with no walkable spot nearby ends the whole call, even with options
-                // left in the queue.
-                if (targetPos == startPathPos) return null;
+                // An option with no walkable spot nearby is skipped and the next option is tried.
+                if (targetPos == startPathPos) continue;
 
                 search.GetPathToPathPos(targetPos);
                 // Paths that reach maxSteps are treated as failures and the next option is tried.
