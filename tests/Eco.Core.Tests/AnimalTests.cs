@@ -3,6 +3,7 @@ using Eco.Core.Plugins;
 using Eco.Shared.Math;
 using Eco.Shared.Networking;
 using Eco.Shared.States;
+using Eco.Shared.Time;
 using Eco.Simulation;
 using Eco.Simulation.Agents;
 using Eco.Simulation.Agents.AI;
@@ -164,6 +165,10 @@ namespace Eco.Core.Tests
             Assert.Equal(BTStatus.Success, animal.Brain.Tick(animal));
             Assert.Equal(new Vector3(10, 2, 10), animal.Position);
             Assert.True(animal.Hunger > 0);
+            var hunger = animal.Hunger;
+            animal.LastUpdated = TimeUtil.Seconds - 1;
+            animal.Brain.Tick(animal);
+            Assert.InRange(animal.Hunger - hunger, 0.001f, 0.05f);
 
             var dead = EcoSim.AnimalSim.SpawnAnimal(this.hare, new Vector3(10, 50, 10), new DebugBrain());
             Assert.Equal(BTStatus.Failure, dead.Brain.Tick(dead));

@@ -113,9 +113,9 @@ namespace Eco.Simulation.Agents.AI
             {
                 return BTStatus.Failure;
             }
-            // At least 20 seconds are always counted: 3 seconds since the last update still counts
-            // as 20, adding 0.4 hunger in the default state.
-            var deltaTimeSeconds = MathF.Max((float)(TimeUtil.Seconds - animal.LastUpdated), 20);
+            // At most 20 seconds are counted: 3 seconds since the last update counts as 3, adding
+            // 0.06 hunger in the default state.
+            var deltaTimeSeconds = MathF.Min((float)(TimeUtil.Seconds - animal.LastUpdated), 20);
 
             UpdateHunger(animal, deltaTimeSeconds);
               
