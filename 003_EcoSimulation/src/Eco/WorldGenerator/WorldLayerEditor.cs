@@ -169,7 +169,7 @@ public class WorldLayerEditor : SplitContainer, ITabPage
         UpdateAllLabels(null);
 
 
-        Task.Run(() =>
+        this.UIThread(() =>
         {
             foreach (var panel in Panel1.Controls.OfType<WorldLayerPanel>())
             {
@@ -264,19 +264,18 @@ public class WorldLayerEditor : SplitContainer, ITabPage
                             Panel1.HorizontalScroll.Value = 0;
 
                             var minimum = Math.Min(Width, Height);
-                            // Integer division: for a panel wider than it is tall this is 0, so
-                            // the maximized width becomes 0.
-                            var squareSize = panel.StartingHeight / panel.StartingWidth;
+                            // Floating-point ratio of the starting height to the starting width.
+                            var squareSize = (float)panel.StartingHeight / panel.StartingWidth;
                             panel.Maxed = !panel.Maxed;
                             if (panel.Maxed)
                             {
-                                panel.Size = new Size(squareSize * Height, Height);
+                                panel.Size = new Size((int)(squareSize * Height), Height);
                                 panel.Location = new Point(0, 0);
                             }
                             else
                             {
                                 panel.Size = new Size(panel.StartingWidth, panel.StartingHeight);
-                                panel.Location = new Point((Width - squareSize * Height) / 2, 0);
+                                panel.Location = new Point((int)((Width - squareSize * Height) / 2), 0);
                             }
 
                             panel.BringToFront();
