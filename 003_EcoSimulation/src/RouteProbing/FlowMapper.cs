@@ -169,7 +169,7 @@ namespace Eco.Simulation.RouteProbing
                 for (int i = 0; i < 10; ++i)
                 {
                     var nextPos = RouteManager.RouteToSeaMap[startPos];
-                    if (nextPos == startPos)
+                    if (nextPos == startPos || nextPos == default)
                         break;
                     startPos = nextPos;
                     path.Add((System.Numerics.Vector3)startPos);
