@@ -364,8 +364,8 @@ public struct RouteCacheData
         pos.XZFullNeighbors(out var nPos, out var nePos, out var ePos, out var sePos, out var sPos, out var swPos, out var wPos, out var nwPos);
         if (RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData data))
         {
-            // This path does not refresh a dirty cell, so packedData may be stale or hold the
-            // dirty state's old bits.
+            // A dirty cell is refreshed first, so packedData and the cost are current.
+            data.UpdateDataIfDirty(pos);
             GetBitsForDirections(data.packedData, out int nbits, out int ebits, out int sbits, out int wbits);
             var cost = data.movementCost;
             NeighborInfo[] neighbors = new NeighborInfo[8]
