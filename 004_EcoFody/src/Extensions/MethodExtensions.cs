@@ -24,7 +24,7 @@ namespace Eco.Fody.Extensions
 		
 		/// <summary>
 		/// Copies the signature and attributes but leaves the body empty. Parameters get fresh
-		/// definitions, while generic parameters keep the owner of the source method.
+		/// definitions, and generic parameters are owned by the clone.
 		/// </summary>
 		public static MethodDefinition CopyWithoutBody(this MethodDefinition method, string newName)
 		{
@@ -38,7 +38,7 @@ namespace Eco.Fody.Extensions
 				clone.Parameters.Add(new ParameterDefinition(parameter.Name, parameter.Attributes, parameter.ParameterType));
 		
 			foreach(GenericParameter parameter in method.GenericParameters)
-				clone.GenericParameters.Add(new GenericParameter(parameter.Name, parameter.Owner));
+				clone.GenericParameters.Add(new GenericParameter(parameter.Name, clone));
 		
 			return clone;
 		}
