@@ -155,6 +155,7 @@ namespace Eco.Gameplay.Housing.Internal
             {
                 var room = roomGroup.Key;
                 // Reset first, so a room that ends up industrial is not left with its old value.
+                var oldValue = room.RoomStats.CachedValue;
                 room.RoomStats.CachedValue = 0;
                 var industrialComp = roomGroup.FirstOrDefault(x => x.HousingVal.Category == HousingValue.RoomCategory.Industrial);
                 
@@ -166,6 +167,8 @@ namespace Eco.Gameplay.Housing.Internal
                     {
                         eval.FailedRooms.Add(Localizer.Do($"{industrialComp.Parent.UILink()} removed the room's furnishing value because it's an industrial object."));
                     }
+                    if (oldValue != 0)
+                        RoomData.OnRoomValueChanged.Invoke(room);
                 }
                 else // if not room has an industrial component
                 {
@@ -239,11 +242,9 @@ namespace Eco.Gameplay.Housing.Internal
                     // only fills the dictionary early.
                     eval.CategoryToSum.GetOrUpdate(roomVal.Category, x => x + roomVal.Val);
                     // The room-changed event fires only when the stored value really differs.
-                    if (room.RoomStats.CachedValue != roomVal.Val)
-                    {
-                        room.RoomStats.CachedValue = roomVal.Val;
+                    room.RoomStats.CachedValue = roomVal.Val;
+                    if (oldValue != roomVal.Val)
                         RoomData.OnRoomValueChanged.Invoke(room);
-                    }
                 }
             }
 
