@@ -159,16 +159,16 @@ namespace Eco.Internal
       String[] ConstraintsArray;
       Constraint Constraint_;
       UmlAssociation ass;
-      String UMLdiscard1, UMLdiscard2;
+      String constraintName, constraintBody;
       foreach(UmlMetaAttributeAttribute metaAttribute in Attributes.MetaAttributes) {
         if (metaAttribute.Name == "constraint") {
           ConstraintsArray = GetAsString(metaAttribute.Value).Trim(new char[] { '"' }).Split( new char[]{'='}, 2 );
-          UMLdiscard1 = ConstraintsArray[0];
+          constraintName = ConstraintsArray[0];
           if(ConstraintsArray.Length == 2)
-            UMLdiscard2 = ConstraintsArray[1];
+            constraintBody = ConstraintsArray[1];
           else
-            UMLdiscard2 = "";
-          Constraint_ = new Constraint(UMLdiscard1, UMLdiscard2, "", false);
+            constraintBody = "";
+          Constraint_ = new Constraint(constraintName, constraintBody, "", false);
           aClass.AddConstraint(Constraint_, SystemTypeInfo);
         }
         else if (metaAttribute.Name == "association") {
@@ -518,17 +518,17 @@ namespace Eco.Internal
     /// </summary>
     void CreateNonnavigableAssociationEnd(Type t, CustomAttributeCracker EndAttributes, UmlAssociation Association, EcoTypeSystem SystemTypeInfo) {
       AssociationEndNormal association;
-      UmlClass UMLdiscard1;
+      UmlClass owner;
       if (Association[0] != null)
-        UMLdiscard1 = (UmlClass)Association[0].ClassOfOppositeEnd;
+        owner = (UmlClass)Association[0].ClassOfOppositeEnd;
       else if (Association[1] != null)
-        UMLdiscard1 = (UmlClass)Association[1].ClassOfOppositeEnd;
+        owner = (UmlClass)Association[1].ClassOfOppositeEnd;
       else
         throw new InvalidOperationException(String.Format(System.Globalization.CultureInfo.CurrentCulture, Eco.Internal.Units.BoldHandlesConst.sAssociationOnlyHasOneNonnavigableEnd, Association.Name));
-      if (UMLdiscard1 == null)
+      if (owner == null)
         fEcoTypeSystem.InitializationError(false, "Invalid unidirectional association. dangling reference?: {0}, id: {1}", Association.Name, Association.Id);
       else{
-        association = new AssociationEndNormal(UMLdiscard1, t.Name);
+        association = new AssociationEndNormal(owner, t.Name);
         GetTaggedValues(t, EndAttributes, association);
         association.Multiplicity = MultiplicityImpl.Multi;
         ReadAssociationEndUmlAttributes(t, EndAttributes, association, SystemTypeInfo);
@@ -609,9 +609,9 @@ namespace Eco.Internal
     void DoConvert(ICollection packages, string ecospacename) {
       UmlAssociation association;
       int index;
-      UmlAssociation UMLdiscard1;
-      AssociationEndNormal association1;
-      AssociationEndNormal UMLdiscard3;
+      UmlAssociation namedAssociation;
+      AssociationEndNormal end;
+      AssociationEndNormal oppositeEnd;
       AssociationLink AssociationLink;
       AssociationClassLink assClassLink;
       NonNavigableAssociationEndData endData;
@@ -643,8 +643,8 @@ namespace Eco.Internal
         
       foreach (AssociationLink UMLcurrent_associationLink in fUnresolvedAssociationEnds) {
         AssociationLink = UMLcurrent_associationLink;
-        UMLdiscard1 = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(AssociationLink.Association);
-        if (UMLdiscard1 == null)
+        namedAssociation = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(AssociationLink.Association);
+        if (namedAssociation == null)
           throw new InvalidOperationException(
                 String.Format(System.Globalization.CultureInfo.CurrentCulture, 
                 Eco.Internal.Units.BoldHandlesConst.sAssociationEndRefersToUnknownAssociation, 
@@ -653,11 +653,11 @@ namespace Eco.Internal
         // takes slot 0 if it is empty and otherwise slot 1, which may replace an end already
         // stored there.
         if (AssociationLink.Index == 0 || AssociationLink.Index == 1) 
-          UMLdiscard1.SetEnd(AssociationLink.Index, AssociationLink.AssociationEnd);
-        else if (UMLdiscard1[0] == null)
-          UMLdiscard1.SetEnd(0, AssociationLink.AssociationEnd);
+          namedAssociation.SetEnd(AssociationLink.Index, AssociationLink.AssociationEnd);
+        else if (namedAssociation[0] == null)
+          namedAssociation.SetEnd(0, AssociationLink.AssociationEnd);
         else
-          UMLdiscard1.SetEnd(1, AssociationLink.AssociationEnd);
+          namedAssociation.SetEnd(1, AssociationLink.AssociationEnd);
       }
 
       // This pass must come after the named association ends are resolved.
@@ -670,14 +670,14 @@ namespace Eco.Internal
 
       foreach (AssociationClassLink UMLcurrent_assClassLink in fUnresolvedAssociationClasses) {
         assClassLink = UMLcurrent_assClassLink;
-        UMLdiscard1 = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(assClassLink.Association);
-        if (UMLdiscard1 == null)
+        namedAssociation = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(assClassLink.Association);
+        if (namedAssociation == null)
           throw new InvalidOperationException(
                 String.Format(System.Globalization.CultureInfo.CurrentCulture, 
                 Eco.Internal.Units.BoldHandlesConst.sClassRefersToUnknownAssociation, 
                 assClassLink.Class_.Name, assClassLink.Association));
-        UMLdiscard1.AssociationClass = assClassLink.Class_;
-        assClassLink.Class_.AssociationInfo = UMLdiscard1;
+        namedAssociation.AssociationClass = assClassLink.Class_;
+        assClassLink.Class_.AssociationInfo = namedAssociation;
       }
 
       // Every association must end up with two ends. A missing end is synthesized as a private,
@@ -688,22 +688,22 @@ namespace Eco.Internal
         association = UMLcurrent_association;
         index = 0;
         do {
-          association1 = association[index];
-          UMLdiscard3 = association[1 - index];
-          if (association1 == null) {
-            if (UMLdiscard3 == null)
+          end = association[index];
+          oppositeEnd = association[1 - index];
+          if (end == null) {
+            if (oppositeEnd == null)
               throw new InvalidOperationException(
                     String.Format(System.Globalization.CultureInfo.CurrentCulture, 
                     Eco.Internal.Units.BoldHandlesConst.sAssociationHasNoEnds, 
                     association.Name));
-            association1 = new AssociationEndNormal((UmlClass)UMLdiscard3.Class_, UMLdiscard3.Owner.Name + "__" + UMLdiscard3.Name);
-            association1.Visibility = VisibilityKind.Private;
-            association1.Multiplicity = MultiplicityImpl.Multi;
-            association1.Ordering = OrderingKind.Unordered;
-            association1.Aggregation = AggregationKind.None;
-            association1.IsNavigable = false;
-            association1.LoopbackIndex = -1;
-            association.SetEnd(index, association1);
+            end = new AssociationEndNormal((UmlClass)oppositeEnd.Class_, oppositeEnd.Owner.Name + "__" + oppositeEnd.Name);
+            end.Visibility = VisibilityKind.Private;
+            end.Multiplicity = MultiplicityImpl.Multi;
+            end.Ordering = OrderingKind.Unordered;
+            end.Aggregation = AggregationKind.None;
+            end.IsNavigable = false;
+            end.LoopbackIndex = -1;
+            association.SetEnd(index, end);
           }
           index++;
         }
