@@ -57,15 +57,12 @@ namespace Eco.Internal
     /// </summary>
     Package ReadPackage(Type Pkg, EcoTypeSystem SystemTypeInfo) {
       Package result;
-      UmlMetaAttributeAttribute metaAttribute;
-      UmlTaggedValueAttribute tgv;
       result = new Package(Pkg.Name, SystemTypeInfo);
       CustomAttributeCracker Attributes = new CustomAttributeCracker(Pkg);
 
       if (Attributes.UmlElement != null)
         result.Id = Attributes.UmlElement.Id;
-      foreach (UmlMetaAttributeAttribute UMLcurrent_attribute in Attributes.MetaAttributes) {
-        metaAttribute = UMLcurrent_attribute;
+      foreach (UmlMetaAttributeAttribute metaAttribute in Attributes.MetaAttributes) {
         if (metaAttribute.Name == "ownedElement") {
           if ((metaAttribute.Value == null) || !(metaAttribute.Value is Type))
             throw new InvalidOperationException(
@@ -99,8 +96,7 @@ namespace Eco.Internal
       // RegionDefinitions tagged values from every package are appended to a single model-level
       // value rather than replacing it. Nothing is inserted between the pieces, so each piece must
       // carry its own separators.
-      foreach (UmlTaggedValueAttribute UMLcurrent_attribute in Attributes.TaggedValues) {
-        tgv = UMLcurrent_attribute;
+      foreach (UmlTaggedValueAttribute tgv in Attributes.TaggedValues) {
         if (tgv.Tag == EcoTaggedValues.RegionDefinitions.Tag)
           SystemTypeInfo.TaggedValueImpl.SetValue(EcoTaggedValues.RegionDefinitions.Tag, 
                                                               EcoTaggedValues.RegionDefinitions.GetValue(SystemTypeInfo.TaggedValueImpl, "")
@@ -576,8 +572,8 @@ namespace Eco.Internal
                                                     typeof(EcoSpacePackageAttribute));
       ArrayList packages = new ArrayList();
       Type pkg;
-      foreach (Attribute UMLcurrent_packageAttr in attributes) {
-        packageAttr = (EcoSpacePackageAttribute)UMLcurrent_packageAttr;
+      foreach (Attribute attribute in attributes) {
+        packageAttr = (EcoSpacePackageAttribute)attribute;
         pkg = packageAttr.Package;
         packages.Add(pkg);
       }
@@ -607,15 +603,10 @@ namespace Eco.Internal
     /// Ecoify runs before the state machines are read.
     /// </summary>
     void DoConvert(ICollection packages, string ecospacename) {
-      UmlAssociation association;
       int index;
       UmlAssociation namedAssociation;
       AssociationEndNormal end;
       AssociationEndNormal oppositeEnd;
-      AssociationLink AssociationLink;
-      AssociationClassLink assClassLink;
-      NonNavigableAssociationEndData endData;
-      ClassData classData;
       
       // All lookup tables are recreated on each run, so a reader instance can be reused without
       // leaking types from an earlier conversion.
@@ -641,35 +632,32 @@ namespace Eco.Internal
           fEcoTypeSystem.AddPackage(package);
       }
         
-      foreach (AssociationLink UMLcurrent_associationLink in fUnresolvedAssociationEnds) {
-        AssociationLink = UMLcurrent_associationLink;
-        namedAssociation = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(AssociationLink.Association);
+      foreach (AssociationLink associationLink in fUnresolvedAssociationEnds) {
+        namedAssociation = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(associationLink.Association);
         if (namedAssociation == null)
           throw new InvalidOperationException(
                 String.Format(System.Globalization.CultureInfo.CurrentCulture, 
                 Eco.Internal.Units.BoldHandlesConst.sAssociationEndRefersToUnknownAssociation, 
-                AssociationLink.AssociationEnd.Owner.Name, AssociationLink.AssociationEnd.Name, AssociationLink.Association));
+                associationLink.AssociationEnd.Owner.Name, associationLink.AssociationEnd.Name, associationLink.Association));
         // An explicit index of 0 or 1 places the end in that slot. Any other index, such as -1,
         // takes slot 0 if it is empty and otherwise slot 1, which may replace an end already
         // stored there.
-        if (AssociationLink.Index == 0 || AssociationLink.Index == 1) 
-          namedAssociation.SetEnd(AssociationLink.Index, AssociationLink.AssociationEnd);
+        if (associationLink.Index == 0 || associationLink.Index == 1) 
+          namedAssociation.SetEnd(associationLink.Index, associationLink.AssociationEnd);
         else if (namedAssociation[0] == null)
-          namedAssociation.SetEnd(0, AssociationLink.AssociationEnd);
+          namedAssociation.SetEnd(0, associationLink.AssociationEnd);
         else
-          namedAssociation.SetEnd(1, AssociationLink.AssociationEnd);
+          namedAssociation.SetEnd(1, associationLink.AssociationEnd);
       }
 
       // This pass must come after the named association ends are resolved.
       // CreateNonnavigableAssociationEnd derives its owning class from whichever end of the
       // association is already set.
-      foreach (NonNavigableAssociationEndData UMLcurrent_endData in fUnresolvedNonNaviagableAssociationEnds) {
-        endData = UMLcurrent_endData;
+      foreach (NonNavigableAssociationEndData endData in fUnresolvedNonNaviagableAssociationEnds) {
         CreateNonnavigableAssociationEnd(endData.ReferencedType, endData.EndAttributes, endData.Association, fEcoTypeSystem);
       }
 
-      foreach (AssociationClassLink UMLcurrent_assClassLink in fUnresolvedAssociationClasses) {
-        assClassLink = UMLcurrent_assClassLink;
+      foreach (AssociationClassLink assClassLink in fUnresolvedAssociationClasses) {
         namedAssociation = (UmlAssociation)fEcoTypeSystem.Associations.GetItemByName(assClassLink.Association);
         if (namedAssociation == null)
           throw new InvalidOperationException(
@@ -684,8 +672,7 @@ namespace Eco.Internal
       // non-navigable, unordered, multi-valued end owned by the opposite end's class. For example,
       // a missing end opposite Person.Cars would be named "Person__Cars". If both ends are
       // missing, the model is rejected.
-      foreach (UmlAssociation UMLcurrent_association in fEcoTypeSystem.AllAssociations) {
-        association = UMLcurrent_association;
+      foreach (UmlAssociation association in fEcoTypeSystem.AllAssociations) {
         index = 0;
         do {
           end = association[index];
@@ -713,8 +700,7 @@ namespace Eco.Internal
       // A class can be reached only through a reference, such as a base type, property type or
       // association target. Each class must still have been listed as an owned element of an
       // included package, or the conversion fails.
-      foreach (ClassData UMLcurrent_classData in fClassByType.Values) {
-        classData = UMLcurrent_classData;
+      foreach (ClassData classData in fClassByType.Values) {
         if (!classData.FoundInPackage)
           throw new InvalidOperationException(String.Format(System.Globalization.CultureInfo.CurrentCulture,Eco.Internal.Units.BoldHandlesConst.sClassNotInIncludedPackage, 
                                                                       classData.UmlClass.ObjectType.FullName, ecospacename));
@@ -742,8 +728,7 @@ namespace Eco.Internal
 
       // Only the name of the first transport is passed along, together with the whole transport
       // list for the class.
-      foreach (ClassData UMLcurrent_classData in fClassByType.Values) {
-        classData = UMLcurrent_classData;
+      foreach (ClassData classData in fClassByType.Values) {
         if (classData.StateMachineTransports.Count > 0)
           TStateMachineReader.Read(((StateMachineTransport.StateMachineTransport) classData.StateMachineTransports[0]).Name, classData.StateMachineTransports, classData.UmlClass);
       }
