@@ -81,8 +81,7 @@ namespace Eco.Internal {
         /// GetExternalVariable uses the same indexes.
         /// </summary>
         public override int get_ExternalVariableCount() {
-            int result_1 = fEnv.Count;
-            return result_1;
+            return fEnv.Count;
         }
 
         /// <summary>
@@ -91,15 +90,13 @@ namespace Eco.Internal {
         /// Count - 1.
         /// </summary>
         public override OclCondition.IExternalVariable GetExternalVariable(int index) {
-            OclCondition.IExternalVariable result_1 = (OclCondition.IExternalVariable)fEnv[index];
-            return result_1;
+            return (OclCondition.IExternalVariable)fEnv[index];
         }
 
         [Browsable(false)]
         public TBoldOLWNode RootNode {
             get {
-                TBoldOLWNode result_1 = fRootNode;
-                return result_1;
+                return fRootNode;
             }
             set {
                 fRootNode = value;
@@ -109,8 +106,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TBoldOLWNodeList Env {
             get {
-                TBoldOLWNodeList result_1 = fEnv;
-                return result_1;
+                return fEnv;
             }
         }
         
@@ -157,8 +153,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public int Position {
             get {
-                int result_1 = fPosition;
-                return result_1;
+                return fPosition;
             }
         }
 
@@ -347,8 +342,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TBoldOLWNode Child {
             get {
-                TBoldOLWNode result_1 = fChild;
-                return result_1;
+                return fChild;
             }
         }
     }
@@ -378,16 +372,14 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TBoldOLWNodeList Args {
             get {
-                TBoldOLWNodeList result_1 = fArgs;
-                return result_1;
+                return fArgs;
             }
         }
         
         [Browsable(false)]
         public string OperationName {
             get {
-                string result_1 = fOperationName;
-                return result_1;
+                return fOperationName;
             }
         }
     }
@@ -399,8 +391,7 @@ namespace Eco.Internal {
         private ArrayList fList;
 
         private TBoldOLWNode GetItem(int index) {
-            TBoldOLWNode result_1 = (TBoldOLWNode)fList[index];
-            return result_1;
+            return (TBoldOLWNode)fList[index];
         }
 
         private void PutItem(int index, TBoldOLWNode Value) {
@@ -408,8 +399,7 @@ namespace Eco.Internal {
         }
 
         private int GetCount() {
-            int result_1 = fList.Count;
-            return result_1;
+            return fList.Count;
         }
 
         public TBoldOLWNodeList()
@@ -423,16 +413,14 @@ namespace Eco.Internal {
         /// items and duplicates are stored as given.
         /// </summary>
         public int Add(TBoldOLWNode Item) {
-            int result_1 = fList.Add(Item);
-            return result_1;
+            return fList.Add(Item);
         }
         
         [Browsable(false)]
         [IndexerName("Items")]
         public TBoldOLWNode this[int index] {
             get {
-                TBoldOLWNode result_1 = GetItem(index);
-                return result_1;
+                return GetItem(index);
             }
             set {
                 PutItem(index, value);
@@ -442,8 +430,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public int Count {
             get {
-                int result_1 = GetCount();
-                return result_1;
+                return GetCount();
             }
         }
 
@@ -521,8 +508,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TBoldOLWVariableBinding LoopVar {
             get {
-                TBoldOLWVariableBinding result_1 = fLoopVar;
-                return result_1;
+                return fLoopVar;
             }
         }
     }
@@ -561,8 +547,7 @@ namespace Eco.Internal {
 #region IExternalVariable Members
 
         public string get_Name() {
-            string result_2 = this.VariableName;
-            return result_2;
+            return this.VariableName;
         }
 
         /// <summary>
@@ -570,8 +555,7 @@ namespace Eco.Internal {
         /// set.
         /// </summary>
         public object get_Value() {
-            object result_2 = this.ExternalVarvalue;
-            return result_2;
+            return this.ExternalVarvalue;
         }
 
         /// <summary>
@@ -579,8 +563,7 @@ namespace Eco.Internal {
         /// construction, not a separate class id.
         /// </summary>
         public int get_ClassId() {
-            int result_2 = this.TopSortedIndex;
-            return result_2;
+            return this.TopSortedIndex;
         }
 
 #endregion IExternalVariable Members
@@ -588,24 +571,21 @@ namespace Eco.Internal {
         [Browsable(false)]
         public string VariableName {
             get {
-                string result_1 = fVariableName;
-                return result_1;
+                return fVariableName;
             }
         }
         
         [Browsable(false)]
         public int TopSortedIndex {
             get {
-                int result_1 = fTopSortedIndex;
-                return result_1;
+                return fTopSortedIndex;
             }
         }
         
         [Browsable(false)]
         public object ExternalVarvalue {
             get {
-                object result_1 = fExternalVarValue;
-                return result_1;
+                return fExternalVarValue;
             }
             set {
                 fExternalVarValue = value;
@@ -615,8 +595,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public bool IsLoopVar {
             get {
-                bool result_1 = fIsLoopVar;
-                return result_1;
+                return fIsLoopVar;
             }
             set {
                 fIsLoopVar = value;
@@ -660,40 +639,35 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TBoldOLWNode MemberOf {
             get {
-                TBoldOLWNode result_1 = fmemberOf;
-                return result_1;
+                return fmemberOf;
             }
         }
         
         [Browsable(false)]
         public string MemberName {
             get {
-                string result_1 = fMemberName;
-                return result_1;
+                return fMemberName;
             }
         }
         
         [Browsable(false)]
         public int MemberIndex {
             get {
-                int result_1 = fMemberIndex;
-                return result_1;
+                return fMemberIndex;
             }
         }
         
         [Browsable(false)]
         public TBoldOLWNodeList Qualifier {
             get {
-                TBoldOLWNodeList result_1 = fQualifier;
-                return result_1;
+                return fQualifier;
             }
         }
         
         [Browsable(false)]
         public bool IsBoolean {
             get {
-                bool result_1 = fIsBoolean;
-                return result_1;
+                return fIsBoolean;
             }
         }
     }
@@ -737,8 +711,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public string StrValue {
             get {
-                string result_1 = fStrValue;
-                return result_1;
+                return fStrValue;
             }
         }
     }
@@ -750,8 +723,7 @@ namespace Eco.Internal {
         private DateTime fDateTimeValue;
 
         private DateTime GetDateValue() {
-            DateTime result_1 = fDateTimeValue;
-            return result_1;
+            return fDateTimeValue;
         }
 
         private void SetDateValue(DateTime Value) {
@@ -772,8 +744,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public DateTime DateValue {
             get {
-                DateTime result_1 = GetDateValue();
-                return result_1;
+                return GetDateValue();
             }
             set {
                 SetDateValue(value);
@@ -798,8 +769,7 @@ namespace Eco.Internal {
         private TimeSpan fTimeSpanValue;
 
         private TimeSpan GetTimeValue() {
-            TimeSpan result_1 = fTimeSpanValue;
-            return result_1;
+            return fTimeSpanValue;
         }
 
         private void SetTimeValue(TimeSpan Value) {
@@ -820,8 +790,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public TimeSpan TimeValue {
             get {
-                TimeSpan result_1 = GetTimeValue();
-                return result_1;
+                return GetTimeValue();
             }
             set {
                 SetTimeValue(value);
@@ -849,8 +818,7 @@ namespace Eco.Internal {
         [Browsable(false)]
         public double FloatValue {
             get {
-                double result_1 = fFloatValue;
-                return result_1;
+                return fFloatValue;
             }
         }
     }
