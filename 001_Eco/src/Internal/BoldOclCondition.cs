@@ -68,8 +68,8 @@ namespace Eco.Internal {
                         if (Element != null) {
                             // The message argument is the name of the element's UML type, so the
                             // error names the type that was refused.
-                            object[] objectArray_1 = new object[] {((IModelElement)Element.UmlType).Name};
-                            throw new EBoldOCLError(Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(BoldOclConst), "Eco.Internal.BoldOclConst:sNotAllowedForSQLEvaluation"), objectArray_1, default(EBoldOCLError.ErrorOptions));
+                            object[] messageArgs = new object[] {((IModelElement)Element.UmlType).Name};
+                            throw new EBoldOCLError(Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(BoldOclConst), "Eco.Internal.BoldOclConst:sNotAllowedForSQLEvaluation"), messageArgs, default(EBoldOCLError.ErrorOptions));
                         }
                     }
                 }
@@ -116,14 +116,14 @@ namespace Eco.Internal {
         /// lookup is made for either.
         /// </summary>
         private static ObjectId principal_objectId(ICache cache, IObjectRepresentationProvider objRepProv, IObjectInstance obj) {
-            ObjectId result_2;
+            ObjectId result;
             if (((obj != null) && (((IObjectContainer)(obj)).Count > 0))) {
-                result_2 = cache.GetIdByLocator(objRepProv.LocatorForIObject(obj));
+                result = cache.GetIdByLocator(objRepProv.LocatorForIObject(obj));
             }
             else {
-                result_2 = null;
+                result = null;
             }
-            return result_2;
+            return result;
         }
     }
     
