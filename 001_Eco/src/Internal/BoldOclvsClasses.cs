@@ -545,16 +545,16 @@ using Eco.Internal.Units;
                 bool Result;
                 bool[] ChildReadOnly;
                 int i;
-                int tempVar;
-                int tempVar_2;
-                tempVar_2 = Args.Count();
-                if (tempVar_2 < 0)
+                int lastIndex;
+                int argCount;
+                argCount = Args.Count();
+                if (argCount < 0)
                 {
-                    tempVar_2 = 0;
+                    argCount = 0;
                 }
-                ChildReadOnly = new bool[tempVar_2];
-                tempVar = Args.Count() - 1;
-                for (i = 0; i <= tempVar; i++)
+                ChildReadOnly = new bool[argCount];
+                lastIndex = Args.Count() - 1;
+                for (i = 0; i <= lastIndex; i++)
                 {
                     ChildReadOnly[i] = Args[i].IsReadOnly;
                 }
