@@ -205,11 +205,11 @@ namespace Eco.Internal
 		{
 			TransitionImpl a = null;
 			// With prefix "Order." and Source "Open", the lookup name is "Order.Open".
-			VertexImpl c = StateMachine.GetVertexImplByFullName(NamePrefix + Trans.Source);
-			VertexImpl e = StateMachine.GetVertexImplByFullName(NamePrefix + Trans.Target);
+			VertexImpl source = StateMachine.GetVertexImplByFullName(NamePrefix + Trans.Source);
+			VertexImpl target = StateMachine.GetVertexImplByFullName(NamePrefix + Trans.Target);
 			// An unknown source or target throws ArgumentException. Read turns it into an
 			// initialization error.
-			if (c == null)
+			if (source == null)
 			{
 				string p = null;
 				object[] i = new object[2];
@@ -220,7 +220,7 @@ namespace Eco.Internal
 				Exception s = new ArgumentException(p, "Trans");
 				throw s;
 			}
-			if (e == null)
+			if (target == null)
 			{
 				string u = null;
 				object[] t = new object[2];
@@ -231,7 +231,7 @@ namespace Eco.Internal
 				Exception l = new ArgumentException(u, "Trans");
 				throw l;
 			}
-			a = new TransitionImpl(Region, c, e);
+			a = new TransitionImpl(Region, source, target);
 			a.Guard = new OclExpression(Trans.Guard);
 			a.Effect = new OclActivity(Trans.Effect);
 			// A null or empty trigger name leaves the transition untriggered.
@@ -248,30 +248,30 @@ namespace Eco.Internal
 		/// </summary>
 		private RegionImpl BuildRegionAndStates(RegionTransport Reg, IRegionContainer Container)
 		{
-			RegionImpl a = new RegionImpl(Container, Reg.Name);
-			a.TaggedValueImpl.SetValue(EcoTaggedValues.StateAttribute.Tag, Reg.StateAttribute);
-			fRegionByRegionTransport[Reg] = a;
-			VertexTransport[] c = Reg.Vertexes;
+			RegionImpl region = new RegionImpl(Container, Reg.Name);
+			region.TaggedValueImpl.SetValue(EcoTaggedValues.StateAttribute.Tag, Reg.StateAttribute);
+			fRegionByRegionTransport[Reg] = region;
+			VertexTransport[] vertexes = Reg.Vertexes;
 			// A null vertex array is treated as empty. Vertex kinds not listed in the switch are
 			// skipped without an error.
-			for (uint i = 0; i < (int)((c != null) ? c.Length : 0); i++)
+			for (uint i = 0; i < (int)((vertexes != null) ? vertexes.Length : 0); i++)
 			{
-				VertexTransport e = c[i];
-				switch (e.Kind)
+				VertexTransport vertex = vertexes[i];
+				switch (vertex.Kind)
 				{
 				case StateMachineTransport.VertexKind.VertexKindState:
-					BuildRegularState(e, a);
+					BuildRegularState(vertex, region);
 					break;
 				case StateMachineTransport.VertexKind.VertexKindInitialState:
-					new InitialStateImpl(a, e.Name, fErrorLogger);
+					new InitialStateImpl(region, vertex.Name, fErrorLogger);
 					break;
 				case StateMachineTransport.VertexKind.VertexKindFinalState:
-					BuildFinalStateState(e, a);
+					BuildFinalStateState(vertex, region);
 					break;
 				}
 			}
-			c = null;
-			return a;
+			vertexes = null;
+			return region;
 		}
 
 		/// <summary>
@@ -280,45 +280,45 @@ namespace Eco.Internal
 		/// </summary>
 		private void BuildRegionTransitions(RegionTransport Reg, StateMachineImpl StateMachine, string NamePrefix)
 		{
-			RegionImpl a = GetRegionByRegionTransport(Reg);
-			TransitionTransport[] t = Reg.Transitions;
-			for (uint i = 0; i < (int)((t != null) ? t.Length : 0); i++)
+			RegionImpl region = GetRegionByRegionTransport(Reg);
+			TransitionTransport[] transitions = Reg.Transitions;
+			for (uint i = 0; i < (int)((transitions != null) ? transitions.Length : 0); i++)
 			{
-				TransitionTransport e = t[i];
-				BuildTransition(e, a, StateMachine, NamePrefix);
+				TransitionTransport transition = transitions[i];
+				BuildTransition(transition, region, StateMachine, NamePrefix);
 			}
-			t = null;
-			VertexTransport[] l = Reg.Vertexes;
-			for (uint m = 0; m < (int)((l != null) ? l.Length : 0); m++)
+			transitions = null;
+			VertexTransport[] vertexes = Reg.Vertexes;
+			for (uint j = 0; j < (int)((vertexes != null) ? vertexes.Length : 0); j++)
 			{
-				VertexTransport p = l[m];
-				if (p.Kind == StateMachineTransport.VertexKind.VertexKindState)
+				VertexTransport vertex = vertexes[j];
+				if (vertex.Kind == StateMachineTransport.VertexKind.VertexKindState)
 				{
-					RegionTransport[] z = p.Regions;
+					RegionTransport[] subRegions = vertex.Regions;
 					// Nested regions get the same prefix unchanged. The prefix is not extended
 					// with the state or region name.
-					for (uint i = 0; i < (int)((z != null) ? z.Length : 0); i++)
+					for (uint i = 0; i < (int)((subRegions != null) ? subRegions.Length : 0); i++)
 					{
-						RegionTransport s = z[i];
-						BuildRegionTransitions(s, StateMachine, NamePrefix);
+						RegionTransport subRegion = subRegions[i];
+						BuildRegionTransitions(subRegion, StateMachine, NamePrefix);
 					}
-					z = null;
+					subRegions = null;
 				}
 			}
-			l = null;
+			vertexes = null;
 		}
 
 		private StateImpl BuildRegularState(VertexTransport Vtx, RegionImpl Reg)
 		{
 			StateImpl a = new RegularStateImpl(Reg, Vtx.Name, fErrorLogger);
-			RegionTransport[] e = Vtx.Regions;
-			for (uint i = 0; i < (int)((e != null) ? e.Length : 0); i++)
+			RegionTransport[] regions = Vtx.Regions;
+			for (uint i = 0; i < (int)((regions != null) ? regions.Length : 0); i++)
 			{
-				RegionTransport c = e[i];
+				RegionTransport region = regions[i];
 				// Sub-regions are built before Entry and Exit are set.
-				a.AddRegion(BuildRegionAndStates(c, a), fErrorLogger);
+				a.AddRegion(BuildRegionAndStates(region, a), fErrorLogger);
 			}
-			e = null;
+			regions = null;
 			a.Entry = new OclActivity(Vtx.Entry);
 			a.Exit = new OclActivity(Vtx.Exit);
 			a.TaggedValueImpl.SetValue(EcoTaggedValues.Representation.Tag, Vtx.Representation);
@@ -349,15 +349,15 @@ namespace Eco.Internal
 			UmlClass.StateMachine = a;
 			IEnumerator e = StateMachineTransports.GetEnumerator();
 			
-			StateMachineTransport.StateMachineTransport c = null;
+			StateMachineTransport.StateMachineTransport transport = null;
 			try
 			{
 				while (e.MoveNext())
 				{
 					// An element of another type becomes null here and fails on first use. Read
 					// reports that failure.
-					c = e.Current as StateMachineTransport.StateMachineTransport;
-					a.AddRegion(BuildRegionAndStates(c, a), fErrorLogger);
+					transport = e.Current as StateMachineTransport.StateMachineTransport;
+					a.AddRegion(BuildRegionAndStates(transport, a), fErrorLogger);
 				}
 			}
 			finally
@@ -372,15 +372,15 @@ namespace Eco.Internal
 			}
 			a.InitializePartialNameDictionaries();
 			e = StateMachineTransports.GetEnumerator();
-			string h = null;
+			string namePrefix = null;
 			try
 			{
 				while (e.MoveNext())
 				{
-					c = e.Current as StateMachineTransport.StateMachineTransport;
+					transport = e.Current as StateMachineTransport.StateMachineTransport;
 					// For a transport named "Order", the prefix is "Order.".
-					h = c.Name + ".";
-					BuildRegionTransitions(c, a, h);
+					namePrefix = transport.Name + ".";
+					BuildRegionTransitions(transport, a, namePrefix);
 				}
 			}
 			finally
