@@ -26,16 +26,16 @@ namespace Eco.Internal {
   /// </summary>
   internal System.Type GetAdapterType() {
    System.Type Result;
-   Type vType1;
-   Object vObject1;
+   Type objectType;
+   Object prototype;
    Type Result1;
    if (fAdapterType == null) {
-    vType1 = ((IClassifier) AssociationEnd.Class_).ObjectType;
-    if (vType1 == null) {
-     vType1 = typeof (Object);
+    objectType = ((IClassifier) AssociationEnd.Class_).ObjectType;
+    if (objectType == null) {
+     objectType = typeof (Object);
     }
-    vObject1 = new FrontsideMultilinkAdapter<object>(null, null);
-    fAdapterType = vObject1.GetType().GetGenericTypeDefinition().MakeGenericType(vType1);
+    prototype = new FrontsideMultilinkAdapter<object>(null, null);
+    fAdapterType = prototype.GetType().GetGenericTypeDefinition().MakeGenericType(objectType);
    }
    Result1 = fAdapterType;
    Result = Result1;
@@ -51,26 +51,26 @@ namespace Eco.Internal {
   protected internal void Reorder(IList Locators, MemberFrontsidePolicy singleEndPolicy) {
    int i;
    Int32 vInt321;
-   ICache vICache1;
-   Int32 vInt322;
-   Locator vLocator1;
-   vICache1 = GetCache();
+   ICache cache;
+   Int32 bound;
+   Locator itemLocator;
+   cache = GetCache();
    if (AssociationEnd.Ordering != OrderingKind.ordUnordered) {
     vInt321 = 0;
-    vInt322 = Locators.Count - 1;
+    bound = Locators.Count - 1;
     i = vInt321;
     // An empty list skips the loop. The bound is raised past the last index so the do-while stops
     // after processing it.
-    if (vInt322 >= i) {
-     vInt322++;
+    if (bound >= i) {
+     bound++;
      do {
-      vLocator1 = ((Locator) Locators[i]);
-      if (vICache1.GetCurrentOrderNo(vLocator1, singleEndPolicy.Feature) != i) {
-       vICache1.SetCurrentOrderNo(vLocator1, singleEndPolicy.Feature, i);
-       singleEndPolicy.EndModify(vLocator1);
+      itemLocator = ((Locator) Locators[i]);
+      if (cache.GetCurrentOrderNo(itemLocator, singleEndPolicy.Feature) != i) {
+       cache.SetCurrentOrderNo(itemLocator, singleEndPolicy.Feature, i);
+       singleEndPolicy.EndModify(itemLocator);
       }
        i++;
-     } while (i != vInt322);
+     } while (i != bound);
     }
    }
   }
@@ -84,12 +84,12 @@ namespace Eco.Internal {
   /// </summary>
   public bool Contains(Locator locator, object value) {
    bool Result;
-   ICache vICache1;
-   IList vIList1;
-   vICache1 = GetCache();
+   ICache cache;
+   IList locators;
+   cache = GetCache();
    EnsureContentsCurrent(locator);
-   vIList1 = (vICache1.GetCurrentValue(locator, Feature) as IList);
-   Result = vIList1.Contains( FrontsideUtils.GetLocatorFromFrontendObject(value) );
+   locators = (cache.GetCurrentValue(locator, Feature) as IList);
+   Result = locators.Contains( FrontsideUtils.GetLocatorFromFrontendObject(value) );
    return Result;
   }
 
@@ -98,12 +98,12 @@ namespace Eco.Internal {
 
   public int IndexOf(Locator locator, object value) {
    int Result;
-   ICache vICache1;
-   IList vIList1;
-   vICache1 = GetCache();
+   ICache cache;
+   IList locators;
+   cache = GetCache();
    EnsureContentsCurrent(locator);
-   vIList1 = (vICache1.GetCurrentValue(locator, Feature) as IList);
-   Result = vIList1.IndexOf( FrontsideUtils.GetLocatorFromFrontendObject(value) );
+   locators = (cache.GetCurrentValue(locator, Feature) as IList);
+   Result = locators.IndexOf( FrontsideUtils.GetLocatorFromFrontendObject(value) );
    return Result;
   }
 
@@ -116,15 +116,15 @@ namespace Eco.Internal {
   /// </summary>
   public object GetItem(Locator locator, int index) {
    object Result;
-   DefaultFrontsideLocator vDefaultFrontsideLocator1;
-   ICache vICache1;
-   IList vIList1;
+   DefaultFrontsideLocator itemLocator;
+   ICache cache;
+   IList locators;
    object Temp_2;
-   vICache1 = GetCache();
+   cache = GetCache();
    EnsureContentsCurrent(locator);
-   vIList1 = (vICache1.GetCurrentValue(locator, Feature) as IList);
-   vDefaultFrontsideLocator1 = ((DefaultFrontsideLocator) vIList1[index]);
-   Temp_2 = vDefaultFrontsideLocator1.get_EnsuredLoopBack();
+   locators = (cache.GetCurrentValue(locator, Feature) as IList);
+   itemLocator = ((DefaultFrontsideLocator) locators[index]);
+   Temp_2 = itemLocator.get_EnsuredLoopBack();
    Result = Temp_2;
    return Result;
   }
@@ -134,12 +134,12 @@ namespace Eco.Internal {
 
   public int GetCount(Locator locator) {
    int Result;
-   ICache vICache1;
-   IList vIList1;
-   vICache1 = GetCache();
+   ICache cache;
+   IList locators;
+   cache = GetCache();
    EnsureContentsCurrent(locator);
-   vIList1 = (vICache1.GetCurrentValue(locator, Feature) as IList);
-   Result = vIList1.Count;
+   locators = (cache.GetCurrentValue(locator, Feature) as IList);
+   Result = locators.Count;
    return Result;
   }
 
@@ -150,15 +150,15 @@ namespace Eco.Internal {
   /// Each call returns a new adapter. It is a live view, not a snapshot.
   /// </summary>
   public override object RetrieveMemberValue(Locator locator) {
-   System.Type vType1;
-   object[] Temp_2;
-   object Result1;
-   vType1 = GetAdapterType();
-   Temp_2 = new object[2];
-   Temp_2[0] = locator;
-   Temp_2[1] = this;
-   Result1 = Activator.CreateInstance(vType1, Temp_2);
-   return Result1;
+   System.Type adapterType;
+   object[] args;
+   object Result;
+   adapterType = GetAdapterType();
+   args = new object[2];
+   args[0] = locator;
+   args[1] = this;
+   Result = Activator.CreateInstance(adapterType, args);
+   return Result;
   }
 
 
@@ -167,15 +167,15 @@ namespace Eco.Internal {
   /// Same as RetrieveMemberValue; the subscription service is not used.
   /// </summary>
   public override object RetrieveAutoSubscribedMemberValue(Locator locator, IAutoSubscriptionService AutoSubscriptionService) {
-   System.Type vType1;
-   object[] Temp_2;
-   object Result1;
-   vType1 = GetAdapterType();
-   Temp_2 = new object[2];
-   Temp_2[0] = locator;
-   Temp_2[1] = this;
-   Result1 = Activator.CreateInstance(vType1, Temp_2);
-   return Result1;
+   System.Type adapterType;
+   object[] args;
+   object Result;
+   adapterType = GetAdapterType();
+   args = new object[2];
+   args[0] = locator;
+   args[1] = this;
+   Result = Activator.CreateInstance(adapterType, args);
+   return Result;
   }
 
 
