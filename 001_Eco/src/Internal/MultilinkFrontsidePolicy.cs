@@ -28,7 +28,6 @@ namespace Eco.Internal {
    System.Type Result;
    Type objectType;
    Object prototype;
-   Type Result1;
    if (fAdapterType == null) {
     objectType = ((IClassifier) AssociationEnd.Class_).ObjectType;
     if (objectType == null) {
@@ -37,8 +36,7 @@ namespace Eco.Internal {
     prototype = new FrontsideMultilinkAdapter<object>(null, null);
     fAdapterType = prototype.GetType().GetGenericTypeDefinition().MakeGenericType(objectType);
    }
-   Result1 = fAdapterType;
-   Result = Result1;
+   Result = fAdapterType;
    return Result;
   }
 
@@ -50,15 +48,13 @@ namespace Eco.Internal {
   /// </summary>
   protected internal void Reorder(IList Locators, MemberFrontsidePolicy singleEndPolicy) {
    int i;
-   Int32 vInt321;
    ICache cache;
    Int32 bound;
    Locator itemLocator;
    cache = GetCache();
    if (AssociationEnd.Ordering != OrderingKind.ordUnordered) {
-    vInt321 = 0;
     bound = Locators.Count - 1;
-    i = vInt321;
+    i = 0;
     // An empty list skips the loop. The bound is raised past the last index so the do-while stops
     // after processing it.
     if (bound >= i) {
@@ -119,13 +115,11 @@ namespace Eco.Internal {
    DefaultFrontsideLocator itemLocator;
    ICache cache;
    IList locators;
-   object Temp_2;
    cache = GetCache();
    EnsureContentsCurrent(locator);
    locators = (cache.GetCurrentValue(locator, Feature) as IList);
    itemLocator = ((DefaultFrontsideLocator) locators[index]);
-   Temp_2 = itemLocator.get_EnsuredLoopBack();
-   Result = Temp_2;
+   Result = itemLocator.get_EnsuredLoopBack();
    return Result;
   }
 
