@@ -21,15 +21,15 @@ namespace Eco.Internal {
 
   public override void ApplyMemberValue(Eco.Cache.Locator locator, object value, bool CallerStateMachine) {
    Locator lInnerLocator;
-   ICache vICache1;
+   ICache cache;
    lInnerLocator = FrontsideUtils.GetLocatorFromFrontendObject(value);
    FrontsideUtils.EnsureSameEcoSpace(locator, lInnerLocator);
-   vICache1 = GetCache();
+   cache = GetCache();
    EnsureContentsCurrent(locator);
    // Writes and calls EndModify only when the locator differs, so assigning the current value
    // causes no modification.
-   if (! Object.Equals(lInnerLocator, vICache1.GetCurrentValue(locator, Feature)) ) {
-    vICache1.SetCurrentValue(locator, Feature, lInnerLocator);
+   if (! Object.Equals(lInnerLocator, cache.GetCurrentValue(locator, Feature)) ) {
+    cache.SetCurrentValue(locator, Feature, lInnerLocator);
     EndModify(locator);
    }
   }
