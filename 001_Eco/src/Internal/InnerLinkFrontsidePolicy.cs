@@ -10,10 +10,8 @@ namespace Eco.Internal {
  public class InnerLinkFrontsidePolicy : SingleLinkFrontsidePolicy {
   public override bool GetIsReadOnly(Eco.Cache.Locator locator) {
    bool Result;
-   bool Result1;
    Result = true;
-   Result1 = Result;
-   return Result1;
+   return Result;
   }
 
 
