@@ -19,10 +19,8 @@ namespace Eco.Internal {
   /// </summary>
   protected MemberFrontsidePolicy GetOppositeEndPolicy() {
    MemberFrontsidePolicy Result;
-   MemberFrontsidePolicy Result1;
    Result = Owner.Owner.GetClassPolicy(fReferredClass).GetMemberPolicy(OppositeEnd.IndexInAllStructuralFeatures);
-   Result1 = Result;
-   return Result1;
+   return Result;
   }
 
   /// <summary>
@@ -31,33 +29,29 @@ namespace Eco.Internal {
   protected override FetchStrategy EffectiveFetchStrategy { get {
    FetchStrategy Result;
    LinkFetchStrategy lfs;
-   FetchStrategy Result1;
    lfs = AssociationEnd.LinkFetchStrategy;
    switch (lfs) {
     case LinkFetchStrategy.lfsAnyFromClass:
-    Result1 = Owner.Owner.FetchStrategy;
+    Result = Owner.Owner.FetchStrategy;
     break;
     case LinkFetchStrategy.lfsEager:
-    Result1 = FetchStrategy.fsEager;
+    Result = FetchStrategy.fsEager;
     break;
     case LinkFetchStrategy.lfsLazy:
-    Result1 = FetchStrategy.fsLazy;
+    Result = FetchStrategy.fsLazy;
     break;
     default:
-    Result1 = FetchStrategy.fsEager;
+    Result = FetchStrategy.fsEager;
     break;
    }
-   Result = Result1;
    return Result;
   } }
 
   protected IAssociationEnd OppositeEnd {
    get {
     IAssociationEnd Result;
-    IAssociationEnd Result1;
     Result = fOppositeEnd;
-    Result1 = Result;
-    return Result1;
+    return Result;
    }
   }
 
@@ -74,10 +68,8 @@ namespace Eco.Internal {
   public IAssociationEnd AssociationEnd {
    get {
     IAssociationEnd Result;
-    IAssociationEnd Result1;
     Result = fAssocEnd;
-    Result1 = Result;
-    return Result1;
+    return Result;
    }
   }
 
