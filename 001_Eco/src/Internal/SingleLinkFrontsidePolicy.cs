@@ -8,14 +8,14 @@ namespace Eco.Internal {
   /// </summary>
   public override object RetrieveMemberValue(Eco.Cache.Locator locator) {
    object Result;
-   Object vObject1;
-   Object vObject2;
+   Object cache;
+   Object cachedValue;
    Object Result1;
-   vObject1 = GetCache();
+   cache = GetCache();
    EnsureContentsCurrent(locator);
-   vObject2 = (vObject1 as Eco.Cache.ICache).GetCurrentValue(locator, Feature);
-   if (vObject2 != null) {
-    Result1 = (vObject2 as DefaultFrontsideLocator).get_EnsuredLoopBack();
+   cachedValue = (cache as Eco.Cache.ICache).GetCurrentValue(locator, Feature);
+   if (cachedValue != null) {
+    Result1 = (cachedValue as DefaultFrontsideLocator).get_EnsuredLoopBack();
    }
    else {
     Result1 = null;
