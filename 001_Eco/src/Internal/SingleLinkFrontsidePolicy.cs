@@ -10,17 +10,15 @@ namespace Eco.Internal {
    object Result;
    Object cache;
    Object cachedValue;
-   Object Result1;
    cache = GetCache();
    EnsureContentsCurrent(locator);
    cachedValue = (cache as Eco.Cache.ICache).GetCurrentValue(locator, Feature);
    if (cachedValue != null) {
-    Result1 = (cachedValue as DefaultFrontsideLocator).get_EnsuredLoopBack();
+    Result = (cachedValue as DefaultFrontsideLocator).get_EnsuredLoopBack();
    }
    else {
-    Result1 = null;
+    Result = null;
    }
-   Result = Result1;
    return Result;
   }
 
