@@ -31,21 +31,21 @@ namespace Eco.Internal {
       oppLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
       oppPolicy = GetOppositeEndPolicy();
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, oppLocator);
-      Eco.Cache.ICache _cache1 = GetCache();
+      Eco.Cache.ICache cache = GetCache();
       EnsureContentsCurrent(locator);
-      if (!Object.Equals(locator, _cache1.GetCurrentValue(oppLocator, OppositeEnd))) {
+      if (!Object.Equals(locator, cache.GetCurrentValue(oppLocator, OppositeEnd))) {
         // Both ends are checked before any write, so a read-only end leaves neither side changed.
         if (GetIsReadOnly(locator)) ThrowException("MultiLink.Add");;
         if (oppPolicy.GetIsReadOnly(oppLocator)) ThrowException("MultiLink.Add");;
-        _cache1.SetCurrentValue(oppLocator, OppositeEnd, locator);
+        cache.SetCurrentValue(oppLocator, OppositeEnd, locator);
         oppPolicy.EndModify(oppLocator);
         EndModify(locator);
       }
-      System.Object objectL1 = _cache1.GetCurrentValue(locator, Feature);
+      System.Object cachedList = cache.GetCurrentValue(locator, Feature);
       // The position is looked up only after the write, because the cache decides where the new
       // entry lands.
-      result = ((System.Collections.IList)objectL1).IndexOf(oppLocator);
-      Reorder(new System.Collections.ArrayList((System.Collections.ICollection)objectL1), oppPolicy);
+      result = ((System.Collections.IList)cachedList).IndexOf(oppLocator);
+      Reorder(new System.Collections.ArrayList((System.Collections.ICollection)cachedList), oppPolicy);
       return result;
     }
 
@@ -94,21 +94,21 @@ namespace Eco.Internal {
       Locator oppLocator = default(Locator);
       MemberFrontsidePolicy oppPolicy = default(MemberFrontsidePolicy);
       oppPolicy = GetOppositeEndPolicy();
-      Eco.Cache.ICache _cache2;
+      Eco.Cache.ICache cache;
       IList list;
       oppLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, oppLocator);
-      _cache2 = GetCache();
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      if (!Object.Equals(locator, _cache2.GetCurrentValue(oppLocator, OppositeEnd))) {
+      if (!Object.Equals(locator, cache.GetCurrentValue(oppLocator, OppositeEnd))) {
         if (GetIsReadOnly(locator)) ThrowException("Insert");;
         if (oppPolicy.GetIsReadOnly(oppLocator)) ThrowException("Insert");;
-        _cache2.SetCurrentValue(oppLocator, OppositeEnd, locator);
+        cache.SetCurrentValue(oppLocator, OppositeEnd, locator);
         oppPolicy.EndModify(oppLocator);
         EndModify(locator);
       }
       // A copy is reordered, not the cached list, and Reorder applies the new order.
-      list = new System.Collections.ArrayList((System.Collections.ICollection)(System.Collections.IList)_cache2.GetCurrentValue(locator, Feature));
+      list = new System.Collections.ArrayList((System.Collections.ICollection)(System.Collections.IList)cache.GetCurrentValue(locator, Feature));
       list.Remove(oppLocator);
       list.Insert(index, oppLocator);
       Reorder(list, oppPolicy);
@@ -121,14 +121,14 @@ namespace Eco.Internal {
       Locator oppLocator = default(Locator);
       MemberFrontsidePolicy oppPolicy = default(MemberFrontsidePolicy);
       oppPolicy = GetOppositeEndPolicy();
-      Eco.Cache.ICache _cache3;
+      Eco.Cache.ICache cache;
       oppLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
-      _cache3 = GetCache();
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      if (Object.Equals(locator, _cache3.GetCurrentValue(oppLocator, OppositeEnd))) {
+      if (Object.Equals(locator, cache.GetCurrentValue(oppLocator, OppositeEnd))) {
         if (GetIsReadOnly(locator)) ThrowException("Remove");;
         if (oppPolicy.GetIsReadOnly(oppLocator)) ThrowException("Remove");;
-        _cache3.SetCurrentValue(oppLocator, OppositeEnd, null);
+        cache.SetCurrentValue(oppLocator, OppositeEnd, null);
         oppPolicy.EndModify(oppLocator);
         EndModify(locator);
       }
@@ -138,16 +138,16 @@ namespace Eco.Internal {
       Locator oppLocator;
       MemberFrontsidePolicy oppPolicy = default(MemberFrontsidePolicy);
       oppPolicy = GetOppositeEndPolicy();
-      Eco.Cache.ICache _cache4 = default(Eco.Cache.ICache);
+      Eco.Cache.ICache cache = default(Eco.Cache.ICache);
       IList list;
-      _cache4 = GetCache();
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      list = (IList)_cache4.GetCurrentValue(locator, Feature);
+      list = (IList)cache.GetCurrentValue(locator, Feature);
       oppLocator = (Locator)list[index];
       if (GetIsReadOnly(locator)) ThrowException("RemoveAt");;
       // A read-only opposite object is tolerated while this object is on the cache's delete stack.
-      if (oppPolicy.GetIsReadOnly(oppLocator) && !_cache4.DeleteStack.Contains(locator)) ThrowException("RemoveAt");;
-      _cache4.SetCurrentValue(oppLocator, OppositeEnd, null);
+      if (oppPolicy.GetIsReadOnly(oppLocator) && !cache.DeleteStack.Contains(locator)) ThrowException("RemoveAt");;
+      cache.SetCurrentValue(oppLocator, OppositeEnd, null);
       oppPolicy.EndModify(oppLocator);
       EndModify(locator);
     }
@@ -197,16 +197,16 @@ namespace Eco.Internal {
       Locator newLocator = default(Locator);
       newLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, newLocator);
-      Eco.Cache.ICache _cache5 = GetCache();
+      Eco.Cache.ICache cache = GetCache();
       EnsureContentsCurrent(locator);
-      if (!Object.Equals(newLocator, _cache5.GetCurrentValue(locator, Feature))) {
+      if (!Object.Equals(newLocator, cache.GetCurrentValue(locator, Feature))) {
         if (GetIsReadOnly(locator)) ThrowException("ApplyMemberValue");;
         // The new target's opposite list is made current before the write only when the opposite
         // end uses DEFAULT ordering. A null target skips this.
         if (newLocator != null && OppositeEnd.Ordering == Eco.UmlRt.OrderingKind.DEFAULT) GetOppositeEndPolicy().EnsureContentsCurrent(newLocator);
-        _cache5.SetCurrentValue(locator, Feature, newLocator);
+        cache.SetCurrentValue(locator, Feature, newLocator);
         EndModify(locator);
-        if (newLocator != null) ((MultilinkFrontsidePolicy)GetOppositeEndPolicy()).Reorder(new ArrayList((ICollection)_cache5.GetCurrentValue(newLocator, OppositeEnd)), this);
+        if (newLocator != null) ((MultilinkFrontsidePolicy)GetOppositeEndPolicy()).Reorder(new ArrayList((ICollection)cache.GetCurrentValue(newLocator, OppositeEnd)), this);
       }
     }
   }
@@ -223,22 +223,22 @@ namespace Eco.Internal {
       Locator oppLocator;
       Locator newLocator = default(Locator);
       oppLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
-      Eco.Cache.ICache cache5;
+      Eco.Cache.ICache cache;
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, oppLocator);
-      cache5 = GetCache();
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      if (!Object.Equals(oppLocator, cache5.GetCurrentValue(locator, Feature))) {
+      if (!Object.Equals(oppLocator, cache.GetCurrentValue(locator, Feature))) {
         if (oppLocator != null) {
           GetOppositeEndPolicy().EnsureContentsCurrent(oppLocator);
-          newLocator = (Locator)(cache5.GetCurrentValue(oppLocator, OppositeEnd));
+          newLocator = (Locator)(cache.GetCurrentValue(oppLocator, OppositeEnd));
           if (! (newLocator == null)) {
             if (GetIsReadOnly(newLocator)) ThrowException("ApplyMemberValue");;
-            cache5.SetCurrentValue(newLocator, Feature, null);
+            cache.SetCurrentValue(newLocator, Feature, null);
             EndModify(newLocator);
           }
         }
         if (GetIsReadOnly(locator)) ThrowException("ApplyMemberValue");;
-        cache5.SetCurrentValue(locator, Feature, oppLocator);
+        cache.SetCurrentValue(locator, Feature, oppLocator);
         EndModify(locator);
       }
     }
@@ -258,20 +258,20 @@ namespace Eco.Internal {
       MemberFrontsidePolicy oppPolicy = default(MemberFrontsidePolicy);
       newLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, newLocator);
-      Eco.Cache.ICache cache6;
-      cache6 = GetCache();
+      Eco.Cache.ICache cache;
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      oldLocator = (Locator)cache6.GetCurrentValue(locator, Feature);
+      oldLocator = (Locator)cache.GetCurrentValue(locator, Feature);
       if (!Object.Equals(newLocator, oldLocator)) {
         oppPolicy = GetOppositeEndPolicy();
         if (! (oldLocator == null)) {
           if (oppPolicy.GetIsReadOnly(oldLocator)) ThrowException("ApplyMemberValue");;
-          cache6.SetCurrentValue(oldLocator, OppositeEnd, null);
+          cache.SetCurrentValue(oldLocator, OppositeEnd, null);
           oppPolicy.EndModify(oldLocator);
         }
         if (! (newLocator == null)) {
           if (oppPolicy.GetIsReadOnly(newLocator)) ThrowException("ApplyMemberValue");;
-          cache6.SetCurrentValue(newLocator, OppositeEnd, locator);
+          cache.SetCurrentValue(newLocator, OppositeEnd, locator);
           oppPolicy.EndModify(newLocator);
         }
       }
@@ -289,11 +289,11 @@ namespace Eco.Internal {
       object oldValue;
       bool isEqual;
       Eco.UmlRt.IAttribute attribute;
-      Eco.Cache.ICache cache7;
+      Eco.Cache.ICache cache;
       attribute = (Eco.UmlRt.IAttribute)Feature;
-      cache7 = GetCache();
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      oldValue = cache7.GetCurrentValue(locator, Feature);
+      oldValue = cache.GetCurrentValue(locator, Feature);
       // byte[] and char[] values are compared by content, so an array equal to the stored one
       // counts as unchanged and nothing is written.
       if (value is byte[])
@@ -311,7 +311,7 @@ namespace Eco.Internal {
         // A state attribute can be written only when CallerStateMachine is true.
         if (attribute.IsStateAttribute && !CallerStateMachine) throw new InvalidOperationException(Borland.Delphi.Units.System.__n1ed976cf218efd4876055e6d(typeof(Eco.Internal.Units.BORepresentationConst),"Eco.Internal.BORepresentationConst:sCannotSetStateAttributeDirectly"));;
         if (GetIsReadOnly(locator)) ThrowException("ApplyMemberValue");;
-        cache7.SetCurrentValue(locator, Feature, value);
+        cache.SetCurrentValue(locator, Feature, value);
         EndModify(locator);
       }
     }
@@ -321,10 +321,10 @@ namespace Eco.Internal {
     /// </summary>
     public override System.Object RetrieveMemberValue(Eco.Cache.Locator locator) {
       System.Object result = default(System.Object);
-      Eco.Cache.ICache _cache8;
-      _cache8 = GetCache();
+      Eco.Cache.ICache cache;
+      cache = GetCache();
       EnsureContentsCurrent(locator);
-      result = _cache8.GetCurrentValue(locator, Feature);
+      result = cache.GetCurrentValue(locator, Feature);
       return result;
     }
   }
