@@ -167,7 +167,7 @@ namespace Eco.Internal {
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, newLocator);
       cache = GetCache();
       EnsureContentsCurrent(locator);
-      list = (System.Collections.IList)(System.Collections.IList)cache.GetCurrentValue(locator, Feature);
+      list = (System.Collections.IList)cache.GetCurrentValue(locator, Feature);
       oldLocator = (Locator)list[index];
       if (!Object.Equals(oldLocator, newLocator)) {
         if (GetIsReadOnly(locator)) ThrowException("SetItem");;
