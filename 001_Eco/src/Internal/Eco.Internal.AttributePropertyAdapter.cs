@@ -38,9 +38,7 @@ namespace Eco.Internal
         this.AutoSubscribe();
         if (readOnly)
         {
-          Eco.ObjectRepresentation.IElement TempResult1;
-          TempResult1 = (this.FrontsidePolicy.VariableFactory).CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLDataType(), this.GetAsObject());
-          result = TempResult1;
+          result = (this.FrontsidePolicy.VariableFactory).CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLDataType(), this.GetAsObject());
         }
         else
         {
@@ -103,9 +101,7 @@ namespace Eco.Internal
         System.Object[] Temp6; Temp6 = new System.Object[1];
         this.AutoSubscribe();
         Temp6[0] = this.GetAsObject();
-        Eco.ObjectRepresentation.IElementCollection TempResult1;
-        TempResult1 = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLType().CollectionType.CollectionKinds.OrderedSetType, (System.Object)Temp6);
-        result = TempResult1;
+        result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLType().CollectionType.CollectionKinds.OrderedSetType, (System.Object)Temp6);
 
         return result;
       }
