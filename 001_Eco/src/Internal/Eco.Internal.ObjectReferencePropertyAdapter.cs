@@ -64,9 +64,7 @@ namespace Eco.Internal
         }
         else
         {
-          Eco.ObjectRepresentation.IElementCollection TempResult1;
-          TempResult1 = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)((this.MemberPolicy.Feature.Type_).CollectionType).CollectionKinds.OrderedSetType, (System.Object)Temp7);
-          result = TempResult1;
+          result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)((this.MemberPolicy.Feature.Type_).CollectionType).CollectionKinds.OrderedSetType, (System.Object)Temp7);
 
         }
 
