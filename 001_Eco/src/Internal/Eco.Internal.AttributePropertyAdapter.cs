@@ -98,10 +98,10 @@ namespace Eco.Internal
       public override Eco.ObjectRepresentation.IElementCollection GetAsCollection()
       {
         Eco.ObjectRepresentation.IElementCollection result;
-        System.Object[] Temp6; Temp6 = new System.Object[1];
+        System.Object[] values; values = new System.Object[1];
         this.AutoSubscribe();
-        Temp6[0] = this.GetAsObject();
-        result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLType().CollectionType.CollectionKinds.OrderedSetType, (System.Object)Temp6);
+        values[0] = this.GetAsObject();
+        result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)this.get_UMLType().CollectionType.CollectionKinds.OrderedSetType, (System.Object)values);
 
         return result;
       }
@@ -110,11 +110,11 @@ namespace Eco.Internal
       {
         System.Collections.Generic.IList<T> result;
         this.AutoSubscribe();
-        List<T> TempResult2;
-        TempResult2 = new List<T>();
-        TempResult2.Add((T)this.GetAsObject());
+        List<T> list;
+        list = new List<T>();
+        list.Add((T)this.GetAsObject());
 
-        result = TempResult2;
+        result = list;
 
         return result;
       }
