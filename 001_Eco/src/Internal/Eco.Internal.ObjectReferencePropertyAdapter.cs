@@ -54,7 +54,7 @@ namespace Eco.Internal
       public override Eco.ObjectRepresentation.IElementCollection GetAsCollection()
       {
         Eco.ObjectRepresentation.IElementCollection result;
-        System.Object[] Temp7; Temp7 = new Object[1];
+        System.Object[] values; values = new Object[1];
         Eco.Internal.DefaultFrontsideLocator LocalLocator;
         this.AutoSubscribe();
         LocalLocator = this.ReferredLocator();
@@ -64,7 +64,7 @@ namespace Eco.Internal
         }
         else
         {
-          result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)((this.MemberPolicy.Feature.Type_).CollectionType).CollectionKinds.OrderedSetType, (System.Object)Temp7);
+          result = (Eco.ObjectRepresentation.IElementCollection) this.FrontsidePolicy.VariableFactory.CreateConstant((Eco.UmlRt.IClassifier)((this.MemberPolicy.Feature.Type_).CollectionType).CollectionKinds.OrderedSetType, (System.Object)values);
 
         }
 
@@ -77,17 +77,17 @@ namespace Eco.Internal
       public override System.Collections.Generic.IList<T> GetAsIList<T>()
       {
         System.Collections.Generic.IList<T> result;
-        List<T> TempResult4;
+        List<T> list;
         System.Object LocalObject;
         this.AutoSubscribe();
         LocalObject = this.GetAsObject();
-        TempResult4 = new List<T>();
+        list = new List<T>();
         if (LocalObject != null)
         {
-          TempResult4.Add((T)LocalObject);
+          list.Add((T)LocalObject);
         }
 
-        result = TempResult4;
+        result = list;
 
         return result;
       }
