@@ -220,9 +220,9 @@ namespace Eco.Internal
       PersistenceMapper.FetchIDListWithCondition(Condition, out IDList, MaxAnswers, Offset);
       // Objects deleted in the cache but not yet saved are left out, so the list can hold fewer
       // than MaxAnswers entries even when the database returned that many.
-      foreach (object tempForEach1 in IDList)
+      foreach (object item in IDList)
       {
-        ObjectId = tempForEach1 as ObjectId;
+        ObjectId = item as ObjectId;
         BoldObject = Cache.GetEnsuredLocatorById(ObjectId);
         if (Cache.GetExistenceState(BoldObject) != Eco.Cache.ExistenceState.esDeleted)
         {
@@ -341,9 +341,9 @@ namespace Eco.Internal
       {
         ChangeHandler.AddAllChanged();
       }
-      foreach (object tempForEach1 in changedSinceCurrent)
+      foreach (object item in changedSinceCurrent)
       {
-        DBChange change = (DBChange)tempForEach1;
+        DBChange change = (DBChange)item;
         Locator bLoc = Cache.GetLocatorById(change.ObjectId);
         switch (change.Kind)
         {
@@ -453,9 +453,9 @@ namespace Eco.Internal
       IStructuralFeature member;
       Locator ml;
       ObjectId mId;
-      foreach (object tempForEach1 in LocatorList)
+      foreach (object item in LocatorList)
       {
-        l = tempForEach1 as Locator;
+        l = item as Locator;
         cId = Cache.GetIdByLocator(l);
         oh = Result.GetEnsuredObjectContents(cId);
         // The cached timestamp is always sent, also for clean objects, so the mapper can check the
