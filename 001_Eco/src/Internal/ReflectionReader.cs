@@ -513,7 +513,7 @@ namespace Eco.Internal
     /// first, in slot 0 and then slot 1. A null owner is recorded as an error rather than thrown.
     /// </summary>
     void CreateNonnavigableAssociationEnd(Type t, CustomAttributeCracker EndAttributes, UmlAssociation Association, EcoTypeSystem SystemTypeInfo) {
-      AssociationEndNormal association;
+      AssociationEndNormal end;
       UmlClass owner;
       if (Association[0] != null)
         owner = (UmlClass)Association[0].ClassOfOppositeEnd;
@@ -524,13 +524,13 @@ namespace Eco.Internal
       if (owner == null)
         fEcoTypeSystem.InitializationError(false, "Invalid unidirectional association. dangling reference?: {0}, id: {1}", Association.Name, Association.Id);
       else{
-        association = new AssociationEndNormal(owner, t.Name);
-        GetTaggedValues(t, EndAttributes, association);
-        association.Multiplicity = MultiplicityImpl.Multi;
-        ReadAssociationEndUmlAttributes(t, EndAttributes, association, SystemTypeInfo);
-        association.IsNavigable = false;
-        association.Visibility = VisibilityKind.Private;
-        association.LoopbackIndex = -1;
+        end = new AssociationEndNormal(owner, t.Name);
+        GetTaggedValues(t, EndAttributes, end);
+        end.Multiplicity = MultiplicityImpl.Multi;
+        ReadAssociationEndUmlAttributes(t, EndAttributes, end, SystemTypeInfo);
+        end.IsNavigable = false;
+        end.Visibility = VisibilityKind.Private;
+        end.LoopbackIndex = -1;
       }
   }
 
