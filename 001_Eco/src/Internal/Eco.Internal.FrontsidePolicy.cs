@@ -221,7 +221,7 @@ namespace Eco.Internal {
     /// </summary>
     public override void ApplyMemberValue(Eco.Cache.Locator locator, object value, bool CallerStateMachine) {
       Locator oppLocator;
-      Locator newLocator = default(Locator);
+      Locator previousOwner = default(Locator);
       oppLocator = Eco.Internal.FrontsideUtils.GetLocatorFromFrontendObject(value);
       Eco.Cache.ICache cache;
       Eco.Internal.FrontsideUtils.EnsureSameEcoSpace(locator, oppLocator);
@@ -230,11 +230,11 @@ namespace Eco.Internal {
       if (!Object.Equals(oppLocator, cache.GetCurrentValue(locator, Feature))) {
         if (oppLocator != null) {
           GetOppositeEndPolicy().EnsureContentsCurrent(oppLocator);
-          newLocator = (Locator)(cache.GetCurrentValue(oppLocator, OppositeEnd));
-          if (! (newLocator == null)) {
-            if (GetIsReadOnly(newLocator)) ThrowException("ApplyMemberValue");;
-            cache.SetCurrentValue(newLocator, Feature, null);
-            EndModify(newLocator);
+          previousOwner = (Locator)(cache.GetCurrentValue(oppLocator, OppositeEnd));
+          if (! (previousOwner == null)) {
+            if (GetIsReadOnly(previousOwner)) ThrowException("ApplyMemberValue");;
+            cache.SetCurrentValue(previousOwner, Feature, null);
+            EndModify(previousOwner);
           }
         }
         if (GetIsReadOnly(locator)) ThrowException("ApplyMemberValue");;
