@@ -128,19 +128,19 @@ namespace Eco.Core
             
             // Attributes are grouped by their first tuple item, so context comments are only
             // matched to attributes from the same group.
-            var lienttype = compAtrs.GroupBy(d => d.Item1)
+            var attributeGroups = compAtrs.GroupBy(d => d.Item1)
                                           .Select(g => g.Select(d => d.Item2).ToArray())
                                           .ToList();
 
-            foreach (var c in lienttype)
+            foreach (var c in attributeGroups)
             {
-                var cCaches = c.OfType<ContextCommentAttribute>().ToArray();
+                var contextComments = c.OfType<ContextCommentAttribute>().ToArray();
 
                 foreach (var item in c)
                 {
                     // Context comment attributes describe other attributes and are not
                     // translatable themselves.
-                    if (cCaches.Any(c => c == item))
+                    if (contextComments.Any(c => c == item))
                         continue;
 
                     // Every non-empty public string property of the attribute becomes an entry, in
@@ -148,19 +148,19 @@ namespace Eco.Core
                     var strings = item.GetType().GetProperties().Where(p => p.PropertyType == typeof(string)).Select(p => p?.GetValue(item)?.ToString() ?? "")
                         .Where(s => !string.IsNullOrEmpty(s)).ToArray();
 
-                    var attributes = cCaches.FirstOrDefault(a => a.AttributeType == item.GetType());
+                    var contextComment = contextComments.FirstOrDefault(a => a.AttributeType == item.GetType());
 
                     for (var i = 0; i < strings.Length; i++)
                     {
                         // The i-th comment goes with the i-th extracted string; when there are
                         // fewer comments than strings, the remaining strings get an empty comment.
-                        var attribute = (attributes?.Comments.IndexOrDefault(i)) ?? string.Empty;
+                        var comment = (contextComment?.Comments.IndexOrDefault(i)) ?? string.Empty;
 
                         locData.Add(new StringLocalizedData()
                         {
                             String = strings[i],
                             Source = type.FullName,
-                            Comment = attribute ?? string.Empty,
+                            Comment = comment ?? string.Empty,
                             AutoLoc = false,
                         });
                     }
@@ -271,9 +271,9 @@ namespace Eco.Core
 
         private static void ExtractChatCommandStrings(Type type, List<StringLocalizedData> locData, List<StringLocalizedData> locCmdParamData)
         {
-            var types = type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+            var methods = type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
 
-            foreach (var method in types)
+            foreach (var method in methods)
             {
                 Attribute cmdAtt = null;
                 cmdAtt = method.GetCustomAttribute(chatCommandAttrType);
