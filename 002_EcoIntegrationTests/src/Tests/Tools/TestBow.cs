@@ -26,9 +26,9 @@ namespace Eco.IntegrationTests.Tests.Tools
             var location = user.Position.XYZi();
             // Looks up to 20 cells above for a walkable spot. If none is found, or the spot is not
             // a valid spawn for the species, nothing is spawned.
-            var location2 = RouteManager.NearestWalkablePathPosAbove(location, 20);
-            if (location2.IsValid && animal.IsValidSpawnPathPos(location2))
-                EcoSim.AnimalSim.SpawnAnimal(animal, location2, null);
+            var walkablePos = RouteManager.NearestWalkablePathPosAbove(location, 20);
+            if (walkablePos.IsValid && animal.IsValidSpawnPathPos(walkablePos))
+                EcoSim.AnimalSim.SpawnAnimal(animal, walkablePos, null);
         }
     }
 }
