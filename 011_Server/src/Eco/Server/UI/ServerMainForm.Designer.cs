@@ -206,7 +206,7 @@ namespace Eco.Server.UI
                         float clamped = e.ChangedItem.Value switch
                         {
                             int iVal => Mathf.Clamp(iVal, (int)min, (int)max),
-                            double dVal => Mathf.Clamp((float)dVal, (float)min, (float)max),
+                            double dVal => Mathf.Clamp((float)dVal, min, max),
                             float fVal => Mathf.Clamp(fVal, min, max),
                             _ => Convert.ToSingle(e.ChangedItem.Value)
                         };
