@@ -468,8 +468,8 @@ namespace Eco.Server.UI
 
                     foreach (var map in menus)
                     {
-                        var itemOpt1 = menuItem.DropDownItems.Add(map.Key);
-                        itemOpt1.Click += (object e, EventArgs o) => map.Value.Invoke();
+                        var commandItem = menuItem.DropDownItems.Add(map.Key);
+                        commandItem.Click += (object e, EventArgs o) => map.Value.Invoke();
                     }
 
                     this.windowMenuStrip.Items.Add(menuItem);
