@@ -56,7 +56,7 @@ public static class ActorsRPC
     {
         EnsureActorOrThrow(client);
         
-        var player = (Player)client.Observer!;
+        var player = client.Observer!;
         player.SetPosition(position);
     }
 
@@ -65,7 +65,7 @@ public static class ActorsRPC
     {
         var actor = EnsureActorOrThrow(client);
         
-        return actor.TrySelectOrGiveTool((Player)client.Observer!, toolType, out var tool) ? tool : null;
+        return actor.TrySelectOrGiveTool(client.Observer!, toolType, out var tool) ? tool : null;
     }
     
     private static ActorsEnvironment EnsureActorsEnvironmentOrThrow()
