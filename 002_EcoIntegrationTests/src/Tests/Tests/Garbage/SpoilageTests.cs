@@ -44,7 +44,7 @@ namespace Eco.IntegrationTests.Tests.Tests.Garbage
         {
             // The configured multiplier is saved and put back at the end, so a run never leaves
             // the server's balance changed.
-            var tempValue = BalanceConfig.Obj.ShelfLifeMultiplier;
+            var savedMultiplier = BalanceConfig.Obj.ShelfLifeMultiplier;
             // Set to zero before the items are added, so their shelf life is worked out as zero
             // and they should spoil on the next tick.
             BalanceConfig.Obj.ShelfLifeMultiplier = 0f;
@@ -55,13 +55,13 @@ namespace Eco.IntegrationTests.Tests.Tests.Garbage
             await Task.Delay(10);
             // Forces a tick at once instead of waiting for the scheduled one.
             PluginManager.GetPlugin<SpoilagePlugin>().Tick(); 
-            BalanceConfig.Obj.ShelfLifeMultiplier = tempValue;
+            BalanceConfig.Obj.ShelfLifeMultiplier = savedMultiplier;
         }
 
         [ChatSubCommand("Test", "Test spoilage merging and behavior with inventories that have restrictions, recommended to have empty inventory and not to pick anything while testing.", "TestSpoilageMultiThread", ChatAuthorizationLevel.Admin)]
         public static async void TestSpoilageMultiThread(User user)
         {
-            var tempValue = BalanceConfig.Obj.ShelfLifeMultiplier;
+            var savedMultiplier = BalanceConfig.Obj.ShelfLifeMultiplier;
             // Levels a 50 by 50 grass area next to the user so the lamps and iceboxes can be
             // placed along a line.
             await WorldObjectDebugUtil.LevelTerrainAsync(Vector2i.One * 50, user.Position.XYZi() - new Vector3i(50, 0, 50), typeof(GrassBlock), user.Player);
@@ -94,7 +94,7 @@ namespace Eco.IntegrationTests.Tests.Tests.Garbage
             BalanceConfig.Obj.ShelfLifeMultiplier = 0f;
             await Task.Delay(1000);
             PluginManager.GetPlugin<SpoilagePlugin>().Tick();
-            BalanceConfig.Obj.ShelfLifeMultiplier = tempValue;
+            BalanceConfig.Obj.ShelfLifeMultiplier = savedMultiplier;
         }
 
         [ChatSubCommand("Dev", "Test spoilage merging and behavior with inventories that have restrictions, recommended to have empty inventory and not to pick anything while testing.", "ForceSpoilageTick", ChatAuthorizationLevel.Admin)]
