@@ -60,10 +60,10 @@ public static class ContractsHelper
     {
         // One coin toss picks both the item mode and the container, so stockpiles go with one mode
         // and chests with the other.
-        var any = RandomUtil.CoinToss();
-        clause.Items.ApplyRandomInventory(3, any);
+        var useStockpiles = RandomUtil.CoinToss();
+        clause.Items.ApplyRandomInventory(3, useStockpiles);
         // Needs at least one stockpile and one chest in the context, or the index throws.
-        clause.Container.ForceLocation(any ? context.Stockpiles[0].Parent : context.Chests[0].Parent);
+        clause.Container.ForceLocation(useStockpiles ? context.Stockpiles[0].Parent : context.Chests[0].Parent);
     }
 
     public static void ApplyRandomSettings(this ContractClauseBuildRoom clause, ContractTestContext context)
@@ -177,11 +177,11 @@ public static class ContractsHelper
 
     public static void ApplyRandomSettings(this ContractClauseTransport clause, ContractTestContext context)
     {
-        var any = RandomUtil.CoinToss();
-        clause.MoveSource.ForceLocation(any ? context.Stockpiles[0].Parent : context.Chests[0].Parent);
+        var useStockpiles = RandomUtil.CoinToss();
+        clause.MoveSource.ForceLocation(useStockpiles ? context.Stockpiles[0].Parent : context.Chests[0].Parent);
         // Source and destination use the same coin toss, so both are stockpiles or both are
         // chests, and each needs two of that kind.
-        clause.MoveDestination.ForceLocation(any ? context.Stockpiles[1].Parent : context.Chests[1].Parent);
+        clause.MoveDestination.ForceLocation(useStockpiles ? context.Stockpiles[1].Parent : context.Chests[1].Parent);
     }
 
     public static void CreateContractWithRandomizedClause(Type type, User user, ContractBoardComponent board, ContractTestContext context)
