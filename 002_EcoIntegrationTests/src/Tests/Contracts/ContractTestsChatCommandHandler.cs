@@ -157,38 +157,38 @@ namespace Eco.IntegrationTests.Tests.Contracts
                 World.GetTopGroundPos(origin + (10, 10)) + Vector3i.Up, World.GetTopGroundPos(origin + (10, 20)) + Vector3i.Up,
                 World.GetTopGroundPos(origin + (10, 30)) + Vector3i.Up, World.GetTopGroundPos(origin + (10, 40)) + Vector3i.Up,
             };
-            var posX2 = new Vector3i[]
+            var cornerColumnPoss = new Vector3i[]
             {
                 World.GetTopGroundPos(origin + (0, 10)) + Vector3i.Up, World.GetTopGroundPos(origin + (0, 20)) + Vector3i.Up,
                 World.GetTopGroundPos(origin + (0, 30)) + Vector3i.Up, World.GetTopGroundPos(origin + (0, 40)) + Vector3i.Up,
             };
-            // Each point moves a growing step along Z from its posX2 base: 10, 20, 30, 40.
-            var posX3 = new Vector3i[]
+            // Each point moves a growing step along Z from its cornerColumnPoss base: 10, 20, 30, 40.
+            var steppedPoss = new Vector3i[]
             {
-                World.GetTopGroundPos(posX2[0].XZ + (0, 10)) + Vector3i.Up, World.GetTopGroundPos(posX2[1].XZ + (0, 20)) + Vector3i.Up,
-                World.GetTopGroundPos(posX2[2].XZ + (0, 30)) + Vector3i.Up, World.GetTopGroundPos(posX2[3].XZ + (0, 40)) + Vector3i.Up,
+                World.GetTopGroundPos(cornerColumnPoss[0].XZ + (0, 10)) + Vector3i.Up, World.GetTopGroundPos(cornerColumnPoss[1].XZ + (0, 20)) + Vector3i.Up,
+                World.GetTopGroundPos(cornerColumnPoss[2].XZ + (0, 30)) + Vector3i.Up, World.GetTopGroundPos(cornerColumnPoss[3].XZ + (0, 40)) + Vector3i.Up,
             };
 
             context.Chests = new()
             {
-                WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StorageChestObject", otherUser, posX2[0]),
+                WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StorageChestObject", otherUser, cornerColumnPoss[0]),
                 WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StorageChestObject", otherUser, poss[0]),
             };
             context.ConstructionPosts = new()
             {
-                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, posX2[1]),
+                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, cornerColumnPoss[1]),
                 WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, poss[1]),
-                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, posX3[0]),
-                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, posX3[1]),
-                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, posX3[2]),
+                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, steppedPoss[0]),
+                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, steppedPoss[1]),
+                WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, steppedPoss[2]),
             };
             context.Stockpiles = new()
             {
-                WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StockpileObject", otherUser, posX2[2]),
+                WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StockpileObject", otherUser, cornerColumnPoss[2]),
                 WorldObjectDebugUtil.SpawnAndClaim<PublicStorageComponent>("StockpileObject", otherUser, poss[2])
             };
-            // Placed at the furthest posX2 point, apart from the other posts.
-            context.DistantConstructionPost = WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, posX2[3]);
+            // Placed at the furthest cornerColumnPoss point, apart from the other posts.
+            context.DistantConstructionPost = WorldObjectDebugUtil.SpawnAndClaim("ConstructionPostObject", otherUser, cornerColumnPoss[3]);
             // A new deed for the user, force-claimed for the other user on the plot at poss[3].
             PropertyManager.ForceClaim(PropertyManager.CreateDeed(user), otherUser, poss[3].XZ.ToPlotPos());
 
