@@ -161,14 +161,14 @@ namespace Eco.Simulation.RouteProbing
             return walkablePos;
         }
 
-        public static List<WorldPosition3i> AllWalkablesY(WrappedPosition3i pos, int searchRange = 2, short matchRegion = -2, bool requireFlat = false)
+        public static List<WorldPosition3i> AllWalkablesY(WrappedPosition3i pos, int searchRange = 2, short matchRegion = RouteRegions.AnyLargeRegion, bool requireFlat = false)
         {
             var walkables = new List<WorldPosition3i>();
             foreach (var column in Singleton<RouteManager>.Obj.Grid.GetAllWalkablesInColumn(pos, searchRange, requireFlat))
             {
                 // Region filter: -2 accepts any spot that has a region but skips -1 (no region);
                 // any other value must match exactly.
-                if (matchRegion != -2 || column.Value.RegionID == -1)
+                if (matchRegion != RouteRegions.AnyLargeRegion || column.Value.RegionID == RouteRegions.SmallRegionID)
                     if (column.Value.RegionID != matchRegion)
                         continue;
 
@@ -184,15 +184,15 @@ namespace Eco.Simulation.RouteProbing
             return AllWalkablesY((WrappedPosition3i)newPos.XYZi(), 2, matchRegion, requireFlat);
         }
         
-        public static WorldPosition3i NearestWalkableXYZ(WorldPosition3i pos, int searchRange = 2, short matchRegion = -2)
+        public static WorldPosition3i NearestWalkableXYZ(WorldPosition3i pos, int searchRange = 2, short matchRegion = RouteRegions.AnyLargeRegion)
         {
             foreach (var spiralPos in pos.SpiralOutXZIter(searchRange * 2))
             {
                 foreach (var column in Singleton<RouteManager>.Obj.Grid.GetAllWalkablesInColumn((WrappedPosition3i)spiralPos, searchRange))
                 {
                     // -3 turns the region filter off and even accepts spots with region -1.
-                    if (matchRegion != -3)
-                        if (matchRegion != -2 || column.Value.RegionID == -1)
+                    if (matchRegion != RouteRegions.AnyRegion)
+                        if (matchRegion != RouteRegions.AnyLargeRegion || column.Value.RegionID == RouteRegions.SmallRegionID)
                             if (column.Value.RegionID != matchRegion)
                                 continue;
 
@@ -206,7 +206,7 @@ namespace Eco.Simulation.RouteProbing
         public static bool IsInWalkableRegionPathPos(WrappedPosition3i pathPos)
         {
             // Takes a feet position, so the ground below it is what the grid is checked for.
-            return Singleton<RouteManager>.Obj.Grid.TryGetWalkable(pathPos + (WrappedPosition3i)Vector3i.Down, out var data) && data.RegionID != -1;
+            return Singleton<RouteManager>.Obj.Grid.TryGetWalkable(pathPos + (WrappedPosition3i)Vector3i.Down, out var data) && data.RegionID != RouteRegions.SmallRegionID;
         }
 
         public void SetWalkable(WorldPosition3i pos)
@@ -268,14 +268,14 @@ namespace Eco.Simulation.RouteProbing
                                            // Only the first 150 spots are remembered; a region
                                            // that stays under 150 is set to -1 so creatures ignore
                                            // small pockets.
-                                           if (smallRegionCheck.Count < 150)
+                                           if (smallRegionCheck.Count < RouteRegions.MinimumRegionSize)
                                                smallRegionCheck.Add(v);
                                        });
 
-                    if (smallRegionCheck.Count < 150)
+                    if (smallRegionCheck.Count < RouteRegions.MinimumRegionSize)
                     {
                         foreach (var worldPosition3I in smallRegionCheck)
-                            fillFunction(worldPosition3I, -1);
+                            fillFunction(worldPosition3I, RouteRegions.SmallRegionID);
                     }
                 }
             }
