@@ -157,8 +157,7 @@ namespace Eco.Simulation.RouteProbing
         {
             // Without a grid, falls back to the highest block in the column, which may not be
             // walkable.
-            var walkablePos =  Singleton<RouteManager>.Obj.Grid?.GetClosestWalkable(pos, searchRange) ?? World.MaxYPos(WorldPosition3i.FromWrapped(pos.X, 0, pos.Z));
-            return walkablePos;
+            return Singleton<RouteManager>.Obj.Grid?.GetClosestWalkable(pos, searchRange) ?? World.MaxYPos(WorldPosition3i.FromWrapped(pos.X, 0, pos.Z));
         }
 
         public static List<WorldPosition3i> AllWalkablesY(WrappedPosition3i pos, int searchRange = 2, short matchRegion = RouteRegions.AnyLargeRegion, bool requireFlat = false)
