@@ -273,8 +273,8 @@ namespace Eco.Simulation.RouteProbing
 
                     if (smallRegionCheck.Count < RouteRegions.MinimumRegionSize)
                     {
-                        foreach (var worldPosition3I in smallRegionCheck)
-                            fillFunction(worldPosition3I, RouteRegions.SmallRegionID);
+                        foreach (var smallRegionPos in smallRegionCheck)
+                            fillFunction(smallRegionPos, RouteRegions.SmallRegionID);
                     }
                 }
             }
