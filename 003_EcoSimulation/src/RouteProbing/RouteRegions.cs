@@ -71,7 +71,7 @@ namespace Eco.Simulation.RouteProbing
                 pos = RouteManager.NearestWalkableGroundPos(pos, searchRange);
                 // NearestWalkableGroundPos can return an invalid position, so validity is checked
                 // before the second lookup.
-                if (pos.IsValid && RouteManager.Obj.Grid.TryGetWalkable(pos, out var routeCache2)) return routeCache2.RegionID;
+                if (pos.IsValid && RouteManager.Obj.Grid.TryGetWalkable(pos, out var nearestRouteCache)) return nearestRouteCache.RegionID;
             }
             return SmallRegionID;
         }
