@@ -52,7 +52,7 @@ namespace Eco.Simulation.RouteProbing
         /// <param name="pos">The position of an entity</param>
         /// <param name="searchRange">Search range from position</param>
         ///<returns>RegionID of the found known walkable space</returns>
-        public static short GetRegion(Vector3 pos, int searchRange = 0) => GetRegion(((Vector3)pos).XYZi(), searchRange);
+        public static short GetRegion(Vector3 pos, int searchRange = 0) => GetRegion(pos.XYZi(), searchRange);
         /// <param name="pos">The position of an entity</param>
         /// <param name="searchRange">Search range from position</param>
         ///<returns>RegionID of the found known walkable space</returns>
