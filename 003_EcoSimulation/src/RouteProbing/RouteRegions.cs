@@ -216,10 +216,10 @@ namespace Eco.Simulation.RouteProbing
         /// <returns>Largest RegionID in the area(not counting small regions)</returns>
         static short GetLargestRegionID(IEnumerable<WorldPosition3i> area)
         {
-            // -1 is SmallRegionID and is returned when no large region is found. Because the
+            // SmallRegionID is returned when no large region is found. Because the
             // comparison is strictly greater than zero, regions with a zero count are never
             // chosen.
-            short largestRegionID = -1;
+            short largestRegionID = SmallRegionID;
             int largestCount = 0;
             foreach (var pos in area)
             {
