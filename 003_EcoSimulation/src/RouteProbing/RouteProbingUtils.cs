@@ -23,7 +23,7 @@ namespace Eco.Simulation.RouteProbing
             var regionID = RouteRegions.GetRegion(startGroundPosition, 2);
 
             // If the target entity is somehow no longer walkable or not in region, do nothing.
-            if (!startGroundPosition.IsValid || regionID == -1)
+            if (!startGroundPosition.IsValid || regionID == RouteRegions.SmallRegionID)
                 return null;
 
             var randomDir        = targetDirection;
