@@ -100,7 +100,7 @@ public struct RouteCacheData
             }
             // The old region's count is released before the ID is replaced, so each cell counts
             // toward only one region.
-            if (data.RegionID != -1 && RouteManager.Obj.RegionCount.ContainsKey(data.RegionID))
+            if (data.RegionID != RouteRegions.SmallRegionID && RouteManager.Obj.RegionCount.ContainsKey(data.RegionID))
                 RouteManager.Obj.RegionCount[data.RegionID]--;
             data.RegionID = regionID;
             // Marking the cell dirty makes its connections and cost get recomputed on the next
@@ -133,7 +133,7 @@ public struct RouteCacheData
 
         // The count goes up for the new region in both branches. The early return above keeps an
         // unchanged cell from being counted twice.
-        if (regionID != -1)
+        if (regionID != RouteRegions.SmallRegionID)
             RouteManager.Obj.RegionCount.AddOrUpdate(regionID, 1, (current, added) => (current + added));
     }
 
@@ -146,7 +146,7 @@ public struct RouteCacheData
         oldd.RegionID = regionID;
         oldd.SetDirty();
         data[pos] = oldd;
-        if (regionID != -1)
+        if (regionID != RouteRegions.SmallRegionID)
             RouteManager.Obj.RegionCount[regionID]++;
     }
 
