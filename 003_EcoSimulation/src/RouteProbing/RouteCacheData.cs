@@ -183,7 +183,7 @@ public struct RouteCacheData
         Block block = World.World.GetBlock((WrappedWorldPosition3i)pos);
         if (block.Is<Road>())
         {
-            this.movementCost = NorthWestPos;
+            this.movementCost = MaxMovementCost;
             return;
         }
         this.movementCost = 0;
