@@ -91,8 +91,7 @@ public struct RouteCacheData
     public static void SetRegionID(WorldPosition3i pos, short regionID)
     {
         // data is a copy, so after changing it, it must be stored back into the grid.
-        var result = RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData data);
-        if (result)
+        if (RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData data))
         {
             if (data.RegionID == regionID)
             {
@@ -194,7 +193,7 @@ public struct RouteCacheData
             // MoveThroughCost 2 adds 8.
             if (plant != null && plant.GrowthPercent < 0.5f)
             {
-                this.movementCost = (byte)(((float)(plant.Species.MoveThroughCost - 1)) * 8f);
+                this.movementCost = (byte)((plant.Species.MoveThroughCost - 1) * 8f);
             }
         }
         // Any cell with a sloped or blocked side, or a missing diagonal, costs extra.
