@@ -138,13 +138,13 @@ public struct RouteCacheData
 
     public static void SetRegionIDNoUpdate(WorldPosition3i pos, short regionID)
     {
-        var data = RouteManager.Obj.Grid;
-        // If the cell is missing, oldd is default and a new cell is written. Neighbours are not
+        var grid = RouteManager.Obj.Grid;
+        // If the cell is missing, data is default and a new cell is written. Neighbours are not
         // marked dirty here, unlike SetRegionID.
-        RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData oldd);
-        oldd.RegionID = regionID;
-        oldd.SetDirty();
-        data[pos] = oldd;
+        RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData data);
+        data.RegionID = regionID;
+        data.SetDirty();
+        grid[pos] = data;
         if (regionID != RouteRegions.SmallRegionID)
             RouteManager.Obj.RegionCount[regionID]++;
     }
@@ -211,8 +211,8 @@ public struct RouteCacheData
             if (neighbour.Pos.IsValid)
                 UpdateConnectionsFromWorld(neighbour.Pos);
         }
-        if (RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData oldd) && RouteManager.Obj.RegionCount.ContainsKey(oldd.RegionID))
-            RouteManager.Obj.RegionCount[oldd.RegionID]--;
+        if (RouteManager.Obj.Grid.TryGetWalkable(pos, out RouteCacheData oldData) && RouteManager.Obj.RegionCount.ContainsKey(oldData.RegionID))
+            RouteManager.Obj.RegionCount[oldData.RegionID]--;
         return RouteManager.Obj.Grid.Remove(pos);
     }
 
