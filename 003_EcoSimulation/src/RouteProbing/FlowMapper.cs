@@ -60,30 +60,30 @@ namespace Eco.Simulation.RouteProbing
                         // leads only to larger water.
                         if (newWater.Count > minWaterBodySize)
                         {
-                            foreach (var wp2 in newWater)
+                            foreach (var waterPos in newWater)
                             {
-                                var y = World.World.MaxWaterHeight[wp2];
-                                result[wp2] = wp2.X_Z(y);
+                                var y = World.World.MaxWaterHeight[waterPos];
+                                result[waterPos] = waterPos.X_Z(y);
                                 // Negative flux marks water itself, so the search never treats
                                 // these columns as unvisited.
-                                fluxMap[wp2] = -1;
+                                fluxMap[waterPos] = -1;
 
                                 // Only shores at sea level seed the search; raised water does not.
                                 if (y == seaLevel)
-                                    foreach (var neigh in wp2.XZNeighbors())
+                                    foreach (var neigh in waterPos.XZNeighbors())
                                     {
                                         var neighY = World.World.MaxWaterHeight[neigh];
                                         if (neighY == 0)
                                         {
                                             // Height of the shore block above the water surface;
                                             // only steps of 0 or 1 are seeded, with flux 1 or 2.
-                                            var yM = World.World.MaxYCache[neigh] - World.World.MaxWaterHeight[wp2];
+                                            var yM = World.World.MaxYCache[neigh] - World.World.MaxWaterHeight[waterPos];
                                             if (yM <= 1)
                                             {
                                                 var neighPos = neigh.X_Z(World.World.MaxYCache[neigh]);
                                                 fluxMap[neighPos] = 1 + yM;
                                                 frontier.Add(neighPos);
-                                                result[neigh] = result[wp2];
+                                                result[neigh] = result[waterPos];
                                             }
                                         }
                                         else if (neighY == seaLevel + 1)
@@ -125,11 +125,11 @@ namespace Eco.Simulation.RouteProbing
                             {
                                 fluxMap[pos] = newFlux;
                                 frontier.Add(pos);
-                                var exists = result[wp];
+                                var currentTarget = result[wp];
                                 // On level ground the target is carried forward so paths skip
                                 // intermediate steps; on a height change the step itself becomes
                                 // the waypoint.
-                                if (exists.Y == pos.Y)
+                                if (currentTarget.Y == pos.Y)
                                     result[pos] = result[wp];
                                 else
                                 result[pos] = wp;
