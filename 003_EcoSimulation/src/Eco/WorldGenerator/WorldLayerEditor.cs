@@ -279,11 +279,11 @@ public class WorldLayerEditor : SplitContainer, ITabPage
                             }
 
                             panel.BringToFront();
-                            foreach (var panel2 in Panel1.Controls)
+                            foreach (var control in Panel1.Controls)
                             {
-                                if (panel2 is WorldLayerPanel)
+                                if (control is WorldLayerPanel)
                                 {
-                                    (panel2 as Control).Visible = !panel.Maxed || panel2 == panel;
+                                    (control as Control).Visible = !panel.Maxed || control == panel;
                                 }
                             }
                         };
@@ -546,13 +546,13 @@ public class WorldLayerEditor : SplitContainer, ITabPage
             }
 
             var color = gradientMap.GetColor(precentThrough);
-            // Here y walks bitmap columns from pos.x and x walks rows from pos.y, so offset is row
-            // * stride + column * 3. The loop names are swapped against their meaning.
-            for (int y = (int)(pos.x * drawRange.x); y < (int)((pos.x + 1) * drawRange.x); y++)
+            // Bitmap columns come from pos.x and rows from pos.y, so offset is row * stride +
+            // column * 3.
+            for (int column = (int)(pos.x * drawRange.x); column < (int)((pos.x + 1) * drawRange.x); column++)
             {
-                for (int x = (int)(pos.y * drawRange.y); x < (int)((pos.y + 1) * drawRange.y); x++)
+                for (int row = (int)(pos.y * drawRange.y); row < (int)((pos.y + 1) * drawRange.y); row++)
                 {
-                    var offset = x * stride + y * 3;
+                    var offset = row * stride + column * 3;
 
                     // Format24bppRgb stores bytes in blue, green, red order.
                     rgbValues[offset] = color.Blue;
