@@ -60,7 +60,7 @@ public class WorldLayerEditor : SplitContainer, ITabPage
         {
             if (propertyGrid.SelectedObject is ClimateState climateState)
             {
-                Singleton<WorldLayerManager>.Obj.ClimateSim.ApplySettings(propertyGrid.SelectedObject as ClimateState);
+                Singleton<WorldLayerManager>.Obj.ClimateSim.ApplySettings(climateState);
             }
         };
 
@@ -468,8 +468,7 @@ public class WorldLayerEditor : SplitContainer, ITabPage
             return;
         }
 
-        var inputVal = new Bitmap(box.Width, box.Height);
-        var bitmap = inputVal;
+        var bitmap = new Bitmap(box.Width, box.Height);
         var bitmapData = bitmap.LockBits(
             new Rectangle(0, 0, bitmap.Width, bitmap.Height),
             ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
