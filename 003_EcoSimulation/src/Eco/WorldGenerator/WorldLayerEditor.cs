@@ -501,9 +501,9 @@ public class WorldLayerEditor : SplitContainer, ITabPage
         // The salt water overlay is drawn after the base layer into the same byte buffer, so the
         // water colour wins wherever it is drawn.
         DrawLayer(layer, gradientMap, bitmap, rgbValues, bitmapData.Stride, false);
-        if (layer.Settings.Name != "SaltWater")
+        if (layer.Settings.Name != LayerNames.SaltWater)
         {
-            DrawLayer(Singleton<WorldLayerManager>.Obj.GetLayer("SaltWater"), waterGradient, bitmap, rgbValues, bitmapData.Stride, true);
+            DrawLayer(Singleton<WorldLayerManager>.Obj.GetLayer(LayerNames.SaltWater), waterGradient, bitmap, rgbValues, bitmapData.Stride, true);
         }
 
         // Drawing happens in a managed array and is copied to the locked bits in one pass. The
