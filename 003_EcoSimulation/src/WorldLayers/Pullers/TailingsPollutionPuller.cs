@@ -11,7 +11,7 @@ namespace Eco.Simulation.WorldLayers.Pullers;
 
 public class TailingsPollutionPuller : WorldLayerPuller<float>
 {
-    public override string OutputLayerName => "GroundPollutionSpread";
+    public override string OutputLayerName => LayerNames.GroundPollutionSpread;
 
     public override float Apply(WorldArea area)
     {
