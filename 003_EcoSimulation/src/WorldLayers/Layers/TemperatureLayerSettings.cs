@@ -9,7 +9,7 @@ namespace Eco.Simulation.WorldLayers.Layers
 
         public TemperatureLayerSettings()
         {
-            Name = "Temperature";
+            Name = LayerNames.Temperature;
             MinimapName = Localizer.DoStr("Temperature");
             Unit = Localizer.DoStr("Celsius");
             ValueType = WorldLayerValueType.Percent;
