@@ -105,7 +105,7 @@ namespace Eco.Simulation.Agents.AI
             stringBuilder.AppendLine($"Health: {animal.Health}/{animal.Species.Health}");
             if (animal.FleePosition != default)
             {
-                stringBuilder.AppendLine($"Flee position: {animal.FleePosition} Flee till: {animal.Memory.GetOrDefault("ShouldFleeTill")}");
+                stringBuilder.AppendLine($"Flee position: {animal.FleePosition} Flee till: {animal.Memory.GetOrDefault(Animal.ShouldFleeTillName)}");
 
             }
             stringBuilder.AppendLine("Current Behaviors");
