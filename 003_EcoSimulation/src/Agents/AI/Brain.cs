@@ -260,14 +260,14 @@ namespace Eco.Simulation.Agents.AI
         public virtual void DecayAlertness(Animal agent, float deltaTime)
         {
             // Decays 0.2 per second by day and 1 per second at night.
-            var a = 0.2f;
+            var decayPerSecond = 0.2f;
             if (WorldTime.IsNight())
             {
-                a = 1f;
+                decayPerSecond = 1f;
             }
             // Capped at the current alertness so it never drops below zero; e.g. alertness 3 at
             // night over 20 seconds decays by 3, not 20.
-            var delta = Mathf.Min(deltaTime * a, agent.Alertness);
+            var delta = Mathf.Min(deltaTime * decayPerSecond, agent.Alertness);
             agent.Alertness -= delta;
         }
 
