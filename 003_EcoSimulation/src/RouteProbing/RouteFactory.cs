@@ -34,9 +34,8 @@ namespace Eco.Simulation.RouteProbing {
         private static PathSegment[] PointsToWayPoints(TraversalData traversal, Vector3 facingDir, List<Vector3> pathPoints, bool doWrap, bool smooth) {
             // Repeated positions are dropped so that no segment has zero length.
             var waypointPositions = doWrap ? WrappedPositions(pathPoints.ToArray()).IgnoreRepeats().ToList() : pathPoints;
-            var waypoints = smooth ? PosListToWaypointsSmooth(traversal, facingDir, waypointPositions).ToArray()
-                                   : PosListToWaypoints(traversal, facingDir, waypointPositions).ToArray();
-            return waypoints;
+            return smooth ? PosListToWaypointsSmooth(traversal, facingDir, waypointPositions).ToArray()
+                          : PosListToWaypoints(traversal, facingDir, waypointPositions).ToArray();
         }
 
         private static PathSegment[] PosListToWaypointsSmooth(TraversalData traversal, Vector3 facingDir, List<Vector3> posList) {
