@@ -46,8 +46,8 @@ namespace Eco.Simulation.RouteProbing {
             int waypointIndex = posList.Count - 1;
             // The turn radius is larger at running speed. The degrees-per-second turn rate comes
             // from speed divided by radius.
-            var maxTurnSpeed = traversal.Speed < traversal.RunningSpeed ? 0.9f : 2.2f;
-            var maxTurnPerSec = Mathf.RadToDeg(traversal.Speed / maxTurnSpeed);
+            var turnRadius = traversal.Speed < traversal.RunningSpeed ? 0.9f : 2.2f;
+            var maxTurnPerSec = Mathf.RadToDeg(traversal.Speed / turnRadius);
             foreach (var pathEnd in posList.AsEnumerable().Reverse()) {
                 var block = BlockWorld.GetBlock((WrappedPosition3i)pathEnd);
                 var pathStart = posList.GetAtIndexOrLast(waypointIndex - 1);
@@ -62,14 +62,14 @@ namespace Eco.Simulation.RouteProbing {
 
                 var startPoint = pathStart;
                 var endPoint = pathEnd;
-                arcCenter = shouldGoDirectlyToDest ? pathEnd : GeometryUtils.GetCirclePoint(startPoint, endPoint, arcDirection, maxTurnSpeed);
-                arcEnterPos = shouldGoDirectlyToDest ? pathEnd : GeometryUtils.GetTangentPoint(startPoint, endPoint, arcDirection, arcCenter, maxTurnSpeed);
+                arcCenter = shouldGoDirectlyToDest ? pathEnd : GeometryUtils.GetCirclePoint(startPoint, endPoint, arcDirection, turnRadius);
+                arcEnterPos = shouldGoDirectlyToDest ? pathEnd : GeometryUtils.GetTangentPoint(startPoint, endPoint, arcDirection, arcCenter, turnRadius);
 
                 WaypointFlags flags = WaypointFlags.None;
                 if (block?.IsWater() == true)
                     flags |= WaypointFlags.Swimming;
 
-                waypoints[waypointIndex] = new PathSegment(movement, 0, 0, arcDirection, 0, 0, pathEnd, arcCenter, arcEnterPos, maxTurnSpeed, flags);
+                waypoints[waypointIndex] = new PathSegment(movement, 0, 0, arcDirection, 0, 0, pathEnd, arcCenter, arcEnterPos, turnRadius, flags);
 
                 waypointIndex--;
                 // The direction of the next earlier segment is derived from where this arc is
