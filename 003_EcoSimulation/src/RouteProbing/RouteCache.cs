@@ -79,16 +79,16 @@ namespace Eco.Simulation.RouteProbing
             var packedZX = WorldPosition3i.FromWrapped(pos.X, 0, pos.Z);
 
             // Check the exact surface first
-            if (gz(pos.Y, out var result)) return result;
+            if (TryGetWalkableAt(pos.Y, out var result)) return result;
 
             // Then scan outward
             for (int i = 1; i <= searchRange; i++)
             {
-                if (gz(pos.Y + i, out result)) return result;
-                if (gz(pos.Y - i, out result)) return result;
+                if (TryGetWalkableAt(pos.Y + i, out result)) return result;
+                if (TryGetWalkableAt(pos.Y - i, out result)) return result;
             }
 
-            bool gz(int y, out WorldPosition3i checkedPos)
+            bool TryGetWalkableAt(int y, out WorldPosition3i checkedPos)
             {
                 return packedZX.TryAddY(y, out checkedPos) && grid.ContainsKey(checkedPos);
             }
