@@ -128,10 +128,10 @@ namespace Eco.WorldGenerator.UI
             // Rebuilding drops all connectors and their links, so any existing connections are
             // lost when points are edited.
             this.Connectors.Clear();
-            int a = 0;
+            int index = 0;
             foreach (var p in this.Points)
             {
-                this.m_Connectors.Add(new NodeGraphConnector(p.ToString(), this, ConnectorType.Input, a++, "Module"));
+                this.m_Connectors.Add(new NodeGraphConnector(p.ToString(), this, ConnectorType.Input, index++, "Module"));
             }
 
             // Each point adds 12 pixels to a 96-pixel base, e.g. 3 points give 132.
