@@ -112,6 +112,8 @@ namespace Eco.Framework.Tests
             Assert.Equal(3, basket.Properties["Dear"].AsObject);
             Assert.Equal(9m, ocl.Evaluate(basket, "self.Items.Price->sum").AsObject);
             Assert.Equal(3, ocl.Evaluate(null, "Item.allInstances->size").AsObject);
+            Assert.Equal(3, ocl.Evaluate(basket.Properties["Items"], "self->size").AsObject);
+            Assert.Equal(3, ocl.Evaluate(ocl.Evaluate(null, "Item.allInstances"), "self->size").AsObject);
             items[1].Properties["Price"].AsObject = 0m;
             var checks = (IElementCollection)ocl.Evaluate(items[1], "self.constraints");
             Assert.Equal(false, checks[0].AsObject);

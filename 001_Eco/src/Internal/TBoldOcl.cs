@@ -445,7 +445,7 @@ public partial class TBoldOcl : ITypeService, IOclTypeFactory {
       else if (RootElement != null) {
         // For an empty collection held by a property, the feature's declared type is used as
         // context.
-        if ((RootElement.ContentType == ContentType.List) && (((IObjectContainer)(IObject)RootElement).Count == 0) && (RootElement is IProperty))
+        if ((RootElement.ContentType == ContentType.List) && (RootElement is IProperty) && (((IObjectContainer)RootElement).Count == 0))
           ContextClassifier = ((IProperty)RootElement).StructuralFeature.Type_;
         else if (RootElement is IVariable)
           ContextClassifier = ((IVariable)RootElement).StaticUmlType;
