@@ -36,6 +36,8 @@ namespace Eco.Server.Tests
             Assert.NotNull(datasets["GameServerStatV1"]["Collection"]);
             Assert.Contains("Current Connection Status: Connected", run.Plugin.GetDisplayText());
             Assert.Contains("- Streamer (chan1)", run.Plugin.GetDisplayText());
+            streamer.Player.SetTwitchEnabled(false);
+            TwitchRun.Wait(() => !streamer.Player.TwitchEnabledOnServer);
         }
 
         [Fact]
